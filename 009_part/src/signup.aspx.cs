@@ -1,0 +1,21 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+
+public partial class signup : System.Web.UI.Page
+{
+  #region Events
+
+  /// <summary>
+  /// Intentionally empty; the page content comes from the markup alone.
+  /// </summary>
+  protected void Page_Load(object sender, System.EventArgs e)
+  {
+  }
+
+  #endregion
+}

@@ -1,0 +1,4 @@
+public partial class FILERENAME
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}
