@@ -16,7 +16,6 @@ using MainWebsite;
 using MainWebsite.Entity;
 using System.Threading;
 using System.IO.Compression;
-using AWSUtility;
 
 public partial class index : System.Web.UI.Page
 {

@@ -1,5 +1,4 @@
 using System;
-using PribevioSqlConnection;
 using System.Data;
 
 

@@ -10,11 +10,6 @@ using System.Net;
 using System.Collections.Generic;
 using System.IO.Compression;
 using MainWebsite.WebLib;
-using PRIBEVIO.Security;
-using PRIBEVIO.Web;
-using PRIBEVIO.Security.Business;
-using PRIBEVIO.Security.Permission;
-using PRIBEVIO.Security.Business.Operation;
 namespace MainWebsite
 {
     public class PribevioSqlDB
@@ -213,7 +208,7 @@ namespace MainWebsite
             }
         }
 
-        public void Prepare(string CmdName, MainWebsite.CType CmdType)
+        public void Prepare(string CmdName, MainWebsite.CType CmdType = CType.SP)
         {
             this.OpenCon();
             cmd = new SqlCommand(CmdName, this.con);
@@ -238,7 +233,7 @@ namespace MainWebsite
             }
         }
 
-        public void AddCmdParameter(string pName, MainWebsite.DType dtype, object val, ParaDirection Direction, bool isNull)
+        public void AddCmdParameter(string pName, MainWebsite.DType dtype, object val, ParaDirection Direction = ParaDirection.In, bool isNull = false)
         {
             int Len = 0;
             SqlDbType ParameterType = SqlDbType.VarChar;
@@ -327,7 +322,7 @@ namespace MainWebsite
             }
             finally
             {
-                CloseCon();
+                if (SqlTr == null || SqlTr.Connection == null) CloseCon();
             }
         }
 

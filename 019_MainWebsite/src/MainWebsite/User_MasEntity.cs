@@ -714,7 +714,7 @@ namespace MainWebsite
         public int getMemberTypeNo(char MemberType, string WebsiteName)
         {
             PribevioSqlDB DB = new PribevioSqlDB();
-            string returnValue = DB.ExecuteMyScalar("SELECT ISNULL(MEMBER_NO,0) FROM MEMBER_MAS WHERE IS_DEFAULT=1");
+            string returnValue = Convert.ToString(DB.ExecuteMyScalar("SELECT ISNULL(MEMBER_NO,0) FROM MEMBER_MAS WHERE IS_DEFAULT=1"));
             return Convert.ToInt16(returnValue);
         }
         public DataTable GetUserMas(string WhereCondition, string WebsiteName)

@@ -7,6 +7,7 @@ namespace MainWebsite
 {
     public class UploadStones
     {
+        public enum TranType { Insert = 0, Update = 1, Delete = 2 }
         #region Variable Declaration
 
         long _SrNo;

@@ -21,10 +21,7 @@ using MainWebsite.Page_Class;
 using Newtonsoft.Json;
 using System.Reflection;
 using MainWebsite.Entity;
-using FilterService;
-using MainWebsite.Monitor;
 using MainWebsite.DataClass;
-using MainWebsite.DataClass.BackOffice;
 
 namespace MainWebsite.CloudService
 {

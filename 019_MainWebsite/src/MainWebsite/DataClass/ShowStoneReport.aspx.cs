@@ -1,4 +1,3 @@
-using MainWebsite.Models;
 using MainWebsite.Page_Class;
 using System;
 using System.Collections.Generic;

@@ -264,7 +264,7 @@ namespace MainWebsite.Entity
             return HttpContext.Current.Request.UserHostAddress.ToString();
         }
 
-        private static List<LocationbyIpAddress> GetGeoLocation(string ipaddress)
+        internal static List<LocationbyIpAddress> GetGeoLocation(string ipaddress)
         {
             List<LocationbyIpAddress> list = new List<LocationbyIpAddress>();
             try

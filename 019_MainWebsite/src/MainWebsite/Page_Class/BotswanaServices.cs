@@ -752,4 +752,15 @@ namespace MainWebsite.Page_Class
         #endregion
 
     }
+
+    public class LoginRequest
+    {
+        public LoginRequest(string clientCode, string userName, string password)
+        {
+            ClientCode = clientCode; UserName = userName; Password = password;
+        }
+        public string ClientCode { get; set; }
+        public string UserName { get; set; }
+        public string Password { get; set; }
+    }
 }

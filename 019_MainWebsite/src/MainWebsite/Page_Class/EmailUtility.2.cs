@@ -14,7 +14,6 @@ using System.ServiceModel;
 using System.Data.SqlClient;
 using System.ServiceModel.Configuration;
 using System.Web.Security;
-using MainWebsite.DataTier.SQL;
 using MainWebsite.Entity;
 using MainWebsite.DataClass;
 using MainWebsite.Page_Class;

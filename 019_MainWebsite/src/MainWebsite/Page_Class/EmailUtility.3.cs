@@ -404,7 +404,7 @@ namespace MainWebsite.Page_Class
                     string AvgRate = "$" + Convert.ToString(Avg_Rate);
                     decimal Net_Rate = Convert.ToDecimal(Math.Round(Total_NetValue / Total_CTS, 2));
                     string NetRate = "$" + Convert.ToString(Net_Rate);
-                    MainStockEntity objStock = new Page_Class.MainStockEntity();
+                    MainStockEntity objStock = new MainStockEntity();
 
 
                     // The average discount comes from MainStockEntity rather than the inline

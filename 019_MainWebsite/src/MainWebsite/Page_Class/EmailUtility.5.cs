@@ -24,7 +24,7 @@ using Newtonsoft.Json.Linq;
 
 namespace MainWebsite.Page_Class
 {
-    public class EmailUtility
+    public partial class EmailUtility
     {
         public static string EmailAllPic(string id,string EmailID,string Subject,string Msg,string Folder,string Websitename)
         {

@@ -11,7 +11,6 @@ namespace MainWebsite.Page_Class
 {
     public partial class EmailUtility
     {
-        static KeyValuePair<string, string>[] LocationImage;
 
         /// <summary>
         /// Only SendCert, SendPic and SendVideo choose the intro; SendStock is not read, and

@@ -7,7 +7,11 @@ using Newtonsoft.Json.Linq;
 
 namespace MainWebsite.Page_Class
 {
-    class MailStatus
+    public class MailStatus
     {
+        public string ToEmailID { get; set; }
+        public string Status { get; set; }
+        public string Subject { get; set; }
+        public string MsgBody { get; set; }
     }
 }

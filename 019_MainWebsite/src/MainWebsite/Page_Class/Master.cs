@@ -12,6 +12,8 @@ using System.Net.Http;
 using System.Net;
 namespace MainWebsite.Page_Class
 {
+    public enum EmailFor { SendExcelOrPicOrCertiOrVideo }
+
     public class MailContextData
     {
         public string UserSubject { get; set; }

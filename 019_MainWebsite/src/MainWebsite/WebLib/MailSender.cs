@@ -9,6 +9,7 @@ using System.Web.Hosting;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
+using MainWebsite.Page_Class;
 namespace MainWebsite.WebLib
 {
 

@@ -1,0 +1,19 @@
+#!/bin/sh
+# Serves site/ on http://127.0.0.1:8080/ through nginx and fastcgi-mono-server4; runs until stopped
+# (Ctrl-C or scripts/stop.sh). With -d it starts everything in the background and returns.
+set -e
+ROOT="$(cd "$(dirname "$0")/.." && pwd)"
+RUN="$ROOT/run"
+mkdir -p "$RUN/nginx-temp" "$RUN/logs"
+"$ROOT/scripts/stop.sh" >/dev/null 2>&1 || true
+sed "s|@RUN@|$RUN|g; s|@SITE@|$ROOT/site|g" "$ROOT/scripts/nginx.conf" > "$RUN/nginx.conf"
+export MONO_IOMAP=all
+fastcgi-mono-server4 --applications=/:"$ROOT/site" --socket=tcp:127.0.0.1:9000 \
+  >"$RUN/logs/fastcgi.log" 2>&1 &
+echo $! > "$RUN/fastcgi.pid"
+/usr/sbin/nginx -c "$RUN/nginx.conf" -p "$RUN"
+echo "site: http://127.0.0.1:8080/index.aspx"
+if [ "$1" != "-d" ]; then
+  trap '"$ROOT/scripts/stop.sh"; exit 0' INT TERM
+  wait
+fi

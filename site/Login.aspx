@@ -1,0 +1,40 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="index" EnableEventValidation="false" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <title>Rallerex Diamonds</title>
+</head>
+<body>
+    <form id="form2" runat="server">
+        <asp:DropDownList ID="ddlLanguage" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlLanguage_SelectedIndexChanged">
+            <asp:ListItem Value="en-US" Text="English" />
+            <asp:ListItem Value="fr-FR" Text="Français" />
+            <asp:ListItem Value="zh-CN" Text="中文" />
+        </asp:DropDownList>
+    </form>
+    <div id="login">
+        <h2>Log in</h2>
+        <input id="txtUserName" type="text" placeholder="E-mail" />
+        <input id="txtPassword" type="password" placeholder="Password" />
+        <select id="ddlUserType"><option value="CUSTOMER">Customer</option><option value="ADMIN">Admin</option></select>
+        <button type="button" onclick="logIn()">Log in</button>
+        <div id="loginResult"></div>
+    </div>
+    <script type="text/javascript">
+        function post(method, data, done) {
+            var x = new XMLHttpRequest();
+            x.open("POST", "index.aspx/" + method);
+            x.setRequestHeader("Content-Type", "application/json; charset=utf-8");
+            x.onload = function () { done(JSON.parse(x.responseText).d); };
+            x.send(JSON.stringify(data));
+        }
+        function logIn() {
+            post("UserLogIn", { UserName: txtUserName.value, Password: txtPassword.value, UserType: ddlUserType.value }, function (r) {
+                if (r == "USER") location.href = "User/dashboard.aspx";
+                else if (r == "ADMIN") location.href = "Admin/AdminHome.aspx";
+                else document.getElementById("loginResult").innerText = r;
+            });
+        }
+    </script>
+</body>
+</html>
