@@ -1,11 +1,16 @@
-#!/bin/sh
-# Serves site/ on http://127.0.0.1:8080/ through nginx and fastcgi-mono-server4; runs until stopped
-# (Ctrl-C or scripts/stop.sh). With -d it starts everything in the background and returns.
+#!/bin/bash
+# Starts MariaDB (fresh, loaded from db/), the SQL Server stand-in on 127.0.0.1:1433 and the site on
+# http://127.0.0.1:8080/ (nginx and fastcgi-mono-server4); runs until stopped (Ctrl-C or
+# scripts/stop.sh). With -d it starts everything in the background and returns.
 set -e
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 RUN="$ROOT/run"
 mkdir -p "$RUN/nginx-temp" "$RUN/logs"
 "$ROOT/scripts/stop.sh" >/dev/null 2>&1 || true
+"$ROOT/scripts/db.sh"
+dotnet "$ROOT/stubs/SqlServer/bin/SqlServerStub.dll" --mariadb-socket "$RUN/mysql.sock" >"$RUN/logs/sqlserver.log" 2>&1 &
+echo $! > "$RUN/sqlserver.pid"
+for i in $(seq 1 50); do (echo > /dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done
 sed "s|@RUN@|$RUN|g; s|@SITE@|$ROOT/site|g" "$ROOT/scripts/nginx.conf" > "$RUN/nginx.conf"
 export MONO_IOMAP=all
 fastcgi-mono-server4 --applications=/:"$ROOT/site" --socket=tcp:127.0.0.1:9000 \

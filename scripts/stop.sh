@@ -1,8 +1,13 @@
-#!/bin/sh
-# Stops what start.sh started.
+#!/bin/bash
+# Stops what start.sh started (site, SQL Server stand-in, MariaDB).
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 RUN="$ROOT/run"
 [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null
 [ -f "$RUN/fastcgi.pid" ] && kill "$(cat "$RUN/fastcgi.pid")" 2>/dev/null
-rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid"
+[ -f "$RUN/sqlserver.pid" ] && kill "$(cat "$RUN/sqlserver.pid")" 2>/dev/null
+if [ -f "$RUN/mariadb.pid" ]; then
+  pid="$(cat "$RUN/mariadb.pid")"; kill "$pid" 2>/dev/null
+  for i in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
+fi
+rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid" "$RUN/sqlserver.pid"
 exit 0

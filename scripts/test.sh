@@ -1,4 +1,4 @@
-#!/bin/sh
+#!/bin/bash
 # Builds the site, starts it, runs the tests against it, and stops it.
 set -e
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"

@@ -16,7 +16,6 @@
         <h2>Log in</h2>
         <input id="txtUserName" type="text" placeholder="E-mail" />
         <input id="txtPassword" type="password" placeholder="Password" />
-        <select id="ddlUserType"><option value="CUSTOMER">Customer</option><option value="ADMIN">Admin</option></select>
         <button type="button" onclick="logIn()">Log in</button>
         <div id="loginResult"></div>
     </div>
@@ -29,7 +28,7 @@
             x.send(JSON.stringify(data));
         }
         function logIn() {
-            post("UserLogIn", { UserName: txtUserName.value, Password: txtPassword.value, UserType: ddlUserType.value }, function (r) {
+            post("UserLogIn", { UserName: txtUserName.value, Password: txtPassword.value, UserType: "USER" }, function (r) {
                 if (r == "USER") location.href = "User/dashboard.aspx";
                 else if (r == "ADMIN") location.href = "Admin/AdminHome.aspx";
                 else document.getElementById("loginResult").innerText = r;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -25,6 +27,24 @@ public class Site
             try { return await Http.GetAsync(path); }
             catch (HttpRequestException) when (i < 30) { await Task.Delay(1000); }
         }
+    }
+
+    /// <summary>Logs in through the home page's UserLogIn page method and returns its answer.</summary>
+    public async Task<string> LogIn(string email, string password = "secret")
+    {
+        string answer = await PageMethod("index.aspx/UserLogIn",
+            "{\"UserName\":\"" + email + "\",\"Password\":\"" + password + "\",\"UserType\":\"USER\"}");
+        return System.Text.Json.JsonDocument.Parse(answer).RootElement.GetProperty("d").GetString();
+    }
+
+    /// <summary>Posts a page back as a click on the control whose id ends in <paramref name="control"/>.</summary>
+    public async Task<HttpResponseMessage> PostBack(string path, string html, string control)
+    {
+        string target = Regex.Match(html, "([A-Za-z0-9_$]*" + control + ")&#39;").Groups[1].Value;
+        var form = new Dictionary<string, string> { ["__EVENTTARGET"] = target, ["__EVENTARGUMENT"] = "" };
+        foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            if (m.Groups[1].Value != "__EVENTTARGET" && m.Groups[1].Value != "__EVENTARGUMENT") form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+        return await Http.PostAsync(path, new FormUrlEncodedContent(form));
     }
 
     /// <summary>Posts JSON to a page method (as the pages' scripts do) and returns the raw answer.</summary>

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using MainWebsite;
 using MainWebsite.WebLib;
 using MainWebsite.DataClass;
-using DataBaseAccess;
 
 public partial class Admin_AdminHome : System.Web.UI.Page
 {

@@ -302,9 +302,10 @@ namespace MainWebsite.Entity
                 fssdb.AddCmdParameter("@USER_ID", DType.Int64, this.USER_ID, ParaDirection.In, false);
                 fssdb.AddCmdParameter("@TRANS_TYPE", DType.Int, TransType, ParaDirection.In, false);
                 fssdb.AddCmdParameter("@IDENTITY", DType.Int, 1, ParaDirection.Out, true);
-                if (fssdb.ExecuteCommandReturn("@IDENTITY").ToString() != "0")
+                object identity = fssdb.ExecuteCommandReturn("@IDENTITY");
+                if (identity.ToString() != "0")
                 {
-                    num = Convert.ToInt64(fssdb.ExecuteCommandReturn("@IDENTITY"));
+                    num = Convert.ToInt64(identity);
                 }
                 return num;
             }

@@ -1,0 +1,205 @@
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace SqlServerStub;
+
+record ProcParam(string Name, bool IsOut);
+
+// Rewrites the T-SQL forms the site sends that MariaDB (sql_mode=MSSQL) lacks. String literals are masked
+// first (as \uE000n\uE001), so no pass ever looks inside one; comments are dropped. Anything else is left alone.
+static class SqlRewriter
+{
+    const RegexOptions I = RegexOptions.IgnoreCase | RegexOptions.CultureInvariant;
+    const string Lit = "\uE000\\d+\uE001";
+    const string Parens = @"\((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!))\)";
+    const string Ident = @"(?:\[[^\]]*\]|[@\w.])+";
+    const string Case = @"\bCASE\b(?>(?:(?!\b(?:CASE|END)\b)[\s\S])+|\bCASE\b(?<c>)|\bEND\b(?<-c>))*(?(c)(?!))\bEND\b";
+    const string Operand = $@"(?:{Lit}|{Case}|(?>{Ident})(?:\s*{Parens})?|{Parens})";
+    const string ProcName = @"(?:\[[^\]]+\]|[A-Za-z_]\w*)(?:\.(?:\[[^\]]+\]|[A-Za-z_]\w*))?";
+
+    // A string literal, or a call that yields a string (so CONVERT(VARCHAR, d, 105) + SUBSTRING(...) concatenates too).
+    static readonly Regex StringOperand = new($@"^(?:{Lit}|(?:DATE_FORMAT|CONCAT|LEFT|RIGHT|SUBSTRING|LTRIM|RTRIM|UPPER|LOWER|REPLACE)\s*\(.*|CAST\(.*\bAS CHAR\))$", I | RegexOptions.Singleline);
+    static readonly Regex ConcatRx = new($@"(?<op>{Operand})(?:\s*\+\s*(?<op>{Operand}))+", I);
+    static readonly Regex TopRx = new(@"\bSELECT(?<d>\s+DISTINCT)?\s+TOP\s*(?:\(\s*(?<n>[^()]+?)\s*\)|(?<n>\d+\b|@\w+\b))", I);
+    static readonly Regex ExecRx = new($@"(?<=^|;)(?<ws>\s*)EXEC(?:UTE)?\s+(?<name>{ProcName})(?<args>[^;]*)", I);
+    static readonly Regex BareRx = new($@"^\s*(?<name>{ProcName})(?<args>(?:\s+(?:\uE000|[-+\d@(]|NULL\b)[^;]*)?)\s*;?\s*$", I);
+    static readonly HashSet<string> Keywords = new(StringComparer.OrdinalIgnoreCase)
+    {
+        "SELECT", "INSERT", "UPDATE", "DELETE", "SET", "DECLARE", "PRINT", "RETURN", "USE", "WITH", "CALL", "BEGIN", "COMMIT",
+        "ROLLBACK", "IF", "WHILE", "TRUNCATE", "DROP", "CREATE", "ALTER", "SHOW", "DESCRIBE", "DESC", "EXPLAIN", "START", "DO", "REPLACE",
+    };
+
+    static readonly Dictionary<int, string> DateStyles = new()
+    {
+        [101] = "%m/%d/%Y", [103] = "%d/%m/%Y", [105] = "%d-%m-%Y", [106] = "%d %b %Y", [108] = "%H:%i:%s", [110] = "%m-%d-%Y",
+        [111] = "%Y/%m/%d", [112] = "%Y%m%d", [120] = "%Y-%m-%d %H:%i:%s", [121] = "%Y-%m-%d %H:%i:%s.%f",
+    };
+
+    public static string Rewrite(string sql, Func<string, IReadOnlyList<ProcParam>> procs)
+    {
+        var lits = new List<string>();
+        string s = Mask(sql, lits);
+        s = Regex.Replace(s, @"\bSET\s+NOCOUNT\s+(ON|OFF)\b\s*;?", "", I);
+        s = Regex.Replace(s, @"(\bWITH\s*)?\(\s*NOLOCK\s*\)", "", I);
+        s = Regex.Replace(s, @"\.\s*(\[dbo\]|\bdbo\b)?\s*\.", ".", I);                 // db.dbo.obj, db..obj -> db.obj
+        s = Regex.Replace(s, @"(?<![\w\].])(\[dbo\]|\bdbo\b)\s*\.\s*", "", I);         // dbo.obj -> obj
+        s = Regex.Replace(s, @"\bSCOPE_IDENTITY\s*\(\s*\)|@@IDENTITY\b", "LAST_INSERT_ID()", I);
+        s = Regex.Replace(s, @"\bGETDATE\s*\(\s*\)", "NOW()", I);
+        s = Regex.Replace(s, @"\bISNULL\s*\(", "IFNULL(", I);
+        s = Regex.Replace(s, @"\bLEN\s*\(", "CHAR_LENGTH(", I);
+        s = ReplaceCalls(s, "CONVERT", a => Convert(a, lits));
+        s = Concat(s);
+        s = Top(s);
+        s = ExecRx.Replace(s, m => m.Groups["ws"].Value + Call(m.Groups["name"].Value, m.Groups["args"].Value, procs(m.Groups["name"].Value)));
+        var bare = BareRx.Match(s);
+        if (bare.Success && !Keywords.Contains(bare.Groups["name"].Value) && procs(bare.Groups["name"].Value) is { } decl)
+            s = Call(bare.Groups["name"].Value, bare.Groups["args"].Value, decl);
+        return Regex.Replace(s, "\uE000(\\d+)\uE001", m => "'" + lits[int.Parse(m.Groups[1].Value)].Replace("\\", "\\\\") + "'");
+    }
+
+    // Masks string literals (T-SQL has no backslash escapes: they are doubled on unmasking) and drops comments.
+    static string Mask(string sql, List<string> lits)
+    {
+        var sb = new StringBuilder();
+        for (int i = 0, n = sql.Length; i < n;)
+        {
+            char c = sql[i], next = i + 1 < n ? sql[i + 1] : '\0';
+            if (c == '\'' || (c is 'N' or 'n' && next == '\'' && (i == 0 || !char.IsLetterOrDigit(sql[i - 1]) && sql[i - 1] != '_')))
+            {
+                int start = c == '\'' ? i : i + 1, j = start + 1;
+                for (; j < n; j++)
+                {
+                    if (sql[j] != '\'') continue;
+                    if (j + 1 < n && sql[j + 1] == '\'') { j++; continue; }
+                    break;
+                }
+                lits.Add(sql.Substring(start + 1, Math.Min(j, n) - start - 1));
+                sb.Append('\uE000').Append(lits.Count - 1).Append('\uE001');
+                i = j + 1;
+            }
+            else if (c == '-' && next == '-' || c == '/' && next == '*')
+            {
+                int j = c == '-' ? sql.IndexOf('\n', i) : sql.IndexOf("*/", i + 2, StringComparison.Ordinal);
+                i = j < 0 ? n : c == '-' ? j : j + 2;
+                sb.Append(' ');
+            }
+            else if (c is '[' or '"')
+            {
+                int j = sql.IndexOf(c == '[' ? ']' : '"', i + 1);
+                j = j < 0 ? n : j + 1;
+                sb.Append(sql, i, j - i);
+                i = j;
+            }
+            else { sb.Append(c); i++; }
+        }
+        return sb.ToString();
+    }
+
+    static string AddLit(List<string> lits, string text) { lits.Add(text); return $"\uE000{lits.Count - 1}\uE001"; }
+
+    // Replaces each call name(args...) by f(args), innermost/last first; f returns null to leave a call unchanged.
+    static string ReplaceCalls(string s, string name, Func<List<string>, string> f)
+    {
+        foreach (Match m in Regex.Matches(s, $@"\b{name}\s*\(", I).Reverse())
+        {
+            int close = Close(s, m.Index + m.Length - 1);
+            if (close < 0) continue;
+            var rep = f(SplitArgs(s[(m.Index + m.Length)..close]));
+            if (rep != null) s = s[..m.Index] + rep + s[(close + 1)..];
+        }
+        return s;
+    }
+
+    static int Close(string s, int open)
+    {
+        for (int i = open, depth = 0; i < s.Length; i++)
+            if (s[i] == '(') depth++;
+            else if (s[i] == ')' && --depth == 0) return i;
+        return -1;
+    }
+
+    static List<string> SplitArgs(string s)
+    {
+        var args = new List<string>();
+        if (s.Trim().Length == 0) return args;
+        int depth = 0, start = 0;
+        for (int i = 0; i < s.Length; i++)
+            if (s[i] == '(') depth++;
+            else if (s[i] == ')') depth--;
+            else if (s[i] == ',' && depth == 0) { args.Add(s[start..i].Trim()); start = i + 1; }
+        args.Add(s[start..].Trim());
+        return args;
+    }
+
+    // CONVERT(type, expr[, style]) -> CAST / DATE_FORMAT / STR_TO_DATE. A first argument that is no T-SQL type
+    // (MariaDB's own CONVERT(expr, type)) is left alone.
+    static string Convert(List<string> a, List<string> lits)
+    {
+        if (a.Count < 2) return null;
+        var tm = Regex.Match(a[0], @"^\[?(?<t>[A-Za-z]+)\]?\s*(?:\(\s*(?<len>[^)]*?)\s*\))?$");
+        if (!tm.Success) return null;
+        string t = tm.Groups["t"].Value.ToLowerInvariant(), len = tm.Groups["len"].Value, x = a[1];
+        int style = a.Count > 2 && int.TryParse(a[2], out var st) ? st : -1;
+        string fmt = DateStyles.GetValueOrDefault(style);
+        switch (t)
+        {
+            case "varchar" or "nvarchar" or "char" or "nchar" or "text" or "ntext":
+                string str = fmt == null ? $"CAST({x} AS CHAR)" : $"DATE_FORMAT({x}, {AddLit(lits, fmt)})";
+                int n = int.TryParse(len, out var l) ? l : style == 121 ? 23 : 0; // style 121 has milliseconds, %f gives microseconds
+                return n > 0 ? $"LEFT({str}, {n})" : str;
+            case "datetime" or "smalldatetime" or "datetime2" or "date":
+                string target = t == "date" ? "DATE" : "DATETIME";
+                return fmt == null || style is 120 or 121 ? $"CAST({x} AS {target})" : $"CAST(STR_TO_DATE({x}, {AddLit(lits, fmt)}) AS {target})";
+            case "time": return $"CAST({x} AS TIME)";
+            case "int" or "bigint" or "smallint" or "tinyint": return $"CAST({x} AS SIGNED)";
+            case "bit": return $"CAST({x} AS UNSIGNED)";
+            case "decimal" or "numeric": return $"CAST({x} AS DECIMAL({(len == "" ? "18,0" : len)}))";
+            case "money" or "smallmoney": return $"CAST({x} AS DECIMAL(19,4))";
+            case "float" or "real": return $"CAST({x} AS DOUBLE)";
+            case "uniqueidentifier": return $"CAST({x} AS CHAR(36))";
+            default: return null;
+        }
+    }
+
+    // a + 'b' + c -> CONCAT(a, 'b', c) when any operand of the + chain is a string literal (or string function).
+    static string Concat(string s) => ConcatRx.Replace(s, m =>
+    {
+        var ops = m.Groups["op"].Captures.Select(c => c.Value).ToList();
+        var inner = ops.Select(Concat).ToList();
+        if (ops.Any(StringOperand.IsMatch)) return $"CONCAT({string.Join(", ", inner)})";
+        return inner.SequenceEqual(ops) ? m.Value : string.Join(" + ", inner);
+    });
+
+    // SELECT [DISTINCT] TOP n ... -> SELECT [DISTINCT] ... LIMIT n, at the end of that SELECT (its closing parenthesis, ';' or the end).
+    static string Top(string s)
+    {
+        for (Match m; (m = TopRx.Match(s)).Success;)
+        {
+            int end = m.Index + m.Length, depth = 0;
+            for (; end < s.Length; end++)
+                if (s[end] == '(') depth++;
+                else if (s[end] == ')' && depth-- == 0 || s[end] == ';' && depth == 0) break;
+            string body = s[(m.Index + m.Length)..end], trimmed = body.TrimEnd();
+            s = s[..m.Index] + "SELECT" + m.Groups["d"].Value + " " + trimmed.TrimStart() + " LIMIT " + m.Groups["n"].Value + body[trimmed.Length..] + s[end..];
+        }
+        return s;
+    }
+
+    // EXEC proc args / bare proc args -> CALL proc(...) in the declared parameter order (positional or @name = value).
+    static string Call(string name, string args, IReadOnlyList<ProcParam> decl)
+    {
+        var positional = new List<string>();
+        var named = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        foreach (var a0 in SplitArgs(args))
+        {
+            var a = Regex.Replace(a0, @"\s+OUT(PUT)?$", "", I);
+            a = Regex.IsMatch(a, @"^DEFAULT$", I) ? "NULL" : a;
+            var m = Regex.Match(a, @"^@(\w+)\s*=\s*(.+)$", RegexOptions.Singleline);
+            if (m.Success) named[m.Groups[1].Value] = m.Groups[2].Value; else positional.Add(a);
+        }
+        var list = decl == null
+            ? positional.Concat(named.Values)
+            : decl.Select((d, i) => i < positional.Count ? positional[i] : named.GetValueOrDefault(d.Name.TrimStart('@'), "NULL"));
+        return $"CALL {name}({string.Join(", ", list)})";
+    }
+}
