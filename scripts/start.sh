@@ -16,6 +16,7 @@ export MONO_IOMAP=all
 fastcgi-mono-server4 --applications=/:"$ROOT/site" --socket=tcp:127.0.0.1:9000 \
   >"$RUN/logs/fastcgi.log" 2>&1 &
 echo $! > "$RUN/fastcgi.pid"
+for i in $(seq 1 100); do (echo > /dev/tcp/127.0.0.1/9000) 2>/dev/null && break; sleep 0.2; done
 /usr/sbin/nginx -c "$RUN/nginx.conf" -p "$RUN"
 echo "site: http://127.0.0.1:8080/index.aspx"
 if [ "$1" != "-d" ]; then
