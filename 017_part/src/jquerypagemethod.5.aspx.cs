@@ -17,10 +17,6 @@ using System.Data.SqlClient;
 using System.Web.Services;
 using System.Linq;
 using System.Web.Script.Services;
-using Mandrill.Model;
-using iTextSharp.text;
-using iTextSharp.text.pdf;
-using iTextSharp.text.xml;
 using System.Net.Mime;
 using Newtonsoft.Json.Linq;
 using Image = System.Drawing.Image;
@@ -30,9 +26,7 @@ using System.Web.Security;
 using System.Web.Http;
 using System.Net.Http;
 using System.Drawing.Drawing2D;
-using Org.BouncyCastle.Asn1;
 using System.Web.UI.WebControls.Expressions;
-using Amazon.SecurityToken.Model;
 using System.Drawing;
 
 

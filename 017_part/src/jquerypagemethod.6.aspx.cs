@@ -1,10 +1,6 @@
-using HiQPdf;
 using MainWebsite;
-using MainWebsite.BaseReport;
-using MainWebsite.CRM;
 using MainWebsite.DataClass;
 using MainWebsite.Entity;
-using MainWebsite.ManageUser;
 using MainWebsite.Page_Class;
 using MainWebsite.WebLib;
 using System;
@@ -20,7 +16,6 @@ using System.Web.Script.Serialization;
 using System.Web.Script.Services;
 using System.Web.Services;
 using System.Configuration;
-using MainWebsite.ManageUser;
 using System.Text;
 
 /// <summary>

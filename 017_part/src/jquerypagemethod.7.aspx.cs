@@ -16,7 +16,6 @@ using System.Web.Services;
 using MainWebsite.Entity;
 using System.IO.Compression;
 using System.Web.Script.Services;
-using AWSUtility;
 
 public partial class jquerypagemethod : System.Web.UI.Page
 {

@@ -113,7 +113,7 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
         return str;
     }
 
-    public static string GetJSONString(DataTable Dt, DataTable ColumnCaption)
+    public static string GetJSONString(DataTable Dt, DataTable ColumnCaption = null)
     {
         string[] array = new string[Dt.Columns.Count];
         string text = string.Empty;

@@ -14,7 +14,7 @@ public class DEMAND
     {
         Insert = 0,
         Update = 1,
-        Delete = 2
+        Delete = 2, Add = 0, Modify = 1
     }
 
     /// <summary>
