@@ -91,7 +91,7 @@ public partial class User_MyStonesInShow : System.Web.UI.Page
 
                 string pStockId = objShareStock.ExportWebStock(ref ASP.global_asax.iData, 10586,
                 "", "FULL", Convert.ToString(dt.Rows[0]["QUERY"]), "", 1, 0.00M, 0, 0, 0, 0, 1, 0, 0, 0,
-                "", "", strEmailId, "RALLEREX JEWELLERY & DIAMONDS : " + ShowName.ToUpper() + " STOCK", "My selected stones list in " + ShowName.ToUpper() + " Show");
+                strEmailId, "RALLEREX JEWELLERY & DIAMONDS : " + ShowName.ToUpper() + " STOCK", "My selected stones list in " + ShowName.ToUpper() + " Show");
 
                 return pStockId;
             }

@@ -15,7 +15,6 @@ using System.Net.Mail;
 using MainWebsite.DataClass;
 using MainWebsite;
 using MainWebsite.WebLib;
-using MainWebsite.Models;
 using System.Data.OleDb;
 
 public partial class User_PendingBillReport : System.Web.UI.Page

@@ -101,9 +101,9 @@ public partial class searchcriteria : System.Web.UI.Page, System.Web.SessionStat
 
             sql1.Prepare("SP_LOGIN_USER", CType.SP);
 
-            sql1.AddCmdParameter("@EMAIL_ID", DType.VC, sql1.ValidString(UserName), ParaDirection.Input, FillDefaultValue: false);
-            sql1.AddCmdParameter("@PASSWORD", DType.VC, sql1.ValidString(Password), ParaDirection.Input, FillDefaultValue: false);
-            sql1.AddCmdParameter("@USER_TYPE", DType.VC, sql1.ValidString(UserType), ParaDirection.Input, FillDefaultValue: false);
+            sql1.AddCmdParameter("@EMAIL_ID", DType.VC, sql1.ValidString(UserName), ParaDirection.Input, isNull: false);
+            sql1.AddCmdParameter("@PASSWORD", DType.VC, sql1.ValidString(Password), ParaDirection.Input, isNull: false);
+            sql1.AddCmdParameter("@USER_TYPE", DType.VC, sql1.ValidString(UserType), ParaDirection.Input, isNull: false);
 
             DataSet ds1 = new DataSet();
 

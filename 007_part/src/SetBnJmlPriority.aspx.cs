@@ -12,7 +12,6 @@ using System.Globalization;
 using MainWebsite.DataClass;
 using MainWebsite;
 using MainWebsite.WebLib;
-using MainWebsite.Models;
 
 public partial class User_SetBnJmlPriority : System.Web.UI.Page
 {

@@ -11,7 +11,6 @@ using System.Net.Mail;
 using MainWebsite.DataClass;
 using MainWebsite;
 using MainWebsite.WebLib;
-using MainWebsite.Models;
 using System.Security.Cryptography;
 
 public partial class User_SpecialQuoteList : System.Web.UI.Page

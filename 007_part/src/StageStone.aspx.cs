@@ -12,7 +12,6 @@ using System.Net.Mail;
 using MainWebsite.DataClass;
 using MainWebsite;
 using MainWebsite.WebLib;
-using MainWebsite.Models;
  
 public partial class User_StageStone : System.Web.UI.Page
 {
