@@ -29,7 +29,7 @@ public partial class Admin_ShowMaster : System.Web.UI.Page
             int startindex = Convert.ToInt32(HttpContext.Current.Request.Params["iDisplayStart"]) + 1;
             int length = Convert.ToInt32(HttpContext.Current.Request.Params["iDisplayLength"]);
             
-            DataSet dsTemp =  DataClass.DataQuery.Get_Show_Master_List(startindex, length);
+            DataSet dsTemp =  MainWebsite.DataClass.DataQuery.Get_Show_Master_List(startindex, length);
              
             DataTable dt = dsTemp.Tables[0];
             int Totalyy = Convert.ToInt32( dsTemp.Tables[1].Rows[0][0]);

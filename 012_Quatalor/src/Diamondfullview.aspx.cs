@@ -57,7 +57,7 @@ public partial class Diamondfullview : System.Web.UI.Page, System.Web.SessionSta
                 // This runs before the log entry is built, so a failure while loading the stone or
                 // checking storage means the view is not logged.
                 myFunction();
-                Entity.UserLogInfo objLogInfo = new Entity.UserLogInfo();
+                MainWebsite.Entity.UserLogInfo objLogInfo = new MainWebsite.Entity.UserLogInfo();
                 // When the session has no USER_ID, the view is logged against user 15 instead of
                 // being skipped.
                 objLogInfo.USER_ID = ((System.Web.HttpContext.Current.Session["USER_ID"] == null) ? 15 : Convert.ToInt64(System.Web.HttpContext.Current.Session["USER_ID"]));

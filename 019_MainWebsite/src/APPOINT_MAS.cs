@@ -18,7 +18,7 @@ public class APPOINT_MAS
         /// <summary>
         /// Used with AdminSubmit, which sends only the approval fields and the record number.
         /// </summary>
-        AdminUpdate = 3
+        AdminUpdate = 3, INSERT = Insert, UPDATE = Update, DELETE = Delete
     }
 
     /// <summary>

@@ -1,0 +1,4 @@
+public partial class ThankYou
+{
+    protected global::System.Web.UI.WebControls.Label lblMsg;
+}
