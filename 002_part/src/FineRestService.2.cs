@@ -529,7 +529,7 @@ public partial class FineRestService : IFineRestService
                             for (int i = 0; i < dtAllowBID.Rows.Count; i++)
                             {
                                 _packetNos += _packetNos == "" ? "''" + dtAllowBID.Rows[i]["PACKET_NO"].ToString() + "''" : ",''" + dtAllowBID.Rows[i]["PACKET_NO"].ToString() + "''";
-                                BID_MAS objProp = objProp_Bid.Find(a => a.PACKET_NO == Convert.ToDecimal(dtAllowBID.Rows[i]["PACKET_NO"]));
+                                BID_MAS objProp = objProp_Bid.Find(a => Convert.ToDecimal(a.PACKET_NO) == Convert.ToDecimal(dtAllowBID.Rows[i]["PACKET_NO"]));
                                 DateTime now = Convert.ToDateTime(dtAllowBID.Rows[i]["BID_DATE"]); string newdate = now.ToString("dd/MM/yyyy hh:mm tt"); DateTime now1 = Convert.ToDateTime(dtAllowBID.Rows[i]["BID_END_TIME"]); string newdate1 = now1.ToString("dd/MM/yyyy hh:mm tt");
                                 HtmlString.Append("<tr>");
                                 HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.PACKET_NO + "</td>");

@@ -1,6 +1,5 @@
 using MainWebsite;
 using MainWebsite.DataClass;
-using MainWebsite.API_Class;
 using MainWebsite.CloudService;
 using MainWebsite.Page_Class;
 using System;

@@ -21,6 +21,7 @@ using System.Web.Hosting;
 using MainWebsite.DataClass;
 using MainWebsite.WebLib;
 using MainWebsite.Page_Class;
+using UserData = MainWebsite.UserData;
 
 public partial class FineRestService : IFineRestService
 {

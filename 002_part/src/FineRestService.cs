@@ -21,6 +21,7 @@ using System.Reflection;
 using System.ServiceModel;
 using MainWebsite.CloudService;
 using MainWebsite.DataClass;
+using UserData = MainWebsite.UserData;
 
 public partial class FineRestService : IFineRestService
 {
@@ -822,10 +823,5 @@ public partial class FineRestService : IFineRestService
     {
         long number;
         return long.TryParse(value, out number);
-    }
-
-    private static string EscapeSqlText(string value)
-    {
-        return value == null ? "" : value.Replace("'", "''");
     }
 }

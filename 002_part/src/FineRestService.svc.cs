@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using MainWebsite.Page_Class;
-using MainWebsite.Chat;
 using MainWebsite;
 using System.ServiceModel.Activation;
 using MainWebsite.WebLib;
