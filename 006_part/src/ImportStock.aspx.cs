@@ -10,20 +10,15 @@ using System.Data.OleDb;
 using System.Web.Profile;
 using System.Data.SqlClient;
 using System.Configuration;
-using iTextSharp.text.pdf;
-using iTextSharp.text;
 using System.IO;
 using System.Web.Services;
-using FLEX.Data.Access;
-using FLEX.Di.Data.Logic;
-using FLEX.Data.Core;
 using Newtonsoft.Json;
 using System.Web.Script.Services;
 using MainWebsite;
 using MainWebsite.WebLib;
+using WebLib = MainWebsite.WebLib;
 using MainWebsite.DataClass;
 using System.Text;
-using ClosedXML.Excel;
 
 public partial class Admin_ImportStock : System.Web.UI.Page
 {

@@ -10,7 +10,6 @@ using System.Data;
 using System.Text.RegularExpressions;
 using MainWebsite;
 using MainWebsite.DataClass;
-using MainWebsite.DAC;
 using MainWebsite.Page_Class;
 using System.IO;
 using System.Web.Services;
@@ -58,7 +57,7 @@ public partial class User_ShowStoneReport : System.Web.UI.Page
             string ShowType = Convert.ToString(context.Request.Params["ShowType"]);
             string Criteria = Convert.ToString(context.Request.Params["Criteria"]);
 
-            DataSet ds = DataQuery.GetShowStoneList(ShowName: ShowType, ReportType: Criteria, StartRowIndex: iDisplayStart, MaxRow: iDisplayLength);
+            DataSet ds = DataQuery.GetShowStoneList(ShowType, Criteria, iDisplayStart, iDisplayLength);
 
             int Tcount = Convert.ToInt32(ds.Tables[1].Rows[0]["TOTAL_RECORD"]);
             string TotalNetValue = Convert.ToString(ds.Tables[1].Rows[0]["TOTAL_NET_VALUE"]);
@@ -256,7 +255,7 @@ public partial class User_ShowStoneReport : System.Web.UI.Page
             string ShowType = Convert.ToString(context.Request.Params["ShowType"]);
             string Criteria = Convert.ToString(context.Request.Params["Criteria"]);
 
-            DataSet ds = DataQuery.GetBasketShowStoneList(StartRowIndex: iDisplayStart, MaxRow: iDisplayLength, ShowName: ShowType);
+            DataSet ds = DataQuery.GetBasketShowStoneList(iDisplayStart, iDisplayLength, ShowType);
 
             int Tcount = Convert.ToInt32(ds.Tables[0].Rows.Count);
             var columnHeaders = Convert.ToString(ds.Tables[1].Rows[0][0]);

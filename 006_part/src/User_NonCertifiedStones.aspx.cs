@@ -7,12 +7,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using MainWebsite;
 using MainWebsite.DataClass;
-using MainWebsite.DataModel;
-using MainWebsite.ProfileManager;
-using MainWebsite.Util;
 
 using System.Net.Mail;
-using LogActivityRepository = MainWebsite.DataClass.LogActivityRepository;
 
 public partial class User_NonCertifiedStones : System.Web.UI.Page
 {

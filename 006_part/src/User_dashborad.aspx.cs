@@ -7,8 +7,6 @@ using System.Data.SqlClient;
 using System.Data.OleDb;
 using MainWebsite;
 using MainWebsite.DataClass;
-using MainWebsite.ProfileManager;
-using MainWebsite.DataModel;
 using System.Security.Cryptography;
 using System.Net.Mail;
 
