@@ -1,5 +1,6 @@
 #!/bin/bash
-# Starts MariaDB (fresh, loaded from db/), the SQL Server stand-in on 127.0.0.1:1433 and the site on
+# Starts MariaDB (fresh, loaded from db/), the SQL Server stand-in on 127.0.0.1:1433, the SMTP stand-in on
+# 127.0.0.1:2525 (mail in run/mail), the S3 stand-in on 127.0.0.1:4569 (data in run/s3) and the site on
 # http://127.0.0.1:8080/ (nginx and fastcgi-mono-server4); runs until stopped (Ctrl-C or
 # scripts/stop.sh). With -d it starts everything in the background and returns.
 set -e
@@ -11,6 +12,17 @@ mkdir -p "$RUN/nginx-temp" "$RUN/logs"
 dotnet "$ROOT/stubs/SqlServer/bin/SqlServerStub.dll" --mariadb-socket "$RUN/mysql.sock" >"$RUN/logs/sqlserver.log" 2>&1 &
 echo $! > "$RUN/sqlserver.pid"
 for i in $(seq 1 50); do (echo > /dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done
+node "$ROOT/stubs/smtp/server.js" >"$RUN/logs/smtp.log" 2>&1 &
+echo $! > "$RUN/smtp.pid"
+node "$ROOT/stubs/s3/server.js" >"$RUN/logs/s3.log" 2>&1 &
+echo $! > "$RUN/s3.pid"
+for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}"; do
+  for i in $(seq 1 50); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.2; done
+done
+# Mono's SmtpClient checks the certificate of STARTTLS (EnableSsl) and the site sets no
+# ServerCertificateValidationCallback: the SMTP stand-in's self-signed one (made in run/smtp/ at its
+# first start) goes into Mono's trust store of this user, once.
+[ -f "$RUN/smtp/cert.pem" ] && cert-sync --quiet --user "$RUN/smtp/cert.pem" >/dev/null 2>&1 || true
 sed "s|@RUN@|$RUN|g; s|@SITE@|$ROOT/site|g" "$ROOT/scripts/nginx.conf" > "$RUN/nginx.conf"
 export MONO_IOMAP=all
 fastcgi-mono-server4 --applications=/:"$ROOT/site" --socket=tcp:127.0.0.1:9000 \
