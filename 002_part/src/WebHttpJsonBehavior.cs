@@ -1,0 +1,96 @@
+using System;
+using System.Net;
+using System.Runtime.Serialization.Json;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Configuration;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
+using System.ServiceModel.Web;
+
+// The services' endpoint behavior (Web.config <webHttpJson/>): <webHttp/> as on .NET, for what Mono's lacks.
+// Mono reads one parameter of a wrapped JSON request (this reads each by name), fails writing the empty answer
+// of a void operation (this sends none), and turns an operation's exception into a fault whose writing ends
+// the host process (this answers 500 and logs it).
+public class WebHttpJsonBehavior : WebHttpBehavior, IOperationBehavior
+{
+    protected override IDispatchMessageFormatter GetRequestDispatchFormatter(OperationDescription od, ServiceEndpoint ep)
+    {
+        return new Formatter { Od = od };
+    }
+
+    protected override IDispatchMessageFormatter GetReplyDispatchFormatter(OperationDescription od, ServiceEndpoint ep)
+    {
+        return new Formatter { Od = od, Reply = base.GetReplyDispatchFormatter(od, ep) };
+    }
+
+    public override void AddBindingParameters(ServiceEndpoint ep, BindingParameterCollection bp)
+    {
+        foreach (var od in ep.Contract.Operations) if (!od.Behaviors.Contains(GetType())) od.Behaviors.Add(this);
+    }
+
+    void IOperationBehavior.ApplyDispatchBehavior(OperationDescription od, DispatchOperation op) { op.Invoker = new Invoker { Inner = op.Invoker }; }
+    void IOperationBehavior.AddBindingParameters(OperationDescription od, BindingParameterCollection bp) { }
+    void IOperationBehavior.ApplyClientBehavior(OperationDescription od, ClientOperation op) { }
+    void IOperationBehavior.Validate(OperationDescription od) { }
+
+    class Formatter : IDispatchMessageFormatter
+    {
+        public OperationDescription Od;
+        public IDispatchMessageFormatter Reply;
+
+        public void DeserializeRequest(Message message, object[] parameters)
+        {
+            OperationContext.Current.Extensions.Add(new WebOperationContext(OperationContext.Current));
+            if (message.IsEmpty) return;
+            var parts = Od.Messages[0].Body.Parts;
+            var r = message.GetReaderAtBodyContents();
+            r.ReadStartElement("root");
+            while (r.IsStartElement())
+            {
+                int i = parts.Count - 1;
+                while (i >= 0 && parts[i].Name != r.LocalName) i--;
+                if (i < 0) r.Skip();
+                else parameters[i] = new DataContractJsonSerializer(parts[i].Type, parts[i].Name).ReadObject(r, false);
+            }
+        }
+
+        public Message SerializeReply(MessageVersion version, object[] parameters, object result)
+        {
+            bool none = Od.SyncMethod.ReturnType == typeof(void);
+            var m = Reply.SerializeReply(version, parameters, result);
+            if (none) ((HttpResponseMessageProperty)m.Properties[HttpResponseMessageProperty.Name]).SuppressEntityBody = true;
+            return m;
+        }
+
+        public Message SerializeRequest(MessageVersion version, object[] parameters) { throw new NotSupportedException(); }
+    }
+
+    class Invoker : IOperationInvoker
+    {
+        public IOperationInvoker Inner;
+        public bool IsSynchronous { get { return true; } }
+        public object[] AllocateInputs() { return Inner.AllocateInputs(); }
+
+        public object Invoke(object instance, object[] inputs, out object[] outputs)
+        {
+            try { return Inner.Invoke(instance, inputs, out outputs); }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine(ex);
+                WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.InternalServerError;
+                outputs = new object[0];
+                return null;
+            }
+        }
+
+        public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state) { throw new NotSupportedException(); }
+        public object InvokeEnd(object instance, out object[] outputs, IAsyncResult result) { throw new NotSupportedException(); }
+    }
+}
+
+public class WebHttpJsonElement : BehaviorExtensionElement
+{
+    public override Type BehaviorType { get { return typeof(WebHttpJsonBehavior); } }
+    protected override object CreateBehavior() { return new WebHttpJsonBehavior(); }
+}
