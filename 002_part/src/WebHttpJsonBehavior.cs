@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Runtime.Serialization.Json;
 using System.ServiceModel;
@@ -7,13 +8,31 @@ using System.ServiceModel.Configuration;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Web;
+using System.Transactions;
 
 // The services' endpoint behavior (Web.config <webHttpJson/>): <webHttp/> as on .NET, for what Mono's lacks.
 // Mono reads one parameter of a wrapped JSON request (this reads each by name), fails writing the empty answer
 // of a void operation (this sends none), and turns an operation's exception into a fault whose writing ends
-// the host process (this answers 500 and logs it).
+// the host process (this answers 500 and logs it). Opening a service leaves a transaction of Mono's on the thread
+// that opened it, which the thread's later database connections would join: this drops it. Mono's host also dies when the site restarts (Web.config
+// changed) with a service open: CloseAll closes them first.
 public class WebHttpJsonBehavior : WebHttpBehavior, IOperationBehavior
 {
+    static readonly List<ServiceHostBase> Hosts = new List<ServiceHostBase>();
+
+    public override void ApplyDispatchBehavior(ServiceEndpoint ep, EndpointDispatcher ed)
+    {
+        base.ApplyDispatchBehavior(ep, ed);
+        lock (Hosts) Hosts.Add(ed.ChannelDispatcher.Host);
+        ed.ChannelDispatcher.Host.Opened += delegate { Transaction.Current = null; };
+    }
+
+    // Called by Application_End, before the site's domain unloads.
+    public static void CloseAll()
+    {
+        lock (Hosts) foreach (var host in Hosts) try { host.Close(TimeSpan.FromSeconds(10)); } catch { host.Abort(); }
+    }
+
     protected override IDispatchMessageFormatter GetRequestDispatchFormatter(OperationDescription od, ServiceEndpoint ep)
     {
         return new Formatter { Od = od };
@@ -29,7 +48,7 @@ public class WebHttpJsonBehavior : WebHttpBehavior, IOperationBehavior
         foreach (var od in ep.Contract.Operations) if (!od.Behaviors.Contains(GetType())) od.Behaviors.Add(this);
     }
 
-    void IOperationBehavior.ApplyDispatchBehavior(OperationDescription od, DispatchOperation op) { op.Invoker = new Invoker { Inner = op.Invoker }; }
+    void IOperationBehavior.ApplyDispatchBehavior(OperationDescription od, DispatchOperation op) { op.Invoker = new Invoker { Inner = op.Invoker, Type = od.SyncMethod.ReturnType }; }
     void IOperationBehavior.AddBindingParameters(OperationDescription od, BindingParameterCollection bp) { }
     void IOperationBehavior.ApplyClientBehavior(OperationDescription od, ClientOperation op) { }
     void IOperationBehavior.Validate(OperationDescription od) { }
@@ -69,6 +88,7 @@ public class WebHttpJsonBehavior : WebHttpBehavior, IOperationBehavior
     class Invoker : IOperationInvoker
     {
         public IOperationInvoker Inner;
+        public Type Type;
         public bool IsSynchronous { get { return true; } }
         public object[] AllocateInputs() { return Inner.AllocateInputs(); }
 
@@ -80,7 +100,7 @@ public class WebHttpJsonBehavior : WebHttpBehavior, IOperationBehavior
                 Console.Error.WriteLine(ex);
                 WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.InternalServerError;
                 outputs = new object[0];
-                return null;
+                return Type.IsValueType && Type != typeof(void) ? Activator.CreateInstance(Type) : null;
             }
         }
 

@@ -209,6 +209,7 @@ namespace ASP
         void Application_End(object sender, EventArgs e)
         {
             //  Code that runs on application shutdown
+            WebHttpJsonBehavior.CloseAll();
             Application.Lock();
             Application["NoOfVisitors"] = 0;
             Application.UnLock();

@@ -1,0 +1,61 @@
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json;
+using System.Threading.Tasks;
+using Xunit;
+
+// The mobile and partner REST services (J67-J78): JSON posted to /<Service>.svc/<Operation> as the apps do.
+public class ServicesTests
+{
+    static readonly Site Site = new Site();
+
+    static async Task<JsonElement> Call(string op, object body, string svc = "FineRestService")
+    {
+        for (int i = 0; ; i++)
+        {
+            try
+            {
+                var answer = await Site.Http.PostAsync(svc + ".svc/" + op, new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json"));
+                string text = await answer.Content.ReadAsStringAsync();
+                Assert.True(answer.IsSuccessStatusCode, op + ": " + (int)answer.StatusCode + " " + text);
+                return text == "" ? default : JsonDocument.Parse(text).RootElement.Clone();
+            }
+            catch (HttpRequestException) when (i < 30) { await Task.Delay(1000); }
+        }
+    }
+
+    // Logs the user in through the app's Login and returns the token.
+    static async Task<string> Token(string email) => (await Call("Login", new { UserName = email, Password = "secret" }))[0].GetProperty("TOKEN").GetInt32().ToString();
+
+    static string S(JsonElement e) => e.ValueKind == JsonValueKind.String ? e.GetString() : e.ToString();
+
+    [Fact]
+    public async Task AppLogsInChecksRightsAndLogsOut()
+    {
+        string email = Db.NewUser("SALESMAN");
+        Db.Scalar("UPDATE USER_MAS SET HOLD_DURATION = '30', SKYPE_ID = 'sk.me' WHERE EMAIL_ID = @e", ("@e", email));
+        string token = await Token(email);
+        Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM USER_LOG_INFO WHERE TOKEN_NO = @t AND ACTION_TYPE = 'Login'", ("@t", token))));
+        Assert.StartsWith("SALESMAN|30|", S(await Call("CheckRights", new { Token = token, Type = "ALL" })));
+        Assert.Equal("1", S(await Call("CheckRights", new { Token = token, Type = "HOLD_ALLOW" })));
+        Assert.Equal("FAIL", S(await Call("ChangePassword", new { Token = token, OldPassword = "wrong", NewPassword = "new" })));
+        Assert.Equal("SUCCESS", S(await Call("ChangePassword", new { Token = token, OldPassword = "secret", NewPassword = "new" })));
+        Assert.Equal("logout", S(await Call("Logout", new { Token = int.Parse(token) })));
+        Assert.Equal("Login Again", S(await Call("CheckRights", new { Token = token, Type = "ALL" })));
+    }
+
+    [Fact]
+    public async Task AppLoginRefusesWhatTheWebRefuses()
+    {
+        Assert.Equal(0, (await Call("Login", new { UserName = Db.NewUser(), Password = "wrong" })).GetArrayLength());
+        Assert.Equal(0, (await Call("Login", new { UserName = Db.NewUser(expiredDaysAgo: 1), Password = "secret" })).GetArrayLength());
+        var refused = await Call("Login1", new { UserName = Db.NewUser(status: 0), Password = "secret", UDID = "dev1", Source = "ANDROID" });
+        Assert.Equal(0, refused[0].GetProperty("TOKEN").GetInt32());
+        Assert.Equal("To Login, You Required Permission from Admin.", refused[0].GetProperty("MESSAGE").GetString());
+        var ok = await Call("Login1", new { UserName = Db.NewUser(), Password = "secret", UDID = "dev1", Source = "ANDROID" });
+        Assert.Equal("SUCCESS", ok[0].GetProperty("MESSAGE").GetString());
+        Assert.Equal("ANDROID", Db.Scalar("SELECT LOG_TYPE FROM USER_LOG WHERE SRNO = @t", ("@t", ok[0].GetProperty("TOKEN").GetInt32())));
+        Assert.Equal("Login Again", S(await Call("GetSkypeId", new { Token = "0" })));
+    }
+}
