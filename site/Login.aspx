@@ -19,6 +19,12 @@
         <button type="button" onclick="logIn()">Log in</button>
         <div id="loginResult"></div>
     </div>
+    <div id="forgot">
+        <h2>Forgot password</h2>
+        <input id="txtForgotEmail" type="text" placeholder="E-mail" />
+        <button type="button" onclick="forgot()">Send</button>
+        <div id="forgotResult"></div>
+    </div>
     <script type="text/javascript">
         function post(method, data, done) {
             var x = new XMLHttpRequest();
@@ -32,6 +38,11 @@
                 if (r == "USER") location.href = "User/dashboard.aspx";
                 else if (r == "ADMIN") location.href = "Admin/AdminHome.aspx";
                 else document.getElementById("loginResult").innerText = r;
+            });
+        }
+        function forgot() {
+            post("ForgetPassword", { EMAIL_ID: txtForgotEmail.value }, function (r) {
+                document.getElementById("forgotResult").innerText = r;
             });
         }
     </script>
