@@ -1,0 +1,4 @@
+<%@ Page Language="C#" MasterPageFile="~/site.Master" AutoEventWireup="true" Inherits="signup" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <!-- #include file="signup.inc" -->
+</asp:Content>
