@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="index" EnableEventValidation="false" %>
+<%@ Register Src="~/UserControl/HomePopupMaster.ascx" TagPrefix="uc" TagName="HomePopupMaster" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -11,6 +12,7 @@
             <asp:ListItem Value="fr-FR" Text="Français" />
             <asp:ListItem Value="zh-CN" Text="中文" />
         </asp:DropDownList>
+        <uc:HomePopupMaster runat="server" />
     </form>
     <div id="login">
         <h2>Log in</h2>

@@ -34,11 +34,12 @@ CREATE TABLE KYC_OWNER (
 );
 
 -- The account every site mail goes out from ("Excel Download"; "ERROR" is the fallback "sales1"; "All" receives
--- copies), on the SMTP stand-in: SMTP_HOST_NAME/SMTP_PORT point the mail at this machine.
+-- copies; it is also told of each sign-up), on the SMTP stand-in: SMTP_HOST_NAME/SMTP_PORT point the mail at this
+-- machine (USE_SSL 1 would send through the stand-in's STARTTLS).
 INSERT INTO EMAIL_MAS (USER_NAME, LOCATION, EMAIL_ID, DISPLAY_NAME, SENDER_ID, PASSWORD, SMTP_HOST_NAME, SMTP_PORT, USE_SSL, STATUS)
   VALUES ('sales', 'MUMBAI', 'sales@rallerex.example', 'Rallerex Diamonds', 'sales@rallerex.example', 'secret', '127.0.0.1', '2525', 0, 1);
 INSERT INTO EMAIL_DETAIL (EMAIL_ID, SEND_WHEN, RECEIVE_WHEN) VALUES ('sales@rallerex.example', 'Excel Download', ''),
-  ('sales@rallerex.example', 'ERROR', ''), ('sales@rallerex.example', 'All', '');
+  ('sales@rallerex.example', 'ERROR', ''), ('sales@rallerex.example', 'All', ''), ('sales@rallerex.example', '', 'Registration');
 
 -- The company: the mail footer reads the default LOCATION_MAS row, the contact page the first COMP_MAS row.
 INSERT INTO COMP_MAS (COMP_NAME, ADDRESS_1, ADDRESS_2, CITY, PIN_CODE, COUNTRY, PHONE_NO_1, PHONE_NO_2, FAX_NO, EMAIL_ID, RAPNET_ID, IDEX_ID, IS_DEFAULT)
