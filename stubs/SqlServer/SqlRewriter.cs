@@ -16,10 +16,20 @@ static class SqlRewriter
     const string Case = @"\bCASE\b(?>(?:(?!\b(?:CASE|END)\b)[\s\S])+|\bCASE\b(?<c>)|\bEND\b(?<-c>))*(?(c)(?!))\bEND\b";
     const string Operand = $@"(?:{Lit}|{Case}|(?>{Ident})(?:\s*{Parens})?|{Parens})";
     const string ProcName = @"(?:\[[^\]]+\]|[A-Za-z_]\w*)(?:\.(?:\[[^\]]+\]|[A-Za-z_]\w*))?";
+    // The first table of a FROM, with its alias if any (a keyword that may follow a table is no alias); Tail is what may
+    // follow the table when it is the only one.
+    const string Clause = @"(?:WHERE|GROUP|ORDER|HAVING|UNION|EXCEPT|INTERSECT|LIMIT|INNER|LEFT|RIGHT|FULL|CROSS|JOIN|ON)\b";
+    const string FromTable = $@"FROM\s+(?<t>{Ident})(?:\s+(?:AS\s+)?(?!{Clause})(?<a>[A-Za-z_]\w*))?";
+    const string Tail = @"\s*(?:\b(?:WHERE|GROUP|ORDER|HAVING|UNION|EXCEPT|INTERSECT|LIMIT)\b|[);]|$)";
 
     // A string literal, or a call that yields a string (so CONVERT(VARCHAR, d, 105) + SUBSTRING(...) concatenates too).
     static readonly Regex StringOperand = new($@"^(?:{Lit}|(?:DATE_FORMAT|CONCAT|LEFT|RIGHT|SUBSTRING|LTRIM|RTRIM|UPPER|LOWER|REPLACE)\s*\(.*|CAST\(.*\bAS CHAR\))$", I | RegexOptions.Singleline);
     static readonly Regex ConcatRx = new($@"(?<op>{Operand})(?:\s*\+\s*(?<op>{Operand}))+", I);
+    static readonly Regex StarRx = new($@"(?<=,\s*)\*(?=\s*{FromTable}{Tail})", I);
+    static readonly Regex OverAliasRx = new($@"\bOVER\s*(?<w>{Parens})\s*(?:AS\s+)?(?<a>[A-Za-z_]\w*)\b", I);
+    static readonly Regex FromAtRx = new($@"\G\b{FromTable}", I);
+    static readonly Regex DeleteOutputRx = new($@"\bDELETE\s+(?:FROM\s+)?(?<t>{Ident})\s+OUTPUT\s+(?<out>(?:{Parens}|[^();])+?)(?<where>\s+WHERE\b(?:{Parens}|[^();])*?)?(?=\s*(?:;|$))", I);
+    static readonly Regex SetOpRx = new(@"\G\b(?:UNION|EXCEPT|INTERSECT)\b", I);
     static readonly Regex TopRx = new(@"\bSELECT(?<d>\s+DISTINCT)?\s+TOP\s*(?:\(\s*(?<n>[^()]+?)\s*\)|(?<n>\d+\b|@\w+\b))", I);
     static readonly Regex ExecRx = new($@"(?<=^|;)(?<ws>\s*)EXEC(?:UTE)?\s+(?<name>{ProcName})(?<args>[^;]*)", I);
     static readonly Regex BareRx = new($@"^\s*(?<name>{ProcName})(?<args>(?:\s+(?:\uE000|[-+\d@(]|NULL\b)[^;]*)?)\s*;?\s*$", I);
@@ -29,10 +39,19 @@ static class SqlRewriter
         "ROLLBACK", "IF", "WHILE", "TRUNCATE", "DROP", "CREATE", "ALTER", "SHOW", "DESCRIBE", "DESC", "EXPLAIN", "START", "DO", "REPLACE",
     };
 
+    // T-SQL date parts -> MariaDB interval units.
+    static readonly Dictionary<string, string> DateParts = new(StringComparer.OrdinalIgnoreCase)
+    {
+        ["year"] = "YEAR", ["yy"] = "YEAR", ["yyyy"] = "YEAR", ["month"] = "MONTH", ["mm"] = "MONTH", ["m"] = "MONTH",
+        ["week"] = "WEEK", ["wk"] = "WEEK", ["ww"] = "WEEK", ["day"] = "DAY", ["dd"] = "DAY", ["d"] = "DAY",
+        ["hour"] = "HOUR", ["hh"] = "HOUR", ["minute"] = "MINUTE", ["mi"] = "MINUTE", ["n"] = "MINUTE",
+        ["second"] = "SECOND", ["ss"] = "SECOND", ["s"] = "SECOND",
+    };
+
     static readonly Dictionary<int, string> DateStyles = new()
     {
         [101] = "%m/%d/%Y", [103] = "%d/%m/%Y", [105] = "%d-%m-%Y", [106] = "%d %b %Y", [108] = "%H:%i:%s", [110] = "%m-%d-%Y",
-        [111] = "%Y/%m/%d", [112] = "%Y%m%d", [120] = "%Y-%m-%d %H:%i:%s", [121] = "%Y-%m-%d %H:%i:%s.%f",
+        [22] = "%m/%d/%y %l:%i:%s %p", [111] = "%Y/%m/%d", [112] = "%Y%m%d", [120] = "%Y-%m-%d %H:%i:%s", [121] = "%Y-%m-%d %H:%i:%s.%f",
     };
 
     public static string Rewrite(string sql, Func<string, IReadOnlyList<ProcParam>> procs)
@@ -47,7 +66,17 @@ static class SqlRewriter
         s = Regex.Replace(s, @"\bGETDATE\s*\(\s*\)", "NOW()", I);
         s = Regex.Replace(s, @"\bISNULL\s*\(", "IFNULL(", I);
         s = Regex.Replace(s, @"\bLEN\s*\(", "CHAR_LENGTH(", I);
+        s = Regex.Replace(s, @"\bCHARINDEX\s*\(", "LOCATE(", I);
+        s = Regex.Replace(s, @"(?<![\w@#$.])(\d+)(?=(?:AND|OR)\b)", "$1 ", I);          // WHERE 1=1AND -> 1=1 AND
+        s = ReplaceCalls(s, "CAST", a => Cast(a, lits));
+        // DATEDIFF(unit, a, b) -> TIMESTAMPDIFF(UNIT, a, b), DATEADD(unit, n, d) -> DATE_ADD(d, INTERVAL (n) UNIT); MariaDB's
+        // own DATEDIFF(a, b) has two arguments and is left alone.
+        s = ReplaceCalls(s, "DATEDIFF", a => a.Count == 3 && DateParts.TryGetValue(a[0], out var u) ? $"TIMESTAMPDIFF({u}, {a[1]}, {a[2]})" : null);
+        s = ReplaceCalls(s, "DATEADD", a => a.Count == 3 && DateParts.TryGetValue(a[0], out var u) ? $"DATE_ADD({a[2]}, INTERVAL ({a[1]}) {u})" : null);
         s = ReplaceCalls(s, "CONVERT", a => Convert(a, lits));
+        s = DeleteOutputRx.Replace(s, DeleteOutput);
+        s = StarRx.Replace(s, m => (m.Groups["a"].Success ? m.Groups["a"].Value : m.Groups["t"].Value) + ".*"); // a, * FROM t -> a, t.* FROM t
+        s = OverAlias(s);
         s = Concat(s);
         s = Top(s);
         s = ExecRx.Replace(s, m => m.Groups["ws"].Value + Call(m.Groups["name"].Value, m.Groups["args"].Value, procs(m.Groups["name"].Value)));
@@ -161,6 +190,44 @@ static class SqlRewriter
         }
     }
 
+    // CAST(x AS type) -> as CONVERT(type, x) (so AS INT -> AS SIGNED, AS VARCHAR(n) -> LEFT(CAST(x AS CHAR), n)); the
+    // T-SQL idiom CAST(DATEDIFF(day, 0, d) AS DATETIME) (d at midnight) -> CAST(CAST(d AS DATE) AS DATETIME).
+    static string Cast(List<string> a, List<string> lits)
+    {
+        var m = a.Count == 1 ? Regex.Match(a[0], @"^(?<x>.+)\s+AS\s+(?<t>\[?[A-Za-z]+\]?(?:\s*\([^()]*\))?)$", I | RegexOptions.Singleline) : Match.Empty;
+        if (!m.Success) return null;
+        string x = m.Groups["x"].Value.Trim(), t = m.Groups["t"].Value;
+        var day0 = Regex.Match(x, @"^DATEDIFF\s*(?<p>\()\s*(?:D|DD|DAY)\s*,\s*0\s*,(?<d>.+)\)$", I | RegexOptions.Singleline);
+        if (day0.Success && Close(x, day0.Groups["p"].Index) == x.Length - 1 && Regex.IsMatch(t, @"^\[?(DATE|DATETIME2?|SMALLDATETIME)\]?$", I))
+            x = $"CAST({day0.Groups["d"].Value.Trim()} AS DATE)";
+        return Convert([t, x], lits);
+    }
+
+    // DELETE [FROM] t OUTPUT DELETED.x, ... [WHERE ...] -> DELETE FROM t [WHERE ...] RETURNING x, ... (OUTPUT ... INTO is left alone).
+    static string DeleteOutput(Match m) => Regex.IsMatch(m.Groups["out"].Value, @"\bINTO\b", I) ? m.Value
+        : $"DELETE FROM {m.Groups["t"].Value}{m.Groups["where"].Value} RETURNING {Regex.Replace(m.Groups["out"].Value.Trim(), @"\bDELETED\s*\.\s*", "", I)}";
+
+    // ROW_NUMBER() OVER (ORDER BY X) AS X: MariaDB takes the X of the window for the alias itself (error 4016), so it is
+    // qualified with the first table of the FROM of that SELECT (the column X of another table would be an error, never
+    // another answer: SQL Server would have found X ambiguous if the first table had one too).
+    static string OverAlias(string s)
+    {
+        foreach (Match m in OverAliasRx.Matches(s).Reverse())
+        {
+            string a = m.Groups["a"].Value, w = m.Groups["w"].Value, own = $@"(?<![\w.@\[]){Regex.Escape(a)}(?![\w.(\]])";
+            if (!Regex.IsMatch(w, own, I)) continue;
+            Match from = Match.Empty;
+            for (int i = m.Index + m.Length, depth = 0; i < s.Length && depth >= 0 && s[i] != ';' && !from.Success; i++)
+                if (s[i] == '(') depth++;
+                else if (s[i] == ')') depth--;
+                else if (depth == 0) from = FromAtRx.Match(s, i);
+            if (!from.Success) continue;
+            string q = from.Groups["a"].Success ? from.Groups["a"].Value : from.Groups["t"].Value;
+            s = s[..m.Groups["w"].Index] + Regex.Replace(w, own, q + "." + a, I) + s[(m.Groups["w"].Index + w.Length)..];
+        }
+        return s;
+    }
+
     // a + 'b' + c -> CONCAT(a, 'b', c) when any operand of the + chain is a string literal (or string function).
     static string Concat(string s) => ConcatRx.Replace(s, m =>
     {
@@ -170,7 +237,8 @@ static class SqlRewriter
         return inner.SequenceEqual(ops) ? m.Value : string.Join(" + ", inner);
     });
 
-    // SELECT [DISTINCT] TOP n ... -> SELECT [DISTINCT] ... LIMIT n, at the end of that SELECT (its closing parenthesis, ';' or the end).
+    // SELECT [DISTINCT] TOP n ... -> SELECT [DISTINCT] ... LIMIT n, at the end of that SELECT (its closing parenthesis, ';',
+    // UNION/EXCEPT/INTERSECT or the end); a branch of a UNION is parenthesised, (SELECT ... LIMIT n) UNION ALL (...).
     static string Top(string s)
     {
         for (Match m; (m = TopRx.Match(s)).Success;)
@@ -178,9 +246,11 @@ static class SqlRewriter
             int end = m.Index + m.Length, depth = 0;
             for (; end < s.Length; end++)
                 if (s[end] == '(') depth++;
-                else if (s[end] == ')' && depth-- == 0 || s[end] == ';' && depth == 0) break;
+                else if (s[end] == ')' && depth-- == 0 || s[end] == ';' && depth == 0 || depth == 0 && SetOpRx.Match(s, end).Success) break;
             string body = s[(m.Index + m.Length)..end], trimmed = body.TrimEnd();
-            s = s[..m.Index] + "SELECT" + m.Groups["d"].Value + " " + trimmed.TrimStart() + " LIMIT " + m.Groups["n"].Value + body[trimmed.Length..] + s[end..];
+            string select = "SELECT" + m.Groups["d"].Value + " " + trimmed.TrimStart() + " LIMIT " + m.Groups["n"].Value;
+            if (SetOpRx.Match(s, end).Success || Regex.IsMatch(s[..m.Index], @"\b(?:UNION(?:\s+ALL)?|EXCEPT|INTERSECT)\s*$", I)) select = $"({select})";
+            s = s[..m.Index] + select + body[trimmed.Length..] + s[end..];
         }
         return s;
     }
