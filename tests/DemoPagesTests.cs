@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+
+/// <summary>The demo and utility pages: promotional mail, partner feed test page, coming-soon list, empty user pages.</summary>
+public class DemoPagesTests
+{
+    static readonly string MailDir = Path.Combine(AppContext.BaseDirectory, "../../../../run/mail");
+
+    /// <summary>The mails to <paramref name="to"/> that hold <paramref name="text"/>, as the SMTP stand-in kept them.</summary>
+    static string[] Mails(string to, string text) => (Directory.Exists(MailDir) ? Directory.GetFiles(MailDir, "*.json") : new string[0])
+        .Where(j => JsonDocument.Parse(File.ReadAllText(j)).RootElement.GetProperty("to").EnumerateArray().Any(t => t.GetString() == to))
+        .Select(j => File.ReadAllText(Path.ChangeExtension(j, ".eml"))).Where(e => e.Contains(text)).ToArray();
+
+    static async Task<string> Call(Site site, string path, object args = null)
+    {
+        var d = JsonDocument.Parse(await site.PageMethod(path, JsonSerializer.Serialize(args ?? new { }))).RootElement.GetProperty("d");
+        return d.ValueKind == JsonValueKind.String ? d.GetString() : d.ToString();
+    }
+
+    static string NewStone(int status = 1, int arrivedDaysAgo = 0)
+    {
+        string packet = "PR" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Db.Scalar("INSERT INTO STOCK (PACKET_NO, REPORT_NO, CTS, COLOR, PURITY, CUT, POLISH, SYMM, FLS, DISC_PER, STATUS, NEW_ARRIVAL_DATE) " +
+                  "VALUES (@p, @p, 1.01, 'G', 'VS1', 'EX', 'EX', 'EX', 'NONE', -30, @s, NOW() - INTERVAL @d DAY)", ("@p", packet), ("@s", status), ("@d", arrivedDaysAgo));
+        return packet;
+    }
+
+    static void Soft(string sql, params (string, object)[] args)
+    {
+        using (var con = new SqlConnection(Db.Web.Replace("RALLEREXDB", "RALLEREXSOFT")))
+        using (var cmd = new SqlCommand(sql, con))
+        {
+            foreach (var (name, value) in args) cmd.Parameters.AddWithValue(name, value);
+            con.Open();
+            cmd.ExecuteNonQuery();
+        }
+    }
+
+    [Fact]
+    public async Task ComingSoonListsTheBackOfficesStonesAndKeepsTheListForTheVisit()
+    {
+        string a = "CS" + Guid.NewGuid().ToString("N").Substring(0, 8), b = a + "B", c = a + "C";
+        Soft("INSERT INTO COMING_SOON_STONE (VPACKET_NO, SHAPE, WGT, COLOR, CERT_STAGE) VALUES (@a, 'ZZ', 1.5, 'D', 'GIA'), (@b, 'ZZ', 2.5, 'E', 'GIA')", ("@a", a), ("@b", b));
+        var site = new Site();
+        await site.LogIn(Db.NewUser());
+        Assert.Equal(HttpStatusCode.OK, (await site.Get("User/ComingSoon.aspx")).StatusCode);
+        var args = new { data = new { WhereCondition = "", StartIndex = "0", End = "100", SortBy = "" } };
+        var rows = JsonDocument.Parse(await Call(site, "User/ComingSoon.aspx/GetAllCommingSoonList", args)).RootElement.GetProperty("data")
+            .EnumerateArray().Where(r => r.GetProperty("VPACKET_NO").GetString().StartsWith(a)).ToList();
+        Assert.Equal(new[] { b, a }, rows.Select(r => r.GetProperty("VPACKET_NO").GetString()));
+        Assert.Equal("2.50", rows[0].GetProperty("WGT").GetString());
+
+        // The list stays in the session until the page is opened again.
+        Soft("INSERT INTO COMING_SOON_STONE (VPACKET_NO, SHAPE, WGT) VALUES (@c, 'ZZ', 1)", ("@c", c));
+        Assert.DoesNotContain(c, await Call(site, "User/ComingSoon.aspx/GetAllCommingSoonList", args));
+        await site.Get("User/ComingSoon.aspx");
+        Assert.Contains(c, await Call(site, "User/ComingSoon.aspx/GetAllCommingSoonList", args));
+    }
+
+    [Fact]
+    public async Task EmptyUserPagesShowInTheUserAreaOnlyToUsers()
+    {
+        var site = new Site();
+        await site.LogIn(Db.NewUser());
+        foreach (string page in new[] { "User/test.aspx", "User/DiamFTC.aspx", "User/OrderInfo.aspx" })
+        {
+            var answer = await site.Get(page);
+            Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+            Assert.Contains("Sign Out", await answer.Content.ReadAsStringAsync());
+            Assert.EndsWith("/index.aspx", (await new Site().Get(page)).Headers.Location.ToString());
+        }
+    }
+}
