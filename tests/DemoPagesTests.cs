@@ -46,6 +46,35 @@ public class DemoPagesTests
     }
 
     [Fact]
+    public async Task PromoMailListsTheDaysStonesAndMailsThem()
+    {
+        // Send_Promo_Mail sends the stones of salesperson 10586 (the code's own id).
+        Db.Scalar("INSERT IGNORE INTO USER_MAS (USER_ID, USER_NAME, EMAIL_ID, PASSWORD, USER_TYPE, STATUS) VALUES (10586, 'promo', 'promo@test.example', 'secret', 'SALES', 1)");
+        string packet = NewStone();
+        var site = new Site();
+        Assert.Equal("USER", await site.LogIn(Db.NewUser("SALES")));
+        Assert.Contains("[\"" + packet + "\",\"" + packet + "\",\"1.01\",\"G\",\"VS1\"", await Call(site, "MailNotificationDemo.aspx/GetTodayStoneDetailsForSendMail"));
+
+        Assert.Equal("", await Call(site, "MailNotificationDemo.aspx/Send_Promo_Mail"));
+        string mail = Assert.Single(Mails("promo@mailer.example", "DiamondView.aspx?pid=" + packet));
+        Assert.Contains("Subject: GEM HOUSE : GIA STOCK " + DateTime.Now.ToString("dd-MMM-yyyy"), mail);
+    }
+
+    [Fact]
+    public async Task PromoListHoldsOnlyTodaysAvailableStonesForAUser()
+    {
+        string today = NewStone(), old = NewStone(arrivedDaysAgo: 1), sold = NewStone(status: 0);
+        var site = new Site();
+        await site.LogIn(Db.NewUser("SALES"));
+        string list = await Call(site, "MailNotificationDemo.aspx/GetTodayStoneDetailsForSendMail");
+        Assert.Contains(today, list);
+        Assert.DoesNotContain(old, list);
+        Assert.DoesNotContain(sold, list);
+        // Without a session there is no user, and no list.
+        Assert.DoesNotContain(today, await Call(new Site(), "MailNotificationDemo.aspx/GetTodayStoneDetailsForSendMail"));
+    }
+
+    [Fact]
     public async Task ComingSoonListsTheBackOfficesStonesAndKeepsTheListForTheVisit()
     {
         string a = "CS" + Guid.NewGuid().ToString("N").Substring(0, 8), b = a + "B", c = a + "C";

@@ -194,14 +194,14 @@ public class MailNotificationDemo : System.Web.UI.Page
         try
         {
             MailMessage mail = new MailMessage();
-            SmtpClient SmtpServer = new SmtpClient("smtp.gmail.com");
+            SmtpClient SmtpServer = new SmtpClient(ConfigurationManager.AppSettings["SmtpHost"]);
             mail.From = new MailAddress(@"promo@mailer.example");
             mail.Bcc.Add(Convert.ToString(@"promo@mailer.example"));
             mail.Priority = MailPriority.High;
             mail.IsBodyHtml = true;
             mail.Subject = "GEM HOUSE : GIA STOCK " + Convert.ToString(DateTime.Now.ToString("dd-MMM-yyyy"));
             mail.Body = Convert.ToString(MsgBody);
-            SmtpServer.Port = 587;
+            SmtpServer.Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"]);
             SmtpServer.Credentials = new System.Net.NetworkCredential("promo@mailer.example", "<SMTP_PASSWORD>");
             SmtpServer.EnableSsl = true;
             SmtpServer.Send(mail);
