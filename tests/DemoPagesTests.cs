@@ -75,6 +75,22 @@ public class DemoPagesTests
     }
 
     [Fact]
+    public async Task TestingPagePullsThePartnerFeedAndSendsTheTestMail()
+    {
+        var site = new Site();
+        var page = await site.Get("testingDemo.aspx");
+        Assert.Equal(HttpStatusCode.OK, page.StatusCode);
+        string html = await page.Content.ReadAsStringAsync();
+
+        int before = Mails("office@mailhost.example", "Subject: JCKshow").Length;
+        var form = new Dictionary<string, string> { ["btnSendMail"] = "Send test mail" };
+        foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+        Assert.Equal(HttpStatusCode.OK, (await site.Http.PostAsync("testingDemo.aspx", new FormUrlEncodedContent(form))).StatusCode);
+        Assert.Equal(before + 1, Mails("office@mailhost.example", "Subject: JCKshow").Length);
+    }
+
+    [Fact]
     public async Task ComingSoonListsTheBackOfficesStonesAndKeepsTheListForTheVisit()
     {
         string a = "CS" + Guid.NewGuid().ToString("N").Substring(0, 8), b = a + "B", c = a + "C";

@@ -112,7 +112,7 @@ public partial class testingDemo : System.Web.UI.Page
     /// </summary>
     public static void AccessWebServiceData()
     {
-        var request = HttpWebRequest.Create("http://www.stockserver.example/VnsService.svc/GetData");
+        var request = HttpWebRequest.Create(ConfigurationManager.AppSettings["VnsServiceURL"]);
 
         var payload = new Dictionary<string, string>
             {
@@ -401,9 +401,9 @@ public partial class testingDemo : System.Web.UI.Page
         message.Priority = MailPriority.High;
 
         smtpClient = new SmtpClient();
-        smtpClient.Host = "smtp.gmail.com";
+        smtpClient.Host = ConfigurationManager.AppSettings["SmtpHost"];
         smtpClient.EnableSsl = true;
-        smtpClient.Port = Utilities.StrToInt("587");
+        smtpClient.Port = Utilities.StrToInt(ConfigurationManager.AppSettings["SmtpPort"]);
         smtpClient.Credentials = new NetworkCredential("mailer@mailhost.example", "<SMTP_PASSWORD>");
         // The timeout is in milliseconds, so 200000 allows 200 seconds before Send gives up.
         smtpClient.Timeout = (200000);
