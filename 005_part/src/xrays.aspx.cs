@@ -106,6 +106,7 @@ public partial class User_xrays : System.Web.UI.Page
         S3Client_OLD = new AmazonS3Client(vAccessKey, vSecretKey, S3Config_OLD);
 
         DownLink = objDB.DnaLink();
+        DownLink_old = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"] + "/rallerexgroup/";
 
         if (Session["PID"] != null)
         {
