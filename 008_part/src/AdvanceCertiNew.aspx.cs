@@ -820,7 +820,7 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
             string accessKey = "YOUR_AWS_ACCESS_KEY"; string s3key = "YOUR_AWS_SECRET_KEY";
             string bucket = "rallerexgroup";
             string Url = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
-            string Path = "https://s3.ap-south-1.amazonaws.com/rallerexgroup/";
+            string Path = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"] + "/rallerexgroup/";
 
             AmazonS3Config amazonS3Config = new AmazonS3Config();
             amazonS3Config.ServiceURL = Url;

@@ -670,7 +670,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
             string awsSecretAccessKey = ("YOUR_AWS_SECRET_ACCESS_KEY");
             string BucketName = ("rallerexgroup");
             string ServiceURL = (System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"]);
-            string dirPath = ("https://s3.ap-south-1.amazonaws.com/rallerexgroup/");
+            string dirPath = (System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"] + "/rallerexgroup/");
             var config = new Amazon.S3.AmazonS3Config
             {
                 ServiceURL = ServiceURL
