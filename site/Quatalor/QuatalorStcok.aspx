@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="QuatalorStcok_aspx.cs" Inherits="QuatalorStcok" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="QuatalorStcok" %>
 
 <!DOCTYPE html>
 <html xmlns="http://www.w3.org/1999/xhtml">
