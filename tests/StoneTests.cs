@@ -98,10 +98,11 @@ public class StoneViewTests
     [Fact]
     public async Task UnknownStoneShowsNoDetailsAndIsLoggedForTheVisitor()
     {
-        string html = await new Site().Html("DiamondView.aspx?pid=000000001");
+        string pid = "X" + Random.Shared.Next(100000000, 999999999);
+        string html = await new Site().Html("DiamondView.aspx?pid=" + pid);
         Assert.Contains("No similar stone.", html);
         Assert.Contains("<div id=\"lblPacketNo\"></div>", html);
-        Assert.Equal(1, Stones.Logged("DiamondView", "000000001", 15));
+        Assert.Equal(1, Stones.Logged("DiamondView", pid, 15));
     }
 
     [Fact]
@@ -120,6 +121,20 @@ public class StoneViewTests
         Assert.Contains("<td>Carat</td>", memo);
         Assert.DoesNotContain("Price", memo);
         Assert.DoesNotContain("<td>Carat</td>", await site.Html("DNA.aspx?pid=" + Stones.New(shape, status: 0)));
+    }
+
+    [Fact]
+    public async Task DetailPageHandsOverTheStonesVideo()
+    {
+        string shape = Stones.Shape(), pid = Stones.New(shape);
+        Stones.Put("rallerexgroup/Viewer3/Imaged/" + pid + "/1.json", new byte[] { 123, 125 });
+        Stones.Put("rallerexgroup/Mov/" + pid + ".mp4", Stones.Jpeg);
+        var site = new Site();
+        string name = System.Text.Json.JsonDocument.Parse(await site.PageMethod("diamonddetail.aspx/downloadvideos", "{\"type\":\"" + pid + "\"}"))
+            .RootElement.GetProperty("d").GetString();
+        Assert.Equal("R" + pid + "_Tip-" + shape + "_1.01_D_VVS1_EX_EX_EX_NONE_GIA", name);
+        Assert.Equal(Stones.Jpeg, await (await site.Get("Download/Quatalor_Video_" + name + ".mp4")).Content.ReadAsByteArrayAsync());
+        Assert.Equal("{\"d\":\"Fail\"}", await site.PageMethod("diamonddetail.aspx/downloadvideos", "{\"type\":\"" + Stones.New(shape) + "\"}"));
     }
 
     [Fact]
