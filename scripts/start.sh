@@ -1,6 +1,7 @@
 #!/bin/bash
 # Starts MariaDB (fresh, loaded from db/), the SQL Server stand-in on 127.0.0.1:1433, the SMTP stand-in on
-# 127.0.0.1:2525 (mail in run/mail), the S3 stand-in on 127.0.0.1:4569 (data in run/s3) and the site on
+# 127.0.0.1:2525 (mail in run/mail), the S3 stand-in on 127.0.0.1:4569 (data in run/s3), the Rapaport price-sheet
+# stand-in on 127.0.0.1:8091 and the site on
 # http://127.0.0.1:8080/ (nginx and fastcgi-mono-server4); runs until stopped (Ctrl-C or
 # scripts/stop.sh). With -d it starts everything in the background and returns.
 set -e
@@ -16,7 +17,9 @@ node "$ROOT/stubs/smtp/server.js" >"$RUN/logs/smtp.log" 2>&1 &
 echo $! > "$RUN/smtp.pid"
 node "$ROOT/stubs/s3/server.js" >"$RUN/logs/s3.log" 2>&1 &
 echo $! > "$RUN/s3.pid"
-for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}"; do
+node "$ROOT/stubs/rapaport/server.js" >"$RUN/logs/rapaport.log" 2>&1 &
+echo $! > "$RUN/rapaport.pid"
+for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}" "${RAPAPORT_PORT:-8091}"; do
   for i in $(seq 1 50); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.2; done
 done
 # Mono's SmtpClient checks the certificate of STARTTLS (EnableSsl) and the site sets no

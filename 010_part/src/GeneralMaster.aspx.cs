@@ -9,7 +9,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-partial class Admin_GeneralMaster : Page, IRequiresSessionState
+public partial class Admin_GeneralMaster : Page, IRequiresSessionState
 {
     private PribevioSqlDB objDB = new PribevioSqlDB();
 

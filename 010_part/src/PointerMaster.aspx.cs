@@ -39,13 +39,14 @@ public partial class PointerMaster : System.Web.UI.Page
                 {
                     return "Alredy Exist OrderNo";
                 }
-                sqlquerry = "SELECT COUNT(1) FROM POINTER_MAS WHERE FROM_WEIGHT='" + Convert.ToInt32(context.Request["txtFromWeight"]) + "' AND TO_WEIGHT ='" + Convert.ToInt32(context.Request["txtToWeight"]) + "' ";
+                sqlquerry = "SELECT COUNT(1) FROM POINTER_MAS WHERE FROM_WEIGHT='" + Convert.ToDecimal(context.Request["txtFromWeight"]) + "' AND TO_WEIGHT ='" + Convert.ToDecimal(context.Request["txtToWeight"]) + "' ";
                 strRecord = Convert.ToInt32(db.ExecuteMyScalar(sqlquerry));
                 if (strRecord > 0)
                 {
                     return "Alredy Exist From Weight AND To Weight";
                 }
                 sqlquerry = "INSERT INTO POINTER_MAS (POINTER,FROM_WEIGHT,TO_WEIGHT,ORDER_NO)VALUES('" + context.Request["txtPointer"] + "','" + Convert.ToDecimal(context.Request["txtFromWeight"]) + "','" + Convert.ToDecimal(context.Request["txtToWeight"]) + "','" + Convert.ToInt32(context.Request["txtOrderNO"]) + "') ";
+                db.ExecuteQuary(sqlquerry);
                 return "Save";
 
             }

@@ -25,7 +25,7 @@ public partial class Admin_RapPriceUpdate : System.Web.UI.Page
     {
         string jsonText = "{ \"request\": {  \"header\": {  \"username\": \"<RAPNET_USERNAME>\", \"password\": \"<RAPNET_PASSWORD>\" }, \"body\": { \"shape\": \"\" }}}";
 
-        var url = "https://technet.rapaport.com/HTTP/JSON/Prices/GetPriceSheet.aspx ";
+        var url = System.Configuration.ConfigurationManager.AppSettings["RapaportPriceSheetUrl"] ?? "https://technet.rapaport.com/HTTP/JSON/Prices/GetPriceSheet.aspx ";
 
         var httpRequest = (HttpWebRequest)WebRequest.Create(url);
         httpRequest.Method = "POST";

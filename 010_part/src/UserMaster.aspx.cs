@@ -262,8 +262,8 @@ public partial class UserMaster : System.Web.UI.Page
                 {
                     if (context.Request["oldImage"] != "")
                     {
-                        if (File.Exists(System.Web.HttpContext.Current.Server.MapPath("~\\UserPhotos\\" + context.Request["oldImage"])))
-                            File.Delete(System.Web.HttpContext.Current.Server.MapPath("~\\UserPhotos\\" + context.Request["oldImage"]));
+                        if (File.Exists(System.Web.HttpContext.Current.Server.MapPath("~/UserPhotos\\" + context.Request["oldImage"])))
+                            File.Delete(System.Web.HttpContext.Current.Server.MapPath("~/UserPhotos\\" + context.Request["oldImage"]));
                     }
                     Image_Path = System.Web.HttpContext.Current.Session["FileUpload"].ToString();
 
@@ -293,8 +293,8 @@ public partial class UserMaster : System.Web.UI.Page
         string result = string.Empty;
         HttpContext context = HttpContext.Current;
         PribevioSqlDB db = new PribevioSqlDB();
-        if (File.Exists(System.Web.HttpContext.Current.Server.MapPath("~\\UserPhotos\\" + context.Request["oldImage"])))
-            File.Delete(System.Web.HttpContext.Current.Server.MapPath("~\\UserPhotos\\" + context.Request["oldImage"]));
+        if (File.Exists(System.Web.HttpContext.Current.Server.MapPath("~/UserPhotos\\" + context.Request["oldImage"])))
+            File.Delete(System.Web.HttpContext.Current.Server.MapPath("~/UserPhotos\\" + context.Request["oldImage"]));
         try
         {
             int findhRec = Convert.ToInt32(db.ExecuteMyScalar("select count(1) from user_photos where user_id ='" + SqlText(context.Request["UserId"]) + "'"));

@@ -283,9 +283,9 @@ public partial class Admin_myform : System.Web.UI.Page
 
             if (currentContext.Request["Image"] != "")
             {
-                if (File.Exists(HttpContext.Current.Server.MapPath("~\\Thumbnail\\CertiImages\\" + Path.GetFileName(currentContext.Request["Image"]) + "")))
+                if (File.Exists(HttpContext.Current.Server.MapPath("~/Thumbnail\\CertiImages\\" + Path.GetFileName(currentContext.Request["Image"]) + "")))
                 {
-                    File.Delete(HttpContext.Current.Server.MapPath("~\\Thumbnail\\CertiImages\\" + Path.GetFileName(currentContext.Request["Image"]) + ""));
+                    File.Delete(HttpContext.Current.Server.MapPath("~/Thumbnail\\CertiImages\\" + Path.GetFileName(currentContext.Request["Image"]) + ""));
                 }
             }
 
@@ -336,9 +336,9 @@ public partial class Admin_myform : System.Web.UI.Page
             {
                 if (currentContext.Request["oldImage"] != "")
                 {
-                    if (File.Exists(HttpContext.Current.Server.MapPath("~\\Thumbnail\\CertiImages\\" + Path.GetFileName(currentContext.Request["oldImage"]) + "")))
+                    if (File.Exists(HttpContext.Current.Server.MapPath("~/Thumbnail\\CertiImages\\" + Path.GetFileName(currentContext.Request["oldImage"]) + "")))
                     {
-                        File.Delete(HttpContext.Current.Server.MapPath("~\\Thumbnail\\CertiImages\\" + Path.GetFileName(currentContext.Request["oldImage"]) + ""));
+                        File.Delete(HttpContext.Current.Server.MapPath("~/Thumbnail\\CertiImages\\" + Path.GetFileName(currentContext.Request["oldImage"]) + ""));
                     }
                 }
                 picName = System.Web.HttpContext.Current.Session["FileUpload"].ToString();
@@ -465,12 +465,12 @@ public partial class Admin_myform : System.Web.UI.Page
 
             HtmlData = HtmlData + "</body></html>";
 
-            if (File.Exists(HttpContext.Current.Server.MapPath("~\\HtmlFile\\ToolTipCategory.htm")))
+            if (File.Exists(HttpContext.Current.Server.MapPath("~/HtmlFile\\ToolTipCategory.htm")))
             {
-                File.Delete(HttpContext.Current.Server.MapPath("~\\HtmlFile\\ToolTipCategory.htm"));
+                File.Delete(HttpContext.Current.Server.MapPath("~/HtmlFile\\ToolTipCategory.htm"));
             }
 
-            StreamWriter MyWriter = new StreamWriter(HttpContext.Current.Server.MapPath("~\\HtmlFile\\ToolTipCategory.htm"));
+            StreamWriter MyWriter = new StreamWriter(HttpContext.Current.Server.MapPath("~/HtmlFile\\ToolTipCategory.htm"));
 
             HttpContext.Current.Response.Cache.SetExpires(DateTime.UtcNow.AddDays(-1));
             HttpContext.Current.Response.Cache.SetValidUntilExpires(false);

@@ -414,9 +414,9 @@ public partial class jquerypagemethod : System.Web.UI.Page
             if (context.Request["Image"] != "")
             {
                 string imageName = Path.GetFileName(context.Request["Image"] ?? "");
-                if (File.Exists(HttpContext.Current.Server.MapPath(@"~\Thumbnail\Certi Images\" + imageName + "")))
+                if (File.Exists(HttpContext.Current.Server.MapPath(@"~/Thumbnail\Certi Images\" + imageName + "")))
                 {
-                    File.Delete(HttpContext.Current.Server.MapPath(@"~\Thumbnail\Certi Images\" + imageName + ""));
+                    File.Delete(HttpContext.Current.Server.MapPath(@"~/Thumbnail\Certi Images\" + imageName + ""));
                 }
             }
 

@@ -138,11 +138,11 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
         }
         sSql += UserDetail;
         sSql = sSql + "</body>" + System.Environment.NewLine + "</html>";
-        if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~\HtmlFile\Company.htm")))
+        if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~/HtmlFile\Company.htm")))
         {
-            System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~\HtmlFile\Company.htm"));
+            System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~/HtmlFile\Company.htm"));
         }
-        StreamWriter sw = new StreamWriter(System.Web.HttpContext.Current.Server.MapPath(@"~\HtmlFile\Company.htm"));
+        StreamWriter sw = new StreamWriter(System.Web.HttpContext.Current.Server.MapPath(@"~/HtmlFile\Company.htm"));
         HttpContext.Current.Response.Cache.SetExpires(DateTime.UtcNow.AddDays(-1));
         HttpContext.Current.Response.Cache.SetValidUntilExpires(false);
         HttpContext.Current.Response.Cache.SetRevalidation(HttpCacheRevalidation.AllCaches);
@@ -289,9 +289,9 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
         {
             if (oldImage != "" && oldImage != newImage)
             {
-                if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~\Media\" + oldImage)))
+                if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + oldImage)))
                 {
-                    System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~\Media\" + oldImage));
+                    System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + oldImage));
                 }
             }
             filename = newImage;
@@ -344,9 +344,9 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
                 PribevioSqlDB objDB = new PribevioSqlDB();
                 if (context.Request["Image"] != "")
                 {
-                    if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~\Media\" + context.Request["Image"])))
+                    if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + context.Request["Image"])))
                     {
-                        System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~\Media\" + context.Request["Image"]));
+                        System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + context.Request["Image"]));
                     }
                 }
                 if (context.Request["Srno"] != "0")
