@@ -206,13 +206,13 @@ BEGIN
    WHERE C.TABLE_SCHEMA = DATABASE() AND LOWER(C.TABLE_NAME) = 'stock';
 END//
 
--- J62: the Rapaport list price of an imported stone (round, else the pear sheet, by size) and the discount its rate
--- makes on it; no row when the sheet has no price for it.
+-- J62: the Rapaport list price per carat of an imported stone (round, else the pear sheet, by size; the sheet is in
+-- hundreds of dollars) and the discount its rate makes on it; no row when the sheet has no price for it.
 CREATE PROCEDURE GET_PRICE_FOR_VENUS(IN SHAPE VARCHAR(64), IN COLOR VARCHAR(64), IN PURITY VARCHAR(64), IN CTS DECIMAL(10,2),
   IN RATE DECIMAL(18,2), IN LAB VARCHAR(64), IN COMP_NAME VARCHAR(200))
 BEGIN
-  SELECT R.RATE AS LIST_RATE,
-         CASE WHEN IFNULL(RATE, 0) > 0 AND R.RATE > 0 THEN ROUND((RATE / R.RATE - 1) * 100, 2) END AS FINAL_DISC_PER
+  SELECT R.RATE * 100 AS LIST_RATE,
+         CASE WHEN IFNULL(RATE, 0) > 0 AND R.RATE > 0 THEN ROUND((RATE / (R.RATE * 100) - 1) * 100, 2) END AS FINAL_DISC_PER
     FROM RAPAPORT R
    WHERE R.SHAPE = CASE WHEN SHAPE = 'ROUND' THEN 'ROUND' ELSE 'PEAR' END AND R.COLOR = COLOR AND R.PURITY = PURITY
      AND CTS BETWEEN R.FROM_WEIGHT AND R.TO_WEIGHT
