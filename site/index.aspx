@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="index" EnableEventValidation="false" %>
+<%@ Register Src="~/UserControl/HomePopupMaster.ascx" TagPrefix="uc" TagName="HomePopupMaster" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -11,6 +12,7 @@
             <asp:ListItem Value="fr-FR" Text="Français" />
             <asp:ListItem Value="zh-CN" Text="中文" />
         </asp:DropDownList>
+        <uc:HomePopupMaster runat="server" />
     </form>
     <div id="login">
         <h2>Log in</h2>
@@ -18,6 +20,12 @@
         <input id="txtPassword" type="password" placeholder="Password" />
         <button type="button" onclick="logIn()">Log in</button>
         <div id="loginResult"></div>
+    </div>
+    <div id="forgot">
+        <h2>Forgot password</h2>
+        <input id="txtForgotEmail" type="text" placeholder="E-mail" />
+        <button type="button" onclick="forgot()">Send</button>
+        <div id="forgotResult"></div>
     </div>
     <script type="text/javascript">
         function post(method, data, done) {
@@ -32,6 +40,11 @@
                 if (r == "USER") location.href = "User/dashboard.aspx";
                 else if (r == "ADMIN") location.href = "Admin/AdminHome.aspx";
                 else document.getElementById("loginResult").innerText = r;
+            });
+        }
+        function forgot() {
+            post("ForgetPassword", { EMAIL_ID: txtForgotEmail.value }, function (r) {
+                document.getElementById("forgotResult").innerText = r;
             });
         }
     </script>
