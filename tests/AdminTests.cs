@@ -186,10 +186,23 @@ public class AdminUserTests
         Assert.Equal(HttpStatusCode.OK, xlsx.StatusCode);
         Assert.Equal(0x50, (await xlsx.Content.ReadAsByteArrayAsync())[0]);
 
-        Db.Scalar("INSERT INTO COMP_MAS (COMP_NAME) VALUES ('Rallerex')");
         await new Site().LogIn(email);
         string print = await (await site.Get("Admin/PrintUserLastLoginDetail.aspx?IDs=" + id)).Content.ReadAsStringAsync();
         Assert.Contains(">" + email + "<", print);
+        Db.Scalar("INSERT INTO MEMBER_MAS (MEMBER_TYPE, DESCRIPTION) VALUES ('P', 'Platinum')");
+        Db.Scalar("INSERT INTO USER_GROUP (GROUP_NAME, CAPTION) VALUES ('BUYERS', 'Buyers')");
+        Db.Scalar("UPDATE USER_MAS SET MEMBER_TYPE = (SELECT MAX(MEMBER_NO) FROM MEMBER_MAS), GROUP_ID = (SELECT MAX(SRNO) FROM USER_GROUP) WHERE USER_ID = @u", ("@u", id));
+        string detail = JsonSerializer.Deserialize<string>(await site.Pm("jquerypagemethod.aspx/printUserDetail", new { userId = id.ToString() }));
+        Assert.Contains("> " + email + " <", detail);
+        Assert.Contains("Platinum", detail);
+
+        // A photo row is kept; without an uploaded file (nothing in the code sets Session["FileUpload"]) only its text changes.
+        Assert.Equal("fail", await site.PmGet("Admin/UserMaster.aspx/saveUserPhoto", ("UserId", id), ("Narration", "n"), ("PhotoType", "ID"), ("oldImage", "")));
+        Db.Scalar("INSERT INTO USER_PHOTOS (USER_ID, PHOTO_TYPE, PHOTO_PATH) VALUES (@u, 'ID', 'id.jpg')", ("@u", id));
+        Assert.Equal("UPDATE", await site.PmGet("Admin/UserMaster.aspx/saveUserPhoto", ("UserId", id), ("Narration", "passport"), ("PhotoType", "ID"), ("oldImage", "id.jpg")));
+        Assert.Contains("passport", await site.PmGet("Admin/UserMaster.aspx/getUserPhoto", ("UserId", id)));
+        await site.PmGet("Admin/UserMaster.aspx/deleteUserPhoto", ("UserId", id), ("oldImage", "id.jpg"));
+        Assert.Equal(DBNull.Value, Db.Scalar("SELECT PHOTO_PATH FROM USER_PHOTOS WHERE USER_ID = @u", ("@u", id)));
     }
 
     [Fact]
@@ -363,9 +376,9 @@ public class AdminMasterTests
         Db.Scalar("INSERT INTO APPOINT_MAS (COMP_NAME, APPOINT_NAME, APPOINT_DATE, EMAIL_ID) VALUES (@t, 'Ann', CURDATE(), 'ann@x.example')", ("@t", tag));
         string no = Db.Scalar("SELECT SEQ_NO FROM APPOINT_MAS WHERE COMP_NAME = @t", ("@t", tag)).ToString();
         Assert.Contains(tag, await site.Pm("Admin/AppointMas.aspx/GetAppointMaster", new { UserSeq = 0 }));
-        string confirm = JsonSerializer.Serialize(new[] { new { SEQ_NO = no, APPROVED_TYPE = "CONFIRM", APPROVED_BY = "Adm", COMMENTS = "Booth 7", CONF_DATE = "2099-01-02", CONF_TIME = "2099-01-02 11:30" } });
+        string confirm = JsonSerializer.Serialize(new[] { new { SEQ_NO = no, APPROVED_TYPE = "A", APPROVED_BY = "Adm", COMMENTS = "Booth 7", CONF_DATE = "2099-01-02", CONF_TIME = "2099-01-02 11:30" } });
         Assert.Equal("Record Update Successfully.", await site.Pm("Admin/AppointMas.aspx/ManageAppointMaster", new { APPOINT_SET_MAS = confirm }));
-        Assert.Equal(tag + "|CONFIRM|2099-01-02 11:30:00", Db.Scalar("SELECT CONCAT(COMP_NAME, '|', APPROVED_TYPE, '|', CONF_TIME) FROM APPOINT_MAS WHERE SEQ_NO = " + no));
+        Assert.Equal(tag + "|A|2099-01-02 11:30:00", Db.Scalar("SELECT CONCAT(COMP_NAME, '|', APPROVED_TYPE, '|', CONF_TIME) FROM APPOINT_MAS WHERE SEQ_NO = " + no));
         Assert.Equal("Record Delete Successfully.", await site.Pm("Admin/AppointMas.aspx/DeleteAppointMaster", new { SeqNo = no }));
         Assert.DoesNotContain(tag, await site.Pm("Admin/AppointMas.aspx/GetAppointMaster", new { UserSeq = 0 }));
 
