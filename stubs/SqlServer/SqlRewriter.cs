@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -33,6 +34,20 @@ static class SqlRewriter
     static readonly Regex TopRx = new(@"\bSELECT(?<d>\s+DISTINCT)?\s+TOP\s*(?:\(\s*(?<n>[^()]+?)\s*\)|(?<n>\d+\b|@\w+\b))", I);
     static readonly Regex ExecRx = new($@"(?<=^|;)(?<ws>\s*)EXEC(?:UTE)?\s+(?<name>{ProcName})(?<args>[^;]*)", I);
     static readonly Regex BareRx = new($@"^\s*(?<name>{ProcName})(?<args>(?:\s+(?:\uE000|[-+\d@(]|NULL\b)[^;]*)?)\s*;?\s*$", I);
+    // A DateTime spliced into the text under en-US (M/d/yyyy h:mm:ss tt), with or without its time; the text of a T-SQL
+    // CONVERT(type, 'text', style) is left to its style.
+    static readonly Regex UsDateRx = new(@"^\d{1,2}/\d{1,2}/\d{4}(?: \d{1,2}:\d{2}:\d{2}(?: [AP]M)?)?$");
+    static readonly string[] UsDateFormats = ["M/d/yyyy", "M/d/yyyy H:mm:ss", "M/d/yyyy h:mm:ss tt"];
+    static readonly Regex StyledConvertRx = new($@"\bCONVERT\s*\(\s*[^,()]+(?:\([^()]*\))?\s*,\s*(?<x>{Lit})\s*,\s*\d+\s*\)", I);
+    // Words that start a statement (a T-SQL IF's condition ends at the first of them), and words an UPDATE, INSERT or
+    // DELETE may follow inside a statement (FOR UPDATE, ON DELETE, THEN INSERT, ...).
+    static readonly HashSet<string> StatementWords = new(StringComparer.OrdinalIgnoreCase)
+    {
+        "BEGIN", "IF", "WHILE", "SELECT", "INSERT", "UPDATE", "DELETE", "SET", "EXEC", "EXECUTE", "CALL", "DECLARE", "PRINT",
+        "RETURN", "TRUNCATE", "DROP", "CREATE", "ALTER", "RAISERROR",
+    };
+    static readonly Regex DmlRx = new($@"\G(?:UPDATE\s+{Ident}(?:\s+(?!SET\b)[A-Za-z_]\w*)?\s+SET\b|INSERT\s+(?:INTO\s+)?{Ident}\s*(?:\(|\b(?:VALUES|SELECT|DEFAULT|EXEC)\b)|DELETE\s+(?:FROM\b|{Ident}\s+FROM\b|{Ident}\s*(?:$|;|\bWHERE\b)))", I);
+    static readonly Regex TakesDmlRx = new(@"(?:[^\w)\]""\uE001]|\b(?:FOR|KEY|ON|OF|AFTER|BEFORE|INSTEAD|GRANT|REVOKE|THEN|ELSE|BEGIN|DO|AS|OR|AND|NOT|INTO))$", I);
     static readonly HashSet<string> Keywords = new(StringComparer.OrdinalIgnoreCase)
     {
         "SELECT", "INSERT", "UPDATE", "DELETE", "SET", "DECLARE", "PRINT", "RETURN", "USE", "WITH", "CALL", "BEGIN", "COMMIT",
@@ -58,6 +73,7 @@ static class SqlRewriter
     {
         var lits = new List<string>();
         string s = Mask(sql, lits);
+        UsDates(s, lits);
         s = Regex.Replace(s, @"\bSET\s+NOCOUNT\s+(ON|OFF)\b\s*;?", "", I);
         s = Regex.Replace(s, @"(\bWITH\s*)?\(\s*NOLOCK\s*\)", "", I);
         s = Regex.Replace(s, @"\.\s*(\[dbo\]|\bdbo\b)?\s*\.", ".", I);                 // db.dbo.obj, db..obj -> db.obj
@@ -68,6 +84,8 @@ static class SqlRewriter
         s = Regex.Replace(s, @"\bLEN\s*\(", "CHAR_LENGTH(", I);
         s = Regex.Replace(s, @"\bCHARINDEX\s*\(", "LOCATE(", I);
         s = Regex.Replace(s, @"(?<![\w@#$.])(\d+)(?=(?:AND|OR)\b)", "$1 ", I);          // WHERE 1=1AND -> 1=1 AND
+        s = Split(s);
+        s = ControlFlow(s);
         s = ReplaceCalls(s, "CAST", a => Cast(a, lits));
         // DATEDIFF(unit, a, b) -> TIMESTAMPDIFF(UNIT, a, b), DATEADD(unit, n, d) -> DATE_ADD(d, INTERVAL (n) UNIT); MariaDB's
         // own DATEDIFF(a, b) has two arguments and is left alone.
@@ -122,6 +140,118 @@ static class SqlRewriter
             else { sb.Append(c); i++; }
         }
         return sb.ToString();
+    }
+
+    // '12/20/2026 3:04:05 PM', '12/20/2026' (what SQL Server reads as a date under DATEFORMAT mdy; MariaDB stores
+    // 0000-00-00) -> '2026-12-20 15:04:05', '2026-12-20 00:00:00'. Dashed dd-MM-yyyy text is left alone: the code writes
+    // none, and SQL Server would read '05-12-2026' as May 12 and fail on '20-12-2026'.
+    static void UsDates(string s, List<string> lits)
+    {
+        var styled = StyledConvertRx.Matches(s).Select(m => m.Groups["x"].Value).ToHashSet();
+        foreach (Match m in Regex.Matches(s, Lit))
+        {
+            int n = int.Parse(m.Value[1..^1]);
+            if (!styled.Contains(m.Value) && UsDateRx.IsMatch(lits[n])
+                && DateTime.TryParseExact(lits[n], UsDateFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var d))
+                lits[n] = d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+    }
+
+    // The words and ';' of s outside parentheses, [names], "names" and CASE ... END, upper-cased, with their positions.
+    static IEnumerable<(int At, string Word)> TopWords(string s)
+    {
+        for (int i = 0, depth = 0, cases = 0; i < s.Length; i++)
+        {
+            char c = s[i];
+            if (c == '(') depth++;
+            else if (c == ')') depth--;
+            else if (c is '[' or '"') i = s.IndexOf(c == '[' ? ']' : '"', i + 1) is var j and >= 0 ? j : s.Length;
+            else if (depth == 0 && c == ';') yield return (i, ";");
+            else if (depth == 0 && (char.IsLetter(c) || c == '_') && (i == 0 || !(char.IsLetterOrDigit(s[i - 1]) || s[i - 1] is '_' or '@' or '#' or '$' or '.')))
+            {
+                int end = i;
+                while (end < s.Length && (char.IsLetterOrDigit(s[end]) || s[end] is '_' or '$' or '#')) end++;
+                string w = s[i..end].ToUpperInvariant();
+                if (w == "CASE") cases++;
+                else if (w == "END" && cases > 0) cases--;
+                else if (cases == 0) yield return (i, w);
+                i = end - 1;
+            }
+        }
+    }
+
+    // Statements one after the other without ';' (DELETE FROM T WHERE X='1'UPDATE U SET ...): ';' before a top-level
+    // UPDATE t SET, INSERT [INTO] t (...)|VALUES|SELECT or DELETE [FROM] t that follows the end of an expression (a name, a
+    // literal, ')'), neither a word that takes it (FOR UPDATE, THEN DELETE) nor an IF's condition (IF EXISTS(...) UPDATE).
+    static string Split(string s)
+    {
+        var at = new List<int>();
+        bool start = true, condition = false;
+        foreach (var (i, w) in TopWords(s))
+        {
+            if (w == ";") { start = true; condition = false; continue; }
+            if (condition && !StatementWords.Contains(w)) continue;
+            if (condition) { condition = false; start = true; }
+            if (start) { start = w is "BEGIN" or "ELSE"; condition = w == "IF"; continue; }
+            if (w == "ELSE") start = true;
+            else if (w is "UPDATE" or "INSERT" or "DELETE" && DmlRx.IsMatch(s, i))
+            {
+                int end = i;
+                while (end > 0 && char.IsWhiteSpace(s[end - 1])) end--;
+                if (end > 0 && !TakesDmlRx.IsMatch(s[Math.Max(0, end - 20)..end])) at.Add(i);
+            }
+        }
+        for (int n = at.Count - 1; n >= 0; n--) s = s[..at[n]] + ";" + s[at[n]..];
+        return s;
+    }
+
+    // T-SQL control flow, IF cond stmt [ELSE stmt] with BEGIN ... END blocks, runs in MariaDB only inside a compound
+    // statement: a batch with a top-level IF becomes BEGIN NOT ATOMIC IF cond THEN ...; ELSE ...; END IF; ...; END.
+    static string ControlFlow(string s)
+    {
+        var words = TopWords(s).ToList();
+        if (!words.Any(w => w.Word == "IF")) return s;
+        int k = 0, pos = 0;
+        bool any = false;
+        int At(int n) => n < words.Count ? words[n].At : s.Length;
+        bool Blank() => s.AsSpan(pos, At(k) - pos).IsWhiteSpace();
+        bool Next(string w) => k < words.Count && words[k].Word == w && Blank();
+        void Take() { pos = words[k].At + words[k].Word.Length; k++; }
+
+        string Block(bool begin)
+        {
+            var sb = new StringBuilder();
+            while (k < words.Count || !s.AsSpan(pos).IsWhiteSpace())
+                if (Next(";")) Take();
+                else if (begin && Next("END")) { Take(); break; }
+                else sb.Append(Statement()).Append(' ');
+            return sb.ToString().Trim();
+        }
+
+        string Statement()
+        {
+            if (Next("BEGIN")) { Take(); return Block(true); }
+            if (Next("IF"))
+            {
+                any = true;
+                Take();
+                while (k < words.Count && !StatementWords.Contains(words[k].Word)) k++;
+                string condition = s[pos..At(k)].Trim();
+                pos = At(k);
+                string then = Statement(), otherwise = "";
+                if (Next("ELSE")) { Take(); otherwise = " ELSE " + Statement(); }
+                return $"IF {condition} THEN {then}{otherwise} END IF;";
+            }
+            if (k < words.Count && Blank()) k++;
+            while (k < words.Count && words[k].Word is not (";" or "ELSE" or "END")) k++;
+            string text = s[pos..At(k)].Trim();
+            pos = At(k);
+            if (Next(";")) Take();
+            return text + ";";
+        }
+
+        string body = Block(false);
+        return any ? $"BEGIN NOT ATOMIC {body} END" : s;
     }
 
     static string AddLit(List<string> lits, string text) { lits.Add(text); return $"\uE000{lits.Count - 1}\uE001"; }
