@@ -479,7 +479,7 @@ public class AdminImportTests
         Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM RAP_POLICY WHERE RAP_PACKET_NO = @p", ("@p", packet))));
     }
 
-    [Fact(Skip = "The SQL Server stand-in does not yet run IF EXISTS (...) BEGIN ... END ELSE BEGIN ... END nor statements that follow each other without ';' (see the admin area's report).")]
+    [Fact]
     public async Task RapnetPolicySheetBecomesPolicies()
     {
         var site = await Adm.LogIn();
