@@ -112,6 +112,23 @@ public class DemoPagesTests
     }
 
     [Fact]
+    public async Task FileRenameCopiesEachPdfAsDbAndItsNameBeforeTheUnderscore()
+    {
+        // The page reads the folders of Web.config's DownloadsFolder (~/App_Data/Downloads).
+        string folder = Path.Combine(AppContext.BaseDirectory, "../../../../site/App_Data/Downloads", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(folder, "FILERENAME"));
+        try
+        {
+            File.WriteAllText(Path.Combine(folder, "ABC123_2024_x.pdf"), "certificate");
+            File.WriteAllText(Path.Combine(folder, "XYZ (1).pdf"), "copy"); // "XYZ 1.pdf" is not there: not copied
+            Assert.Equal(HttpStatusCode.OK, (await new Site().Get("FILERENAME.aspx")).StatusCode);
+            Assert.Equal(new[] { "DB ABC123.pdf" }, Directory.GetFiles(Path.Combine(folder, "FILERENAME")).Select(Path.GetFileName));
+            Assert.Equal("certificate", File.ReadAllText(Path.Combine(folder, "FILERENAME", "DB ABC123.pdf")));
+        }
+        finally { Directory.Delete(folder, true); }
+    }
+
+    [Fact]
     public async Task EmptyUserPagesShowInTheUserAreaOnlyToUsers()
     {
         var site = new Site();

@@ -13,7 +13,7 @@ public partial class FILERENAME : System.Web.UI.Page
     /// </summary>
     protected void Page_Load (object sender, EventArgs e)
     {
-        String[] arr = Directory.GetDirectories ("C:\\Users\\Administrator\\Downloads");
+        String[] arr = Directory.GetDirectories (Server.MapPath(System.Configuration.ConfigurationManager.AppSettings["DownloadsFolder"]));
         int i = 0;
 
         try 
