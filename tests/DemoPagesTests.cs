@@ -112,6 +112,21 @@ public class DemoPagesTests
     }
 
     [Fact]
+    public async Task OlderStonePageShowsTheDnaColumnsWithoutPricesOnMemoAndLogsTheView()
+    {
+        foreach (var (column, caption) in new[] { ("CTS", "Carat"), ("RATE", "Price") })
+            Db.Scalar("INSERT INTO COLUMN_SETTING (COLUMN_NAME, CAPTION, FORM_NAME, SHOW_IN_MAST) SELECT @n, @c, 'DIAMOND_DNA', 1 " +
+                      "FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM COLUMN_SETTING WHERE FORM_NAME = 'DIAMOND_DNA' AND COLUMN_NAME = @n)", ("@n", column), ("@c", caption));
+        string shape = Stones.Shape(), pid = Stones.New(shape), memo = Stones.New(shape, status: 2);
+        string html = await new Site().Html("DiamondViewbkp.aspx?pid=" + pid);
+        Assert.Contains("<span id=\"lblShape\">Tip-" + shape + "</span>", html);
+        Assert.Contains("<td>Price</td><td>:</td>", html);
+        Assert.Contains("color:#429CE0;\">8000.00</td>", html);
+        Assert.Equal(1, Stones.Logged("DiamondView", pid, 15));
+        Assert.DoesNotContain("Price", await new Site().Html("DiamondViewbkp.aspx?pid=" + memo));
+    }
+
+    [Fact]
     public async Task FileRenameCopiesEachPdfAsDbAndItsNameBeforeTheUnderscore()
     {
         // The page reads the folders of Web.config's DownloadsFolder (~/App_Data/Downloads).
