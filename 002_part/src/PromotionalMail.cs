@@ -33,7 +33,7 @@ public class PromotionalMail
                 string ObjAmazS3_accessKey = "YOUR_AWS_ACCESS_KEY";
                 string ObjAmazS3_secretKey = "YOUR_AWS_SECRET_KEY";
                 string ObjAmazS3_bucketName = "example-bucket";
-                string ObjAmazS3_ServiceURL = "https://s3.ap-south-1.amazonaws.com";
+                string ObjAmazS3_ServiceURL = ConfigurationManager.AppSettings["S3ServiceURL"];
                 var ClientConfgs = new Amazon.S3.AmazonS3Config { ServiceURL = ObjAmazS3_ServiceURL };
                 ObjAmazS3 = new Amazon.S3.AmazonS3Client(ObjAmazS3_accessKey, ObjAmazS3_secretKey, ClientConfgs);
 

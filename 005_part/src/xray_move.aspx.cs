@@ -59,7 +59,7 @@ public class User_xray_move : System.Web.UI.Page
         string access_key = "YOUR_AWS_SECRET_ACCESS_KEY";
         string bucketName = "example-bucket";
 
-        string s3URL = "https://s3.ap-south-1.amazonaws.com";
+        string s3URL = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
         AmazonS3Config s3Config = new AmazonS3Config();
         s3Config.ServiceURL = s3URL;
         S3Client = new AmazonS3Client(accessKeyID, access_key, s3Config);

@@ -87,13 +87,13 @@ public partial class User_xrays : System.Web.UI.Page
         string vSecretKey = "YOUR_AWS_SECRET_KEY";
         string vAccessKey = "YOUR_AWS_ACCESS_KEY";
         string Bucket_NAME = "rallerexgroup";
-        string serviceURL_rallerexgroup = "https://s3.ap-south-1.amazonaws.com";
+        string serviceURL_rallerexgroup = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
 
         string LISt_vSecretKey = "YOUR_LIST_AWS_SECRET_KEY";
         string LIST_vAccessKey = "YOUR_LIST_AWS_ACCESS_KEY";
 
         string NEW_BUCKET_NAME = "diamondmedia";
-        string serviceURL = "https://s3.amazonaws.com/";
+        string serviceURL = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
 
         AmazonS3Config ss = new AmazonS3Config();
         AmazonS3Config S3Config_OLD = new AmazonS3Config();
@@ -195,14 +195,14 @@ public partial class User_xrays : System.Web.UI.Page
         string vSecretKey = "YOUR_AWS_SECRET_KEY";
         string vAccessKey = "YOUR_AWS_ACCESS_KEY";
         string Bucket_NAME = "rallerexgroup";
-        string serviceURL_rallerexgroup = "https://s3.ap-south-1.amazonaws.com";
+        string serviceURL_rallerexgroup = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
 
 
         string LISt_vSecretKey = "YOUR_LIST_AWS_SECRET_KEY";
         string LIST_vAccessKey = "YOUR_LIST_AWS_ACCESS_KEY";
 
 
-        string serviceURL = "https://s3.amazonaws.com/";
+        string serviceURL = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
 
 
         AmazonS3Config ss = new AmazonS3Config();

@@ -90,7 +90,7 @@ public partial class User_comparestones : System.Web.UI.Page
         string existingKeyId = "YOUR_AWS_ACCESS_KEY_ID";
         string existingSecretKey = "YOUR_AWS_SECRET_ACCESS_KEY";
         string existingBucketName = "jalrotra";
-        string defaultServerName = "https://s3.ap-south-1.amazonaws.com";
+        string defaultServerName = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
         string path = "https://s3.ap-south-1.amazonaws.com/jalrotra/";
 
         AmazonS3Config amaCont = new AmazonS3Config();

@@ -182,7 +182,7 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
     {
         string accessKey = "YOUR_AWS_ACCESS_KEY"; string s3key = "YOUR_AWS_SECRET_KEY";
         string bucket = "rallerexgroup";
-        string Url = "https://s3.ap-south-1.amazonaws.com";
+        string Url = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
         string Path = "https://s3.ap-south-1.amazonaws.com/rallerexgroup/";
         AmazonS3Config amazonS3Config = new AmazonS3Config();
         amazonS3Config.ServiceURL = Url;
@@ -819,7 +819,7 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
 
             string accessKey = "YOUR_AWS_ACCESS_KEY"; string s3key = "YOUR_AWS_SECRET_KEY";
             string bucket = "rallerexgroup";
-            string Url = "https://s3.ap-south-1.amazonaws.com";
+            string Url = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
             string Path = "https://s3.ap-south-1.amazonaws.com/rallerexgroup/";
 
             AmazonS3Config amazonS3Config = new AmazonS3Config();

@@ -88,7 +88,7 @@ public partial class Diamondfullview : System.Web.UI.Page, System.Web.SessionSta
             string accessKeyID = "YOUR_ACCESS_KEY_ID"; // put your AccessKeyID between "", if necessary.
             string secretAccessKeyID = "YOUR_SECRET_ACCESS_KEY"; // put your SecretAccessKeyID between "", if necessary.
             string bucketName = "diamondmedia";
-            string serviceURL = "https://s3.amazonaws.com/";
+            string serviceURL = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
             string s3RequestUrl = "https://s3.amazonaws.com/diamondmedia/";
 
             var amazonConfig = new AmazonS3Config { ServiceURL = serviceURL };
@@ -97,7 +97,7 @@ public partial class Diamondfullview : System.Web.UI.Page, System.Web.SessionSta
             string accessKeyID_OLD = "YOUR_OLD_ACCESS_KEY_ID"; // put your AccessKeyID between "", if necessary.
             string secretAccessKeyID_OLD = "YOUR_OLD_SECRET_ACCESS_KEY"; // put your SecretAccessKeyID between "", if necessary.
             string bucketName_Old = "rallerexgroup";
-            string OLD_serviceURL = "https://s3.ap-south-1.amazonaws.com";
+            string OLD_serviceURL = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
             string s3RequestUrl_Old = "https://s3.ap-south-1.amazonaws.com/rallerexgroup/";
             var amazonConfig_OLD = new AmazonS3Config { ServiceURL = OLD_serviceURL };
             this.S3Client_OLD = new AmazonS3Client(accessKeyID_OLD, secretAccessKeyID_OLD, amazonConfig_OLD);

@@ -79,7 +79,7 @@ public class MailNotificationDemo : System.Web.UI.Page
                 access_key = "<AWS_ACCESS_KEY>";
                 secret_key = "<AWS_SECRET_KEY>";
                 bucket_name = "stock-images-bucket";
-                bucket_url = "https://s3.ap-south-1.amazonaws.com";
+                bucket_url = ConfigurationManager.AppSettings["S3ServiceURL"];
                 AmazonS3Config config_s3_client = new AmazonS3Config
                 {
                     ServiceURL = bucket_url

@@ -98,7 +98,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
         string awsAccessKeyId = ("YOUR_AWS_ACCESS_KEY_ID");
         string awsSecretAccessKey = ("YOUR_AWS_SECRET_ACCESS_KEY");
         string BucketName = ("rallerexgroup");
-        string ServiceURL = ("https://s3.ap-south-1.amazonaws.com");
+        string ServiceURL = (System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"]);
         string dirPath = ("https://s3.ap-south-1.amazonaws.com/rallerexgroup/");
         var config = new AmazonS3Config
         {
@@ -669,7 +669,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
             string awsAccessKeyId = ("YOUR_AWS_ACCESS_KEY_ID");
             string awsSecretAccessKey = ("YOUR_AWS_SECRET_ACCESS_KEY");
             string BucketName = ("rallerexgroup");
-            string ServiceURL = ("https://s3.ap-south-1.amazonaws.com");
+            string ServiceURL = (System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"]);
             string dirPath = ("https://s3.ap-south-1.amazonaws.com/rallerexgroup/");
             var config = new Amazon.S3.AmazonS3Config
             {

@@ -37,7 +37,7 @@ public partial class BasicCerti : System.Web.UI.Page
         string accessKey = "YOUR_AWS_ACCESS_KEY";
         string secretKey = "YOUR_AWS_SECRET_KEY";
         string bucketName = "rallerexgroup";
-        string serviceURL = "https://s3.ap-south-1.amazonaws.com";
+        string serviceURL = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
         string S3ImgURL = "https://s3.ap-south-1.amazonaws.com/rallerexgroup/";
         AmazonS3Config F = new AmazonS3Config();
         F.ServiceURL = serviceURL;
@@ -339,7 +339,7 @@ public partial class BasicCerti : System.Web.UI.Page
         string accessKey = "YOUR_AWS_ACCESS_KEY";
         string secretKey = "YOUR_AWS_SECRET_KEY";
         string bucketName = "rallerexgroup";
-        string serviceURL = "https://s3.ap-south-1.amazonaws.com";
+        string serviceURL = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
         string S3ImgURL = "https://s3.ap-south-1.amazonaws.com/rallerexgroup/";
         AmazonS3Config F = new AmazonS3Config();
         F.ServiceURL = serviceURL;

@@ -31,7 +31,7 @@ public partial class CheckVideoStatus : System.Web.UI.Page
     string filePath = "C:\\viewer3";
     string s3Bucket = "rallerexgroup";
     AmazonS3Config s3Config = new AmazonS3Config();
-    string serviceUrl = "https://s3.ap-south-1.amazonaws.com";
+    string serviceUrl = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
     private string S3_Access_Path = "https://s3.ap-south-1.amazonaws.com/rallerexgroup/";
     AmazonS3Client S3Client;
 

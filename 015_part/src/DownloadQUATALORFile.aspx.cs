@@ -28,7 +28,7 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
 
     string filePath = @"C:\viewer3";
     string s3Bucket = "example-media-bucket";
-    string serviceUrl = "https://s3.ap-south-1.amazonaws.com";
+    string serviceUrl = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
     string urls3 = "https://s3.ap-south-1.amazonaws.com/example-media-bucket/";
     AmazonS3Config s3Config = new AmazonS3Config();
 
@@ -40,7 +40,7 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
 
     string s3Bucket_NEW = "example-asset-bucket";
 
-    string serviceUrl_NEW = "https://s3.amazonaws.com/";
+    string serviceUrl_NEW = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
     string S3_Access_Url_NEW = "https://s3.amazonaws.com/example-asset-bucket/";
     AmazonS3Config s3Config_NEW = new AmazonS3Config();
     AmazonS3Client S3Client_NEW;

@@ -46,7 +46,7 @@ public partial class DNA : System.Web.UI.Page
 
     protected void myFunction()
     {
-        string ServerUrl = "https://s3.ap-south-1.amazonaws.com";
+        string ServerUrl = ConfigurationManager.AppSettings["S3ServiceURL"];
         string accessKey = "YOUR_AWS_ACCESS_KEY";
         string accessSecretKey = "YOUR_AWS_SECRET_KEY";
         string BucketName = "rallerexgroup";

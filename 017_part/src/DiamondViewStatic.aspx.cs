@@ -49,7 +49,7 @@ public class DiamondViewStatic : System.Web.UI.Page
         string accKey = "YOUR_ACCESS_KEY";
         string accSecret = "YOUR_SECRET_KEY";
         string bucket = "gemviewer-media";
-        string s3ServiceURLhtml = "https://s3.ap-south-1.amazonaws.com";
+        string s3ServiceURLhtml = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
         string images3URLhtml = "https://media.gemviewer.example/";
 
         Amazon.S3.AmazonS3Config configans = new Amazon.S3.AmazonS3Config();

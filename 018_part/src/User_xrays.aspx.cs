@@ -63,7 +63,7 @@ public partial class User_xrays : System.Web.UI.Page
         string accessKey = "YOUR_ACCESS_KEY";
         string secretKey = "YOUR_SECRET_KEY";
         string bucketName = "rallerexgroup";
-        string ServiceURL = "https://s3.ap-south-1.amazonaws.com";
+        string ServiceURL = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
 
         AmazonS3Config s3config = new AmazonS3Config();
         s3config.ServiceURL = ServiceURL;
@@ -126,7 +126,7 @@ public partial class User_xrays : System.Web.UI.Page
     {
         string accessKey = "YOUR_ACCESS_KEY";
         string secretKey = "YOUR_SECRET_KEY";
-        string ServiceURL = "https://s3.ap-south-1.amazonaws.com";
+        string ServiceURL = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"];
 
 
         AmazonS3Config s3config = new AmazonS3Config();
