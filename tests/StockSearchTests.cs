@@ -14,8 +14,8 @@ public static class Stock
     public static string Add(string shape, decimal cts, int status = 1, string priceStage = null)
     {
         string packet = "P" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpper();
-        Db.Scalar("INSERT INTO STOCK (PACKET_NO, REPORT_NO, LAB, SHAPE, CTS, COLOR, PURITY, STATUS, PRICE_STAGE, RATE, DISC_PER, NET_RATE, NET_VALUE) " +
-                  "VALUES (@p, @p, 'GIA', @s, @c, 'E', 'VS1', @st, @ps, 10000, -20, 8000, 8000 * @c)",
+        Db.Scalar("INSERT INTO STOCK (PACKET_NO, REPORT_NO, LAB, SHAPE, CTS, COLOR, PURITY, STATUS, PRICE_STAGE, INT_STAGE, RATE, DISC_PER, NET_RATE, NET_VALUE) " +
+                  "VALUES (@p, @p, 'GIA', @s, @c, 'E', 'VS1', @st, @ps, IF(@ps = 'UP', 'UC', 'A'), 10000, -20, 8000, 8000 * @c)",
                   ("@p", packet), ("@s", shape), ("@c", cts), ("@st", status), ("@ps", priceStage));
         return packet;
     }
@@ -69,7 +69,7 @@ public class StockSearchTests
         string p1 = Stock.Add(shape, 1), p2 = Stock.Add(shape, 2);
         Stock.Add(shape, 3, 2, "NEW");
         Stock.Add(shape, 4, 0);
-        Db.Scalar("INSERT INTO CART_STONE (USER_ID, PACKET_NO) VALUES (@u, @p)", ("@u", Db.UserId(email)), ("@p", p1));
+        Db.Scalar("INSERT INTO CART_STONE (USER_ID, PACKET_NO, TYPE) VALUES (@u, @p, 'CART')", ("@u", Db.UserId(email)), ("@p", p1));
         Db.Scalar("INSERT INTO ORDER_STONE (USER_ID, PACKET_NO, ORDER_TYPE) VALUES (@u, @p, 'Q'), (@u, @p2, 'Q')", ("@u", Db.UserId(email)), ("@p", p1), ("@p2", p2));
 
         Assert.Equal(stock + 2, int.Parse(await Count(site, "lblTotalSearchInventory")));
@@ -131,7 +131,7 @@ public class StockSearchTests
         var (site, email) = await Stock.Customer();
         string shape = Stock.NewShape();
         string stock = Stock.Add(shape, 1), arrival = Stock.Add(shape, 1, 2, "NEW"), upcoming = Stock.Add(shape, 1, 2, "UP");
-        Db.Scalar("INSERT INTO CART_STONE (USER_ID, PACKET_NO) VALUES (@u, @p)", ("@u", Db.UserId(email)), ("@p", stock));
+        Db.Scalar("INSERT INTO CART_STONE (USER_ID, PACKET_NO, TYPE) VALUES (@u, @p, 'CART')", ("@u", Db.UserId(email)), ("@p", stock));
         await site.Method("jquerypagemethod.aspx/SetSessionSearch", new { WhereCon = Stock.InShape("NONE"), value = "", ActiveField = "" });
 
         Assert.Equal(new[] { arrival }, Stock.Column(await site.Grid("NEWA", where: Stock.InShape(shape)), "PACKET_NO"));
@@ -164,5 +164,46 @@ public class StockSearchTests
         string expired = Db.NewUser("SALESMAN", expiredDaysAgo: 1);
         Db.Scalar("UPDATE USER_MAS SET SQL_PARTY_SEQ = @s WHERE EMAIL_ID = @e", ("@s", seq + 1), ("@e", expired));
         Assert.Equal(HttpStatusCode.Redirect, (await new Site().Get("User/SearchCriteria.aspx?token=crm2&dxlcode=" + (seq + 1))).StatusCode);
+    }
+
+    [Fact]
+    public async Task ASavedSearchComesBackRenamedAndGoes()
+    {
+        var (site, _) = await Stock.Customer();
+        string shape = Stock.NewShape(), stone = Stock.Add(shape, 1);
+        Assert.Equal("Saved", await site.Method("jquerypagemethod.aspx/DemandSave",
+            new { SeqNo = "-1", DEMAND_NAME = "rounds", FILTER_CRITERIA = Stock.InShape(shape), DISPLAY_CRITERIA = shape, SEARCH_VALUE = shape }));
+        var saved = JsonDocument.Parse(await site.Method("jquerypagemethod.aspx/getSavedSearchGrid", new { })).RootElement.GetProperty("root")[0];
+        Assert.Equal("rounds", saved[1].GetString());
+        int id = int.Parse(saved[0].GetString());
+
+        // Searching again with it finds the stone.
+        await site.Method("jquerypagemethod.aspx/SetSessionSearch", new { WhereCon = saved[5].GetString(), value = saved[2].GetString(), ActiveField = "" });
+        Assert.Equal(new[] { stone }, Stock.Column(await site.Grid("FULL"), "PACKET_NO"));
+
+        Assert.Equal("SUCCESS", await site.Method("jquerypagemethod.aspx/renameSavedSearch", new { savedSearchId = id, saveSearchName = "my rounds" }));
+        Assert.Contains("my rounds", await site.Method("jquerypagemethod.aspx/GetDemand", new { SEQ_NO = id.ToString(), DEMAND_TYPE = "SAVED" }));
+        // Another user can neither rename nor delete it.
+        var (other, _) = await Stock.Customer();
+        await other.Method("jquerypagemethod.aspx/renameSavedSearch", new { savedSearchId = id, saveSearchName = "theirs" });
+        await other.Method("jquerypagemethod.aspx/deleteSavedSearch", new { savedSearchId = id });
+        Assert.Contains("my rounds", await site.Method("jquerypagemethod.aspx/getSavedSearchGrid", new { }));
+        Assert.Equal("SUCCESS", await site.Method("jquerypagemethod.aspx/deleteSavedSearch", new { savedSearchId = id }));
+        Assert.Equal("NO_RECORD", await site.Method("jquerypagemethod.aspx/getSavedSearchGrid", new { }));
+    }
+
+    [Fact]
+    public async Task TwoStonesCompareSideBySide()
+    {
+        var (site, _) = await Stock.Customer();
+        string shape = Stock.NewShape(), a = Stock.Add(shape, 1), b = Stock.Add(shape, 2);
+        using (var s3 = new System.Net.Http.HttpClient())
+            await s3.PutAsync("http://127.0.0.1:4569/jalrotra/RealImages/" + a + ".jpg", new System.Net.Http.ByteArrayContent(new byte[] { 1 }));
+        await site.Method("User/searchresult.aspx/GetCompareStoneList", new { PacketList = a + "," + b, Type = "FULL" });
+        string html = await (await site.Get("User/comparestones.aspx")).Content.ReadAsStringAsync();
+        Assert.Contains(">" + a + "</span>", html);
+        Assert.Contains(">" + b + "</span>", html);
+        Assert.Contains("jalrotra/RealImages/" + a + ".jpg", html);
+        Assert.DoesNotContain("jalrotra/RealImages/" + b + ".jpg", html);
     }
 }

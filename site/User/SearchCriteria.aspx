@@ -6,8 +6,8 @@
     <select id="stage"><option value="">In stock</option><option value="&lt;IS_NEW&gt;">New arrivals</option><option value="&lt;UPCOM&gt;">Upcoming</option></select>
     <button type="button" onclick="count()">Count</button>
     <button type="button" onclick="search()">Search</button>
-    <button type="button" onclick="pm('/jquerypagemethod.aspx/ResetModifySearch', {}, function () { location.reload(); })">Reset</button>
-    <button type="button" onclick="pm('SearchCriteria.aspx/GetStonesForPramotions')">Promotion stones</button>
+    <button type="button" onclick="pmJson('/jquerypagemethod.aspx/ResetModifySearch', {}, function () { location.reload(); })">Reset</button>
+    <button type="button" onclick="pmJson('SearchCriteria.aspx/GetStonesForPramotions')">Promotion stones</button>
     <pre id="out"></pre>
     <script src="stockpm.js"></script>
     <script type="text/javascript">
@@ -22,14 +22,14 @@
             if (ctsTo.value) w += " AND CTS <= " + parseFloat(ctsTo.value);
             return w + stage.value;
         }
-        function count() { pm("/jquerypagemethod.aspx/CountStock", { WhereCon: where() }); }
+        function count() { pmJson("/jquerypagemethod.aspx/CountStock", { WhereCon: where() }); }
         function search() {
             var active = {}; fields.forEach(function (f) { active[f] = document.getElementById(f).value; });
-            pm("/jquerypagemethod.aspx/SetSessionSearch", { WhereCon: where(), value: document.getElementById("shape").value + " " + ctsFrom.value + "-" + ctsTo.value, ActiveField: JSON.stringify(active) },
+            pmJson("/jquerypagemethod.aspx/SetSessionSearch", { WhereCon: where(), value: document.getElementById("shape").value + " " + ctsFrom.value + "-" + ctsTo.value, ActiveField: JSON.stringify(active) },
                 function (r) { if (r == "SUCCESS") location.href = "searchresult.aspx"; else out.textContent = r; });
         }
         // Coming back through "modify search", the fields of the last search are filled in again.
-        pm("/jquerypagemethod.aspx/GetModifySession", {}, function (r) {
+        pmJson("/jquerypagemethod.aspx/GetModifySession", {}, function (r) {
             if (r) { var a = JSON.parse(r); fields.forEach(function (f) { document.getElementById(f).value = a[f] || ""; }); }
         });
     </script>

@@ -22,7 +22,7 @@
     </div>
     <div id="fmstockId" runat="server"><a href="searchresult.aspx?type=FMLIST">FM list</a> <span id="lblFmstock" runat="server"></span></div>
     <div id="LiFMSTOCK" runat="server"><a href="searchresult.aspx?type=FMSTOCK">FM stock</a> <span id="LiFMSTOCKCnt" runat="server"></span></div>
-    <button type="button" onclick="pm('dashboard.aspx/DashbordContinue')">Refresh counts</button>
+    <button type="button" onclick="pmJson('dashboard.aspx/DashbordContinue')">Refresh counts</button>
     <pre id="out"></pre>
     <script src="stockpm.js"></script>
 </asp:Content>

@@ -6,11 +6,12 @@
     <button type="button" onclick="load(1)">Show</button>
     <button type="button" onclick="load(page - 1)">Previous</button> <span id="paging"></span>
     <button type="button" onclick="load(page + 1)">Next</button>
-    <a href="SearchCriteria.aspx" onclick="pm('/jquerypagemethod.aspx/SetSessionSearch', { WhereCon: '', value: 'ViewDetail', ActiveField: '' }); ">Modify search</a>
+    <a href="SearchCriteria.aspx" onclick="pmJson('/jquerypagemethod.aspx/SetSessionSearch', { WhereCon: '', value: 'ViewDetail', ActiveField: '' }); ">Modify search</a>
     <table id="grid" border="1"></table>
     With the ticked stones:
-    <button type="button" onclick="pm('searchresult.aspx/FinalCalculations', { WhereCondi: selected() })">Totals</button>
-    <button type="button" onclick="pm('searchresult.aspx/GetExpandDetail', { SRNO: ticked('SRNO')[0] })">Details</button>
+    <button type="button" onclick="pmJson('searchresult.aspx/FinalCalculations', { WhereCondi: selected() })">Totals</button>
+    <button type="button" onclick="pmJson('searchresult.aspx/GetExpandDetail', { SRNO: ticked('SRNO')[0] })">Details</button>
+    <button type="button" onclick="pmJson('searchresult.aspx/GetCompareStoneList', { PacketList: ticked('PACKET_NO').join(','), Type: type }, function () { location.href = 'comparestones.aspx'; })">Compare</button>
     <pre id="out"></pre>
     <script src="stockpm.js"></script>
     <script type="text/javascript">
@@ -19,7 +20,7 @@
         function load(p) {
             if (p < 1) return;
             var per = 50;
-            pm("searchresult.aspx/GetWebStockData", { FormName: "SEARCH", Currency: currency.value, SType: type, WhereCondition: "",
+            pmJson("searchresult.aspx/GetWebStockData", { FormName: "SEARCH", Currency: currency.value, SType: type, WhereCondition: "",
                 StartIndex: String((p - 1) * per + 1), End: String(p * per), SortBy: sort.value, ShowFinalCalc: String(final.checked), QueryStage: "" },
                 function (r) {
                     var data = r.split("$&$")[0];

@@ -1,6 +1,6 @@
 // Posts JSON to a page method, as the user pages' scripts did, and hands the answer ("d") to done
 // (by default into the element #out). A "REDIRECT" answer goes back to the home page.
-function pm(url, data, done) {
+function pmJson(url, data, done) {
     var x = new XMLHttpRequest();
     x.open("POST", url);
     x.setRequestHeader("Content-Type", "application/json; charset=utf-8");
