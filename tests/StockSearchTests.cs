@@ -50,6 +50,24 @@ public static class Stock
     }
 
     public static string InShape(string shape) => " AND SHAPE IN (''" + shape + "'')";
+
+    public static string InPackets(params string[] packets) => " AND PACKET_NO IN (''" + string.Join("'',''", packets) + "'')";
+
+    /// <summary>The raw text of the mail to <paramref name="to"/> with this subject that the SMTP stand-in kept (null if none).</summary>
+    public static async Task<string> Mail(string to, string subject)
+    {
+        string dir = System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../run/mail");
+        for (int i = 0; i < 40; i++, await Task.Delay(250))
+            foreach (string eml in System.IO.Directory.Exists(dir) ? System.IO.Directory.GetFiles(dir, "*.eml") : new string[0])
+            {
+                string text = System.IO.File.ReadAllText(eml);
+                if (!text.Contains(to) || !text.Contains("Subject: " + subject)) continue;
+                foreach (Match m in Regex.Matches(text, "base64\r?\n(?:[^\r\n]+\r?\n)*\r?\n([A-Za-z0-9+/=\r\n]+)"))
+                    text += System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(m.Groups[1].Value.Replace("\r", "").Replace("\n", "")));
+                return text;
+            }
+        return null;
+    }
 }
 
 public class StockSearchTests
@@ -205,5 +223,50 @@ public class StockSearchTests
         Assert.Contains(">" + b + "</span>", html);
         Assert.Contains("jalrotra/RealImages/" + a + ".jpg", html);
         Assert.DoesNotContain("jalrotra/RealImages/" + b + ".jpg", html);
+    }
+
+    [Fact]
+    public async Task AnExportIsAnXlsxOfTheTickedStones()
+    {
+        var (site, _) = await Stock.Customer();
+        string shape = Stock.NewShape(), a = Stock.Add(shape, 1), b = Stock.Add(shape, 2), c = Stock.Add(shape, 3);
+        string file = await site.Method("User/searchresult.aspx/ExportToExcel", new
+        {
+            hfExcelSelection = Stock.InPackets(a, b), Type = "EXPORT_EXCEL", QueryString = "FULL", EmailID = "", Subject = "", Message = "", FilterType = ""
+        });
+        Assert.EndsWith(".xlsx", file);
+        var xlsx = await site.Http.GetByteArrayAsync("Stock/Download/" + file);
+        using var zip = new System.IO.Compression.ZipArchive(new System.IO.MemoryStream(xlsx));
+        string cells = new System.IO.StreamReader(zip.GetEntry("xl/sharedStrings.xml").Open()).ReadToEnd();
+        Assert.Contains("<t>Packet No</t>", cells);
+        Assert.Contains(a, cells);
+        Assert.Contains(b, cells);
+        Assert.DoesNotContain(c, cells);
+    }
+
+    [Fact]
+    public async Task AnEmailedSelectionReachesTheMailServer()
+    {
+        Db.NewUser("ADMIN"); // the stock mails copy the first admin
+        var (site, email) = await Stock.Customer();
+        string shape = Stock.NewShape(), a = Stock.Add(shape, 1), b = Stock.Add(shape, 2), friend = Guid.NewGuid().ToString("N").Substring(0, 10) + "@test.example";
+
+        Assert.Equal("EMAIL_STOCK", await site.Method("User/searchresult.aspx/ExportToExcel", new
+        {
+            hfExcelSelection = Stock.InPackets(a), Type = "EMAIL_STOCK", QueryString = "FULL", EmailID = friend, Subject = "", Message = "Hello", FilterType = "", IsMail = true
+        }));
+        string mail = await Stock.Mail(friend, "Rallerex Diamond Inventory");
+        Assert.Contains("Hello", mail);
+        Assert.Matches("filename=Stock_[0-9_a-f]+\\.xlsx", mail);
+
+        Assert.Equal("SEND", await site.Method("User/searchresult.aspx/EmailAll", new
+        {
+            WhereCondi = Stock.InPackets(a, b), EmailList = friend, Subject = "Stones " + shape, Msg = "", MailType = "emailstock", StockType = "FULL"
+        }));
+        Assert.Contains(".xlsx", await Stock.Mail(friend, "Stones " + shape));
+
+        Db.Scalar("INSERT INTO CART_STONE (USER_ID, PACKET_NO, TYPE) VALUES (@u, @a, 'CART'), (@u, @b, 'CART')", ("@u", Db.UserId(email)), ("@a", a), ("@b", b));
+        Assert.Equal("SEND", await site.Method("User/searchresult.aspx/SendSelectionMail", new { SelectionType = "CART", Selection = a + "," + b }));
+        Assert.Contains(b, await Stock.Mail(email, "Regarding stone(s) added in CART list"));
     }
 }

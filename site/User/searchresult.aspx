@@ -12,6 +12,13 @@
     <button type="button" onclick="pmJson('searchresult.aspx/FinalCalculations', { WhereCondi: selected() })">Totals</button>
     <button type="button" onclick="pmJson('searchresult.aspx/GetExpandDetail', { SRNO: ticked('SRNO')[0] })">Details</button>
     <button type="button" onclick="pmJson('searchresult.aspx/GetCompareStoneList', { PacketList: ticked('PACKET_NO').join(','), Type: type }, function () { location.href = 'comparestones.aspx'; })">Compare</button>
+    <br />E-mail to <input id="mailTo" placeholder="a@b.example,c@d.example" /> Subject <input id="mailSubject" /> Message <input id="mailMessage" />
+    <select id="mailType"><option>emailstock</option><option>emailpic</option><option>emailcert</option><option>emailvideo</option><option>emailall</option></select>
+    <button type="button" onclick="excel('EXPORT_EXCEL')">Export to Excel</button>
+    <button type="button" onclick="excel('EMAIL_STOCK')">E-mail as Excel</button>
+    <button type="button" onclick="pmJson('searchresult.aspx/EmailAll', { WhereCondi: selected(), EmailList: mailTo.value, Subject: mailSubject.value, Msg: mailMessage.value, MailType: mailType.value, StockType: type })">E-mail</button>
+    <button type="button" onclick="pmJson('searchresult.aspx/SendSelectionMail', { SelectionType: 'CART', Selection: ticked('PACKET_NO').join(',') })">Mail me the selection</button>
+    <a id="download"></a>
     <pre id="out"></pre>
     <script src="stockpm.js"></script>
     <script type="text/javascript">
@@ -42,6 +49,15 @@
             return Array.prototype.map.call(document.querySelectorAll(".pick:checked"), function (c) { return rows[c.value][i]; });
         }
         function selected() { return " AND PACKET_NO IN (''" + ticked("PACKET_NO").join("'',''") + "'')"; }
+        // The ticked stones (or, with none ticked, the whole search) as an .xlsx to download or mail.
+        function excel(how) {
+            pmJson("searchresult.aspx/ExportToExcel", { hfExcelSelection: ticked("PACKET_NO").length ? selected() : "", Type: how, QueryString: type,
+                EmailID: mailTo.value, Subject: mailSubject.value, Message: mailMessage.value, FilterType: "", IsMail: how == "EMAIL_STOCK", showFinalAmt: final.checked },
+                function (r) {
+                    if (how == "EXPORT_EXCEL" && /\.xlsx$/.test(r)) { download.href = "../Stock/Download/" + r; download.textContent = r; download.click(); }
+                    else out.textContent = r;
+                });
+        }
         load(1);
     </script>
 </asp:Content>
