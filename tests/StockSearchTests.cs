@@ -269,4 +269,37 @@ public class StockSearchTests
         Assert.Equal("SEND", await site.Method("User/searchresult.aspx/SendSelectionMail", new { SelectionType = "CART", Selection = a + "," + b }));
         Assert.Contains(b, await Stock.Mail(email, "Regarding stone(s) added in CART list"));
     }
+
+    [Fact]
+    public async Task NonCertifiedStonesListAndGoOutByMail()
+    {
+        var (site, _) = await Stock.Customer();
+        string shape = Stock.NewShape(), nc = Stock.Add(shape, 1, 9), friend = Guid.NewGuid().ToString("N").Substring(0, 10) + "@test.example";
+        Stock.Add(shape, 2);
+        string where = Stock.InShape(shape);
+        Assert.StartsWith("Packet No,Shape,Carat", await site.Method("jquerypagemethod.aspx/GetNonCertColumnSetting", new { }));
+        var grid = JsonDocument.Parse(await site.Method("jquerypagemethod.aspx/GetNonCertifiedStock1", new
+        {
+            FormName = "NON_CERTIFIED", Currency = "0", SType = "NCERT", WhereCondition = where, StartIndex = "1", End = "-1", SortBy = "", ShowFinalCalc = "0", QueryStage = ""
+        })).RootElement;
+        Assert.Equal(1, grid.GetProperty("COUNTROWS").GetInt32());
+        Assert.Equal(nc, grid.GetProperty("rowList")[0][0].GetString());
+
+        Assert.Equal("SUCCESS", await site.Method("jquerypagemethod.aspx/ExportOrEmailNonCertStock1",
+            new { condition = where, Selection = "", Type = "EMAIL", EmailID = friend, Subject = "NC " + shape, Message = "" }));
+        Assert.Contains("Non Certified Stock", await Stock.Mail(friend, "NC " + shape));
+    }
+
+    [Fact]
+    public async Task ComingSoonListsTheBackOfficesStones()
+    {
+        var (site, _) = await Stock.Customer();
+        string packet = Stock.NewShape();
+        Db.Scalar("INSERT INTO RALLEREXSOFT.COMING_SOON (VPACKET_NO, SHAPE, WGT) VALUES (@p, 'ROUND', '1.20')", ("@p", packet));
+        Assert.Equal(HttpStatusCode.OK, (await site.Get("User/ComingSoon.aspx")).StatusCode);
+        var list = JsonDocument.Parse(await site.Method("User/ComingSoon.aspx/GetAllCommingSoonList", new { data = new { WhereCondition = "", StartIndex = "0", End = "0", SortBy = "" } })).RootElement;
+        var stone = list.GetProperty("data").EnumerateArray().Single(s => s.GetProperty("VPACKET_NO").GetString() == packet);
+        Assert.Equal("1.20", stone.GetProperty("WGT").GetString());
+        Assert.Equal(list.GetProperty("data").GetArrayLength(), list.GetProperty("TotalRecords").GetInt32());
+    }
 }
