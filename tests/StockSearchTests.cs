@@ -54,7 +54,7 @@ public static class Stock
     public static string InPackets(params string[] packets) => " AND PACKET_NO IN (''" + string.Join("'',''", packets) + "'')";
 
     /// <summary>The raw text of the mail to <paramref name="to"/> with this subject that the SMTP stand-in kept (null if none).</summary>
-    public static async Task<string> Mail(string to, string subject)
+    public static async Task<string> Mail(string to, string subject, string having = "")
     {
         string dir = System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../run/mail");
         for (int i = 0; i < 40; i++, await Task.Delay(250))
@@ -64,7 +64,7 @@ public static class Stock
                 if (!text.Contains(to) || !text.Contains("Subject: " + subject)) continue;
                 foreach (Match m in Regex.Matches(text, "base64\r?\n(?:[^\r\n]+\r?\n)*\r?\n([A-Za-z0-9+/=\r\n]+)"))
                     text += System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(m.Groups[1].Value.Replace("\r", "").Replace("\n", "")));
-                return text;
+                if (text.Contains(having)) return text;
             }
         return null;
     }
@@ -301,5 +301,31 @@ public class StockSearchTests
         var stone = list.GetProperty("data").EnumerateArray().Single(s => s.GetProperty("VPACKET_NO").GetString() == packet);
         Assert.Equal("1.20", stone.GetProperty("WGT").GetString());
         Assert.Equal(list.GetProperty("data").GetArrayLength(), list.GetProperty("TotalRecords").GetInt32());
+    }
+
+    [Fact]
+    public async Task NotesOnAStoneAndTheUsersOwnColumns()
+    {
+        var (site, _) = await Stock.Customer();
+        string shape = Stock.NewShape(), a = Stock.Add(shape, 1), b = Stock.Add(shape, 2);
+        Assert.Contains("\"Note\" : \"mine\"", await site.Method("jquerypagemethod.aspx/AddStockNote", new { Packet_No = a, User_Note = "mine" }));
+        string srno = Db.Scalar("SELECT SRNO FROM STOCK_NOTES WHERE PACKET_NO = @p", ("@p", a)).ToString();
+        Assert.Contains("\"Note\" : \"still mine\"", await site.Method("jquerypagemethod.aspx/UpdateStockNote", new { SRNO = srno, Update_Note = "still mine", Packet_No = a }));
+        var notify = await site.Http.SendAsync(new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, "jquerypagemethod.aspx/NotifyEmail?PACKET_NO=" + a + "&LOCATION=&NOTE=still+mine")
+        { Content = new System.Net.Http.StringContent("", System.Text.Encoding.UTF8, "application/json") });
+        Assert.Contains("SUCCESS", await notify.Content.ReadAsStringAsync());
+        Assert.NotNull(await Stock.Mail("sales@rallerex.example", "New stock note recieved by Test User", "Packet No : " + a));
+        Assert.Equal("No", await site.Method("jquerypagemethod.aspx/DeleteStockNote", new { SRNO = srno, Packet_No = a }));
+
+        // Two columns of the user's own, sorted by carat downwards, one stone a page.
+        Assert.Equal("TRUE", await site.Method("jquerypagemethod.aspx/InsertColumnSetting", new
+        {
+            INSERT_VALUES = "SELECT 'CTS','Weight',0,'FORM_NAME',1,0,USER_ID,0,1,1,0 UNION ALL SELECT 'PACKET_NO','Packet',0,'FORM_NAME',1,0,USER_ID,0,1,2,0",
+            GROUP_ID = 0, ORDER = "SELECT USER_ID,0,'CTS DESC'"
+        }));
+        await site.Method("jquerypagemethod.aspx/SetSessionSearch", new { WhereCon = Stock.InShape(shape), value = "", ActiveField = "" });
+        var grid = JsonDocument.Parse(await site.Grid("FULL", start: 1, end: -1)).RootElement;
+        Assert.Equal("Weight,Packet", grid.GetProperty("Columns")[0][0].GetString());
+        Assert.Equal(new[] { "2.00", b }, grid.GetProperty("DataSource").EnumerateArray().Select(r => new[] { r[0].GetString(), r[1].GetString() }).Single());
     }
 }

@@ -19,6 +19,16 @@
     <button type="button" onclick="pmJson('searchresult.aspx/EmailAll', { WhereCondi: selected(), EmailList: mailTo.value, Subject: mailSubject.value, Msg: mailMessage.value, MailType: mailType.value, StockType: type })">E-mail</button>
     <button type="button" onclick="pmJson('searchresult.aspx/SendSelectionMail', { SelectionType: 'CART', Selection: ticked('PACKET_NO').join(',') })">Mail me the selection</button>
     <a id="download"></a>
+    <br />Note on the first ticked stone <input id="note" /> (note no. <input id="noteNo" size="4" />)
+    <button type="button" onclick="notes('AddStockNote', { User_Note: note.value }, true)">Add note</button>
+    <button type="button" onclick="notes('AddStockNote', { User_Note: null })">Notes</button>
+    <button type="button" onclick="notes('UpdateStockNote', { SRNO: noteNo.value, Update_Note: note.value })">Change note</button>
+    <button type="button" onclick="notes('DeleteStockNote', { SRNO: noteNo.value })">Delete note</button>
+    <br />My columns <input id="myCols" placeholder="PACKET_NO:Packet,CTS:Carat" /> per page <input id="perPage" value="50" size="4" />
+    sorted by <input id="mySort" placeholder="CTS DESC" />
+    <button type="button" onclick="columns()">Save my columns</button>
+    <button type="button" onclick="pmJson('/jquerypagemethod.aspx/GetNewColumnSetting?GROUP_ID=0')">Columns to choose from</button>
+    Captions <input id="captions" placeholder="CTS:Weight" /> <button type="button" onclick="pmJson('/jquerypagemethod.aspx/UpdateColumnSetting', { UPDATE_VALUES: captions.value })">Rename</button>
     <pre id="out"></pre>
     <script src="stockpm.js"></script>
     <script type="text/javascript">
@@ -57,6 +67,21 @@
                     if (how == "EXPORT_EXCEL" && /\.xlsx$/.test(r)) { download.href = "../Stock/Download/" + r; download.textContent = r; download.click(); }
                     else out.textContent = r;
                 });
+        }
+        // Notes of a stone (a new one is also mailed to the office).
+        function notes(method, args, notify) {
+            var p = ticked("PACKET_NO")[0]; args.Packet_No = p;
+            pmJson("/jquerypagemethod.aspx/" + method, args, function (r) {
+                out.textContent = r;
+                if (notify) { var x = new XMLHttpRequest(); x.open("GET", "/jquerypagemethod.aspx/NotifyEmail?" + new URLSearchParams({ PACKET_NO: p, LOCATION: "", NOTE: note.value })); x.setRequestHeader("Content-Type", "application/json"); x.send(); }
+            });
+        }
+        // The user's own grid columns (GROUP_ID 0) in the order given, and their sort.
+        function columns() {
+            var rows = myCols.value.replace(/'/g, "").split(",").map(function (c, i) {
+                var nc = c.trim().split(":"); return "SELECT '" + nc[0] + "','" + (nc[1] || nc[0]) + "',0,'FORM_NAME',1,0,USER_ID,0," + (+perPage.value || 50) + "," + (i + 1) + ",0";
+            });
+            pmJson("/jquerypagemethod.aspx/InsertColumnSetting", { INSERT_VALUES: rows.join(" UNION ALL "), GROUP_ID: 0, ORDER: mySort.value ? "SELECT USER_ID,0,'" + mySort.value.replace(/'/g, "") + "'" : "" }, function () { load(1); });
         }
         load(1);
     </script>
