@@ -118,6 +118,8 @@ public class StockSearchTests
     public async Task SearchByShapeAndSizeFindsExactlyTheMatchingStonesSortedAndPaged()
     {
         var (site, email) = await Stock.Customer();
+        string salesman = Db.NewUser("SALESMAN");
+        Db.Scalar("UPDATE USER_MAS SET SALESMAN_CODE = @s WHERE EMAIL_ID = @e", ("@s", Db.UserId(salesman)), ("@e", email));
         string shape = Stock.NewShape();
         string small = Stock.Add(shape, 1.1m), mid = Stock.Add(shape, 1.5m), big = Stock.Add(shape, 1.9m);
         Stock.Add(shape, 0.5m);
@@ -131,8 +133,12 @@ public class StockSearchTests
         Assert.Equal(new[] { big, mid }, Stock.Column(first, "PACKET_NO"));
         Assert.Equal(3, JsonDocument.Parse(first).RootElement.GetProperty("TotalCnt").GetInt32());
         Assert.Equal(new[] { small }, Stock.Column(await site.Grid("FULL", "CTS DESC", 3, 4), "PACKET_NO"));
-        // The search is logged with the stones it found.
-        Assert.Equal(3L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM STOCK_SEARCH WHERE USER_ID = @u", ("@u", Db.UserId(email)))));
+        // The search is logged with the stones it found, and the customer's salesperson hears of it.
+        Assert.NotNull(await Stock.Mail(salesman, "Regarding stone(s) stock search by your customer", "has Search Stock " + shape));
+        long logged = 0;
+        for (int i = 0; i < 20 && logged < 3; i++, await Task.Delay(250))
+            logged = Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM STOCK_SEARCH WHERE USER_ID = @u", ("@u", Db.UserId(email))));
+        Assert.Equal(3L, logged);
     }
 
     [Fact]
