@@ -112,6 +112,13 @@ public class StockSearchTests
             Assert.EndsWith("index.aspx", answer.Headers.Location.ToString());
         }
         Assert.Equal("REDIRECT", await site.Grid("FULL"));
+
+        // A visitor's dashboard is the search page.
+        var visitor = new Site();
+        Assert.Equal("USER", await visitor.LogIn(Db.NewUser("VISITOR")));
+        var dashboard = await visitor.Get("User/dashboard.aspx");
+        Assert.EndsWith("searchdiamond.aspx", dashboard.Headers.Location.ToString());
+        Assert.Contains("Search stones", await (await visitor.Get("User/searchdiamond.aspx")).Content.ReadAsStringAsync());
     }
 
     [Fact]
@@ -333,5 +340,19 @@ public class StockSearchTests
         var grid = JsonDocument.Parse(await site.Grid("FULL", start: 1, end: -1)).RootElement;
         Assert.Equal("Weight,Packet", grid.GetProperty("Columns")[0][0].GetString());
         Assert.Equal(new[] { "2.00", b }, grid.GetProperty("DataSource").EnumerateArray().Select(r => new[] { r[0].GetString(), r[1].GetString() }).Single());
+    }
+
+    [Fact]
+    public async Task AStonesDetailsInTheGrid()
+    {
+        var (site, _) = await Stock.Customer();
+        string arrival = Stock.Add(Stock.NewShape(), 1, 2, "NEW");
+        Db.Scalar("UPDATE STOCK SET FM_NO = 'FM1', TABLE_PER = 57, CERTI_LINK = 'cert.pdf' WHERE PACKET_NO = @p", ("@p", arrival));
+        Assert.Equal("1", await site.Method("jquerypagemethod.aspx/CheckIsNewArrival", new { PacketNo = arrival }));
+        Assert.Equal("FM1", await site.Method("jquerypagemethod.aspx/GetReportBrandNo", new { PACKETNO = arrival, TYPE = "FM" }));
+        string srno = Db.Scalar("SELECT SRNO FROM STOCK WHERE PACKET_NO = @p", ("@p", arrival)).ToString();
+        var detail = JsonDocument.Parse(await site.Method("User/searchresult.aspx/GetExpandDetail", new { SRNO = srno })).RootElement;
+        Assert.Contains("\"Table(%)\":\"57.00\"", detail[0].GetString());
+        Assert.Equal("cert.pdf", detail[2].GetString());
     }
 }

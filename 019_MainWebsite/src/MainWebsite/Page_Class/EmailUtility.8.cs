@@ -264,8 +264,8 @@ namespace MainWebsite.Page_Class
                         MSender.DisposedEmailObject();
 
                     });
-                    objEmailThread.Start();
                     objEmailThread.IsBackground = true;
+                    objEmailThread.Start();
 
                 /*************End*************/
 
