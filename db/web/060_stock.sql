@@ -1,4 +1,4 @@
--- The user area's stock: rights, dashboard counts, the stock search and its lists (J14-J16).
+-- The user area's stock (J14-J18, J26, J30-J32): rights, dashboard counts, the stock search, its lists and grid
 -- A stone's STATUS: 1 in stock, 2 not yet released (PRICE_STAGE 'NEW' new arrival, 'UP' upcoming), 0 sold,
 -- 9 non-certified. A user's lists (as the trading procedures keep them) are open ORDER_STONE rows by ORDER_TYPE
 -- (Q quote, B bought, W office view, EM/CM on memo (consignment), the others held) and CART_STONE rows of TYPE
