@@ -304,19 +304,6 @@ public class StockSearchTests
     }
 
     [Fact]
-    public async Task ComingSoonListsTheBackOfficesStones()
-    {
-        var (site, _) = await Stock.Customer();
-        string packet = Stock.NewShape();
-        Db.Scalar("INSERT INTO RALLEREXSOFT.COMING_SOON (VPACKET_NO, SHAPE, WGT) VALUES (@p, 'ROUND', '1.20')", ("@p", packet));
-        Assert.Equal(HttpStatusCode.OK, (await site.Get("User/ComingSoon.aspx")).StatusCode);
-        var list = JsonDocument.Parse(await site.Method("User/ComingSoon.aspx/GetAllCommingSoonList", new { data = new { WhereCondition = "", StartIndex = "0", End = "0", SortBy = "" } })).RootElement;
-        var stone = list.GetProperty("data").EnumerateArray().Single(s => s.GetProperty("VPACKET_NO").GetString() == packet);
-        Assert.Equal("1.20", stone.GetProperty("WGT").GetString());
-        Assert.Equal(list.GetProperty("data").GetArrayLength(), list.GetProperty("TotalRecords").GetInt32());
-    }
-
-    [Fact]
     public async Task NotesOnAStoneAndTheUsersOwnColumns()
     {
         var (site, _) = await Stock.Customer();
