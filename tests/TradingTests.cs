@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Xunit;
@@ -27,7 +29,43 @@ public static class Trade
         return p;
     }
 
+    /// <summary>A sender account for the site's mails ("Excel Download") at the SMTP stand-in, the company address of
+    /// their footer (LOCATION_MAS ISDEFAULT) and an admin (copied on the customers' mails), unless they are there.</summary>
+    public static void Sender()
+    {
+        if (Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM USER_MAS WHERE USER_TYPE = 'ADMIN'")) == 0) Db.NewUser("ADMIN");
+        Db.Scalar("INSERT INTO LOCATION_MAS (LOCATION, COMP_NAME, ADDRESS, PHONE_NO_1, PHONE_NO_2, EMAIL_ID, ISDEFAULT) SELECT 'MUMBAI', " +
+                  "'Rallerex Diamonds', 'Opera House', '1', '2', 'info@test.example', 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM LOCATION_MAS WHERE ISDEFAULT = 1)");
+        Db.Scalar("INSERT INTO EMAIL_MAS (EMAIL_ID, DISPLAY_NAME, PASSWORD, SMTP_HOST_NAME, SMTP_PORT, USE_SSL, STATUS) " +
+                  "SELECT 'sales@test.example', 'Sales', 'x', '127.0.0.1', '2525', 0, 1 FROM DUAL WHERE NOT EXISTS " +
+                  "(SELECT 1 FROM EMAIL_DETAIL WHERE SEND_WHEN = 'Excel Download')");
+        Db.Scalar("INSERT INTO EMAIL_DETAIL (EMAIL_ID, SEND_WHEN) SELECT 'sales@test.example', 'Excel Download' FROM DUAL " +
+                  "WHERE NOT EXISTS (SELECT 1 FROM EMAIL_DETAIL WHERE SEND_WHEN = 'Excel Download')");
+    }
+
+    /// <summary>The raw text of the first mail to <paramref name="to"/> kept by the SMTP stand-in (waits up to 20 s), or null.</summary>
+    public static async Task<string> MailTo(string to)
+    {
+        string dir = Path.Combine(AppContext.BaseDirectory, "../../../../run/mail");
+        for (int i = 0; i < 40; i++)
+        {
+            var json = Directory.Exists(dir) ? Directory.GetFiles(dir, "*.json").FirstOrDefault(f => File.ReadAllText(f).Contains(to)) : null;
+            if (json != null) return File.ReadAllText(Path.ChangeExtension(json, ".eml"));
+            await Task.Delay(500);
+        }
+        return null;
+    }
+
     public static string Stage(string packet) => Convert.ToString(Db.Scalar("SELECT STAGE FROM STOCK WHERE PACKET_NO = @p", ("@p", packet)));
+
+    /// <summary>Calls a page method marked UseHttpGet (JSON content type, arguments in the query string); returns "d".</summary>
+    public static async Task<string> CallGet(this Site site, string pageMethodAndQuery)
+    {
+        var get = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, pageMethodAndQuery)
+            { Content = new System.Net.Http.StringContent("", System.Text.Encoding.UTF8, "application/json") };
+        string answer = await (await site.Http.SendAsync(get)).Content.ReadAsStringAsync();
+        return JsonDocument.Parse(answer).RootElement.GetProperty("d").GetString();
+    }
 
     /// <summary>Calls a page method with the object's properties as JSON and returns "d" (as text).</summary>
     public static async Task<string> Call(this Site site, string pageMethod, object args)
@@ -117,5 +155,77 @@ public class BuyTests
         Assert.Equal(mine + "|" + theirs + "|Your order has been confirmed.|", await site.Call(Page + "saveBuy_New", Buy(mine + "," + theirs)));
         Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p AND ORDER_STATUS = 'PENDING'", ("@p", mine))));
         Assert.Equal("H", Trade.Stage(theirs));
+    }
+}
+
+public class QuoteTests
+{
+    const string Page = "User/searchresult.aspx/";
+
+    static object Quote(string packets, string discounts) =>
+        new { PacketNoList = packets, QuoteColumn = discounts, InstructionBy = "", Comments = "best price", Device = "WEBSITE" };
+
+    [Fact]
+    public async Task CustomerQuotesADiscountOnAStone()
+    {
+        var (site, user) = await Trade.Customer();
+        string p = Trade.NewStone();
+        Assert.Equal(p + "||Your quote has been sent.|", await site.Call(Page + "QuoteSave", Quote(p, "22.5")));
+        Assert.Equal(22.5m, Convert.ToDecimal(Db.Scalar("SELECT QUOTE FROM ORDER_STONE WHERE PACKET_NO = @p AND USER_ID = @u AND ORDER_TYPE = 'Q' AND ORDER_STATUS = 'PENDING'", ("@p", p), ("@u", user))));
+        Assert.Equal("A", Trade.Stage(p));
+        // Withdrawing the quote takes it off the list.
+        Assert.Equal("TRUE", await site.Call(Page + "DeleteSelected", new { SelectionType = "Q", Selection = p }));
+        Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p", ("@p", p))));
+    }
+
+    [Fact]
+    public async Task StonesSoldOrOnAnothersMemoAreNotQuotedAndTheSalesmanIsTold()
+    {
+        Trade.Sender();
+        var (site, user) = await Trade.Customer();
+        string salesman = Db.NewUser("SALESMAN");
+        Db.Scalar("UPDATE USER_MAS SET SALESMAN_CODE = @s WHERE USER_ID = @u", ("@s", Db.UserId(salesman)), ("@u", user));
+        string sold = Trade.NewStone(), memo = Trade.NewStone();
+        Db.Scalar("UPDATE STOCK SET STAGE = CASE PACKET_NO WHEN @a THEN 'S' ELSE 'M' END WHERE PACKET_NO IN (@a, @b)", ("@a", sold), ("@b", memo));
+        Assert.Equal("|" + sold + "|Stones are not available.|" + memo, await site.Call(Page + "QuoteSave", Quote(sold + "," + memo, "25,25")));
+        Assert.Contains(sold, await Trade.MailTo(salesman));
+    }
+}
+
+public class CartAndWatchListTests
+{
+    const string Page = "User/searchresult.aspx/";
+
+    [Fact]
+    public async Task CustomerFillsTheCartAndRemovesAStone()
+    {
+        var (site, _) = await Trade.Customer();
+        string a = Trade.NewStone(), b = Trade.NewStone();
+        Assert.Equal("Added", await site.Call(Page + "Addtocart", new { Packet_No = a + "," + b, Opration = "Add" }));
+        Assert.Equal("Already Added", await site.Call(Page + "Addtocart", new { Packet_No = a, Opration = "Add" }));
+        Assert.Equal("2", await site.Call(Page + "CartCount", new { }));
+        Assert.Equal("TRUE", await site.Call(Page + "DeleteSelected", new { SelectionType = "CART", Selection = a }));
+        Assert.Equal("1", await site.Call(Page + "CartCount", new { }));
+    }
+
+    [Fact]
+    public async Task CustomerWatchesAStoneAtAnExpectedDiscountAndIsMailed()
+    {
+        Trade.Sender();
+        var (site, user) = await Trade.Customer();
+        string email = Convert.ToString(Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", user)));
+        string p = Trade.NewStone();
+        string before = await site.Call(Page + "Get_Stones_Before_Add_WatchList", new { PacketNos = p });
+        Assert.Contains("\"" + p + "\"", before);
+        Assert.Equal("Success", await site.Call(Page + "AddToWatch", new { Add_To_Watch = new[] { new { PACKET_NO = p, DISC_PER = "-20", EXP_DISC = "-25" } } }));
+        Assert.Contains(p, await Trade.MailTo(email));
+
+        Assert.Equal("Success", await site.Call("User/MyWatchList.aspx/UpdateExpectedDiscount", new { PacketNo = p, ExpecDisc = "-24" }));
+        string rows = await site.CallGet("User/MyWatchList.aspx/GetMyWatchList?iDisplayStart=0&iDisplayLength=10");
+        Assert.Contains(p, rows);
+        Assert.Contains("-24.00", rows);
+
+        Assert.Equal("Success", await site.Call("User/MyWatchList.aspx/RemoveFromWatchList", new { PacketNo = "'" + p + "'" }));
+        Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM CART_STONE WHERE USER_ID = @u", ("@u", user))));
     }
 }

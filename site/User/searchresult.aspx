@@ -16,6 +16,18 @@
     <input type="hidden" name="AssistedSalesman" /> <input type="hidden" name="CustomerName" /> <input type="hidden" name="CustomerId" value="0" />
     <input type="hidden" name="Salesman_name" /> <input type="hidden" name="Salesman_id" value="0" />
     <button onclick="return pm('searchresult.aspx', 'saveBuy_New', this.parentNode)">Buy</button> <output></output></fieldset>
+<fieldset><legend>Quote (offer) on stones</legend>
+    Packets <input name="PacketNoList" /> Discounts asked (in order) <input name="QuoteColumn" /> Instruction by <input name="InstructionBy" />
+    Comments <input name="Comments" /> <input type="hidden" name="Device" value="WEBSITE" />
+    <button onclick="return pm('searchresult.aspx', 'QuoteSave', this.parentNode)">Quote</button> <output></output></fieldset>
+<fieldset><legend>Cart</legend>
+    Packets <input name="Packet_No" /> <select name="Opration"><option>Add</option><option>Remove</option></select>
+    <button onclick="return pm('searchresult.aspx', 'Addtocart', this.parentNode)">Save</button>
+    <button onclick="return pm('searchresult.aspx', 'CartCount', this.parentNode)">Count</button> <output></output></fieldset>
+<fieldset><legend>Watch list</legend>
+    Packets <input name="PacketNos" /> <button onclick="return pm('searchresult.aspx', 'Get_Stones_Before_Add_WatchList', this.parentNode)">Show</button>
+    Stones and expected discounts <input class="json" name="Add_To_Watch" size="60" value='[{"PACKET_NO":"","DISC_PER":"","EXP_DISC":""}]' />
+    <button onclick="return pm('searchresult.aspx', 'AddToWatch', this.parentNode)">Add</button> <output></output></fieldset>
 <fieldset><legend>Remove from a list (H hold, Q quote, CART, WATCH, W office view, SM memo...)</legend>
     Packets <input name="Selection" /> List <input name="SelectionType" value="H" />
     <button onclick="return pm('searchresult.aspx', 'DeleteSelected', this.parentNode)">Remove</button> <output></output></fieldset>
