@@ -229,3 +229,42 @@ public class CartAndWatchListTests
         Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM CART_STONE WHERE USER_ID = @u", ("@u", user))));
     }
 }
+
+public class MemoTests
+{
+    const string Page = "User/searchresult.aspx/";
+
+    static object Memo(string packets, string stage) => new
+    {
+        PACKETNOS = packets, PARTY_NAME = "Party Co", PARTY_SEQ = "7", BROKER_NAME = "", BROKER_SEQ = "0", TERMS = "30 DAYS", DUEDATE = "2030-12-31",
+        LESS1 = "0", LESS2 = "0", HOLD_PER = "0", Stage = stage, AssistedSalesman = "", CustomerName = "", CustomerId = "0", Salesman_name = "",
+        Salesman_id = "0", ShipCountry = "", ShipCity = "", ShipMode = ""
+    };
+
+    [Fact]
+    public async Task SalesmanPutsAStoneOnMemoToAPartyAndTakesItBack()
+    {
+        var (site, user) = await Trade.Customer("SALESMAN");
+        // The memo desk, told of each memo request.
+        Db.Scalar("INSERT INTO EMAIL_MEMO (EMAIL_ID, DISPLAY_NAME) SELECT 'memo@test.example', 'Memo Desk' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM EMAIL_MEMO)");
+        string p = Trade.NewStone(), sold = Trade.NewStone();
+        Db.Scalar("UPDATE STOCK SET STAGE = 'S' WHERE PACKET_NO = @p", ("@p", sold));
+        Assert.Equal(p + "|" + sold, await site.Call(Page + "saveMemo", Memo(p + "," + sold, "EM")));
+        Assert.Equal("M", Trade.Stage(p));
+        Assert.Equal("Party Co", Db.Scalar("SELECT MEMO_PARTY FROM STOCK WHERE PACKET_NO = @p", ("@p", p)));
+        Assert.Equal(new DateTime(2030, 12, 31), Convert.ToDateTime(Db.Scalar("SELECT MEMO_EST_RETURN_DATE FROM STOCK WHERE PACKET_NO = @p", ("@p", p))));
+
+        Assert.Equal("Success", await site.Call(Page + "DeleteSelected", new { SelectionType = "EM", Selection = p }));
+        Assert.Equal("A", Trade.Stage(p));
+    }
+
+    [Fact]
+    public async Task AMemoRequestHoldsTheStoneWithoutTimeLimit()
+    {
+        var (site, user) = await Trade.Customer();
+        string p = Trade.NewStone();
+        Assert.Equal(p + "|||", await site.Call(Page + "saveMemo", Memo(p, "SM")));
+        Assert.Equal("M", Trade.Stage(p));
+        Assert.Equal("-1", Db.Scalar("SELECT HOLD_DURATION FROM ORDER_STONE WHERE PACKET_NO = @p AND USER_ID = @u AND ORDER_TYPE = 'SM'", ("@p", p), ("@u", user)));
+    }
+}

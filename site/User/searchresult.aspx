@@ -28,6 +28,14 @@
     Packets <input name="PacketNos" /> <button onclick="return pm('searchresult.aspx', 'Get_Stones_Before_Add_WatchList', this.parentNode)">Show</button>
     Stones and expected discounts <input class="json" name="Add_To_Watch" size="60" value='[{"PACKET_NO":"","DISC_PER":"","EXP_DISC":""}]' />
     <button onclick="return pm('searchresult.aspx', 'AddToWatch', this.parentNode)">Add</button> <output></output></fieldset>
+<fieldset><legend>Memo (consignment) request</legend>
+    Packets <input name="PACKETNOS" /> Party <input name="PARTY_NAME" /> <input name="PARTY_SEQ" value="0" />
+    <button onclick="return pm('searchresult.aspx', 'GETCOMPANYNAMELIST_FOR_MEMO', this.parentNode)">Find party</button> (name in Parameter: <input name="Parameter" />)
+    Broker <input name="BROKER_NAME" /> <input type="hidden" name="BROKER_SEQ" value="0" /> Terms <input name="TERMS" /> Due date (yyyy-mm-dd) <input name="DUEDATE" />
+    Less <input name="LESS1" value="0" /> <input name="LESS2" value="0" /> Hold % <input name="HOLD_PER" value="0" /> Stage (SM request, EM, CM...) <input name="Stage" value="EM" />
+    Ship to <input name="ShipCountry" /> <input name="ShipCity" /> <input name="ShipMode" /> <input type="hidden" name="AssistedSalesman" />
+    <input type="hidden" name="CustomerName" /> <input type="hidden" name="CustomerId" value="0" /> <input type="hidden" name="Salesman_name" /> <input type="hidden" name="Salesman_id" value="0" />
+    <button onclick="return pm('searchresult.aspx', 'saveMemo', this.parentNode)">Memo</button> <output></output></fieldset>
 <fieldset><legend>Remove from a list (H hold, Q quote, CART, WATCH, W office view, SM memo...)</legend>
     Packets <input name="Selection" /> List <input name="SelectionType" value="H" />
     <button onclick="return pm('searchresult.aspx', 'DeleteSelected', this.parentNode)">Remove</button> <output></output></fieldset>
