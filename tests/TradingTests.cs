@@ -8,13 +8,14 @@ using Xunit;
 /// <summary>A customer's session and the stones a test trades in (issue 7).</summary>
 public static class Trade
 {
-    /// <summary>Logs in a new customer who may hold up to 60 minutes (type H); returns the session and its USER_ID.</summary>
+    /// <summary>Logs in a new customer (with a salesman) who may hold up to 60 minutes (type H); returns the session
+    /// and its USER_ID.</summary>
     public static async Task<(Site Site, long User)> Customer(string userType = "CUSTOMER")
     {
         var site = new Site();
         string email = Db.NewUser(userType);
-        long user = Db.UserId(email);
-        Db.Scalar("UPDATE USER_MAS SET HOLD_DURATION = '60', HOLD_TYPE = 'H,SH' WHERE USER_ID = @u", ("@u", user));
+        long user = Db.UserId(email), salesman = Db.UserId(Db.NewUser("SALESMAN"));
+        Db.Scalar("UPDATE USER_MAS SET HOLD_DURATION = '60', HOLD_TYPE = 'H,SH', SALESMAN_CODE = @s WHERE USER_ID = @u", ("@u", user), ("@s", salesman));
         Assert.Equal("USER", await site.LogIn(email));
         return (site, user);
     }
@@ -24,8 +25,8 @@ public static class Trade
     {
         string p = "T" + Guid.NewGuid().ToString("N").Substring(0, 9).ToUpper();
         Db.Scalar("INSERT INTO STOCK (PACKET_NO, REPORT_NO, LAB, SHAPE, CTS, COLOR, PURITY, CUT, POLISH, SYMM, FLS, RATE, DISC_PER, " +
-                  "NET_RATE, NET_VALUE, STAGE, INT_STAGE, STATUS, LOCATION) VALUES (@p, CONCAT('R', @p), 'GIA', 'ROUND', 1.01, 'E', 'VS1', " +
-                  "'EX', 'EX', 'EX', 'NONE', 10000, -20, 8000, 8080, 'A', 'S', 1, @l)", ("@p", p), ("@l", location));
+                  "VALUE, NET_RATE, NET_VALUE, STAGE, INT_STAGE, STATUS, LOCATION) VALUES (@p, CONCAT('R', @p), 'GIA', 'ROUND', 1.01, 'E', " +
+                  "'VS1', 'EX', 'EX', 'EX', 'NONE', 10000, -20, 10100, 8000, 8080, 'A', 'S', 1, @l)", ("@p", p), ("@l", location));
         return p;
     }
 
@@ -41,19 +42,25 @@ public static class Trade
                   "(SELECT 1 FROM EMAIL_DETAIL WHERE SEND_WHEN = 'Excel Download')");
         Db.Scalar("INSERT INTO EMAIL_DETAIL (EMAIL_ID, SEND_WHEN) SELECT 'sales@test.example', 'Excel Download' FROM DUAL " +
                   "WHERE NOT EXISTS (SELECT 1 FROM EMAIL_DETAIL WHERE SEND_WHEN = 'Excel Download')");
+        // The desks told of office viewings, buys and quotes.
+        foreach (string desk in new[] { "Add In OfficeView", "Add to Buy", "Quote" })
+            Db.Scalar("INSERT INTO EMAIL_DETAIL (EMAIL_ID, RECEIVE_WHEN) SELECT 'desk@test.example', @d FROM DUAL " +
+                      "WHERE NOT EXISTS (SELECT 1 FROM EMAIL_DETAIL WHERE RECEIVE_WHEN = @d)", ("@d", desk));
+        Db.Scalar("INSERT INTO EMAIL_MAS (EMAIL_ID, DISPLAY_NAME, STATUS) SELECT 'desk@test.example', 'Desk', 1 FROM DUAL " +
+                  "WHERE NOT EXISTS (SELECT 1 FROM EMAIL_MAS WHERE EMAIL_ID = 'desk@test.example')");
     }
 
-    /// <summary>The raw text of the first mail to <paramref name="to"/> kept by the SMTP stand-in (waits up to 20 s), or null.</summary>
-    public static async Task<string> MailTo(string to)
+    /// <summary>Whether the SMTP stand-in kept a mail to <paramref name="to"/> whose text holds <paramref name="text"/> (waits up to 20 s).</summary>
+    public static async Task<bool> Mailed(string to, string text)
     {
         string dir = Path.Combine(AppContext.BaseDirectory, "../../../../run/mail");
         for (int i = 0; i < 40; i++)
         {
-            var json = Directory.Exists(dir) ? Directory.GetFiles(dir, "*.json").FirstOrDefault(f => File.ReadAllText(f).Contains(to)) : null;
-            if (json != null) return File.ReadAllText(Path.ChangeExtension(json, ".eml"));
+            if (Directory.Exists(dir) && Directory.GetFiles(dir, "*.json").Any(f => File.ReadAllText(f).Contains(to)
+                && File.ReadAllText(Path.ChangeExtension(f, ".eml")).Contains(text))) return true;
             await Task.Delay(500);
         }
-        return null;
+        return false;
     }
 
     public static string Stage(string packet) => Convert.ToString(Db.Scalar("SELECT STAGE FROM STOCK WHERE PACKET_NO = @p", ("@p", packet)));
@@ -133,13 +140,17 @@ public class BuyTests
     [Fact]
     public async Task CustomerBuysAStoneThatIsThenSoldToOthers()
     {
+        Trade.Sender();
         var (site, user) = await Trade.Customer();
+        string email = Convert.ToString(Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", user)));
         var (other, _) = await Trade.Customer();
         string p = Trade.NewStone();
         Assert.Equal(p + "||Your order has been confirmed.|", await site.Call(Page + "saveBuy_New", Buy(p)));
         Assert.Equal("S", Trade.Stage(p));
-        Assert.Equal("Confirm", Db.Scalar("SELECT ORDER_STATUS FROM ORDER_STONE WHERE PACKET_NO = @p AND USER_ID = @u AND ORDER_TYPE = 'C'", ("@p", p), ("@u", user)));
+        Assert.Equal(0, Convert.ToInt32(Db.Scalar("SELECT STATUS FROM STOCK WHERE PACKET_NO = @p", ("@p", p))));
+        Assert.Equal("PENDING", Db.Scalar("SELECT ORDER_STATUS FROM ORDER_STONE WHERE PACKET_NO = @p AND USER_ID = @u AND ORDER_TYPE = 'B'", ("@p", p), ("@u", user)));
         Assert.Equal("Buyer Co", Db.Scalar("SELECT PARTY_COMPANY FROM INVOICE_COUNTRY_DETAIL WHERE PACKET_NO = @p", ("@p", p)));
+        Assert.True(await Trade.Mailed(email, p));
 
         Assert.Equal("|" + p + "|Stones are not available.|", await other.Call(Page + "saveBuy_New", Buy(p)));
     }
@@ -153,7 +164,7 @@ public class BuyTests
         await site.Call(Page + "SaveHoldStone", new { SelectType = "H", Selection = mine, Hold = "30", Narration = "", HoldType = "H", PartyName = "", PartySeq = "0" });
         await other.Call(Page + "SaveHoldStone", new { SelectType = "H", Selection = theirs, Hold = "30", Narration = "", HoldType = "H", PartyName = "", PartySeq = "0" });
         Assert.Equal(mine + "|" + theirs + "|Your order has been confirmed.|", await site.Call(Page + "saveBuy_New", Buy(mine + "," + theirs)));
-        Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p AND ORDER_STATUS = 'PENDING'", ("@p", mine))));
+        Assert.Equal("B", Db.Scalar("SELECT GROUP_CONCAT(ORDER_TYPE) FROM ORDER_STONE WHERE PACKET_NO = @p", ("@p", mine)));
         Assert.Equal("H", Trade.Stage(theirs));
     }
 }
@@ -166,8 +177,9 @@ public class QuoteTests
         new { PacketNoList = packets, QuoteColumn = discounts, InstructionBy = "", Comments = "best price", Device = "WEBSITE" };
 
     [Fact]
-    public async Task CustomerQuotesADiscountOnAStone()
+    public async Task CustomerQuotesADiscountOnAStoneAndWithdrawsIt()
     {
+        Trade.Sender();
         var (site, user) = await Trade.Customer();
         string p = Trade.NewStone();
         Assert.Equal(p + "||Your quote has been sent.|", await site.Call(Page + "QuoteSave", Quote(p, "22.5")));
@@ -176,6 +188,8 @@ public class QuoteTests
         // Withdrawing the quote takes it off the list.
         Assert.Equal("TRUE", await site.Call(Page + "DeleteSelected", new { SelectionType = "Q", Selection = p }));
         Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p", ("@p", p))));
+        // The quote desk hears of it.
+        Assert.True(await Trade.Mailed("desk@test.example", p + " ROUND 1.01 E VS1"));
     }
 
     [Fact]
@@ -183,12 +197,11 @@ public class QuoteTests
     {
         Trade.Sender();
         var (site, user) = await Trade.Customer();
-        string salesman = Db.NewUser("SALESMAN");
-        Db.Scalar("UPDATE USER_MAS SET SALESMAN_CODE = @s WHERE USER_ID = @u", ("@s", Db.UserId(salesman)), ("@u", user));
+        string salesman = Convert.ToString(Db.Scalar("SELECT S.EMAIL_ID FROM USER_MAS U JOIN USER_MAS S ON S.USER_ID = U.SALESMAN_CODE WHERE U.USER_ID = @u", ("@u", user)));
         string sold = Trade.NewStone(), memo = Trade.NewStone();
         Db.Scalar("UPDATE STOCK SET STAGE = CASE PACKET_NO WHEN @a THEN 'S' ELSE 'M' END WHERE PACKET_NO IN (@a, @b)", ("@a", sold), ("@b", memo));
         Assert.Equal("|" + sold + "|Stones are not available.|" + memo, await site.Call(Page + "QuoteSave", Quote(sold + "," + memo, "25,25")));
-        Assert.Contains(sold, await Trade.MailTo(salesman));
+        Assert.True(await Trade.Mailed(salesman, sold));
     }
 }
 
@@ -218,7 +231,7 @@ public class CartAndWatchListTests
         string before = await site.Call(Page + "Get_Stones_Before_Add_WatchList", new { PacketNos = p });
         Assert.Contains("\"" + p + "\"", before);
         Assert.Equal("Success", await site.Call(Page + "AddToWatch", new { Add_To_Watch = new[] { new { PACKET_NO = p, DISC_PER = "-20", EXP_DISC = "-25" } } }));
-        Assert.Contains(p, await Trade.MailTo(email));
+        Assert.True(await Trade.Mailed(email, p));
 
         Assert.Equal("Success", await site.Call("User/MyWatchList.aspx/UpdateExpectedDiscount", new { PacketNo = p, ExpecDisc = "-24" }));
         string rows = await site.CallGet("User/MyWatchList.aspx/GetMyWatchList?iDisplayStart=0&iDisplayLength=10");
@@ -266,5 +279,33 @@ public class MemoTests
         Assert.Equal(p + "|||", await site.Call(Page + "saveMemo", Memo(p, "SM")));
         Assert.Equal("M", Trade.Stage(p));
         Assert.Equal("-1", Db.Scalar("SELECT HOLD_DURATION FROM ORDER_STONE WHERE PACKET_NO = @p AND USER_ID = @u AND ORDER_TYPE = 'SM'", ("@p", p), ("@u", user)));
+    }
+}
+
+public class OfficeViewTests
+{
+    const string Page = "User/searchresult.aspx/";
+
+    [Fact]
+    public async Task CustomerBooksAnOfficeViewingOfAStoneAndCancelsIt()
+    {
+        Trade.Sender();
+        var (site, user) = await Trade.Customer();
+        string email = Convert.ToString(Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", user)));
+        string p = Trade.NewStone(), sold = Trade.NewStone();
+        Db.Scalar("UPDATE STOCK SET STAGE = 'S' WHERE PACKET_NO = @p", ("@p", sold));
+        string answer = await site.Call(Page + "OfficeAppointment", new
+        {
+            SelectPackets = "R" + p + "," + sold, SalesPerson = "Sam", SalesPersonID = "5", Purpose = "viewing", SuitableDate = "24-12-2030",
+            SuitableTime = "11:00", ClientName = "", RoomNumbers = "", Broker_name = "", Broker_Seq = "0", AssistedSalesman = "",
+            CustomerName = "", CustomerId = "0", Salesman_name = "", Salesman_id = "0"
+        });
+        Assert.Contains(p + "</span><span>, have been added to your office view.", answer);
+        Assert.Contains(sold + "</span><span>, have not been added", answer);
+        Assert.Equal(new DateTime(2030, 12, 24), Convert.ToDateTime(Db.Scalar("SELECT END_DATE FROM ORDER_STONE WHERE PACKET_NO = @p AND USER_ID = @u AND ORDER_TYPE = 'W'", ("@p", p), ("@u", user))));
+        Assert.True(await Trade.Mailed(email, p));
+
+        Assert.Equal("TRUE", await site.Call(Page + "DeleteSelected", new { SelectionType = "W", Selection = p }));
+        Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p", ("@p", p))));
     }
 }

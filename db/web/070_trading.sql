@@ -1,9 +1,16 @@
 -- Trading (issue 7): hold/unhold, buy/confirm, quote, memo, cart and watch list, lists, trade show, bids,
--- auctions, profile/KYC, tracking, invoice print. Stone state: STOCK.STAGE 'A' (or empty) on offer, 'H' held,
--- 'M' on memo, 'S' sold; ORDER_STONE keeps one row per stone and user: ORDER_TYPE is the hold type (H, SH, B,
--- J, SM...), 'Q' a quote, 'C' a confirmed buy; ORDER_STATUS PENDING / Confirm / Cancel.
--- Hold minutes offered (CATEGORY_MAS TYPE 'HOLD_MINUTE', CATEGORY = minutes) and hold types (TYPE 'HOLD').
+-- auctions, profile/KYC, tracking, invoice print. A stone's state: STOCK.STATUS 1 in stock, 0 sold; STAGE 'A' (or
+-- empty) on offer, 'H' held, 'M' on memo, 'S' sold. A user's lists are ORDER_STONE rows (ORDER_STATUS PENDING) by
+-- ORDER_TYPE: a hold type (H, SH, EH, CH, J, I, TCO, DBJ...; SM a memo request), 'B' stones bought (booked),
+-- 'Q' quotes, 'W' office viewings, a memo stage (EM, CM...) stones on memo; the cart and the watch list are
+-- CART_STONE rows of TYPE 'CART' / 'WATCH'.
+-- Hold minutes offered are CATEGORY_MAS rows of TYPE 'HOLD_MINUTE' (CATEGORY = minutes), hold types of TYPE 'HOLD'.
 DELIMITER //
+
+-- A stone in one line for mails: packet, shape, carat, colour, clarity, cut/polish/symmetry, fluorescence, lab.
+CREATE FUNCTION GET_STONE_DETAIL(P VARCHAR(64)) RETURNS VARCHAR(500) READS SQL DATA
+  RETURN (SELECT CONCAT_WS(' ', S.PACKET_NO, S.SHAPE, S.CTS, S.COLOR, S.PURITY, S.CUT, S.POLISH, S.SYMM, S.FLS, S.LAB)
+            FROM STOCK S WHERE S.PACKET_NO = P LIMIT 1)//
 
 -- The hold durations a user may pick: those up to the user's HOLD_DURATION (minutes; -1 = until released).
 CREATE PROCEDURE SP_GETJSON_HOLDDURATION(IN USER_ID VARCHAR(20))
@@ -67,12 +74,14 @@ CREATE FUNCTION HOLD_TYPES_OF(T VARCHAR(10)) RETURNS VARCHAR(100) DETERMINISTIC
               ELSE T END//
 
 -- One stone's order row: TRANS_TYPE 0 adds it, 1 changes row SRNO, 2 takes the user's row of ORDER_TYPE off its
--- list, 4 releases the stone's holds of ORDER_TYPE (any user's, as the callers pick them) and puts it back on offer.
+-- list, 4 releases the stone's holds (or booking, B) of ORDER_TYPE (any user's, as the callers pick them) and puts it
+-- back on offer.
 CREATE PROCEDURE SP_ORDER_STONE(IN SRNO INT, IN PACKET_NO VARCHAR(64), IN USER_ID INT, IN ORDER_NO INT,
   IN ORDER_TYPE VARCHAR(10), IN TRANS_TYPE INT, IN NARRATION VARCHAR(1000), IN DISC_PER DOUBLE, IN RATE DOUBLE,
   IN NET_RATE DOUBLE, IN NET_VALUE DOUBLE, IN END_DATE DATETIME, IN HOLD_DURATION VARCHAR(10), IN STOCK_ID INT,
   IN HOLD_HOUR INT, IN HOLD_MINUTE INT)
 BEGIN
+  DECLARE N INT;
   IF TRANS_TYPE = 0 THEN
     INSERT INTO ORDER_STONE (PACKET_NO, USER_ID, ORDER_NO, ORDER_TYPE, NARRATION, DISC_PER, RATE, NET_RATE, NET_VALUE,
                              END_DATE, HOLD_DURATION, STOCK_ID, HOLD_HOUR, HOLD_MINUTE)
@@ -88,10 +97,11 @@ BEGIN
   ELSEIF TRANS_TYPE = 4 THEN
     DELETE O FROM ORDER_STONE O
      WHERE O.PACKET_NO = PACKET_NO AND O.ORDER_STATUS = 'PENDING' AND FIND_IN_SET(O.ORDER_TYPE, HOLD_TYPES_OF(ORDER_TYPE)) > 0;
-    UPDATE STOCK S SET S.STAGE = 'A'
-     WHERE S.PACKET_NO = PACKET_NO AND S.STAGE IN ('H', 'M')
+    SET N = ROW_COUNT();
+    UPDATE STOCK S SET S.STAGE = 'A', S.STATUS = 1
+     WHERE S.PACKET_NO = PACKET_NO AND N > 0 AND S.STAGE IN ('H', 'M', 'S')
        AND NOT EXISTS (SELECT 1 FROM ORDER_STONE O WHERE O.PACKET_NO = PACKET_NO AND O.ORDER_STATUS = 'PENDING'
-                          AND O.ORDER_TYPE NOT IN ('Q', 'C', 'W', 'WH'));
+                          AND O.ORDER_TYPE NOT IN ('Q', 'W', 'WH'));
   END IF;
 END//
 
@@ -100,14 +110,14 @@ CREATE PROCEDURE SP_AUTO_UNHOLD_STONE()
 BEGIN
   UPDATE STOCK S JOIN ORDER_STONE O ON O.PACKET_NO = S.PACKET_NO
      SET S.STAGE = 'A'
-   WHERE O.ORDER_STATUS = 'PENDING' AND O.END_DATE < NOW() AND O.ORDER_TYPE NOT IN ('Q', 'C', 'W', 'WH') AND S.STAGE IN ('H', 'M');
+   WHERE O.ORDER_STATUS = 'PENDING' AND O.END_DATE < NOW() AND O.ORDER_TYPE NOT IN ('Q', 'B', 'W', 'WH') AND S.STAGE IN ('H', 'M');
   DELETE FROM ORDER_STONE
-   WHERE ORDER_STATUS = 'PENDING' AND END_DATE < NOW() AND ORDER_TYPE NOT IN ('Q', 'C', 'W', 'WH');
+   WHERE ORDER_STATUS = 'PENDING' AND END_DATE < NOW() AND ORDER_TYPE NOT IN ('Q', 'B', 'W', 'WH');
 END//
 
 DELIMITER ;
 
--- A sale's details beside its ORDER_STONE row (ORDER_TYPE 'C').
+-- A sale's details beside its ORDER_STONE row (ORDER_TYPE 'B').
 ALTER TABLE ORDER_STONE ADD COLUMN IF NOT EXISTS PARTY_NAME VARCHAR(200), ADD COLUMN IF NOT EXISTS BROKER_NAME VARCHAR(200),
   ADD COLUMN IF NOT EXISTS COURIER_NAME VARCHAR(100), ADD COLUMN IF NOT EXISTS TERMS VARCHAR(50),
   ADD COLUMN IF NOT EXISTS BANK_RATE DECIMAL(10,2), ADD COLUMN IF NOT EXISTS SHIP_COUNTRY VARCHAR(100),
@@ -120,7 +130,7 @@ ALTER TABLE USER_MAS ADD COLUMN IF NOT EXISTS MAIL_BLOCK INT DEFAULT 0;
 DELIMITER //
 
 -- Confirms (buys) stones for USER_ID: a stone on offer, or held by the same user, is sold to the user (ORDER_STONE
--- 'C' / Confirm, STOCK.STAGE 'S', the user's holds on it end) and goes on the invoice desk's list
+-- 'B' on the user's buy list, STOCK.STATUS 0 and STAGE 'S', the user's holds on it end) and goes on the invoice desk's list
 -- (INVOICE_COUNTRY_DETAIL); the others are not confirmed. One row: CONFIRM_STONE, NOT_CONFIRM_STONE, MSG, MSG_STAGE,
 -- MSG_LAB, OUTPUT_PACKET_LOCATION (packet-location of the stones sold).
 CREATE PROCEDURE CONFIRM_STONES(IN USER_ID BIGINT, IN PACKET_LIST TEXT, IN PARTY VARCHAR(200), IN NARRATION VARCHAR(1000),
@@ -140,10 +150,10 @@ BEGIN
       DELETE O FROM ORDER_STONE O WHERE O.PACKET_NO = P AND O.USER_ID = USER_ID AND O.ORDER_STATUS = 'PENDING' AND O.ORDER_TYPE NOT IN ('Q', 'W', 'WH');
       INSERT INTO ORDER_STONE (STOCK_ID, PACKET_NO, USER_ID, ORDER_TYPE, ORDER_STATUS, NARRATION, RATE, DISC_PER, NET_RATE, NET_VALUE,
                                PARTY_NAME, BROKER_NAME, COURIER_NAME, TERMS, BANK_RATE, SHIP_COUNTRY, SHIP_CITY, SHIP_DATE)
-        SELECT S.SRNO, S.PACKET_NO, USER_ID, 'C', 'Confirm', NARRATION, S.RATE, S.DISC_PER, S.NET_RATE, S.NET_VALUE,
+        SELECT S.SRNO, S.PACKET_NO, USER_ID, 'B', 'PENDING', NARRATION, S.RATE, S.DISC_PER, S.NET_RATE, S.NET_VALUE,
                COMP, BROKER, COURIER, TERMS, BANK_RATE, COUNTRY, CITY, SHIP_DATE
           FROM STOCK S WHERE S.PACKET_NO = P;
-      UPDATE STOCK S SET S.STAGE = 'S', S.CONF_DATE = NOW() WHERE S.PACKET_NO = P;
+      UPDATE STOCK S SET S.STATUS = 0, S.STAGE = 'S', S.CONF_DATE = NOW() WHERE S.PACKET_NO = P;
       INSERT INTO INVOICE_COUNTRY_DETAIL (PACKET_NO, PARTY_COMPANY) VALUES (P, COMP);
       SET OK = CONCAT_WS(',', NULLIF(OK, ''), P),
           LOC = CONCAT_WS(',', NULLIF(LOC, ''), CONCAT(P, '-', (SELECT IFNULL(S.LOCATION, '') FROM STOCK S WHERE S.PACKET_NO = P LIMIT 1)));
@@ -214,6 +224,13 @@ BEGIN
   END WHILE lp;
   SELECT OK AS CONFIRM_STONE, NOK AS NOT_CONFIRM_STONE, MEMO AS ON_MEMO_BY_OTHER_PACKETS,
          CASE WHEN OK <> '' THEN 'Your quote has been sent.' ELSE 'Stones are not available.' END AS MSG;
+END//
+
+-- The quote desk, told of quotes and withdrawn quotes: mail accounts that receive on 'Quote' (EMAIL_DETAIL).
+CREATE PROCEDURE GET_QUOTE_MAIL()
+BEGIN
+  SELECT D.EMAIL_ID, IFNULL(MAX(M.DISPLAY_NAME), D.EMAIL_ID) AS DISPLAY_NAME
+    FROM EMAIL_DETAIL D LEFT JOIN EMAIL_MAS M ON M.EMAIL_ID = D.EMAIL_ID WHERE D.RECEIVE_WHEN = 'Quote' GROUP BY D.EMAIL_ID;
 END//
 
 -- 1 when customers are told of stones they quoted that are not available (SETTING_MAS QUOTE_NO_SEND_MAIL_CUSTOMER).
@@ -339,6 +356,38 @@ BEGIN
     END IF;
   END WHILE lp;
   SELECT OK AS MEMO_STONE, NOK AS NOT_MEMO_STONE;
+END//
+
+-- Office viewing: the stones (packet or report numbers) still for sale go on the user's office-view list, an
+-- ORDER_STONE row 'W' per stone with the appointment (END_DATE the day; NARRATION time, salesman, room, purpose).
+-- Out: the packets added, those not added (unknown, sold or already on the list).
+CREATE PROCEDURE SP_ADD_TO_OFFICE_NEW(IN USER_ID VARCHAR(20), IN APPOINT_DATE DATETIME, IN APPOINT_TIME VARCHAR(50),
+  IN SALESMAN VARCHAR(200), IN COMMENT VARCHAR(1000), IN SEL_PACKETS TEXT, IN ClientName VARCHAR(200), IN RoomNumbers VARCHAR(100),
+  IN BROKER_NAME VARCHAR(200), IN BROKER_NO VARCHAR(20), IN ASSISTED_SALESMAN VARCHAR(100), IN CustomerName VARCHAR(200),
+  IN CustomerId VARCHAR(20), IN Salesman_name VARCHAR(200), IN Salesman_id VARCHAR(20),
+  OUT ADDED_PACKETS TEXT, OUT NOT_ADDED_PACKETS TEXT, OUT `VALUE` TEXT)
+BEGIN
+  DECLARE L TEXT DEFAULT CONCAT(REPLACE(IFNULL(SEL_PACKETS, ''), ' ', ''), ',');
+  DECLARE P, PKT VARCHAR(64);
+  SET ADDED_PACKETS = '', NOT_ADDED_PACKETS = '', `VALUE` = '';
+  lp: WHILE L <> '' DO
+    SET P = SUBSTRING_INDEX(L, ',', 1), L = SUBSTRING(L, LOCATE(',', L) + 1), PKT = NULL;
+    IF P = '' THEN ITERATE lp; END IF;
+    SELECT S.PACKET_NO INTO PKT FROM STOCK S
+     WHERE (S.PACKET_NO = P OR S.REPORT_NO = P) AND S.STATUS = 1 AND IFNULL(S.STAGE, '') <> 'S' LIMIT 1;
+    IF PKT IS NULL OR EXISTS (SELECT 1 FROM ORDER_STONE O WHERE O.PACKET_NO = PKT AND O.USER_ID = USER_ID AND O.ORDER_TYPE = 'W'
+                                 AND O.ORDER_STATUS = 'PENDING') THEN
+      SET NOT_ADDED_PACKETS = CONCAT_WS(',', NULLIF(NOT_ADDED_PACKETS, ''), P);
+    ELSE
+      INSERT INTO ORDER_STONE (STOCK_ID, PACKET_NO, USER_ID, ORDER_TYPE, ORDER_STATUS, NARRATION, RATE, DISC_PER, NET_RATE, NET_VALUE,
+                               END_DATE, PARTY_NAME, BROKER_NAME)
+        SELECT S.SRNO, S.PACKET_NO, USER_ID, 'W', 'PENDING',
+               CONCAT_WS(' / ', APPOINT_TIME, SALESMAN, NULLIF(RoomNumbers, ''), NULLIF(COMMENT, '')),
+               S.RATE, S.DISC_PER, S.NET_RATE, S.NET_VALUE, APPOINT_DATE, NULLIF(ClientName, ''), NULLIF(BROKER_NAME, '')
+          FROM STOCK S WHERE S.PACKET_NO = PKT;
+      SET ADDED_PACKETS = CONCAT_WS(',', NULLIF(ADDED_PACKETS, ''), PKT);
+    END IF;
+  END WHILE lp;
 END//
 
 DELIMITER ;

@@ -203,15 +203,15 @@ namespace MainWebsite
 
             if (mailType == "QUOTE")
             {
-                await Task.Run(() => SendQuoteApprovalMsg(UserId, PacketNoList, InstructionBy, Comments, DtResult, mailType));
+                await InContext(() => SendQuoteApprovalMsg(UserId, PacketNoList, InstructionBy, Comments, DtResult, mailType));
             }
             else if (mailType == "QUOTESAVE")
             {
-                await Task.Run(() => SendQuoteMsg(UserId, PacketNoList, InstructionBy, Comments, DtResult, mailType));
+                await InContext(() => SendQuoteMsg(UserId, PacketNoList, InstructionBy, Comments, DtResult, mailType));
             }
             else
             {
-                await Task.Run(() => SendBuyConfirmationMsg(UserId, PacketNoList, InstructionBy, Comments, DtResult));
+                await InContext(() => SendBuyConfirmationMsg(UserId, PacketNoList, InstructionBy, Comments, DtResult));
             }
         }
 
@@ -219,13 +219,16 @@ namespace MainWebsite
         {
             if (mailType == "QUOTE")
             {
-                await Task.Run(() => SendQuoteApprovalMsg(UserId, PacketNoList, InstructionBy, Comments, DtResult, mailType));
+                await InContext(() => SendQuoteApprovalMsg(UserId, PacketNoList, InstructionBy, Comments, DtResult, mailType));
             }
             else
             {
-                await Task.Run(() => SendBuyConfirmationMsg_NEW(UserId, PacketNoList, InstructionBy, Comments, DtResult, Broker_Seq, Booked_from, ShipDate, Country, City, Courier_name, Source_of_sale, Terms, BankRate, mailType, BillType, Broker_name, CMNumber));
+                await InContext(() => SendBuyConfirmationMsg_NEW(UserId, PacketNoList, InstructionBy, Comments, DtResult, Broker_Seq, Booked_from, ShipDate, Country, City, Courier_name, Source_of_sale, Terms, BankRate, mailType, BillType, Broker_name, CMNumber));
             }
         }
+
+        // Runs the mail in the background with the request's context, whose MapPath ("~/Stock", "~/MailStatus") Mono needs.
+        private static Task InContext(Action a) { var c = HttpContext.Current; return Task.Run(() => { HttpContext.Current = c; a(); }); }
 
         public static void SendBuyConfirmationMsg(int UserId, string PacketNoList, string InstructionBy, string Comments, DataTable DtResult)
         {

@@ -21,7 +21,7 @@ namespace MainWebsite.Page_Class
     {
         static PribevioSqlDB objMainDB = new PribevioSqlDB();
         static List<KeyValuePair<string, string>> EmailList = new List<KeyValuePair<string, string>>();
-        static TimeZoneInfo India_Standard_Time = TimeZoneInfo.FindSystemTimeZoneById("India Standard Time");
+        static TimeZoneInfo India_Standard_Time = TimeZoneInfo.FindSystemTimeZoneById("Asia/Kolkata");
 
         #region Manual Mail From Selected Diamonds
         public static string EmailAll(string User_Id, string WhereCondi, string EmailList, string Subject, string Msg, string MailType, string StockType)
