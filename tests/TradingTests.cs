@@ -129,7 +129,7 @@ public class BuyTests
 {
     const string Page = "User/searchresult.aspx/";
 
-    static object Buy(string packets) => new
+    public static object Buy(string packets) => new
     {
         PacketNoList = packets, CourierName = "FEDEX", Broker_Seq = "0", SourceOfSale = "WEBSITE", ShipDate = "", Country = "BELGIUM",
         City = "ANTWERP", Comments = "urgent", ShipToDirect = false, Less = false, Less_Per1 = "0", Less_Per2 = "0", BankRate = "1",
@@ -166,6 +166,25 @@ public class BuyTests
         Assert.Equal(mine + "|" + theirs + "|Your order has been confirmed.|", await site.Call(Page + "saveBuy_New", Buy(mine + "," + theirs)));
         Assert.Equal("B", Db.Scalar("SELECT GROUP_CONCAT(ORDER_TYPE) FROM ORDER_STONE WHERE PACKET_NO = @p", ("@p", mine)));
         Assert.Equal("H", Trade.Stage(theirs));
+    }
+}
+
+public class InvoicePrintTests
+{
+    [Fact]
+    public async Task ASaleComesOnTheInvoiceListIsPrintedAndMarkedRead()
+    {
+        var (site, _) = await Trade.Customer();
+        string p = Trade.NewStone();
+        await site.Call("User/searchresult.aspx/saveBuy_New", BuyTests.Buy(p));
+        string seq = Convert.ToString(Db.Scalar("SELECT SEQ_NO FROM INVOICE_COUNTRY_DETAIL WHERE PACKET_NO = @p", ("@p", p)));
+
+        Assert.Contains("\"" + seq + "\",\"" + p + "\",\"Buyer Co\"", await site.Call("User/Invoice_Print.aspx/GridData", new { }));
+        string invoice = await site.Call("User/Invoice_Print.aspx/PrintRecord", new { SeqNo = seq });
+        Assert.Contains("<td>Buyer Co</td>", invoice);
+        Assert.Contains("<td>8080.0000</td>", invoice);
+        Assert.Equal("Success", await site.Call("User/Invoice_Print.aspx/UpdateRecord", new { id = seq }));
+        Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT STATUS FROM INVOICE_COUNTRY_DETAIL WHERE SEQ_NO = @s", ("@s", seq))));
     }
 }
 

@@ -390,4 +390,20 @@ BEGIN
   END WHILE lp;
 END//
 
+-- Invoice print: one line of the invoice desk's list (INVOICE_COUNTRY_DETAIL, filled by the sales) as the HTML
+-- of its invoice: the party, the stone sold and its price.
+CREATE PROCEDURE SP_INVOICE_PRINT(IN SEQ_NO VARCHAR(20))
+BEGIN
+  SELECT CONCAT('<table border="1"><tr><th colspan="2">Invoice ', I.SEQ_NO, ' of ', DATE_FORMAT(I.TRANS_DATE, '%d-%m-%Y'), '</th></tr>',
+                '<tr><td>Party</td><td>', IFNULL(I.PARTY_COMPANY, ''), '</td></tr>',
+                '<tr><td>Stone</td><td>', IFNULL(GET_STONE_DETAIL(I.PACKET_NO), I.PACKET_NO), '</td></tr>',
+                '<tr><td>Report No</td><td>', IFNULL(S.REPORT_NO, ''), '</td></tr>',
+                '<tr><td>Price/Ct</td><td>', IFNULL(O.NET_RATE, S.NET_RATE), '</td></tr>',
+                '<tr><td>Amount (US$)</td><td>', IFNULL(O.NET_VALUE, S.NET_VALUE), '</td></tr>',
+                '<tr><td>Terms</td><td>', IFNULL(O.TERMS, ''), '</td></tr></table>')
+    FROM INVOICE_COUNTRY_DETAIL I LEFT JOIN STOCK S ON S.PACKET_NO = I.PACKET_NO
+         LEFT JOIN ORDER_STONE O ON O.PACKET_NO = I.PACKET_NO AND O.ORDER_TYPE = 'B'
+   WHERE I.SEQ_NO = SEQ_NO LIMIT 1;
+END//
+
 DELIMITER ;
