@@ -328,3 +328,31 @@ public class OfficeViewTests
         Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p", ("@p", p))));
     }
 }
+
+public class ProfileTests
+{
+    const string Jpm = "jquerypagemethod.aspx/";
+
+    [Fact]
+    public async Task CustomerSeesTheProfileChangesThePasswordAndSeesTheKycSheets()
+    {
+        Trade.Sender();
+        var (site, user) = await Trade.Customer();
+        Db.Scalar("UPDATE USER_MAS SET MOBILE_NO = '98200' WHERE USER_ID = @u", ("@u", user));
+        string email = Convert.ToString(Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", user)));
+        Assert.Contains("\"EMAIL_ID\":\"" + email + "\"", await site.Call(Jpm + "UserProfile", new { }));
+        Assert.Equal("98200", await site.Call(Jpm + "GetContactNumber", new { }));
+        Assert.Equal("0", await site.Call(Jpm + "CheckExistEmailIdForEdit", new { EmailId = email }));
+        Assert.Equal("1", await site.Call(Jpm + "CheckExistEmailIdForEdit", new { EmailId = Db.NewUser() }));
+        Assert.Equal("success", await site.Call(Jpm + "EditProfileBackOfficeEmailSend", new { }));
+        Assert.True(await Trade.Mailed("backoffice@portal.example", "Test Co"));
+
+        Assert.Equal("FAIL", await site.Call(Jpm + "ChangePassword", new { OLD_PASSWORD = "wrong", NEW_PASSWORD = "new1" }));
+        Assert.Equal("SUCCESS", await site.Call(Jpm + "ChangePassword", new { OLD_PASSWORD = "secret", NEW_PASSWORD = "new1" }));
+        Assert.Equal("USER", await new Site().LogIn(email, "new1"));
+
+        string kyc = Convert.ToString(Db.Scalar("INSERT INTO KYC_INFO (COMP_NAME, EMAIL_ID) VALUES ('Kyc Co', @e); SELECT LAST_INSERT_ID()", ("@e", email)));
+        Assert.Contains("Kyc Co", await site.Call(Jpm + "GetKYCINFOGrid", new { SEQ_NO = "" }));
+        Assert.Contains("Kyc Co", await site.Call(Jpm + "GetKYCINFOGrid", new { SEQ_NO = kyc }));
+    }
+}
