@@ -16,7 +16,9 @@ node "$ROOT/stubs/smtp/server.js" >"$RUN/logs/smtp.log" 2>&1 &
 echo $! > "$RUN/smtp.pid"
 node "$ROOT/stubs/s3/server.js" >"$RUN/logs/s3.log" 2>&1 &
 echo $! > "$RUN/s3.pid"
-for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}"; do
+node "$ROOT/stubs/alvelia/server.js" >"$RUN/logs/alvelia.log" 2>&1 &
+echo $! > "$RUN/alvelia.pid"
+for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}" "${ALVELIA_PORT:-8091}"; do
   for i in $(seq 1 50); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.2; done
 done
 # Mono's SmtpClient checks the certificate of STARTTLS (EnableSsl) and the site sets no

@@ -356,3 +356,34 @@ public class ProfileTests
         Assert.Contains("Kyc Co", await site.Call(Jpm + "GetKYCINFOGrid", new { SEQ_NO = kyc }));
     }
 }
+
+public class TrackingTests
+{
+    const string Jpm = "jquerypagemethod.aspx/";
+
+    [Fact]
+    public async Task CustomerTracksAShipmentAtTheCarrier()
+    {
+        var (site, user) = await Trade.Customer();
+        string p = Trade.NewStone(), no = "AL" + p;
+        Db.Scalar("INSERT INTO TRACK_DIAMOND (USER_ID, INVOICE_NO, PACKET_NO, TRACK_NO, WEBSITE_NAME) VALUES (@u, 'INV1', @p, @n, 'WWW.ALVELIA.COM')",
+                  ("@u", user), ("@p", p), ("@n", no));
+        // What the carrier (the AlveLia stand-in) knows of the shipment.
+        string dir = Path.Combine(AppContext.BaseDirectory, "../../../../run/alvelia");
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, no + ".json"), "{\"shipment\":{\"ShipperCountry\":\"INDIA\",\"CosigneeCountry\":\"BELGIUM\",\"ShipmentDate\":\"2030-01-02\"," +
+            "\"ArrivalDate\":\"2030-01-04\",\"MajorShipmentStatusId\":\"3\",\"MajorShipmentStatus\":\"In transit\",\"MinorShipmentStatus\":\"Customs\"}," +
+            "\"events\":[{\"Date\":\"2030-01-03\",\"Location\":\"Dubai hub\"}]}");
+
+        string page = await site.Call(Jpm + "StoneTrackingService", new { TrackDiamondNo = no });
+        Assert.Equal("/Files/TrackDiamondFiles/TrackDiamond_" + user + ".htm", page);
+        string html = await (await site.Get(page.TrimStart('/'))).Content.ReadAsStringAsync();
+        Assert.Contains("In transit", html);
+        Assert.Contains("Dubai hub", html);
+        string answer = await site.Call(Jpm + "StoneTracking", new { TrackDiamondNo = no });
+        Assert.StartsWith("WWW.ALVELIA.COM$" + no + "$", answer);
+        Assert.Contains("Customs", answer);
+        Assert.Contains(p, await site.CallGet(Jpm + "GetTrackStoneDetail"));
+        Assert.Equal("NO_RECORD", await site.Call(Jpm + "StoneTrackingService", new { TrackDiamondNo = "NOSUCHNO" }));
+    }
+}

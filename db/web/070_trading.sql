@@ -5,6 +5,12 @@
 -- 'Q' quotes, 'W' office viewings, a memo stage (EM, CM...) stones on memo; the cart and the watch list are
 -- CART_STONE rows of TYPE 'CART' / 'WATCH'.
 -- Hold minutes offered are CATEGORY_MAS rows of TYPE 'HOLD_MINUTE' (CATEGORY = minutes), hold types of TYPE 'HOLD'.
+-- What the tracking page was told by a carrier (SP_Response_History).
+CREATE TABLE RESPONSE_HISTORY (
+  SEQ_NO BIGINT AUTO_INCREMENT PRIMARY KEY, USER_ID INT, TRANS VARCHAR(200), METHOD VARCHAR(200), DESCRIPTION TEXT,
+  STATUS INT DEFAULT 0, TRANS_DATE DATETIME DEFAULT CURRENT_TIMESTAMP
+);
+
 DELIMITER //
 
 -- A stone in one line for mails: packet, shape, carat, colour, clarity, cut/polish/symmetry, fluorescence, lab.
@@ -433,6 +439,12 @@ BEGIN
     SELECT K.* FROM KYC_INFO K WHERE K.SEQ_NO = SEQ_NO;
     SELECT K.REG_PROOF, K.PAN_CARD_PROOF, K.REG_CERTI_PROOF, K.ADDRESS_PROOF, K.ID_PROOF FROM KYC_INFO K WHERE K.SEQ_NO = SEQ_NO;
   END IF;
+END//
+
+CREATE PROCEDURE SP_Response_History(IN USER_ID INT, IN TRANS VARCHAR(200), IN METHOD VARCHAR(200), IN DESCRIPTION TEXT,
+  IN STATUS INT)
+BEGIN
+  INSERT INTO RESPONSE_HISTORY (USER_ID, TRANS, METHOD, DESCRIPTION, STATUS) VALUES (USER_ID, TRANS, METHOD, DESCRIPTION, STATUS);
 END//
 
 DELIMITER ;
