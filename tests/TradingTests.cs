@@ -387,3 +387,21 @@ public class TrackingTests
         Assert.Equal("NO_RECORD", await site.Call(Jpm + "StoneTrackingService", new { TrackDiamondNo = "NOSUCHNO" }));
     }
 }
+
+public class ShowListTests
+{
+    const string Page = "User/searchresult.aspx/";
+
+    [Fact]
+    public async Task SalesmanPutsStonesOnATradeShowList()
+    {
+        var (site, user) = await Trade.Customer("SALESMAN");
+        string p = Trade.NewStone(), sold = Trade.NewStone(), show = "SHOW " + p;
+        Db.Scalar("UPDATE STOCK SET STATUS = 0 WHERE PACKET_NO = @p", ("@p", sold));
+        Assert.Equal("true", await site.Call(Page + "SaveAddToShow", new { Selection = p, ShowType = show, Comments = "front case", ShowAction = "Selection", ClientName = "" }));
+        Assert.Equal("front case", Db.Scalar("SELECT REFERENCE FROM SHOW_STONE WHERE PACKET_NO = @p AND SHOW_NAME = @s AND USER_ID = @u AND ACTION = 'Selection'", ("@p", p), ("@s", show), ("@u", user)));
+        Assert.Contains("\"MSG\":\"" + p + "\"", await site.Call(Page + "Get_Stones_Before_Add_To_Show_List", new { PacketNos = p, Type = show }));
+        // A stone no longer in stock is refused.
+        Assert.Equal("false", await site.Call(Page + "SaveAddToShow", new { Selection = sold, ShowType = show, Comments = "", ShowAction = "Selection", ClientName = "" }));
+    }
+}
