@@ -30,7 +30,7 @@ public static class Trade
         return p;
     }
 
-    /// <summary>A sender account for the site's mails ("Excel Download") at the SMTP stand-in, the company address of
+    /// <summary>A sender account for the site's mails ("Excel Download", bids, auctions) at the SMTP stand-in, the company address of
     /// their footer (LOCATION_MAS ISDEFAULT) and an admin (copied on the customers' mails), unless they are there.</summary>
     public static void Sender()
     {
@@ -40,8 +40,9 @@ public static class Trade
         Db.Scalar("INSERT INTO EMAIL_MAS (EMAIL_ID, DISPLAY_NAME, PASSWORD, SMTP_HOST_NAME, SMTP_PORT, USE_SSL, STATUS) " +
                   "SELECT 'sales@test.example', 'Sales', 'x', '127.0.0.1', '2525', 0, 1 FROM DUAL WHERE NOT EXISTS " +
                   "(SELECT 1 FROM EMAIL_DETAIL WHERE SEND_WHEN = 'Excel Download')");
-        Db.Scalar("INSERT INTO EMAIL_DETAIL (EMAIL_ID, SEND_WHEN) SELECT 'sales@test.example', 'Excel Download' FROM DUAL " +
-                  "WHERE NOT EXISTS (SELECT 1 FROM EMAIL_DETAIL WHERE SEND_WHEN = 'Excel Download')");
+        foreach (string mail in new[] { "Excel Download", "BID", "AUCTION" })
+            Db.Scalar("INSERT INTO EMAIL_DETAIL (EMAIL_ID, SEND_WHEN) SELECT 'sales@test.example', @m FROM DUAL " +
+                      "WHERE NOT EXISTS (SELECT 1 FROM EMAIL_DETAIL WHERE SEND_WHEN = @m)", ("@m", mail));
         // The desks told of office viewings, buys and quotes.
         foreach (string desk in new[] { "Add In OfficeView", "Add to Buy", "Quote" })
             Db.Scalar("INSERT INTO EMAIL_DETAIL (EMAIL_ID, RECEIVE_WHEN) SELECT 'desk@test.example', @d FROM DUAL " +
@@ -403,5 +404,61 @@ public class ShowListTests
         Assert.Contains("\"MSG\":\"" + p + "\"", await site.Call(Page + "Get_Stones_Before_Add_To_Show_List", new { PacketNos = p, Type = show }));
         // A stone no longer in stock is refused.
         Assert.Equal("false", await site.Call(Page + "SaveAddToShow", new { Selection = sold, ShowType = show, Comments = "", ShowAction = "Selection", ClientName = "" }));
+    }
+}
+
+public class BidAndAuctionTests
+{
+    /// <summary>A stone open for bids and auction offers for the next hour (auction base price 7000/ct).</summary>
+    static string OpenStone()
+    {
+        string p = Trade.NewStone();
+        Db.Scalar("UPDATE STOCK SET BID_START_TIME = NOW() - INTERVAL 1 HOUR, BID_END_TIME = NOW() + INTERVAL 1 HOUR, AUCTION_NET_RATE = 7000, " +
+                  "AUCTION_START_TIME = NOW() - INTERVAL 1 HOUR, AUCTION_END_TIME = NOW() + INTERVAL 1 HOUR WHERE PACKET_NO = @p", ("@p", p));
+        return p;
+    }
+
+    static object[] Offer(string packet, string field, decimal price) => new object[]
+    {
+        new System.Collections.Generic.Dictionary<string, object> { ["PACKET_NO"] = packet, ["SHAPE"] = "ROUND", ["CTS"] = "1.01", ["COLOR"] = "E",
+            ["CLARITY"] = "VS1", ["RAP"] = 10000m, ["DISC"] = -20m, ["PRICE_CTS"] = 8000m, [field + "_PRICE_CTS"] = price, [field + "_VALUE"] = price * 1.01m }
+    };
+
+    [Fact]
+    public async Task CustomerBidsOnAStoneSeesItInMyBidsAndWithdrawsIt()
+    {
+        Trade.Sender();
+        var (site, user) = await Trade.Customer();
+        string p = OpenStone(), closed = Trade.NewStone();
+        Assert.Contains("\"PACKET_NO\":\"" + p + "\"", await site.Call("User/searchresult.aspx/Get_Stones_Before_BID_List", new { PacketNos = p + "," + closed }));
+        Assert.Equal(p + "||", await site.Call("User/searchresult.aspx/SAVE_BID", new { BIDMASTER = Offer(p, "BID", 8500m), Bidtype = "INSERT" }));
+        Assert.Equal("|" + closed + "|NOSUCH", await site.Call("User/searchresult.aspx/SAVE_BID", new { BIDMASTER = Offer(closed, "BID", 8500m).Concat(Offer("NOSUCH", "BID", 1m)).ToArray(), Bidtype = "INSERT" }));
+        Assert.Equal(-15m, Convert.ToDecimal(Db.Scalar("SELECT BID_DISC FROM BID_DETAIL WHERE PACKET_NO = @p AND CLIENT_ID = @u AND STATUS = 'PENDING'", ("@p", p), ("@u", user))));
+        string email = Convert.ToString(Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", user)));
+        Assert.True(await Trade.Mailed(email, p));
+
+        var mine = JsonDocument.Parse(await site.CallGet("User/User_MyBid.aspx/Get_BID_Data?iDisplayStart=0&iDisplayLength=10&FromDate=&ToDate=")).RootElement;
+        Assert.Equal(p, mine.GetProperty("aaData")[0].GetProperty("PACKET_NO").GetString());
+        Assert.Equal("1", mine.GetProperty("PendingCount").GetString());
+        Assert.Contains("8500", await site.Call("User/User_MyBid.aspx/GET_BID_HISTORY", new { packet_no = p }));
+        Assert.Equal("Success", await site.Call("User/User_MyBid.aspx/BID_DELETE", new { packet_no = p }));
+        Assert.Equal("NOT_ALLOW_REMOVE", await site.Call("User/User_MyBid.aspx/BID_DELETE", new { packet_no = p }));
+    }
+
+    [Fact]
+    public async Task CustomerMakesAnAuctionOfferNotBelowTheBasePrice()
+    {
+        Trade.Sender();
+        var (site, user) = await Trade.Customer();
+        string p = OpenStone();
+        Assert.Contains("\"BASE_PRICE_CTS\":\"7000.00\"", await site.Call("jquerypagemethod.aspx/Get_Stones_Before_Action_List", new { PacketNos = p }));
+        Assert.Equal("|||" + p, await site.Call("jquerypagemethod.aspx/SAVE_AUCTION", new { AUCTIONMASTER = Offer(p, "AUCTION", 6900m), type = "INSERT" }));
+        Assert.Equal(p + "|||", await site.Call("jquerypagemethod.aspx/SAVE_AUCTION", new { AUCTIONMASTER = Offer(p, "AUCTION", 7100m), type = "INSERT" }));
+
+        var mine = JsonDocument.Parse(await site.CallGet("User/mypage.aspx/Get_AUCTION_Data?iDisplayStart=0&iDisplayLength=10&FromDate=&ToDate=")).RootElement;
+        Assert.Equal(p, mine.GetProperty("aaData")[0].GetProperty("PACKET_NO").GetString());
+        Assert.Contains("7100", await site.Call("User/mypage.aspx/GET_AUCTION_HISTORY", new { packet_no = p, UserId = "" }));
+        Assert.Equal("Success", await site.Call("User/mypage.aspx/Auction_DELETE", new { packet_no = p }));
+        Assert.Equal("DELETE", Db.Scalar("SELECT MAX(STATUS) FROM BID_DETAIL WHERE PACKET_NO = @p AND CLIENT_ID = @u", ("@p", p), ("@u", user)));
     }
 }

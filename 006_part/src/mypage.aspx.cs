@@ -108,7 +108,7 @@ public partial class User_MyAuction : System.Web.UI.Page
     #region Start GET DATA HISTORY
     [WebMethod(EnableSession = true)]
     [ScriptMethod(ResponseFormat = ResponseFormat.Json)]
-    public static string GET_AUCTION_HISTORY(string packet_no)
+    public static string GET_AUCTION_HISTORY_SESSION(string packet_no)
     {
         string USER_TYPE = "";
         string CLIENT_ID = "";

@@ -161,7 +161,7 @@ public partial class User_MyBid : System.Web.UI.Page
 
     [WebMethod(EnableSession = true)]
     [System.Web.Script.Services.ScriptMethod(ResponseFormat = ResponseFormat.Json)]
-    public static string GET_BID_HISTORY(string packet_no, string UserId)
+    public static string GET_BID_HISTORY_USER(string packet_no, string UserId)
     {
         string UserType = "";
         try
