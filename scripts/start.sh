@@ -1,12 +1,15 @@
 #!/bin/bash
 # Starts MariaDB (fresh, loaded from db/), the SQL Server stand-in on 127.0.0.1:1433, the SMTP stand-in on
-# 127.0.0.1:2525 (mail in run/mail), the S3 stand-in on 127.0.0.1:4569 (data in run/s3) and the site on
+# 127.0.0.1:2525 (mail in run/mail), the S3 stand-in on 127.0.0.1:4569 (data in run/s3), the Rapaport price-sheet
+# stand-in on 127.0.0.1:8091, the AlveLia shipping stand-in on 127.0.0.1:8092 and the site on
 # http://127.0.0.1:8080/ (nginx and fastcgi-mono-server4); runs until stopped (Ctrl-C or
 # scripts/stop.sh). With -d it starts everything in the background and returns.
 set -e
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 RUN="$ROOT/run"
 mkdir -p "$RUN/nginx-temp" "$RUN/logs"
+# Folders the pages write to (downloads, certificates, stock sheets).
+mkdir -p "$ROOT/site/Download" "$ROOT/site/Certificate/ResizedImage" "$ROOT/site/Stock"
 "$ROOT/scripts/stop.sh" >/dev/null 2>&1 || true
 "$ROOT/scripts/db.sh"
 dotnet "$ROOT/stubs/SqlServer/bin/SqlServerStub.dll" --mariadb-socket "$RUN/mysql.sock" >"$RUN/logs/sqlserver.log" 2>&1 &
@@ -16,9 +19,11 @@ node "$ROOT/stubs/smtp/server.js" >"$RUN/logs/smtp.log" 2>&1 &
 echo $! > "$RUN/smtp.pid"
 node "$ROOT/stubs/s3/server.js" >"$RUN/logs/s3.log" 2>&1 &
 echo $! > "$RUN/s3.pid"
+node "$ROOT/stubs/rapaport/server.js" >"$RUN/logs/rapaport.log" 2>&1 &
+echo $! > "$RUN/rapaport.pid"
 node "$ROOT/stubs/alvelia/server.js" >"$RUN/logs/alvelia.log" 2>&1 &
 echo $! > "$RUN/alvelia.pid"
-for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}" "${ALVELIA_PORT:-8091}"; do
+for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}" "${RAPAPORT_PORT:-8091}" "${ALVELIA_PORT:-8092}"; do
   for i in $(seq 1 50); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.2; done
 done
 # Mono's SmtpClient checks the certificate of STARTTLS (EnableSsl) and the site sets no

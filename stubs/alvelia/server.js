@@ -1,6 +1,6 @@
 // Stands in for the AlveLia shipping SOAP service (https://my.alvelia.us/MyMABookingWebService/AlveLiaServices.asmx,
 // the site's MainWebsite.AlveLia.AlveLiaServices proxy, pointed here by Web.config's applicationSettings) on
-// 127.0.0.1:ALVELIA_PORT (8091). It answers the one operation the site calls, iZalvelor_GetShipmentTrackingDetails,
+// 127.0.0.1:ALVELIA_PORT (8092). It answers the one operation the site calls, iZalvelor_GetShipmentTrackingDetails,
 // from the shipments kept in ALVELIA_DIR (run/alvelia) as <tracking number>.json:
 //   {"shipment": {"ShipperCountry": ..., "CosigneeCountry": ..., "ShipmentDate": ..., "ArrivalDate": ...,
 //                 "MajorShipmentStatusId": ..., "MajorShipmentStatus": ..., "MinorShipmentStatus": ...},
@@ -11,7 +11,7 @@ const http = require('http');
 const fs = require('fs');
 const path = require('path');
 
-const PORT = Number(process.env.ALVELIA_PORT || 8091);
+const PORT = Number(process.env.ALVELIA_PORT || 8092);
 const DIR = path.resolve(process.env.ALVELIA_DIR || path.join(__dirname, '..', '..', 'run', 'alvelia'));
 fs.mkdirSync(DIR, { recursive: true });
 
