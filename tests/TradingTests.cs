@@ -30,25 +30,20 @@ public static class Trade
         return p;
     }
 
-    /// <summary>A sender account for the site's mails ("Excel Download", bids, auctions) at the SMTP stand-in, the company address of
-    /// their footer (LOCATION_MAS ISDEFAULT) and an admin (copied on the customers' mails), unless they are there.</summary>
+    /// <summary>What the trading mails need besides the site's sender account: the sender of bids and auctions (the
+    /// stock mails' account), the desks told of office viewings, buys and quotes, and an admin (copied on customers'
+    /// mails), unless they are there.</summary>
     public static void Sender()
     {
         if (Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM USER_MAS WHERE USER_TYPE = 'ADMIN'")) == 0) Db.NewUser("ADMIN");
-        Db.Scalar("INSERT INTO LOCATION_MAS (LOCATION, COMP_NAME, ADDRESS, PHONE_NO_1, PHONE_NO_2, EMAIL_ID, ISDEFAULT) SELECT 'MUMBAI', " +
-                  "'Rallerex Diamonds', 'Opera House', '1', '2', 'info@test.example', 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM LOCATION_MAS WHERE ISDEFAULT = 1)");
-        Db.Scalar("INSERT INTO EMAIL_MAS (EMAIL_ID, DISPLAY_NAME, PASSWORD, SMTP_HOST_NAME, SMTP_PORT, USE_SSL, STATUS) " +
-                  "SELECT 'sales@test.example', 'Sales', 'x', '127.0.0.1', '2525', 0, 1 FROM DUAL WHERE NOT EXISTS " +
-                  "(SELECT 1 FROM EMAIL_DETAIL WHERE SEND_WHEN = 'Excel Download')");
-        foreach (string mail in new[] { "Excel Download", "BID", "AUCTION" })
-            Db.Scalar("INSERT INTO EMAIL_DETAIL (EMAIL_ID, SEND_WHEN) SELECT 'sales@test.example', @m FROM DUAL " +
-                      "WHERE NOT EXISTS (SELECT 1 FROM EMAIL_DETAIL WHERE SEND_WHEN = @m)", ("@m", mail));
-        // The desks told of office viewings, buys and quotes.
+        foreach (string mail in new[] { "BID", "AUCTION" })
+            Db.Scalar("INSERT INTO EMAIL_DETAIL (EMAIL_ID, SEND_WHEN) SELECT D.EMAIL_ID, @m FROM EMAIL_DETAIL D WHERE D.SEND_WHEN = 'Excel Download' " +
+                      "AND NOT EXISTS (SELECT 1 FROM EMAIL_DETAIL X WHERE X.SEND_WHEN = @m) LIMIT 1", ("@m", mail));
+        Db.Scalar("INSERT INTO EMAIL_MAS (EMAIL_ID, DISPLAY_NAME, STATUS) SELECT 'desk@test.example', 'Desk', 1 FROM DUAL " +
+                  "WHERE NOT EXISTS (SELECT 1 FROM EMAIL_MAS WHERE EMAIL_ID = 'desk@test.example')");
         foreach (string desk in new[] { "Add In OfficeView", "Add to Buy", "Quote" })
             Db.Scalar("INSERT INTO EMAIL_DETAIL (EMAIL_ID, RECEIVE_WHEN) SELECT 'desk@test.example', @d FROM DUAL " +
                       "WHERE NOT EXISTS (SELECT 1 FROM EMAIL_DETAIL WHERE RECEIVE_WHEN = @d)", ("@d", desk));
-        Db.Scalar("INSERT INTO EMAIL_MAS (EMAIL_ID, DISPLAY_NAME, STATUS) SELECT 'desk@test.example', 'Desk', 1 FROM DUAL " +
-                  "WHERE NOT EXISTS (SELECT 1 FROM EMAIL_MAS WHERE EMAIL_ID = 'desk@test.example')");
     }
 
     /// <summary>Whether the SMTP stand-in kept a mail to <paramref name="to"/> whose text holds <paramref name="text"/> (waits up to 20 s).</summary>

@@ -1167,8 +1167,10 @@ namespace MainWebsite.Page_Class
         {
             string MailStatus = string.Empty;
             MailSender MSender = new MailSender();
+            var c = System.Web.HttpContext.Current; // the request's context, whose MapPath Mono needs in the thread
             new System.Threading.Thread(new System.Threading.ThreadStart(() =>
             {
+                System.Web.HttpContext.Current = c;
                 List<ToEmailData> _EmailList = new List<ToEmailData>();
                 User_MasEntity _Entity = new User_MasEntity();
                 string strSalesPerson = string.Empty;
