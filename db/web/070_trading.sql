@@ -45,8 +45,8 @@ BEGIN
      AND (IFNULL(INT_STAGE, '') = '' OR C.CATEGORY LIKE CONCAT(INT_STAGE, '%'));
 END//
 
--- Puts stones on hold for USER_ID: a stone on offer gets an ORDER_STONE row of HOLD_TYPE and STAGE 'H' ('M' for a
--- memo request, SM). Out: HOLD the packets held; HOLDED those already held, sold or unknown; UNHOLD_LIMIT those
+-- Puts stones on hold for USER_ID: a stone on offer gets an ORDER_STONE row of HOLD_TYPE (a partner's stage hold SH,
+-- EH, CH is a plain hold, H, as its release looks for) and STAGE 'H' ('M' for a memo request, SM). Out: HOLD the packets held; HOLDED those already held, sold or unknown; UNHOLD_LIMIT those
 -- refused because the duration asked passes the user's HOLD_DURATION (memo requests have no limit).
 CREATE PROCEDURE SP_HOLD_STONE(IN PACKET_LIST TEXT, IN HOLD_DURATION VARCHAR(10), IN NARRATION VARCHAR(1000),
   IN USER_ID INT, IN HOLD_TYPE VARCHAR(10), IN PARTY_NAME VARCHAR(200), IN PARTY_SEQ INT,
@@ -68,7 +68,7 @@ BEGIN
     ELSE
       INSERT INTO ORDER_STONE (STOCK_ID, PACKET_NO, USER_ID, ORDER_TYPE, ORDER_STATUS, NARRATION, RATE, DISC_PER, NET_RATE,
                                NET_VALUE, HOLD_DURATION, END_DATE)
-        SELECT S.SRNO, S.PACKET_NO, USER_ID, HOLD_TYPE, 'PENDING', CONCAT_WS(' / ', NULLIF(NARRATION, ''), NULLIF(PARTY_NAME, '')),
+        SELECT S.SRNO, S.PACKET_NO, USER_ID, CASE WHEN HOLD_TYPE IN ('SH', 'EH', 'CH') THEN 'H' ELSE HOLD_TYPE END, 'PENDING', CONCAT_WS(' / ', NULLIF(NARRATION, ''), NULLIF(PARTY_NAME, '')),
                S.RATE, S.DISC_PER, S.NET_RATE, S.NET_VALUE, HOLD_DURATION,
                CASE WHEN ASKED > 0 THEN NOW() + INTERVAL ASKED MINUTE END
           FROM STOCK S WHERE S.PACKET_NO = P;

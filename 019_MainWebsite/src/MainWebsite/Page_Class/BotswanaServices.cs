@@ -212,7 +212,7 @@ namespace MainWebsite.Page_Class
                     { "password", "YOUR_BELGIUM_API_PASSWORD" }
                 });
 
-                var response = await client.PostAsync("https://partner-api.example/api/belgium/get-token", Content);
+                var response = await client.PostAsync((ConfigurationManager.AppSettings["BelgiumApiUrl"] ?? "https://partner-api.example/api/belgium") + "/get-token", Content);
 
                 var s = await response.Content.ReadAsStringAsync();
 
@@ -375,7 +375,7 @@ namespace MainWebsite.Page_Class
                 var client = new HttpClient();
                 var formContent = new FormUrlEncodedContent(dictionary);
                 client.DefaultRequestHeaders.Add("Authorization", "Bearer " + tokenresponse.token);
-                var response = await client.PostAsync("https://partner-api.example/api/belgium/botswana-inhand-onmemo", formContent);
+                var response = await client.PostAsync((ConfigurationManager.AppSettings["BelgiumApiUrl"] ?? "https://partner-api.example/api/belgium") + "/botswana-inhand-onmemo", formContent);
                 var responseString = await response.Content.ReadAsStringAsync();
                 rt = JsonConvert.DeserializeObject<HongkongServiceClass.BelgiumObject>(responseString);
                 WriteLog("USA get stock Request data" + inputJson + " Response data " + rt);
@@ -404,7 +404,7 @@ namespace MainWebsite.Page_Class
                 var client = new HttpClient();
                 var formContent = new FormUrlEncodedContent(dictionary);
                 client.DefaultRequestHeaders.Add("Authorization", "Bearer " + tokenresponse.token);
-                var response = await client.PostAsync("https://partner-api.example/api/belgium/consign-inhand-onmemo", formContent);
+                var response = await client.PostAsync((ConfigurationManager.AppSettings["BelgiumApiUrl"] ?? "https://partner-api.example/api/belgium") + "/consign-inhand-onmemo", formContent);
                 var responseString = await response.Content.ReadAsStringAsync();
                 rt = JsonConvert.DeserializeObject<HongkongServiceClass.BelgiumObject>(responseString);
                 WriteLog("USA get stock Request data" + inputJson + " Response data " + rt);
@@ -424,7 +424,7 @@ namespace MainWebsite.Page_Class
                 var client = new HttpClient();
                 var formcontent = new FormUrlEncodedContent(dt);
                 client.DefaultRequestHeaders.Add("Authorization", "Bearer " + tokenresponse.token);
-                var response = await client.PostAsync("https://partner-api.example/api/belgium/botswana-disc-update", formcontent);
+                var response = await client.PostAsync((ConfigurationManager.AppSettings["BelgiumApiUrl"] ?? "https://partner-api.example/api/belgium") + "/botswana-disc-update", formcontent);
                 var responseString = await response.Content.ReadAsStringAsync();
                 return responseString;
             }
@@ -510,7 +510,7 @@ namespace MainWebsite.Page_Class
             RootObject1 rt = new RootObject1();
             try
             {
-                string authServiceUrl = "http://203.0.113.10:82/api";
+                string authServiceUrl = ConfigurationManager.AppSettings["HongkongApiUrl"] ?? "http://203.0.113.10:82/api";
                 LoginRequest Lr = new LoginRequest("YOUR_CLIENT_CODE", "YOUR_USERNAME", "YOUR_PASSWORD");
                 var JSONString = (new JavaScriptSerializer()).Serialize(Lr);
 
@@ -649,7 +649,7 @@ namespace MainWebsite.Page_Class
             GetExcellentStockData rt = new GetExcellentStockData();
             try
             {
-                string authServiceUrl = "http://203.0.113.10:82/api";
+                string authServiceUrl = ConfigurationManager.AppSettings["HongkongApiUrl"] ?? "http://203.0.113.10:82/api";
                 string[] PacketArray = PACKET.ToArray();
                 itemCdlist data = new itemCdlist();
                 data.itemCD = PacketArray;
@@ -675,7 +675,7 @@ namespace MainWebsite.Page_Class
         public static HongkongUpdateResponse callHongkongservice(RequestData rd, RootObject1 token)
         {
             HongkongUpdateResponse chkUsr = new HongkongUpdateResponse();
-            string authServiceUrl = "http://203.0.113.10:82/api";
+            string authServiceUrl = ConfigurationManager.AppSettings["HongkongApiUrl"] ?? "http://203.0.113.10:82/api";
             try
             {
                 using (WebClient webClient = new WebClient())
