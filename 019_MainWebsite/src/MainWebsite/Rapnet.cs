@@ -20,7 +20,7 @@ namespace MainWebsite
         /// This label exists even if no form shows it. A caller must replace it with a visible
         /// label to see progress.
         /// </summary>
-        public static Label lblStatus = new Label();
+        public static Label lblStatus { get { return label ?? (label = new Label()); } set { label = value; } } static Label label; // made when first used: Mono's WinForms needs an X display
 
         private static void InitMapping()
         {
@@ -49,8 +49,8 @@ namespace MainWebsite
             try
             {
                 // The wait cursor set here is reset in the finally blocks of the public callers.
-                Cursor.Current = Cursors.WaitCursor;
-                System.ServiceModel.EndpointAddress address = new System.ServiceModel.EndpointAddress("https://technet.rapaport.com/webservices/Upload/DiamondManager.asmx");
+                try { Cursor.Current = Cursors.WaitCursor; } catch (TypeInitializationException) { } // no X display (Mono)
+                System.ServiceModel.EndpointAddress address = new System.ServiceModel.EndpointAddress(System.Configuration.ConfigurationManager.AppSettings["RapnetServiceUrl"] ?? "https://technet.rapaport.com/webservices/Upload/DiamondManager.asmx");
                 // TimeSpan(0, 1, 10, 0) is 0 days, 1 hour and 10 minutes, so each of these
                 // timeouts is 70 minutes. Transport security means the endpoint is reached over
                 // HTTPS only.
@@ -454,7 +454,7 @@ namespace MainWebsite
             }
             finally
             {
-                Cursor.Current = Cursors.Default;
+                try { Cursor.Current = Cursors.Default; } catch (TypeInitializationException) { }
             }
         }
 
