@@ -34,7 +34,7 @@ public partial class User_TrackDiamond : System.Web.UI.Page
                 string requestval = string.Empty;
                 if (Convert.ToString(Dt.Rows[0]["WEBSITE_NAME"]).Trim().ToUpper() == "WWW.FEDEX.COM")
                 {
-                    requestval = "https://www.fedex.com/trackingCal/track?data={\"TrackPackagesRequest\":{\"appType\":\"wtrk\",\"uniqueKey\":\"\",\"processingParameters\":{\"anonymousTransaction\":true,\"clientId\":\"WTRK\",\"returnDetailedErrors\":true,\"returnLocalizedDateTime\":false},\"trackingInfoList\":[{\"trackNumberInfo\":{\"trackingNumber\":\"" + Convert.ToString(Dt.Rows[0]["TRACK_NO"]) + "\",\"trackingQualifier\":\"\",\"trackingCarrier\":\"\"}}]}}&action=trackpackages&locale=en_US&format=json&version=99";
+                    requestval = (System.Configuration.ConfigurationManager.AppSettings["FedExTrackUrl"] ?? "https://www.fedex.com/trackingCal/track") + "?data={\"TrackPackagesRequest\":{\"appType\":\"wtrk\",\"uniqueKey\":\"\",\"processingParameters\":{\"anonymousTransaction\":true,\"clientId\":\"WTRK\",\"returnDetailedErrors\":true,\"returnLocalizedDateTime\":false},\"trackingInfoList\":[{\"trackNumberInfo\":{\"trackingNumber\":\"" + Convert.ToString(Dt.Rows[0]["TRACK_NO"]) + "\",\"trackingQualifier\":\"\",\"trackingCarrier\":\"\"}}]}}&action=trackpackages&locale=en_US&format=json&version=99";
                     return Dt.Rows[0]["WEBSITE_NAME"] + "$" + Dt.Rows[0]["TRACK_NO"] + "$" + GetString(requestval) + "$" + Dt.Rows[0]["PACKET_NO"];
                 }
                 else if (Convert.ToString(Dt.Rows[0]["WEBSITE_NAME"]).Trim().ToUpper() == "WWW.ALVELIA.COM")

@@ -1207,7 +1207,7 @@ namespace MainWebsite
                     {
                         if (Convert.ToString(dt.Rows[0]["WEBSITE_NAME"]).Trim().ToUpper() == "WWW.FEDEX.COM")
                         {
-                            url = "https://www.fedex.com/trackingCal/track?data={\"TrackPackagesRequest\":{\"appType\":\"wtrk\",\"uniqueKey\":\"\",\"processingParameters\":{\"anonymousTransaction\":true,\"clientId\":\"WTRK\",\"returnDetailedErrors\":true,\"returnLocalizedDateTime\":false},\"trackingInfoList\":[{\"trackNumberInfo\":{\"trackingNumber\":\"" + Convert.ToString(dt.Rows[0]["TRACK_NO"]) + "\",\"trackingQualifier\":\"\",\"trackingCarrier\":\"\"}}]}}&action=trackpackages&locale=en_US&format=json&version=99";
+                            url = (System.Configuration.ConfigurationManager.AppSettings["FedExTrackUrl"] ?? "https://www.fedex.com/trackingCal/track") + "?data={\"TrackPackagesRequest\":{\"appType\":\"wtrk\",\"uniqueKey\":\"\",\"processingParameters\":{\"anonymousTransaction\":true,\"clientId\":\"WTRK\",\"returnDetailedErrors\":true,\"returnLocalizedDateTime\":false},\"trackingInfoList\":[{\"trackNumberInfo\":{\"trackingNumber\":\"" + Convert.ToString(dt.Rows[0]["TRACK_NO"]) + "\",\"trackingQualifier\":\"\",\"trackingCarrier\":\"\"}}]}}&action=trackpackages&locale=en_US&format=json&version=99";
                             return dt.Rows[0]["WEBSITE_NAME"] + "$" + dt.Rows[0]["TRACK_NO"] + "$" + GetString(url) + "$" + dt.Rows[0]["PACKET_NO"];
                         }
                         else if (Convert.ToString(dt.Rows[0]["WEBSITE_NAME"]).Trim().ToUpper() == "WWW.ALVELIA.COM")
@@ -1226,7 +1226,7 @@ namespace MainWebsite
                         }
                         else if (Convert.ToString(dt.Rows[0]["WEBSITE_NAME"]).Trim().ToUpper() == "WWW.BRINKSGLOBAL.COM")
                         {
-                            url = "https://jsonp-proxy.example/?url=https://www.brinksglobal.com/TrackView.aspx?a=" + dt.Rows[0]["TRACK_NO"];
+                            url = (System.Configuration.ConfigurationManager.AppSettings["JsonpProxyUrl"] ?? "https://jsonp-proxy.example/") + "?url=https://www.brinksglobal.com/TrackView.aspx?a=" + dt.Rows[0]["TRACK_NO"];
                             string result = GetString(url);
                             result = result.Replace("css/default.css", "https://www.brinksglobal.com/css/default.css");
                             result = result.Replace("images/BrinksLOGO_RII.png", "https://www.brinksglobal.com/images/BrinksLOGO_RII.png");
@@ -1778,7 +1778,7 @@ namespace MainWebsite
                     string Res = string.Empty;
                     if (Convert.ToString(dt.Rows[0]["WEBSITE_NAME"]).Trim().ToUpper() == "WWW.FEDEX.COM")
                     {
-                        var url = "https://www.fedex.com/trackingCal/track?data={\"TrackPackagesRequest\":{\"appType\":\"wtrk\",\"uniqueKey\":\"\",\"processingParameters\":{\"anonymousTransaction\":true,\"clientId\":\"WTRK\",\"returnDetailedErrors\":true,\"returnLocalizedDateTime\":false},\"trackingInfoList\":[{\"trackNumberInfo\":{\"trackingNumber\":\"" + Convert.ToString(dt.Rows[0]["TRACK_NO"]) + "\",\"trackingQualifier\":\"\",\"trackingCarrier\":\"\"}}]}}&action=trackpackages&locale=en_US&format=json&version=99";
+                        var url = (System.Configuration.ConfigurationManager.AppSettings["FedExTrackUrl"] ?? "https://www.fedex.com/trackingCal/track") + "?data={\"TrackPackagesRequest\":{\"appType\":\"wtrk\",\"uniqueKey\":\"\",\"processingParameters\":{\"anonymousTransaction\":true,\"clientId\":\"WTRK\",\"returnDetailedErrors\":true,\"returnLocalizedDateTime\":false},\"trackingInfoList\":[{\"trackNumberInfo\":{\"trackingNumber\":\"" + Convert.ToString(dt.Rows[0]["TRACK_NO"]) + "\",\"trackingQualifier\":\"\",\"trackingCarrier\":\"\"}}]}}&action=trackpackages&locale=en_US&format=json&version=99";
 
                         JObject craziescrolls = JObject.Parse(GetString(url));
                         string successful = (string)craziescrolls["TrackPackagesResponse"]["successful"];
@@ -1958,7 +1958,7 @@ namespace MainWebsite
                     }
                     else if (Convert.ToString(dt.Rows[0]["WEBSITE_NAME"]).Trim().ToUpper() == "WWW.BRINKSGLOBAL.COM")
                     {
-                        string url = "https://jsonp-proxy.example/?url=https://www.brinksglobal.com/TrackView.aspx?a=" + dt.Rows[0]["TRACK_NO"];
+                        string url = (System.Configuration.ConfigurationManager.AppSettings["JsonpProxyUrl"] ?? "https://jsonp-proxy.example/") + "?url=https://www.brinksglobal.com/TrackView.aspx?a=" + dt.Rows[0]["TRACK_NO"];
                         string result = GetString(url);
                         result = result.Replace("css/default.css", "https://www.brinksglobal.com/css/default.css");
                         result = result.Replace("images/BrinksLOGO_RII.png", "https://www.brinksglobal.com/images/BrinksLOGO_RII.png");
