@@ -1,7 +1,8 @@
 #!/bin/bash
 # Starts MariaDB (fresh, loaded from db/), the SQL Server stand-in on 127.0.0.1:1433, the SMTP stand-in on
 # 127.0.0.1:2525 (mail in run/mail), the S3 stand-in on 127.0.0.1:4569 (data in run/s3), the Rapaport price-sheet
-# stand-in on 127.0.0.1:8091, the AlveLia shipping stand-in on 127.0.0.1:8092 and the site on
+# stand-in on 127.0.0.1:8091, the AlveLia shipping stand-in on 127.0.0.1:8092, the partner stock APIs' on :8093,
+# Rapnet's on https://127.0.0.1:8094, the carriers' tracking stand-in on :8095 and the site on
 # http://127.0.0.1:8080/ (nginx and fastcgi-mono-server4); runs until stopped (Ctrl-C or
 # scripts/stop.sh). With -d it starts everything in the background and returns.
 set -e
@@ -23,13 +24,22 @@ node "$ROOT/stubs/rapaport/server.js" >"$RUN/logs/rapaport.log" 2>&1 &
 echo $! > "$RUN/rapaport.pid"
 node "$ROOT/stubs/alvelia/server.js" >"$RUN/logs/alvelia.log" 2>&1 &
 echo $! > "$RUN/alvelia.pid"
-for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}" "${RAPAPORT_PORT:-8091}" "${ALVELIA_PORT:-8092}"; do
+for s in partners rapnet carriers; do
+  node "$ROOT/stubs/$s/server.js" >"$RUN/logs/$s.log" 2>&1 &
+  echo $! > "$RUN/$s.pid"
+done
+for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}" "${RAPAPORT_PORT:-8091}" "${ALVELIA_PORT:-8092}" \
+            "${PARTNERS_PORT:-8093}" "${RAPNET_PORT:-8094}" "${CARRIERS_PORT:-8095}"; do
   for i in $(seq 1 50); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.2; done
 done
 # Mono's SmtpClient checks the certificate of STARTTLS (EnableSsl) and the site sets no
 # ServerCertificateValidationCallback: the SMTP stand-in's self-signed one (made in run/smtp/ at its
-# first start) goes into Mono's trust store of this user, once.
-[ -f "$RUN/smtp/cert.pem" ] && cert-sync --quiet --user "$RUN/smtp/cert.pem" >/dev/null 2>&1 || true
+# first start) goes into Mono's trust store of this user, with the Rapnet stand-in's (run/rapnet/, reached by the
+# site's WCF client over HTTPS). cert-sync makes the store hold just the list it is given; the store is kept in
+# run/config/.mono (XDG_CONFIG_HOME, also the site's) so that other checkouts' starts do not replace it.
+export XDG_CONFIG_HOME="$RUN/config"
+cat "$RUN/smtp/cert.pem" "$RUN/rapnet/cert.pem" > "$RUN/trust.pem" 2>/dev/null || true
+cert-sync --quiet --user "$RUN/trust.pem" >/dev/null 2>&1 || true
 sed "s|@RUN@|$RUN|g; s|@SITE@|$ROOT/site|g" "$ROOT/scripts/nginx.conf" > "$RUN/nginx.conf"
 export MONO_IOMAP=all
 fastcgi-mono-server4 --applications=/:"$ROOT/site" --socket=tcp:127.0.0.1:9000 \

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -455,5 +456,142 @@ public class BidAndAuctionTests
         Assert.Contains("7100", await site.Call("User/mypage.aspx/GET_AUCTION_HISTORY", new { packet_no = p, UserId = "" }));
         Assert.Equal("Success", await site.Call("User/mypage.aspx/Auction_DELETE", new { packet_no = p }));
         Assert.Equal("DELETE", Db.Scalar("SELECT MAX(STATUS) FROM BID_DETAIL WHERE PACKET_NO = @p AND CLIENT_ID = @u", ("@p", p), ("@u", user)));
+    }
+}
+
+/// <summary>What the stand-ins of the partner stock APIs, Rapnet and the carriers were told (run/&lt;name&gt;/).</summary>
+static class StandIn
+{
+    public static string File(string path) => Path.Combine(AppContext.BaseDirectory, "../../../../run", path);
+    /// <summary>The calls a stand-in logged that mention all of <paramref name="texts"/>.</summary>
+    public static string[] Calls(string name, params string[] texts) => System.IO.File.Exists(File(name + "/calls.log"))
+        ? System.IO.File.ReadAllLines(File(name + "/calls.log")).Where(l => texts.All(l.Contains)).ToArray() : new string[0];
+    /// <summary>A stone's state at the partner ("hk" or "usa").</summary>
+    public static string Partner(string partner, string stone) =>
+        JsonNode.Parse(System.IO.File.ReadAllText(File("partners/stock.json")))?[partner]?[stone]?["status"]?.ToString();
+}
+
+/// <summary>Hong Kong and USA stones (INT_STAGE S) are held, released and sold at the partners too (J19, J20).</summary>
+public class PartnerTests
+{
+    const string Page = "User/searchresult.aspx/";
+
+    static object Hold(string packets) => new { SelectType = "H", Selection = packets, Hold = "30", Narration = "", HoldType = "SH", PartyName = "", PartySeq = "0" };
+
+    [Fact]
+    public async Task AHongKongStoneIsHeldAndReleasedOnlyWhenThePartnerConfirms()
+    {
+        var (site, _) = await Trade.Customer();
+        string p = Trade.NewStone("HONGKONG"), theirs = Trade.NewStone("HONGKONG");
+        Assert.Contains("Hold Stone", await site.Call(Page + "SaveHoldStone", Hold(p)));
+        Assert.Equal("H", Trade.Stage(p));
+        Assert.Single(StandIn.Calls("partners", "/api/diamapi/updatestonestatus", "\"itemCD\":\"" + p + "\"", "\"status\":\"H\""));
+        Assert.Equal("held", StandIn.Partner("hk", p));
+
+        // A stone the partner holds for someone else is not held here.
+        var state = JsonNode.Parse(System.IO.File.ReadAllText(StandIn.File("partners/stock.json")));
+        state["hk"][theirs] = new JsonObject { ["status"] = "held", ["by"] = "partner" };
+        System.IO.File.WriteAllText(StandIn.File("partners/stock.json"), state.ToJsonString());
+        Assert.Contains(theirs + "-Stock not available: " + theirs, await site.Call(Page + "SaveHoldStone", Hold(theirs)));
+        Assert.Equal("A", Trade.Stage(theirs));
+
+        Assert.Equal("Success", await site.Call(Page + "DeleteSelected", new { SelectionType = "SH", Selection = p }));
+        Assert.Equal("A", Trade.Stage(p));
+        Assert.Equal("released", StandIn.Partner("hk", p));
+    }
+
+    [Fact]
+    public async Task AUsaStoneHeldThereAndAHongKongStoneAreSoldAtTheirPartners()
+    {
+        var (site, _) = await Trade.Customer();
+        string usa = Trade.NewStone("USA"), hk = Trade.NewStone("HONGKONG");
+        Assert.Contains("Hold Stone", await site.Call(Page + "SaveHoldStone", Hold(usa)));
+        Assert.Single(StandIn.Calls("partners", "/api/belgium/botswana-disc-update", "\"packetno\":\"R" + usa + "\"", "\"operation\":\"HOLD\""));
+        Assert.Equal("held", StandIn.Partner("usa", "R" + usa));
+
+        Assert.StartsWith(usa + "," + hk + "||", await site.Call(Page + "saveBuy_New", BuyTests.Buy(usa + "," + hk)));
+        Assert.Equal("sold", StandIn.Partner("usa", "R" + usa));
+        Assert.Equal("sold", StandIn.Partner("hk", hk));
+        Assert.Single(StandIn.Calls("partners", "\"itemCD\":\"" + hk + "\"", "\"status\":\"C\""));
+    }
+}
+
+/// <summary>A sold stone's lot is withdrawn from Rapnet (J19), with the credentials stored as the site's Encryption makes them.</summary>
+public class RapnetTests
+{
+    /// <summary>The site's own Encryption.Encrypt, from site/bin/MainWebsite.dll.</summary>
+    static string Encrypt(string text) => (string)System.Reflection.Assembly.LoadFrom(Path.Combine(AppContext.BaseDirectory, "../../../../site/bin/MainWebsite.dll"))
+        .GetType("MainWebsite.Page_Class.Encryption").GetMethod("Encrypt").Invoke(null, new object[] { text });
+
+    [Fact]
+    public async Task ASaleDeletesTheStonesLotOnRapnet()
+    {
+        Db.Scalar("INSERT INTO RAPNET_CREDENTIALS (USER_NAME, PASSWORD) SELECT @u, @p FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM RAPNET_CREDENTIALS)",
+                  ("@u", Encrypt("rapnet-user")), ("@p", Encrypt("rapnet-secret")));
+        var (site, _) = await Trade.Customer();
+        string p = Trade.NewStone();
+        string lots = StandIn.File("rapnet/lots.json");
+        var listed = System.IO.File.Exists(lots) ? JsonNode.Parse(System.IO.File.ReadAllText(lots)) : new JsonObject();
+        listed[p] = "listed";
+        System.IO.File.WriteAllText(lots, listed.ToJsonString());
+
+        Assert.StartsWith(p + "||", await site.Call("User/searchresult.aspx/saveBuy_New", BuyTests.Buy(p)));
+        Assert.NotEmpty(StandIn.Calls("rapnet", "\"operation\":\"Login\"", "\"user\":\"rapnet-user\""));
+        Assert.Single(StandIn.Calls("rapnet", "\"operation\":\"DeleteLots\"", "\"lots\":[\"" + p + "\"]"));
+        Assert.Equal("deleted", JsonNode.Parse(System.IO.File.ReadAllText(lots))[p].ToString());
+    }
+}
+
+/// <summary>Shipments tracked at FedEx (JSON) and Brinks (its page through the JSONP proxy) (J34).</summary>
+public class CarrierTests
+{
+    const string Jpm = "jquerypagemethod.aspx/";
+
+    static string Shipment(long user, string website)
+    {
+        string no = "TN" + Guid.NewGuid().ToString("N").Substring(0, 10);
+        Db.Scalar("INSERT INTO TRACK_DIAMOND (USER_ID, INVOICE_NO, PACKET_NO, TRACK_NO, WEBSITE_NAME) VALUES (@u, 'INV1', @n, @n, @w)", ("@u", user), ("@n", no), ("@w", website));
+        return no;
+    }
+
+    static string Keep(string carrier, string file, string text)
+    {
+        Directory.CreateDirectory(StandIn.File("carriers/" + carrier));
+        System.IO.File.WriteAllText(StandIn.File("carriers/" + carrier + "/" + file), text);
+        return text;
+    }
+
+    [Fact]
+    public async Task CustomerTracksAFedExShipmentAndAnUnknownOne()
+    {
+        var (site, user) = await Trade.Customer();
+        string no = Shipment(user, "WWW.FEDEX.COM"), unknown = Shipment(user, "WWW.FEDEX.COM");
+        Keep("fedex", no + ".json", "{\"displayTotalLbsWgt\":\"0.5 lbs\",\"totalPieces\":\"1\",\"shipperRefList\":[\"INV1\"],\"specialHandlingServicesList\":[\"Adult signature\"]," +
+            "\"serviceDesc\":\"Priority\",\"delToDesc\":\"Receptionist\",\"displayTotalWgt\":\"0.5 lbs\",\"packaging\":\"Envelope\",\"scanEventList\":[{\"date\":\"2030-01-03\"," +
+            "\"time\":\"10:00\",\"status\":\"In transit\",\"scanLocation\":\"MEMPHIS, TN\",\"scanDetails\":\"\"}]}");
+
+        string page = await site.Call(Jpm + "StoneTrackingService", new { TrackDiamondNo = no });
+        string html = await (await site.Get(page.TrimStart('/'))).Content.ReadAsStringAsync();
+        Assert.Contains("MEMPHIS, TN", html);
+        Assert.Contains("Receptionist", html);
+        Assert.Contains("\"trackingNbr\":\"" + no + "\"", await site.Call(Jpm + "StoneTracking", new { TrackDiamondNo = no }));
+        Assert.Contains("MEMPHIS, TN", await site.Call("User/TrackDiamond.aspx/StoneTracking", new { TrackDiamondNo = no, UserId = "" }));
+        Assert.Equal(3, StandIn.Calls("carriers", "\"carrier\":\"fedex\"", "\"trackingNumber\":\"" + no + "\"", "\"found\":true").Length);
+
+        page = await site.Call(Jpm + "StoneTrackingService", new { TrackDiamondNo = unknown });
+        Assert.Contains("No Data Found.", await (await site.Get(page.TrimStart('/'))).Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task CustomerTracksABrinksShipmentThroughTheProxy()
+    {
+        var (site, user) = await Trade.Customer();
+        string no = Shipment(user, "WWW.BRINKSGLOBAL.COM");
+        Keep("brinks", no + ".html", "<html><body><div class=\"ShipmentView\">Delivered at Antwerp</div><input type=\"submit\" id=\"Button1\"/></body></html>");
+
+        Assert.Contains("Delivered at Antwerp", await site.Call(Jpm + "StoneTracking", new { TrackDiamondNo = no }));
+        string page = await site.Call(Jpm + "StoneTrackingService", new { TrackDiamondNo = no });
+        Assert.Contains("Delivered at Antwerp", await (await site.Get(page.TrimStart('/'))).Content.ReadAsStringAsync());
+        Assert.Equal(2, StandIn.Calls("carriers", "\"carrier\":\"brinks\"", "\"trackingNumber\":\"" + no + "\"", "\"found\":true").Length);
     }
 }
