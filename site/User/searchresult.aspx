@@ -85,4 +85,5 @@
         }
         load(1);
     </script>
+<!-- #include file="trading.inc" -->
 </asp:Content>
