@@ -58,4 +58,22 @@ public class ServicesTests
         Assert.Equal("ANDROID", Db.Scalar("SELECT LOG_TYPE FROM USER_LOG WHERE SRNO = @t", ("@t", ok[0].GetProperty("TOKEN").GetInt32())));
         Assert.Equal("Login Again", S(await Call("GetSkypeId", new { Token = "0" })));
     }
+
+    [Fact]
+    public async Task AppRegistersACustomerAndMailsTheVerificationLink()
+    {
+        long country = Convert.ToInt64(Db.Scalar("INSERT INTO COUNTRY_MAS (COUNTRY_NAME) VALUES ('Testland'); SELECT LAST_INSERT_ID()"));
+        Db.Scalar("INSERT INTO STATE_MAS (COUNTRY_ID, STATE_NAME) VALUES (@c, 'Test State')", ("@c", country));
+        Assert.Contains("Testland", S(await Call("countryList", new { })));
+        Assert.Contains("Test State", S(await Call("StateList", new { country })));
+
+        long salesman = Db.UserId(Db.NewUser("SALESMAN"));
+        string email = Guid.NewGuid().ToString("N").Substring(0, 12) + "@test.example";
+        var user = new { EMAIL_ID = email, PASSWORD = "secret", FIRST_NAME = "App", COMPANY_NAME = "App Co", SALESMAN_CODE = salesman };
+        Assert.Equal("success", S(await Call("UserRegistration", new { Token = "", insert = 0, UserData = user })));
+        Assert.Equal(2, Convert.ToInt32(Db.Scalar("SELECT STATUS FROM USER_MAS WHERE EMAIL_ID = @e AND SALESMAN_CODE = @s", ("@e", email), ("@s", salesman))));
+        Assert.True(await Trade.Mailed(email, "VerifiedEmailID.aspx?ID=" + email));
+        Assert.Equal("Exist", S(await Call("UserRegistration", new { Token = "", insert = 0, UserData = user })));
+        Assert.Equal("1", S(await Call("CheckExistingEmail", new { EmailId = email })));
+    }
 }

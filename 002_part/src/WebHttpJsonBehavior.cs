@@ -9,12 +9,14 @@ using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Web;
 using System.Transactions;
+using System.Web;
 
 // The services' endpoint behavior (Web.config <webHttpJson/>): <webHttp/> as on .NET, for what Mono's lacks.
 // Mono reads one parameter of a wrapped JSON request (this reads each by name), fails writing the empty answer
 // of a void operation (this sends none), and turns an operation's exception into a fault whose writing ends
 // the host process (this answers 500 and logs it). Opening a service leaves a transaction of Mono's on the thread
-// that opened it, which the thread's later database connections would join: this drops it. Mono's host also dies when the site restarts (Web.config
+// that opened it, which the thread's later database connections would join: this drops it. Mono runs an
+// operation on a thread of its own: this gives it the request's HttpContext (and session), as .NET does. Mono's host also dies when the site restarts (Web.config
 // changed) with a service open: CloseAll closes them first.
 public class WebHttpJsonBehavior : WebHttpBehavior, IOperationBehavior
 {
@@ -94,7 +96,13 @@ public class WebHttpJsonBehavior : WebHttpBehavior, IOperationBehavior
 
         public object Invoke(object instance, object[] inputs, out object[] outputs)
         {
-            try { return Inner.Invoke(instance, inputs, out outputs); }
+            var before = HttpContext.Current;
+            try
+            {
+                object rc = OperationContext.Current.RequestContext, info = rc.GetType().GetProperty("Context").GetValue(rc);
+                HttpContext.Current = (HttpContext)info.GetType().GetProperty("Source").GetValue(info);
+                return Inner.Invoke(instance, inputs, out outputs);
+            }
             catch (Exception ex)
             {
                 Console.Error.WriteLine(ex);
@@ -102,6 +110,7 @@ public class WebHttpJsonBehavior : WebHttpBehavior, IOperationBehavior
                 outputs = new object[0];
                 return Type.IsValueType && Type != typeof(void) ? Activator.CreateInstance(Type) : null;
             }
+            finally { HttpContext.Current = before; }
         }
 
         public IAsyncResult InvokeBegin(object instance, object[] inputs, AsyncCallback callback, object state) { throw new NotSupportedException(); }
@@ -113,4 +122,26 @@ public class WebHttpJsonElement : BehaviorExtensionElement
 {
     public override Type BehaviorType { get { return typeof(WebHttpJsonBehavior); } }
     protected override object CreateBehavior() { return new WebHttpJsonBehavior(); }
+}
+
+// Web.config's handler of *.svc: Mono's, with the request's session state, as .NET gives a service in ASP.NET
+// compatibility mode (the code keeps settings and the log id in the session).
+public class SvcSessionHandlerFactory : IHttpHandlerFactory
+{
+    readonly IHttpHandlerFactory mono = (IHttpHandlerFactory)Activator.CreateInstance(Type.GetType(
+        "System.ServiceModel.Channels.SvcHttpHandlerFactory, System.ServiceModel, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089"), true);
+
+    public IHttpHandler GetHandler(HttpContext context, string verb, string url, string path)
+    {
+        return new Handler { Inner = mono.GetHandler(context, verb, url, path) };
+    }
+
+    public void ReleaseHandler(IHttpHandler handler) { mono.ReleaseHandler(((Handler)handler).Inner); }
+
+    class Handler : IHttpHandler, System.Web.SessionState.IRequiresSessionState
+    {
+        public IHttpHandler Inner;
+        public bool IsReusable { get { return false; } }
+        public void ProcessRequest(HttpContext context) { Inner.ProcessRequest(context); }
+    }
 }

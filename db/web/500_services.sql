@@ -2,14 +2,6 @@
 -- A service's token is the SRNO of the USER_LOG row its log-in opened (CloudService.CheckToken).
 -- Procedures that web pages call too are made only when no earlier file made them (IF NOT EXISTS).
 
--- The mail account that sends the site's mail (the SMTP stand-in), unless an earlier file set one.
-INSERT INTO EMAIL_MAS (EMAIL_ID, DISPLAY_NAME, PASSWORD, SMTP_HOST_NAME, SMTP_PORT, USE_SSL, STATUS)
-  SELECT 'info@rallerex.example', 'Rallerex Diamonds', 'secret', '127.0.0.1', '2525', 0, 1 FROM DUAL
-   WHERE NOT EXISTS (SELECT 1 FROM EMAIL_MAS);
-INSERT INTO EMAIL_DETAIL (EMAIL_ID, SEND_WHEN, RECEIVE_WHEN)
-  SELECT 'info@rallerex.example', W.SEND_WHEN, '' FROM (SELECT 'Excel Download' AS SEND_WHEN UNION ALL SELECT 'Registration') W
-   WHERE NOT EXISTS (SELECT 1 FROM EMAIL_DETAIL D WHERE D.SEND_WHEN = W.SEND_WHEN);
-
 -- The device an app logged in from.
 ALTER TABLE USER_LOG ADD COLUMN IF NOT EXISTS UDID VARCHAR(300);
 
@@ -77,5 +69,10 @@ BEGIN
          U.ADD_TO_SHOW, U.CONSG_LIST, U.VSTOCK_ALLOW, U.FTP_STOCK_ALLOW
     FROM USER_MAS U WHERE U.USER_ID = USER_ID;
 END//
+
+-- J68 registration lists: countries, the states of a country, the cities of a state.
+CREATE PROCEDURE GET_COUNTRY() BEGIN CALL GET_COUNTRY_STATE(0, 0); END//
+CREATE PROCEDURE GET_STATE(IN COUNTRY INT) BEGIN CALL GET_COUNTRY_STATE(COUNTRY, 0); END//
+CREATE PROCEDURE GET_CITY(IN COUNTRY INT, IN STATE INT) BEGIN CALL GET_COUNTRY_STATE(COUNTRY, STATE); END//
 
 DELIMITER ;
