@@ -76,4 +76,22 @@ public class ServicesTests
         Assert.Equal("Exist", S(await Call("UserRegistration", new { Token = "", insert = 0, UserData = user })));
         Assert.Equal("1", S(await Call("CheckExistingEmail", new { EmailId = email })));
     }
+
+    [Fact]
+    public async Task AppDashboardCountsTheStockAndShowsTheUsersNotes()
+    {
+        Trade.NewStone();
+        string email = Db.NewUser(), token = await Token(email);
+        long stock = Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM STOCK WHERE STATUS = 1"));
+        var counts = JsonDocument.Parse(S(await Call("DashBoradNew", new { Token = token }))).RootElement[0];
+        Assert.Equal(stock, long.Parse(counts.GetProperty("TOTAL_STOCK").ToString()));
+        Assert.Equal(stock, (await Call("TotalOfAvailableStock", new { Token = "" })).GetInt64()); // open, as the code leaves it
+        Assert.Equal(3, (await Call("DashboardMoreInfo", new { Token = token })).GetArrayLength());
+
+        Db.Scalar("INSERT INTO NOTIFICATION_INFO (USER_ID, TITLE, MESSAGE) VALUES (@u, 'Price drop', 'Your stone is cheaper')", ("@u", Db.UserId(email)));
+        Assert.Contains("Your stone is cheaper", S(await Call("GetNotificationData", new { SeqNo = "0", Token = token })));
+        Db.Scalar("INSERT INTO TERMS_NOTES (FORM_NAME, NOTE, SORT_ORDER) VALUES ('APPHOME', 'Show in Hong Kong', 1)");
+        Assert.Equal("Show in Hong Kong", (await Call("GetNoteMarquise", new { Type = "APPHOME" }))[0].GetProperty("NOTE").GetString());
+        Assert.Equal("Login Again", S(await Call("DashBoradNew", new { Token = "99999" })));
+    }
 }
