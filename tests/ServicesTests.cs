@@ -94,4 +94,20 @@ public class ServicesTests
         Assert.Equal("Show in Hong Kong", (await Call("GetNoteMarquise", new { Type = "APPHOME" }))[0].GetProperty("NOTE").GetString());
         Assert.Equal("Login Again", S(await Call("DashBoradNew", new { Token = "99999" })));
     }
+
+    [Fact]
+    public async Task AppSearchListsTheStones()
+    {
+        string p = Trade.NewStone(), token = await Token(Db.NewUser());
+        // GetFullStock quotes the condition itself; the others take it with its quotes doubled, as the web grid does.
+        var sfp = new { Token = token, FormName = "", Currency = "", Type = "FULL", WhereCond = " AND S.PACKET_NO='" + p + "'", Start = "1", Stop = "10", SortBy = "", IsNew = "", ShowFinalCalc = "1" };
+        Assert.Contains(p, S(await Call("GetFullStock", new { sfp })));
+        sfp = sfp with { WhereCond = sfp.WhereCond.Replace("'", "''") };
+        Assert.Contains(p, S(await Call("GetFullStockNew", new { sfp })));
+        Assert.Equal(p, (await Call("GetFullStockList", new { sfp })).GetProperty("data")[0].GetProperty("PACKET_NO").GetString());
+        Assert.Equal("1", S(await Call("CountStock", new { WhereCondi = sfp.WhereCond })));
+        Db.Scalar("INSERT INTO CATEGORY_MAS (TYPE, CATEGORY, STD_VALUE, ORDER_NO) VALUES ('APPSHAPE', 'ROUND', 'BR', 1)");
+        Assert.Equal("BR", (await Call("DiamondPara", new { Type = "APPSHAPE", Token = token }))[0].GetProperty("STD_VALUE").GetString());
+        Assert.Equal("Login Again", S(await Call("GetFullStockNew", new { sfp = new { Token = "0" } })));
+    }
 }
