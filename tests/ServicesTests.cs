@@ -110,4 +110,40 @@ public class ServicesTests
         Assert.Equal("BR", (await Call("DiamondPara", new { Type = "APPSHAPE", Token = token }))[0].GetProperty("STD_VALUE").GetString());
         Assert.Equal("Login Again", S(await Call("GetFullStockNew", new { sfp = new { Token = "0" } })));
     }
+
+    [Fact]
+    public async Task AppHoldsBuysQuotesAndCartsStonesAsTheWebDoes()
+    {
+        Trade.Sender();
+        string salesman = Db.NewUser("SALESMAN"), held = Trade.NewStone();
+        Db.Scalar("UPDATE USER_MAS SET HOLD_DURATION = '60', HOLD_TYPE = 'H' WHERE EMAIL_ID = @e", ("@e", salesman));
+        string token = await Token(salesman);
+        Assert.Contains(held, S(await Call("HoldStone", new { Token = token, Selection = held, Hold = "30", Narration = "app", HoldType = "H" })));
+        Assert.Equal("H", Trade.Stage(held));
+        Assert.Equal("Success", S(await Call("UnHoldStone", new { Token = token, PacketNo = held })));
+        Assert.Equal("A", Trade.Stage(held));
+
+        string customer = Db.NewUser(), bought = Trade.NewStone(), quoted = Trade.NewStone();
+        Db.Scalar("UPDATE USER_MAS SET SALESMAN_CODE = @s WHERE EMAIL_ID = @e", ("@e", customer), ("@s", Db.UserId(salesman)));
+        token = await Token(customer);
+        Assert.Equal("Hold not allowed to you..", S(await Call("HoldStone", new { Token = token, Selection = held, Hold = "30", Narration = "", HoldType = "H" })));
+        Assert.Contains(bought, S(await Call("ConfirmTrans", new { Token = token, PacketNoList = bought, InstructionBy = "", Comments = "app", SendMail = "true" })));
+        Assert.Equal("S", Trade.Stage(bought));
+        Assert.True(await Trade.Mailed(customer, bought)); // one mail's Excel at a time: Mono's GDI+ is not thread-safe
+        Assert.Contains(quoted, S(await Call("QuoteTrans", new { Token = token, PacketNoList = quoted, InstructionBy = "", Comments = "", SendMail = "true", Device = "ANDROID" })));
+        Assert.Equal("Q", Db.Scalar("SELECT ORDER_TYPE FROM ORDER_STONE WHERE PACKET_NO = @p AND ORDER_STATUS = 'PENDING'", ("@p", quoted)));
+        Assert.Equal("Added", S(await Call("Addtocart", new { Packetno = quoted, Opration = "Add", Token = token })));
+        Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM CART_STONE WHERE PACKET_NO = @p AND TYPE = 'CART'", ("@p", quoted))));
+        string watch = "<DocumentElement><ADD_TO_WATCH><PACKET_NO>" + quoted + "</PACKET_NO><DISC_PER>-20</DISC_PER><EXP_DISC>-25</EXP_DISC></ADD_TO_WATCH></DocumentElement>";
+        await Call("Add_Stones_Watch_List", new { XmlString = watch, Token = token, PacketNos = quoted });
+        Assert.Equal(-25m, Convert.ToDecimal(Db.Scalar("SELECT EXP_DISC FROM CART_STONE WHERE PACKET_NO = @p AND TYPE = 'WATCH'", ("@p", quoted))));
+
+        // The app's bids name stones by number (the code compares packet numbers as decimals).
+        string bid = new Random().Next(100000000, 999999999).ToString();
+        Db.Scalar("INSERT INTO STOCK (PACKET_NO, SHAPE, CTS, RATE, DISC_PER, NET_RATE, STAGE, STATUS, BID_START_TIME, BID_END_TIME) " +
+                  "VALUES (@p, 'ROUND', 1.01, 10000, -20, 8000, 'A', 1, NOW() - INTERVAL 1 HOUR, NOW() + INTERVAL 1 HOUR)", ("@p", bid));
+        string offer = JsonSerializer.Serialize(new[] { new { PACKET_NO = bid, RAP = 10000, DISC = -20, PRICE_CTS = 8000, BID_PRICE_CTS = 8500, BID_VALUE = 8585 } });
+        Assert.Equal(bid + "||", S(await Call("SAVE_BID", new { BIDMASTERS = offer, Bidtype = "INSERT", Token = token, bidfrom = "ANDROID" })));
+        Assert.Equal(-15m, Convert.ToDecimal(Db.Scalar("SELECT BID_DISC FROM BID_DETAIL WHERE PACKET_NO = @p AND STATUS = 'PENDING'", ("@p", bid))));
+    }
 }
