@@ -146,4 +146,23 @@ public class ServicesTests
         Assert.Equal(bid + "||", S(await Call("SAVE_BID", new { BIDMASTERS = offer, Bidtype = "INSERT", Token = token, bidfrom = "ANDROID" })));
         Assert.Equal(-15m, Convert.ToDecimal(Db.Scalar("SELECT BID_DISC FROM BID_DETAIL WHERE PACKET_NO = @p AND STATUS = 'PENDING'", ("@p", bid))));
     }
+
+    [Fact]
+    public async Task AppLooksUpPeopleAndBooksAnOfficeViewing()
+    {
+        Trade.Sender();
+        string salesman = Db.NewUser("SALESMAN"), customer = Db.NewUser(), p = Trade.NewStone();
+        Db.Scalar("UPDATE USER_MAS SET SALESMAN_CODE = @s, COMPANY_NAME = 'Lookup Gems' WHERE EMAIL_ID = @e", ("@e", customer), ("@s", Db.UserId(salesman)));
+        string token = await Token(salesman);
+        Assert.Contains(salesman, S(await Call("GetSalesPersonNameList", new { })));
+        Assert.Contains(salesman, S((await Call("GetSalesmanList", new { Token = token }))[0]));
+        Assert.Equal(customer, (await Call("GetCustomerEmailId", new { Token = token, EmailLike = customer.Substring(0, 6) }))[0].GetProperty("EMAIL_ID").GetString());
+        Assert.Contains("Lookup Gems", S(await Call("GetClientList", new { Parameter = "Lookup", Token = token })));
+        Db.Scalar("INSERT INTO BROKER_MAS (BROKER_NAME) VALUES ('Lookup Broker')");
+        Assert.Contains("Lookup Broker", S(await Call("GetBrokerList", new { Parameter = "Lookup" })));
+
+        token = await Token(customer);
+        await Call("AddToOffice", new { Token = token, USER_ID = Db.UserId(customer).ToString(), SEL_PACKETS = "R" + p, APPOINT_DATE = "2030-12-24", APPOINT_TIME = "11:00", SALESMAN = "Sam,5", COMMENT = "app" });
+        Assert.Equal("W", Db.Scalar("SELECT ORDER_TYPE FROM ORDER_STONE WHERE PACKET_NO = @p", ("@p", p)));
+    }
 }
