@@ -165,4 +165,18 @@ public class ServicesTests
         await Call("AddToOffice", new { Token = token, USER_ID = Db.UserId(customer).ToString(), SEL_PACKETS = "R" + p, APPOINT_DATE = "2030-12-24", APPOINT_TIME = "11:00", SALESMAN = "Sam,5", COMMENT = "app" });
         Assert.Equal("W", Db.Scalar("SELECT ORDER_TYPE FROM ORDER_STONE WHERE PACKET_NO = @p", ("@p", p)));
     }
+
+    [Fact]
+    public async Task AppPicksStonesForAShow()
+    {
+        string show = "Show " + Guid.NewGuid().ToString("N").Substring(0, 6), p = Trade.NewStone(), token = await Token(Db.NewUser("SALESMAN"));
+        Db.Scalar("INSERT INTO PARA_VALUE_MAS (PARA_TYPE_SEQ, PARA_VALUE, IS_ACTIVE) VALUES (1, @s, 0)", ("@s", show));
+        Assert.Contains(show, S(await Call("GetShowList", new { }))); // no token asked, as in the code
+        Assert.Equal("Success", S(await Call("SaveAddToShow", new { Token = token, PacketNo = p, ShowName = show, Comments = "front case", ShowAction = "Selection" })));
+        var list = JsonDocument.Parse(S(await Call("GetShowListData", new { Token = token, ShowName = show, Start = "1", Stop = "10" }))).RootElement;
+        Assert.Equal(1, list.GetProperty("TotalRecords").GetInt32());
+        Assert.Equal(p, list.GetProperty("Records")[0][0].GetString());
+        Assert.Contains(p, S(await Call("GetMyShowListData", new { Token = token, ShowName = show })));
+        Assert.Equal("Login Again", S(await Call("GetMyShowListData", new { Token = "0", ShowName = show })));
+    }
 }
