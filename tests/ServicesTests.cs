@@ -179,4 +179,23 @@ public class ServicesTests
         Assert.Contains(p, S(await Call("GetMyShowListData", new { Token = token, ShowName = show })));
         Assert.Equal("Login Again", S(await Call("GetMyShowListData", new { Token = "0", ShowName = show })));
     }
+
+    [Fact]
+    public async Task AppExportsMailsAndTracksStones()
+    {
+        string email = Db.NewUser(), p = Trade.NewStone(), token = await Token(email), where = " AND PACKET_NO IN (''" + p + "'')";
+        string file = S(await Call("ExcelExport", new { Token = token, WhereCondition = where, StockType = "FULL", IsMail = false, showFinalAmt = false }));
+        Assert.EndsWith(".xlsx", file);
+        Assert.Equal("SUCESS", S(await Call("EmailStock", new { Token = token, WhereCondition = where, StockType = "FULL", IsMail = true, showFinalAmt = false })));
+        Assert.True(await Trade.Mailed(email, ".xlsx"));
+
+        long user = Db.UserId(email);
+        string no = "AL" + p;
+        Db.Scalar("INSERT INTO TRACK_DIAMOND (USER_ID, INVOICE_NO, PACKET_NO, TRACK_NO, WEBSITE_NAME) VALUES (@u, 'INV1', @p, @n, 'WWW.ALVELIA.COM')", ("@u", user), ("@p", p), ("@n", no));
+        string dir = System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../run/alvelia");
+        System.IO.Directory.CreateDirectory(dir);
+        System.IO.File.WriteAllText(System.IO.Path.Combine(dir, no + ".json"), "{\"shipment\":{\"MajorShipmentStatus\":\"In transit\",\"MinorShipmentStatus\":\"Customs\"},\"events\":[]}");
+        Assert.StartsWith("WWW.ALVELIA.COM$" + no + "$", S(await Call("TrackDiamond", new { Token = token, TrackNo = no })));
+        Assert.Equal("Login Again", S(await Call("TrackDiamond", new { Token = "0", TrackNo = no })));
+    }
 }

@@ -47,7 +47,7 @@ namespace MainWebsite
             }
 
             string strDelNote = string.Empty;
-            if (HttpContext.Current.Session["USER_TYPE"].ToString() == "SALESMAN")
+            if (Convert.ToString(HttpContext.Current.Session["USER_TYPE"]) == "SALESMAN")
             {
                 User_MasEntity objUserMas = new User_MasEntity();
                 DataTable dtUser = objUserMas.GetUserDetails("DISPLAY_NAME,EMAIL_ID,MOBILE_NO", " AND SHOW_TO_USER=1 AND USER_ID=" + HttpContext.Current.Session["USER_ID"].ToString());

@@ -618,7 +618,7 @@ namespace MainWebsite.Page_Class
                         string AttachmentPath = HttpContext.Current.Server.MapPath("~/Stock") + "\\" + MainExcelFile;
                         System.Data.DataTable EmailDt = new System.Data.DataTable();
 
-                        if (HttpContext.Current.Session["USER_TYPE"].ToString() == "SALESMAN")
+                        if (Convert.ToString(HttpContext.Current.Session["USER_TYPE"]) == "SALESMAN")
                         {
                             string _sql = "SELECT 'SMTP.GMAIL.COM' SMTP_HOST_NAME,587 AS SMTP_PORT,EMAIL_ID,1 USE_SSL,DISPLAY_NAME,EMAIL_PWD AS PASSWORD FROM USER_MAS WHERE SHOW_TO_USER=1 AND USER_ID=" + Convert.ToInt64(HttpContext.Current.Session["USER_ID"].ToString());
                             DT = objDB.GetData(_sql);
@@ -675,7 +675,7 @@ namespace MainWebsite.Page_Class
                         }
                         objLogInfo.USER_ID = Convert.ToInt64(UserID);
                         objLogInfo.IS_MAIL = false;
-                        objLogInfo.TOKEN_NO = HttpContext.Current.Session["LOG_ID"].ToString();
+                        objLogInfo.TOKEN_NO = Convert.ToString(HttpContext.Current.Session["LOG_ID"]);
                         objLogInfo.USER_LOG_INFO(objLogInfo);
                         //Send Mail to Adminstrator
                         Body = "<div style='width: 800px'> " + Environment.NewLine + "<table align = 'left' style='width: 800px; font-family: Verdana; font-size: 13px;float: left;'>"
