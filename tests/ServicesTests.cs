@@ -198,4 +198,18 @@ public class ServicesTests
         Assert.StartsWith("WWW.ALVELIA.COM$" + no + "$", S(await Call("TrackDiamond", new { Token = token, TrackNo = no })));
         Assert.Equal("Login Again", S(await Call("TrackDiamond", new { Token = "0", TrackNo = no })));
     }
+
+    [Fact]
+    public async Task SalespersonApprovesAWaitingCustomerFromTheApp()
+    {
+        string salesman = Db.NewUser("SALESMAN"), waiting = Db.NewUser(status: 0), token = await Token(salesman);
+        long id = Db.UserId(waiting), sid = Db.UserId(salesman);
+        Assert.Contains(waiting, S(await Call("GetCustomersTempApprove", new { Token = token, Start = "1", Stop = "100000" })));
+        Assert.Equal("SUCCESS", S(await Call("updateUserData", new { Token = token, UserId = id.ToString(), Status = "1", UserType = "CUSTOMER", FMTerms = "", PermissionFmStock = "0",
+            SalesMan = sid.ToString(), UserGroup = "0", Terms = "", BidAllowed = "1", BuyAllowed = "1", QuotAllowed = "1", Name = "Test User", CompanyName = "Test Co", EMAIL_ID = waiting })));
+        Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT STATUS FROM USER_MAS WHERE USER_ID = @u AND SALESMAN_CODE = @s", ("@u", id), ("@s", sid))));
+        Assert.Equal(sid, Convert.ToInt64(Db.Scalar("SELECT SALESMAN_ID FROM USER_APPROVED WHERE USER_ID = @u", ("@u", id))));
+        Assert.True(await Trade.Mailed(waiting, "Welcome to Rallerex Diamonds"));
+        Assert.Equal("Login Again", S(await Call("GetCustomersTempApprove", new { Token = "0", Start = "1", Stop = "10" })));
+    }
 }
