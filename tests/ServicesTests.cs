@@ -212,4 +212,26 @@ public class ServicesTests
         Assert.True(await Trade.Mailed(waiting, "Welcome to Rallerex Diamonds"));
         Assert.Equal("Login Again", S(await Call("GetCustomersTempApprove", new { Token = "0", Start = "1", Stop = "10" })));
     }
+
+    [Fact]
+    public async Task WhatsAppHoldsAndReleasesByMobileNumber()
+    {
+        string salesman = Db.NewUser("SALESMAN"), mob = "+9" + new Random().Next(100000000, 999999999), p = Trade.NewStone(), q = Trade.NewStone();
+        Db.Scalar("UPDATE USER_MAS SET HOLD_DURATION = '60', HOLD_TYPE = 'H' WHERE EMAIL_ID = @e", ("@e", salesman));
+        Db.Scalar("INSERT INTO CONTACT_MAS (CONTACT_ID, CONTACT_NAME, USER_SEQ) VALUES (@m, 'Sam', @u)", ("@m", mob), ("@u", Db.UserId(salesman)));
+        var held = await Call("WhHoldStone", new { MobNo = mob, PacketNo = p, HoldType = "H", HoldDuration = "30", Comments = "wa" }); // no token: the gateway names the sender
+        Assert.StartsWith(p + " is hold for 30 min at ", held[0].GetProperty("HoldStoneMsg").GetString());
+        Assert.Equal("H", Trade.Stage(p));
+        Assert.Equal("Hold Duration is not valid.", (await Call("WhHoldStone", new { MobNo = mob, PacketNo = q, HoldType = "H", HoldDuration = "90", Comments = "" }))[0].GetProperty("HoldStoneMsg").GetString());
+        Assert.StartsWith(p + " stone is unhold at ", (await Call("WhUnHoldStone", new { MobNo = mob, PacketNo = p }))[0].GetProperty("HoldStoneMsg").GetString());
+        Assert.Equal("A", Trade.Stage(p));
+        Assert.Equal(" You have no rights to hold.", (await Call("WhHoldStone", new { MobNo = "+0", PacketNo = p, HoldType = "H", HoldDuration = "30", Comments = "" }))[0].GetProperty("HoldStoneMsg").GetString());
+
+        Db.Scalar("INSERT INTO WHATSAPP_CONTACTS (CONTACT_NO, CONTACT_NAME) VALUES (@m, 'Group')", ("@m", mob));
+        var group = await Call("WhatsAppHold", new { MobNo = mob, PacketNo = q + "," + p, HoldType = "H", HoldDuration = "30", Comments = "" });
+        Assert.True(group.GetProperty("Hold_Status").GetBoolean());
+        Assert.Equal("H", Trade.Stage(q));
+        Db.Scalar("INSERT INTO BLOCK_STONE (PACKET_NO, ORDER_NO, USER_ID) VALUES (@p, 7, @u)", ("@p", p), ("@u", Db.UserId(salesman)));
+        Assert.Equal("Rejected", S(await Call("WhRejectConfirmStone", new { MobNo = mob, PacketNo = p })));
+    }
 }
