@@ -234,4 +234,42 @@ public class ServicesTests
         Db.Scalar("INSERT INTO BLOCK_STONE (PACKET_NO, ORDER_NO, USER_ID) VALUES (@p, 7, @u)", ("@p", p), ("@u", Db.UserId(salesman)));
         Assert.Equal("Rejected", S(await Call("WhRejectConfirmStone", new { MobNo = mob, PacketNo = p })));
     }
+    [Fact]
+    public async Task CrmFeedAnswersFromTheBackOfficeAndTheWebsite()
+    {
+        string email = Db.NewUser("SALESMAN"), tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+        var login = await Call("Login", new { UserName = email, Password = "secret" }, "CRMService");
+        string token = login.GetProperty("TOKEN").GetInt32().ToString();
+        Db.Scalar("INSERT INTO DEMANDMST (USER_SEQ, DEMAND_NAME, FILTER_CRITERIA, DISPLAY_CRITERIA) VALUES (@u, 'Rounds', ' AND SHAPE=1', 'Round')", ("@u", Db.UserId(email)));
+        Assert.Equal("Round", (await Call("GetDemand", new { Token = token }, "CRMService"))[0].GetProperty("DISPLAY_CRITERIA").GetString());
+
+        long salesman = Convert.ToInt64(Db.Scalar("INSERT INTO RALLEREXSOFT.SALESMAN_MAS (SALESMAN_NAME) VALUES ('Sam " + tag + "'); SELECT LAST_INSERT_ID()"));
+        long party = Convert.ToInt64(Db.Scalar("INSERT INTO RALLEREXSOFT.PARTY_MAS (PARTY_NAME, EMAIL_ID, SALESMAN_SEQ) VALUES ('Gems " + tag + "', 'gems@test.example', @s); SELECT LAST_INSERT_ID()", ("@s", salesman)));
+        long contact = Convert.ToInt64(Db.Scalar("INSERT INTO RALLEREXSOFT.PARTY_CONTACT (PARTY_SEQ, CONTACT_NAME) VALUES (@p, 'Ann'); SELECT LAST_INSERT_ID()", ("@p", party)));
+        Db.Scalar("INSERT INTO RALLEREXSOFT.SALE_MAS (TRANS_DATE, PARTY_SEQ, SALESMAN_SEQ, PACKET_NO, NET_VALUE) VALUES ('2030-01-02', @p, @s, 'P1', 8080)", ("@p", party), ("@s", salesman));
+        var found = await Call("GetIsExistingClient", new { CURR_DATE = "", SearchText = tag, Token = token }, "CRMService");
+        Assert.Equal("Success", found.GetProperty("Msg").GetString());
+        Assert.Equal("Sam " + tag, found.GetProperty("Data")[0].GetProperty("SALESMAN").GetString());
+        Assert.Equal("Invalid Token", (await Call("GetIsExistingClient", new { CURR_DATE = "", SearchText = tag, Token = "0" }, "CRMService")).GetProperty("Msg").GetString());
+        Assert.Equal("SUCCESS", S(await Call("UpdPrimarySalesman", new { PartySeq = party.ToString(), ContactSeq = contact.ToString(), SalesmanSeq = salesman.ToString() }, "CRMService")));
+        var sales = await Call("GetSaleForCrm", new { SALESMAN_DXL_SEQ = salesman.ToString(), FromDate = "01-01-2030", ToDate = "31-01-2030" }, "CRMService");
+        Assert.Equal("8080.00", sales.GetProperty("Data")[0].GetProperty("VALUE").GetString());
+    }
+
+    [Fact]
+    public async Task PurchaseAndStageFeedsAnswerTheirPartners()
+    {
+        string email = Db.NewUser(), p = Trade.NewStone();
+        string token = (await Call("Token", new { UserName = email, Password = "secret" }, "StageList")).GetProperty("TOKEN").GetInt32().ToString();
+        var stages = await Call("StockList", new { PacketNo = p, Token = token }, "StageList");
+        Assert.Equal("A", stages.GetProperty("PKT")[0].GetProperty("Stage").GetString());
+        Assert.Equal("Please regenerate Token", (await Call("StockList", new { PacketNo = p, Token = "0" }, "StageList")).GetProperty("MSG").GetString());
+
+        Db.Scalar("INSERT INTO RALLEREXSOFT.PURCHASE_MAS (PURCHASE_DATE, SUPPLIER, PACKET_NO, CTS) VALUES ('2031-03-04', 'Rough Co', @p, 1.5)", ("@p", p));
+        token = (await Call("Login", new { UserName = email, Password = "secret" }, "PurchaseData")).GetProperty("TOKEN").GetInt32().ToString();
+        string data = S(await Call("GetPurchaseData", new { Token = token, FromDate = "01-03-2031", ToDate = "31-03-2031" }, "PurchaseData"));
+        Assert.Contains(p, data);
+        Assert.Contains("Rough Co", data);
+        Assert.Equal("Login Again", S(await Call("GetPurchaseData", new { Token = "0", FromDate = "", ToDate = "" }, "PurchaseData")));
+    }
 }
