@@ -20,3 +20,5 @@ load() { # database, folder
 }
 load RALLEREXDB web
 load RALLEREXSOFT soft
+load FTSALE ftsale
+load SALE_DISC sale_disc

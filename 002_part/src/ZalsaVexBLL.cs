@@ -305,8 +305,8 @@ public class UserResponse
 public class AIPriceController : ApiController
 {
 
-    static string FtsaleConnectionString = "data source=203.0.113.10,8381;initial catalog=FTSALE;User ID=<db-user>;password=<db-password>;MultipleActiveResultSets=True;App=EntityFramework;";
-    static string CNconnectionString = "data source=192.168.70.146\\QUATALOR;initial catalog=SALE_DISC;User ID=<db-user>;password=<db-password>;MultipleActiveResultSets=True;App=EntityFramework;";
+    static string FtsaleConnectionString = System.Configuration.ConfigurationManager.AppSettings["FtsaleConnectionString"];
+    static string CNconnectionString = System.Configuration.ConfigurationManager.AppSettings["CNconnectionString"];
 
 
     // GET api/<controller>
