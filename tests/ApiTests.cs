@@ -111,6 +111,49 @@ public class ApiTests
         Assert.Equal("C2 -7.00", Db.Scalar("SELECT GROUP_CONCAT(CONCAT(VPACKET_NO, ' ', AI_DISC_PER)) FROM SALE_DISC.AI_DISC_STONE WHERE COMP_NO = @c AND AI_DISC_PER IS NOT NULL", ("@c", comp)));
     }
 
+    [Fact]
+    public async Task PartnerHoldsAStoneThroughTheUtility()
+    {
+        string user = Db.NewUser(), packet = NewStone();
+        async Task<string> act(string password, string action, string stone) => (await Post("api/Utility/FineUtility",
+            "{\"UserName\":\"" + user + "\",\"Password\":\"" + password + "\",\"ActionType\":\"" + action + "\",\"StoneNo\":\"" + stone + "\"}")).GetString();
+        Assert.Equal("SUCCESSFUL HOLD FOR " + packet, await act("secret", "HOLD", packet));
+        Assert.Equal("H/J/Partner Hold", Db.Scalar("SELECT CONCAT(S.STAGE, '/', O.ORDER_TYPE, '/', O.NARRATION) FROM STOCK S JOIN ORDER_STONE O ON O.PACKET_NO = S.PACKET_NO WHERE S.PACKET_NO = @p AND O.USER_ID = @u",
+            ("@p", packet), ("@u", Db.UserId(user))));
+        Assert.Equal("STONE IS NOT AVALIABLE FOR HOLD " + packet, await act("secret", "CONFIRM", packet));
+        Assert.Equal("Not Available :NONE", await act("secret", "HOLD", "NONE"));
+        Assert.Equal("UNHOLD service is comming soon.", await act("secret", "UNHOLD", packet));
+        Assert.Equal("Enter Valid Login Credential Details.", await act("wrong", "HOLD", packet));
+        Assert.Equal("Enter Login Credential Details.", await act("secret", "HOLD", ""));
+    }
+
+    [Fact]
+    public async Task StockSheetDownloadsAsARealXlsx()
+    {
+        string packet = NewStone();
+        var answer = await site.Get("api/Utility/DownloadStockInExcel");
+        Assert.EndsWith(".xlsx", answer.Content.Headers.ContentDisposition.FileName);
+        using var zip = new System.IO.Compression.ZipArchive(await answer.Content.ReadAsStreamAsync());
+        Assert.Contains("<t>" + packet + "</t>", new StreamReader(zip.GetEntry("xl/sharedStrings.xml").Open()).ReadToEnd());
+    }
+
+    [Fact]
+    public async Task CrmHoldsAndConfirmsStonesForAnActiveUser()
+    {
+        string email = Db.NewUser(), held = NewStone(), bought = NewStone();
+        async Task<string> crm(string action, string packet) { var r = await Post("api/CRM/" + action, "{\"UserId\":" + Db.UserId(email) +
+            ",\"Packetlist\":\"" + packet + "\",\"CompanyName\":\"Client Co\",\"Remark\":\"by crm\",\"Hold_Duration\":\"0\"}");
+            return r.GetProperty("Msg") + "|" + r.GetProperty("AvailableStone") + "|" + r.GetProperty("NotAvailable"); }
+        Assert.Equal("done|" + held + "|", await crm("CRMHold", held));
+        Assert.Equal("Stone is not avliable for hold.||" + held, await crm("CRMHold", held));
+        Assert.Equal("done|" + bought + "|", await crm("CRMConfirm", bought));
+        Assert.Equal("H B", Db.Scalar("SELECT GROUP_CONCAT(ORDER_TYPE ORDER BY SRNO SEPARATOR ' ') FROM ORDER_STONE WHERE PACKET_NO IN (@h, @b)", ("@h", held), ("@b", bought)));
+        Assert.Equal("||" + bought, await crm("CRMConfirm", bought));
+        // Only an active user may act.
+        Db.Scalar("UPDATE USER_MAS SET STATUS = 0 WHERE EMAIL_ID = @e", ("@e", email));
+        Assert.Equal("INVALID_USER||", await crm("CRMHold", NewStone()));
+    }
+
     static string Soap(string method, string body) =>
         "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><" + method +
         " xmlns=\"http://stonetrade.example/\">" + body + "</" + method + "></soap:Body></soap:Envelope>";

@@ -89,7 +89,7 @@ public class CRMController : ApiController
                 }
                 else
                 {
-                    objresp.NotAvailable = str[0];
+                    objresp.NotAvailable = str[1];
                     objresp.Msg = "Stone is not avliable for hold.";
                 }
             }
