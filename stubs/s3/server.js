@@ -105,6 +105,14 @@ function awsChunked(ctx, next) {
   return next();
 }
 
+// The code names "bucket/Folder" as a bucket (S3FileInfo(client, "bucket/Folder", key)); the SDK sends that slash
+// encoded in the path's first segment: the object is Folder/<key> in the bucket.
+function slashInBucket(ctx, next) {
+  const m = /^\/([^/?]*%2F[^/?]*)(.*)$/i.exec(ctx.url);
+  if (m) ctx.url = '/' + m[1].replace(/%2F/gi, '/') + m[2];
+  return next();
+}
+
 fs.mkdirSync(DIR, { recursive: true });
 
 const server = new S3rver({
@@ -116,7 +124,7 @@ const server = new S3rver({
   configureBuckets: [...new Set(BUCKETS)].map(name => ({ name })),
 });
 
-server.middleware.unshift(awsChunked); // before s3rver's own (Koa composes them at run)
+server.middleware.unshift(awsChunked, slashInBucket); // before s3rver's own (Koa composes them at run)
 
 server.run().then(
   ({ address, port }) => console.log(`S3 stand-in on ${address}:${port}, data in ${DIR}, buckets: ${[...new Set(BUCKETS)].join(' ')}`),
