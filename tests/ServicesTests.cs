@@ -131,12 +131,17 @@ public class ServicesTests
         Assert.Equal("S", Trade.Stage(bought));
         Assert.True(await Trade.Mailed(customer, bought)); // one mail's Excel at a time: Mono's GDI+ is not thread-safe
         Assert.Contains(quoted, S(await Call("QuoteTrans", new { Token = token, PacketNoList = quoted, InstructionBy = "", Comments = "", SendMail = "true", Device = "ANDROID" })));
-        Assert.Equal("Q", Db.Scalar("SELECT ORDER_TYPE FROM ORDER_STONE WHERE PACKET_NO = @p AND ORDER_STATUS = 'PENDING'", ("@p", quoted)));
+        string qid = Convert.ToString(Db.Scalar("SELECT SRNO FROM ORDER_STONE WHERE PACKET_NO = @p AND ORDER_TYPE = 'Q' AND ORDER_STATUS = 'PENDING'", ("@p", quoted)));
+        Assert.Equal("Success", S(await Call("UpdateQuoteDiscount", new { Token = token, QuoteValue = "21.5", Qid = qid, PacketNo = quoted })));
+        Assert.Equal(21.5m, Convert.ToDecimal(Db.Scalar("SELECT QUOTE FROM ORDER_STONE WHERE SRNO = @q", ("@q", qid))));
         Assert.Equal("Added", S(await Call("Addtocart", new { Packetno = quoted, Opration = "Add", Token = token })));
         Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM CART_STONE WHERE PACKET_NO = @p AND TYPE = 'CART'", ("@p", quoted))));
         string watch = "<DocumentElement><ADD_TO_WATCH><PACKET_NO>" + quoted + "</PACKET_NO><DISC_PER>-20</DISC_PER><EXP_DISC>-25</EXP_DISC></ADD_TO_WATCH></DocumentElement>";
         await Call("Add_Stones_Watch_List", new { XmlString = watch, Token = token, PacketNos = quoted });
         Assert.Equal(-25m, Convert.ToDecimal(Db.Scalar("SELECT EXP_DISC FROM CART_STONE WHERE PACKET_NO = @p AND TYPE = 'WATCH'", ("@p", quoted))));
+        await Call("RemoveQuote", new { Token = token, Qid = qid, PacketNo = quoted });
+        Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE SRNO = @q", ("@q", qid))));
+        Assert.Contains("\"RATE\":\"1.00\"", S(await Call("BankRate_NEW_1", new { Terms = "COD", Token = token })));
 
         // The app's bids name stones by number (the code compares packet numbers as decimals).
         string bid = new Random().Next(100000000, 999999999).ToString();
