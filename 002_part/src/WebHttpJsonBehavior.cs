@@ -16,8 +16,8 @@ using System.Web;
 // of a void operation (this sends none), and turns an operation's exception into a fault whose writing ends
 // the host process (this answers 500 and logs it). Opening a service leaves a transaction of Mono's on the thread
 // that opened it, which the thread's later database connections would join: this drops it. Mono runs an
-// operation on a thread of its own: this gives it the request's HttpContext (and session), as .NET does. Mono's host also dies when the site restarts (Web.config
-// changed) with a service open: CloseAll closes them first.
+// operation on a thread of its own: this gives it the request's HttpContext (and session), as .NET does. Mono's
+// host also dies when the site restarts (Web.config changed) with a service open: CloseAll closes them first.
 public class WebHttpJsonBehavior : WebHttpBehavior, IOperationBehavior
 {
     static readonly List<ServiceHostBase> Hosts = new List<ServiceHostBase>();
