@@ -92,6 +92,9 @@ static class SqlRewriter
         s = ReplaceCalls(s, "DATEDIFF", a => a.Count == 3 && DateParts.TryGetValue(a[0], out var u) ? $"TIMESTAMPDIFF({u}, {a[1]}, {a[2]})" : null);
         s = ReplaceCalls(s, "DATEADD", a => a.Count == 3 && DateParts.TryGetValue(a[0], out var u) ? $"DATE_ADD({a[2]}, INTERVAL ({a[1]}) {u})" : null);
         s = ReplaceCalls(s, "CONVERT", a => Convert(a, lits));
+        // FROM SPLIT(list, ',') (a T-SQL table-valued function) -> the list's items as rows of ITEM.
+        string L(string v) { lits.Add(v); return $"\uE000{lits.Count - 1}\uE001"; }
+        s = ReplaceCalls(s, "SPLIT", a => a.Count == 2 ? $"JSON_TABLE(CONCAT({L("[\"")}, REPLACE(IFNULL({a[0]}, {L("")}), {a[1]}, {L("\",\"")}), {L("\"]")}), {L("$[*]")} COLUMNS (ITEM VARCHAR(500) PATH {L("$")})) AS SPLIT_ITEMS" : null);
         s = DeleteOutputRx.Replace(s, DeleteOutput);
         s = StarRx.Replace(s, m => (m.Groups["a"].Success ? m.Groups["a"].Value : m.Groups["t"].Value) + ".*"); // a, * FROM t -> a, t.* FROM t
         s = OverAlias(s);
