@@ -1,0 +1,145 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Text.Json;
+using System.Threading.Tasks;
+using Xunit;
+
+/// <summary>Salespersons, their clients and stones for the salesperson tools' tests.</summary>
+static class Sales
+{
+    /// <summary>Makes a salesperson (with the given USER_ID, once per database: the pages admit some ids only) and
+    /// returns a site logged in as it, and its USER_ID.</summary>
+    public static async Task<(Site, long)> LogIn(long id = 0, string partyCode = "")
+    {
+        string email = id > 0 ? $"salesman{id}@test.example" : Guid.NewGuid().ToString("N")[..12] + "@test.example";
+        if (id == 0 || Db.Scalar("SELECT COUNT(*) FROM USER_MAS WHERE USER_ID = @i", ("@i", id)) is long n && n == 0)
+            Db.Scalar((id > 0 ? "INSERT INTO USER_MAS (USER_ID, " : "INSERT INTO USER_MAS (") +
+                "USER_NAME, EMAIL_ID, PASSWORD, DISPLAY_NAME, COMPANY_NAME, USER_TYPE, STATUS, ACTIVATE_DATE, EXPIRE_DATE, PARTY_CODE) VALUES (" +
+                (id > 0 ? "@i, " : "") + "@e, @e, 'secret', @n, 'Rallerex', 'SALESMAN', 1, NOW(), NOW() + INTERVAL 1 YEAR, @p)",
+                ("@i", id), ("@e", email), ("@n", "Seller " + (id > 0 ? id : Guid.NewGuid().ToString("N")[..6])), ("@p", partyCode));
+        var site = new Site();
+        Assert.Equal("USER", await site.LogIn(email));
+        return (site, Db.UserId(email));
+    }
+
+    /// <summary>A client of the salesperson; returns its USER_ID.</summary>
+    public static long Client(long salesman, string company = null)
+    {
+        string email = Db.NewUser();
+        Db.Scalar("UPDATE USER_MAS SET SALESMAN_CODE = @s, COMPANY_NAME = @c WHERE EMAIL_ID = @e",
+            ("@s", salesman), ("@c", company ?? "Client " + email[..6]), ("@e", email));
+        return Db.UserId(email);
+    }
+
+    /// <summary>A stone on sale; returns its packet number.</summary>
+    public static string Stone(string shape = "BR", decimal cts = 1.01m, string location = "MUMBAI")
+    {
+        string packet = "P" + Guid.NewGuid().ToString("N")[..8].ToUpper();
+        Db.Scalar("INSERT INTO STOCK (PACKET_NO, REPORT_NO, SHAPE, CTS, COLOR, PURITY, CUT, POLISH, SYMM, FLS, LAB, RATE, DISC_PER, " +
+                  "NET_RATE, NET_VALUE, STAGE, STATUS, LOCATION) VALUES (@p, @p, @s, @c, 'D', 'VS1', 'EX', 'EX', 'EX', 'NON', 'GIA', 10000, -30, " +
+                  "7000, 7000 * @c, 'A', 1, @l)", ("@p", packet), ("@s", shape), ("@c", cts), ("@l", location));
+        return packet;
+    }
+
+    /// <summary>A pending quote of the client on the stone (as SP_CONFIRM_QUOTE leaves it); returns its SRNO.</summary>
+    public static long Quote(long client, string packet, decimal disc = 32) => Convert.ToInt64(Db.Scalar(
+        "INSERT INTO ORDER_STONE (PACKET_NO, USER_ID, ORDER_TYPE, ORDER_STATUS, RATE, DISC_PER, NET_RATE, NET_VALUE, QUOTE) " +
+        "SELECT PACKET_NO, @u, 'Q', 'PENDING', RATE, DISC_PER, NET_RATE, NET_VALUE, @q FROM STOCK WHERE PACKET_NO = @p; SELECT LAST_INSERT_ID()",
+        ("@u", client), ("@p", packet), ("@q", disc)));
+
+    /// <summary>Calls a page method and returns its answer (the "d" of the JSON).</summary>
+    public static async Task<string> Call(this Site site, string page, string method, object args)
+    {
+        string raw = await site.PageMethod($"User/{page}.aspx/{method}", JsonSerializer.Serialize(args));
+        using var doc = JsonDocument.Parse(raw);
+        var d = doc.RootElement.GetProperty("d");
+        return d.ValueKind == JsonValueKind.String ? d.GetString() : d.GetRawText();
+    }
+
+    /// <summary>Calls a page method marked UseHttpGet with its values in the query string.</summary>
+    public static async Task<string> CallGet(this Site site, string path, string query)
+    {
+        var req = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, $"{path}?{query}");
+        req.Content = new System.Net.Http.StringContent("", System.Text.Encoding.UTF8, "application/json");
+        var answer = await site.Http.SendAsync(req);
+        using var doc = JsonDocument.Parse(await answer.Content.ReadAsStringAsync());
+        return doc.RootElement.GetProperty("d").GetString();
+    }
+
+    /// <summary>Fetches a file the site wrote and checks that it is an .xlsx (a zip).</summary>
+    public static async Task AssertXlsx(Site site, string path)
+    {
+        var bytes = await site.Http.GetByteArrayAsync(path);
+        Assert.True(bytes.Length > 100 && bytes[0] == (byte)'P' && bytes[1] == (byte)'K', path);
+    }
+}
+
+public class SalespersonTests
+{
+    [Fact]
+    public async Task ClientQuotesAndTheQuoteReport()
+    {
+        var (site, me) = await Sales.LogIn();
+        long client = Sales.Client(me, "Quote Co");
+        string packet = Sales.Stone();
+        Sales.Quote(client, packet);
+
+        string mine = await site.Call("ClientQuoteList", "GetClientQuoteList", new { });
+        Assert.Contains(packet, mine);
+        Assert.Contains("Quote Co", mine);
+        // Another salesperson does not see this client's quote.
+        Assert.DoesNotContain(packet, await (await Sales.LogIn()).Item1.Call("ClientQuoteList", "GetClientQuoteList", new { }));
+
+        Assert.Contains("PENDING", await site.Call("User_SalesQuoteReport", "QuoteTradedetail", new { }));
+        var report = JsonDocument.Parse(await site.Call("User_SalesQuoteReport", "GetQuoteList",
+            new { WhereCondition = $" AND PACKET_NO = '{packet}'", StartIndex = 1, End = 10, SortBy = "", Excel = "", DataType = "PENDING" })).RootElement;
+        Assert.Equal(1, report.GetProperty("recordsFiltered").GetInt32());
+        Assert.Contains(packet, report.GetProperty("data")[0].EnumerateArray().Select(e => e.GetString()));
+        // No quote in that state: the report is empty.
+        Assert.Equal("", await site.Call("User_SalesQuoteReport", "GetQuoteList",
+            new { WhereCondition = $" AND PACKET_NO = '{packet}'", StartIndex = 1, End = 10, SortBy = "", Excel = "", DataType = "CANCEL" }));
+    }
+
+    [Fact]
+    public async Task ClientDirectoryListsExportsAndGivesClientsToTry()
+    {
+        var (site, me) = await Sales.LogIn();
+        long client = Sales.Client(me, "Directory Co");
+        Db.Scalar("UPDATE USER_MAS SET STATUS = 5 WHERE USER_ID = @u", ("@u", Sales.Client(me, "Waiting Co")));
+
+        var all = JsonDocument.Parse(await site.Call("User_ClientDirectory", "GetClientDirectoryAllList", new { ListType = "ALL", Status = 1 })).RootElement;
+        Assert.Equal(2, all.GetProperty("pagingList").GetArrayLength());
+        Assert.Contains("Waiting Co", all.GetProperty("registeredClients").GetRawText());
+        Assert.DoesNotContain("Directory Co", all.GetProperty("registeredClients").GetRawText());
+        Assert.Contains("Directory Co", all.GetProperty("notActiveClients").GetRawText());
+
+        string file = await site.Call("User_ClientDirectory", "ExcelExportUserList", new { ListType = "ALL", SalesManId = "" });
+        await Sales.AssertXlsx(site, $"Files/{file}.xlsx");
+
+        // The client goes to another salesperson to try: it is on that one's TRY list.
+        var (other, otherId) = await Sales.LogIn();
+        Assert.Equal("Success", await site.Call("User_ClientDirectory", "SAVETRY", new { SalesManId = otherId, CustomerList = client.ToString(), status = 1 }));
+        Assert.Contains("Directory Co", await other.Call("User_ClientDirectory", "GetClientDirectoryAllList", new { ListType = "TRY", Status = 0 }));
+        Assert.Equal("Not Select Salesman", await site.Call("User_ClientDirectory", "SAVETRY", new { SalesManId = -1, CustomerList = "1", status = 1 }));
+    }
+
+    [Fact]
+    public async Task ClientDetailShowsProfileListsAndTrend()
+    {
+        var (site, me) = await Sales.LogIn();
+        long client = Sales.Client(me, "Detail Co");
+        string quoted = Sales.Stone(), trend = Sales.Stone("PS", 2.0m);
+        Sales.Quote(client, quoted);
+        long seq = Convert.ToInt64(Db.Scalar("INSERT INTO SALE_TREND (USER_ID, SHAPE, FROM_WEIGHT, TO_WEIGHT, SEARCH_CRITERIA, SEARCH_DISPLAY) " +
+            "VALUES (@u, 'PS', 1.5, 2.5, 'SHAPE', 'Pear 1.5-2.5'); SELECT LAST_INSERT_ID()", ("@u", client)));
+
+        var detail = JsonDocument.Parse(await site.Call("viewdetail", "GetClientDetail", new { ID = client })).RootElement;
+        Assert.Equal("Detail Co", detail.GetProperty("data")[0].GetProperty("COMPANY_NAME").GetString());
+        Assert.Equal(quoted, detail.GetProperty("QuoteList").GetString());
+        Assert.Contains("Pear 1.5-2.5", detail.GetProperty("TrendList").GetString());
+
+        await site.Call("viewdetail", "SetTrendSearch", new { User_ID = client, TrendSeq = seq.ToString() });
+        Assert.Equal(trend, Db.Scalar("SELECT GROUP_CONCAT(PACKET_NO) FROM TRAND_STOCK WHERE USER_SEQ = @u", ("@u", client)));
+    }
+}
