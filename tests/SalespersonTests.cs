@@ -142,4 +142,53 @@ public class SalespersonTests
         await site.Call("viewdetail", "SetTrendSearch", new { User_ID = client, TrendSeq = seq.ToString() });
         Assert.Equal(trend, Db.Scalar("SELECT GROUP_CONCAT(PACKET_NO) FROM TRAND_STOCK WHERE USER_SEQ = @u", ("@u", client)));
     }
+
+    [Fact]
+    public async Task ShowReportBasketAndSummary()
+    {
+        var (site, me) = await Sales.LogIn();
+        var (_, other) = await Sales.LogIn();
+        string show = "Show " + Guid.NewGuid().ToString("N")[..6], both = Sales.Stone("BR"), mine = Sales.Stone("PS");
+        foreach (var (user, packet) in new[] { (me, both), (other, both), (me, mine) })
+            Db.Scalar("INSERT INTO SHOW_STONE (SHOW_NAME, USER_ID, PACKET_NO) VALUES (@s, @u, @p)", ("@s", show), ("@u", user), ("@p", packet));
+
+        Assert.Contains("Seller", await site.Call("ShowStoneReport", "GetColumnNames", new { ShowName = show }));
+        var report = JsonDocument.Parse(await site.CallGet("User/ShowStoneReport.aspx/Get_Show_Stone_Report",
+            $"sEcho=1&iDisplayStart=0&iDisplayLength=10&ShowType={Uri.EscapeDataString(show)}&Criteria=60")).RootElement;
+        Assert.Equal(2, report.GetProperty("iTotalRecords").GetInt32());
+        var first = report.GetProperty("aaData")[0];
+        Assert.Equal(both, first[1].GetString());
+        Assert.Equal("2", first[21].GetString());          // chosen by both salespersons: both columns marked
+        Assert.Contains($"SId='{me}'", first[22].GetString() + first[23].GetString());
+
+        string xml = $"<DocumentElement><BasketMaster><PACKET_NO>{both}</PACKET_NO><SHOW_NAME>{show}</SHOW_NAME><SALESMAN_IDS>{me},{other}</SALESMAN_IDS></BasketMaster></DocumentElement>";
+        Assert.Equal("Success", await site.Call("ShowStoneReport", "SaveIntoBasket", new { MasterXML = xml, Action = "ADD" }));
+        string basket = await site.CallGet("User/ShowStoneReport.aspx/Get_Show_Basket_Report", $"sEcho=1&iDisplayStart=0&iDisplayLength=10&ShowType={Uri.EscapeDataString(show)}");
+        Assert.Contains(both, basket);
+        Assert.Equal("Success", await site.Call("ShowStoneReport", "RemoveFromBasket", new { PacketNos = $"'{both}'" }));
+        Assert.DoesNotContain(both, await site.CallGet("User/ShowStoneReport.aspx/Get_Show_Basket_Report", $"sEcho=1&iDisplayStart=0&iDisplayLength=10&ShowType={Uri.EscapeDataString(show)}"));
+
+        var summary = JsonDocument.Parse(await site.Call("ShowStoneReport", "GetShowSummaryData", new { ShowName = show, Where = "" })).RootElement;
+        Assert.Equal(2, summary.GetProperty("ShapeSummaryList").GetArrayLength());
+        Assert.Equal(1, summary.GetProperty("ColorSummaryList").GetArrayLength());
+    }
+
+    [Fact]
+    public async Task MyStonesInShowListAndRemove()
+    {
+        var (site, me) = await Sales.LogIn();
+        var (_, other) = await Sales.LogIn();
+        string show = "Show " + Guid.NewGuid().ToString("N")[..6], mine = Sales.Stone(), theirs = Sales.Stone();
+        foreach (var (user, packet) in new[] { (me, mine), (other, theirs) })
+            Db.Scalar("INSERT INTO SHOW_STONE (SHOW_NAME, USER_ID, PACKET_NO) VALUES (@s, @u, @p)", ("@s", show), ("@u", user), ("@p", packet));
+        string query = $"sEcho=1&iDisplayStart=0&iDisplayLength=10&ShowType={Uri.EscapeDataString(show)}";
+
+        var list = JsonDocument.Parse(await site.CallGet("User/MyStonesInShow.aspx/Get_My_Stones_In_Show_Report", query)).RootElement;
+        Assert.Equal("1", list.GetProperty("TotalRecords").GetString());
+        Assert.Equal(mine, list.GetProperty("data")[0][0].GetString());
+
+        Assert.Equal("Success", await site.Call("MyStonesInShow", "RemoveStones", new { PacketNos = $"'{mine}'" }));
+        Assert.Equal("0", JsonDocument.Parse(await site.CallGet("User/MyStonesInShow.aspx/Get_My_Stones_In_Show_Report", query)).RootElement.GetProperty("TotalRecords").GetString());
+        Assert.Equal("No records found", await site.Call("MyStonesInShow", "ExportMyStonesShowReportData", new { ShowName = show }));
+    }
 }
