@@ -191,4 +191,30 @@ public class SalespersonTests
         Assert.Equal("0", JsonDocument.Parse(await site.CallGet("User/MyStonesInShow.aspx/Get_My_Stones_In_Show_Report", query)).RootElement.GetProperty("TotalRecords").GetString());
         Assert.Equal("No records found", await site.Call("MyStonesInShow", "ExportMyStonesShowReportData", new { ShowName = show }));
     }
+
+    [Fact]
+    public async Task SalesReportGroupsAndExports()
+    {
+        var (site, me) = await Sales.LogIn();
+        string name = (string)Db.Scalar("SELECT DISPLAY_NAME FROM USER_MAS WHERE USER_ID = @u", ("@u", me));
+        foreach (var (seller, shape, cts, value) in new[] { (name, "BR", 1.2m, 5000m), (name, "PS", 0.5m, 1000m), ("Someone Else", "BR", 1.1m, 9000m) })
+            Db.Scalar("INSERT INTO SALES_REPORT_DATA (TRANS_DATE, SALESMAN_NAME, COUNTRY, SHAPE, CTS, COLOR, PURITY, INQ_SOURCE, NET_VALUE, VENDOR_NAME, SHORT_NAME) " +
+                      "VALUES ('2030-01-15', @n, 'INDIA', @s, @c, 'D', 'VS1', 'WEBSITE', @v, 'ON CONSIGNMENT', 'CON')", ("@n", seller), ("@s", shape), ("@c", cts), ("@v", value));
+        var args = new { FromDate = "01-01-2030", ToDate = "31-01-2030", Country = "", color = "", size = "", shape = "", purity = "", seller = "", inq = "" };
+
+        var report = JsonDocument.Parse(await site.Call("MySalesReport", "FilterGetReportData", args)).RootElement;
+        Assert.Equal(1, report.GetArrayLength());                  // only the salesperson's own sales
+        Assert.Equal(name, report[0].GetProperty("SALES_MAN_NAME").GetString());
+        Assert.Equal("6000.00", report[0].GetProperty("Net_Value").GetString());
+        Assert.Equal(2, report[0].GetProperty("Quality").GetArrayLength());
+        Assert.Equal("[]", await site.Call("MySalesReport", "FilterGetReportData",
+            new { FromDate = "01-01-2031", ToDate = "31-01-2031", Country = "", color = "", size = "", shape = "", purity = "", seller = "", inq = "" }));
+
+        string grouped = await site.Call("MySalesReport", "GetData_GroupBy", new { args.FromDate, args.ToDate, Country = "", color = "", size = "", shape = "",
+            purity = "", seller = "", inq = "", GroupBy1 = "SHAPE", GroupBy2 = "CTS", GroupBy3 = "" });
+        Assert.Equal(2, grouped.Split('#').Length);               // one result per level
+        Assert.Contains("\"SHAPE\":\"PS\",\"CTS\":\"0-0.99\"", grouped);
+        string file = await site.CallGet("User/MySalesReport.aspx/ExportToExcel", "");
+        await Sales.AssertXlsx(site, "Files/Download/" + file);
+    }
 }
