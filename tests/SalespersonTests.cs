@@ -217,4 +217,64 @@ public class SalespersonTests
         string file = await site.CallGet("User/MySalesReport.aspx/ExportToExcel", "");
         await Sales.AssertXlsx(site, "Files/Download/" + file);
     }
+
+    static void Proforma(string seller, string packet, string type = "PRF", string instruction = "", int approved = 0) =>
+        Db.Scalar("INSERT INTO RALLEREXSOFT.PRF_OUTSTANDING (TRANS_DATE, CUSTOMER_NAME, SELLER_SEQ, SELLER_NAME, LOCATION, PACKET_NO, SHAPE, WGT, " +
+                  "RATE, DISC_PER, NET_RATE, NET_VALUE, INSTRUCTION_1, PRF_TYPE, IS_SALESMAN_APPROVED) VALUES ('2030-03-10 10:00', 'Buyer Co', @s, " +
+                  "'Seller', 'INDIA', @p, 'BR', 1.0, 10000, -30, 7000, 7000, @i, @t, @a)", ("@s", seller), ("@p", packet), ("@i", instruction), ("@t", type), ("@a", approved));
+
+    [Fact]
+    public async Task ProformaAndPendingBillReportsShowTheSellersStones()
+    {
+        string code = new Random().Next(100000, 999999).ToString(), other = (int.Parse(code) + 1).ToString();
+        var (site, _) = await Sales.LogIn(partyCode: code);
+        string prf = Sales.Stone(), pending = Sales.Stone(), consigned = Sales.Stone(), others = Sales.Stone();
+        Proforma(code, prf, approved: 1);
+        Proforma(code, pending, instruction: "BILL-PENDING");
+        Proforma(code, consigned, "CONS_PRF", approved: 1);
+        Proforma(other, others);
+        string Query(string type, string call = "GotoSoftware", string from = "01-03-2030") =>
+            $"sEcho=1&iDisplayStart=0&iDisplayLength=100&FromDate={from}&ToDate=31-03-2030&DataType={type}&Groupby=SELLER&dataTypeCall={call}";
+        string[] Packets(string json) => JsonDocument.Parse(json).RootElement.GetProperty("aaData").EnumerateArray().Select(r => r.GetProperty("PacketNo").GetString()).OrderBy(p => p).ToArray();
+
+        Assert.Equal(new[] { prf, pending }.OrderBy(p => p), Packets(await site.CallGet("User/PerfomaReport.aspx/GetReport_SoftData", Query("SOFTWARE"))));
+        Assert.Equal(new[] { consigned }, Packets(await site.CallGet("User/PerfomaReport.aspx/GetReport_SoftData", Query("CONSIGNMENT", ""))));
+        Assert.Empty(Packets(await site.CallGet("User/PerfomaReport.aspx/GetReport_SoftData", Query("SOFTWARE", from: "01-04-2030"))));
+
+        // An instruction to ship to Hong Kong puts the approved stone on the HK shipment view.
+        Assert.Equal("Save", await site.Call("PerfomaReport", "Save_Instruction", new { SellerCode = code, PacketNo = prf, Instruction = "SHIP TO HK", Comment = "urgent", Approve = 1, Moderator = 0 }));
+        Assert.Contains("SHIP TO HK", await site.Call("PerfomaReport", "Get_Instruction", new { packet_No = prf, SellerCode = code }));
+        Assert.Equal(new[] { prf }, Packets(await site.CallGet("User/PerfomaReport.aspx/GetReport_SoftData", Query("HKSHIPMENT"))));
+        string file = await site.Call("PerfomaReport", "ShareStock", new { FromDate = "01-03-2030", ToDate = "31-03-2030", DataType = "SOFTWARE", Groupby = "SELLER", dataTypeCall = "GotoSoftware" });
+        await Sales.AssertXlsx(site, "Files/Stock/" + file);
+
+        Assert.Equal(new[] { pending }, Packets(await site.CallGet("User/PendingBillReport.aspx/GetReport_SoftData", Query("SOFTWARE"))));
+        // The report's managers see every seller's stones.
+        var (boss, _) = await Sales.LogIn(10559);
+        Assert.Contains(others, Packets(await boss.CallGet("User/PerfomaReport.aspx/GetReport_SoftData", Query("SOFTWARE"))));
+    }
+
+    [Fact]
+    public async Task CustomerApiReportIsForItsListedUsersOnly()
+    {
+        var (site, _) = await Sales.LogIn(124842);
+        int seq = new Random().Next(100000, 999999);
+        string api = Db.NewUser();
+        Db.Scalar("INSERT INTO API_COMPANY (NAME_SEQ, COMPANY_NAME, USER_ID, REFRENCE) VALUES (@n, 'Api Co', @u, 'ref')", ("@n", seq), ("@u", Db.UserId(api)));
+        Db.Scalar("INSERT INTO USER_LOG_INFO (USER_ID, ACTION_TYPE) VALUES (@u, 'GetStock'), (@u, 'GetStock')", ("@u", Db.UserId(api)));
+        Db.Scalar("INSERT INTO RALLEREXSOFT.API_SALE (NAME_SEQ, TRANS_DATE, PACKET_NO, NET_VALUE) VALUES (@n, '2030-02-03', 'X1', 500), (@n, '2030-02-20', 'X2', 700)", ("@n", seq));
+
+        Assert.Equal(HttpStatusCode.OK, (await site.Get("User/CustomerApi.aspx")).StatusCode);
+        var report = JsonDocument.Parse(await site.CallGet("User/CustomerApi.aspx/GetReport_SoftData", "sEcho=1&iDisplayStart=0&iDisplayLength=100&FromDate=02/01/2030&ToDate=02/28/2030")).RootElement;
+        var row = report.GetProperty("data").EnumerateArray().Single(r => r.GetProperty("NAME_SEQ").GetString() == seq.ToString());
+        Assert.Equal("2", row.GetProperty("CNT").GetString());
+        Assert.Equal("2", row.GetProperty("PCS").GetString());
+        Assert.Equal("Feb-30", row.GetProperty("VMONTH").GetString());
+        Assert.Equal("February", report.GetProperty("months")[0].GetProperty("Key").GetString());
+
+        var (other, _) = await Sales.LogIn();
+        var page = await other.Get("User/CustomerApi.aspx");
+        Assert.Equal(HttpStatusCode.Redirect, page.StatusCode);
+        Assert.EndsWith("/index.aspx", page.Headers.Location.ToString());
+    }
 }

@@ -67,7 +67,7 @@ public partial class User_PendingBillReport : System.Web.UI.Page
                 {
                     dtable = GetTable(fromDate, toDate, salesID, "");
                     var Elements = dtable.AsEnumerable().Where(n => n.Field<string>("INSTRUCTION_1") == "BILL-PENDING");
-                    dtable = Elements.AsDataView().ToTable();
+                    dtable = Elements.Any() ? Elements.CopyToDataTable() : dtable.Clone();
                     HttpContext.Current.Session["dtSessionPendBill"] = dtable;
                 }
             }
@@ -159,7 +159,7 @@ public partial class User_PendingBillReport : System.Web.UI.Page
                 {
                     dtOutput = GetTable(FromDate, ToDate, salesID, pno);
                     var Elements = dtOutput.AsEnumerable().Where(n => n.Field<string>("INSTRUCTION_1") == "BILL-PENDING");
-                    dtOutput = Elements.AsDataView().ToTable();
+                    dtOutput = Elements.Any() ? Elements.CopyToDataTable() : dtOutput.Clone();
                     HttpContext.Current.Session["dtSessionPendBill"] = dtOutput;
                 }
             }

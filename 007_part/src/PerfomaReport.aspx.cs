@@ -268,7 +268,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
                 DataTable dt1 = HttpContext.Current.Session["dtSession"] as DataTable;
                 DataTable dt2 = DataClass.DataQuery.Seller_Instruction_List();
                 dtResult = JoinTwoDataTablesOnOneColumn(dt1, dt2, "PacketNo", JoinType.Left);
-                DataView dv = dtResult.AsDataView();
+                DataView dv = dtResult.DefaultView;
                 dv.RowFilter = "(PRF_TYPE ='PRF' )";
                 dtResult = dv.ToTable();
             }
@@ -277,7 +277,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
                 DataTable dt1 = HttpContext.Current.Session["dtSession"] as DataTable;
                 DataTable dt2 = DataClass.DataQuery.Seller_Instruction_List();
                 dtResult = JoinTwoDataTablesOnOneColumn(dt1, dt2, "PacketNo", JoinType.Left);
-                DataView dv = dtResult.AsDataView();
+                DataView dv = dtResult.DefaultView;
                 dv.RowFilter = "(Instruction_1 like '%SHIP TO HK%' OR Instruction LIKE '%SHIP TO HK%') AND IS_SALESMAN_APPROVED = 1 AND ( PRF_TYPE ='PRF' )";
                 dtResult = dv.ToTable();
                 FilteredData = DataTableToList(dtResult).Where(row => (row.Instruction_1.Contains("SHIP TO HK") || row.Instruction.Contains("SHIP TO HK")) && (row.IS_SALESMAN_APPROVED == 1)).ToList();
@@ -288,7 +288,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
                 DataTable dt1 = HttpContext.Current.Session["dtSession"] as DataTable;
                 DataTable dt2 = DataClass.DataQuery.Seller_Instruction_List();
                 dtResult = JoinTwoDataTablesOnOneColumn(dt1, dt2, "PacketNo", JoinType.Left);
-                DataView dv = dtResult.AsDataView();
+                DataView dv = dtResult.DefaultView;
                 dv.RowFilter = "(Instruction_1 like '%SHIP TO NY%' OR Instruction LIKE '%SHIP TO NY%') AND IS_SALESMAN_APPROVED = 1 AND ( PRF_TYPE ='PRF' )";
                 dtResult = dv.ToTable();
                 FilteredData = DataTableToList(dtResult).Where(row => (row.Instruction_1.Contains("SHIP TO NY") || row.Instruction.Contains("SHIP TO NY")) && (row.IS_SALESMAN_APPROVED == 1)).ToList();
@@ -298,7 +298,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
                 DataTable dt1 = HttpContext.Current.Session["dtSession"] as DataTable;
                 DataTable dt2 = DataClass.DataQuery.Seller_Instruction_List();
                 dtResult = JoinTwoDataTablesOnOneColumn(dt1, dt2, "PacketNo", JoinType.Left);
-                DataView dv = dtResult.AsDataView();
+                DataView dv = dtResult.DefaultView;
                 dv.RowFilter = "(PRF_TYPE ='CONS_PRF' )";
                 dtResult = dv.ToTable();
                 FilteredData = DataTableToList(dtResult).Where(row => (row.IS_SALESMAN_APPROVED == 1)).ToList();
@@ -414,7 +414,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
             {
                 var data1 = GetTable("", "", "", "");
                 HttpContext.Current.Session["dtSession"] = data1;
-                DataView dv = data1.AsDataView();
+                DataView dv = data1.DefaultView;
                 dv.RowFilter = "PACKET_NO = '" + EscapeFilterLiteral(packet_No) + "'";
                 dt = dv.ToTable();
 
@@ -423,7 +423,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
             else
             {
                 DataTable dt2 = HttpContext.Current.Session["dtSession"] as DataTable;
-                DataView dv = dt2.AsDataView();
+                DataView dv = dt2.DefaultView;
                 dv.RowFilter = "PACKETNO = '" + EscapeFilterLiteral(packet_No) + "'";
                 dt = dv.ToTable();
                 FilteredData = DataTableToList(dt).Where(row => row.IS_SALESMAN_APPROVED == 1).ToList();
@@ -680,7 +680,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
                 DataTable dt1 = HttpContext.Current.Session["dtSession"] as DataTable;
                 DataTable dt2 = DataClass.DataQuery.Seller_Instruction_List();
                 dtResult = JoinTwoDataTablesOnOneColumn(dt1, dt2, "PacketNo", JoinType.Left);
-                DataView dv = dtResult.AsDataView();
+                DataView dv = dtResult.DefaultView;
                 dv.RowFilter = "(PRF_TYPE ='PRF' )";
                 dtResult = dv.ToTable();
             }
@@ -689,7 +689,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
                 DataTable dt1 = HttpContext.Current.Session["dtSession"] as DataTable;
                 DataTable dt2 = DataClass.DataQuery.Seller_Instruction_List();
                 dtResult = JoinTwoDataTablesOnOneColumn(dt1, dt2, "PacketNo", JoinType.Left);
-                DataView dv = dtResult.AsDataView();
+                DataView dv = dtResult.DefaultView;
                 dv.RowFilter = "(Instruction_1 like '%SHIP TO HK%' OR Instruction LIKE '%SHIP TO HK%') AND IS_SALESMAN_APPROVED = 1 AND (PRF_TYPE ='PRF' )";
                 dtResult = dv.ToTable();
             }
@@ -698,7 +698,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
                 DataTable dt1 = HttpContext.Current.Session["dtSession"] as DataTable;
                 DataTable dt2 = DataClass.DataQuery.Seller_Instruction_List();
                 dtResult = JoinTwoDataTablesOnOneColumn(dt1, dt2, "PacketNo", JoinType.Left);
-                DataView dv = dtResult.AsDataView();
+                DataView dv = dtResult.DefaultView;
                 dv.RowFilter = "(Instruction_1 like '%SHIP TO NY%' OR Instruction LIKE '%SHIP TO NY%') AND IS_SALESMAN_APPROVED = 1 AND ( PRF_TYPE ='PRF' )";
                 dtResult = dv.ToTable();
             }
@@ -707,7 +707,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
                 DataTable dt1 = HttpContext.Current.Session["dtSession"] as DataTable;
                 DataTable dt2 = DataClass.DataQuery.Seller_Instruction_List();
                 dtResult = JoinTwoDataTablesOnOneColumn(dt1, dt2, "PacketNo", JoinType.Left);
-                DataView dv = dtResult.AsDataView();
+                DataView dv = dtResult.DefaultView;
                 dv.RowFilter = "(PRF_TYPE ='CONS_PRF' ) AND IS_SALESMAN_APPROVED = 1";
                 dtResult = dv.ToTable();
             }
