@@ -1,6 +1,7 @@
 #!/bin/bash
 # Starts MariaDB (fresh, loaded from db/), the SQL Server stand-in on 127.0.0.1:1433, the SMTP stand-in on
-# 127.0.0.1:2525 (mail in run/mail), the S3 stand-in on 127.0.0.1:4569 (data in run/s3) and the site on
+# 127.0.0.1:2525 (mail in run/mail), the S3 stand-in on 127.0.0.1:4569 (data in run/s3), the partner/push/Rapnet
+# stand-ins on 127.0.0.1:4590-4592 (requests in run/partners) and the site on
 # http://127.0.0.1:8080/ (nginx and fastcgi-mono-server4); runs until stopped (Ctrl-C or
 # scripts/stop.sh). With -d it starts everything in the background and returns.
 set -e
@@ -19,6 +20,8 @@ echo $! > "$RUN/s3.pid"
 for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}"; do
   for i in $(seq 1 50); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.2; done
 done
+node "$ROOT/stubs/partners/server.js" >"$RUN/logs/partners.log" 2>&1 &   # partner APIs, push, Rapnet (run/partners)
+echo $! > "$RUN/partners.pid"
 # Mono's SmtpClient checks the certificate of STARTTLS (EnableSsl) and the site sets no
 # ServerCertificateValidationCallback: the SMTP stand-in's self-signed one (made in run/smtp/ at its
 # first start) goes into Mono's trust store of this user, once.

@@ -1,5 +1,5 @@
 #!/bin/bash
-# Stops what start.sh started (site, SQL Server, SMTP and S3 stand-ins, MariaDB).
+# Stops what start.sh started (site, SQL Server, SMTP, S3 and partner stand-ins, MariaDB).
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 RUN="$ROOT/run"
 [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null
@@ -7,9 +7,10 @@ RUN="$ROOT/run"
 [ -f "$RUN/sqlserver.pid" ] && kill "$(cat "$RUN/sqlserver.pid")" 2>/dev/null
 [ -f "$RUN/smtp.pid" ] && kill "$(cat "$RUN/smtp.pid")" 2>/dev/null
 [ -f "$RUN/s3.pid" ] && kill "$(cat "$RUN/s3.pid")" 2>/dev/null
+[ -f "$RUN/partners.pid" ] && kill "$(cat "$RUN/partners.pid")" 2>/dev/null
 if [ -f "$RUN/mariadb.pid" ]; then
   pid="$(cat "$RUN/mariadb.pid")"; kill "$pid" 2>/dev/null
   for i in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
 fi
-rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid" "$RUN/sqlserver.pid" "$RUN/smtp.pid" "$RUN/s3.pid"
+rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid" "$RUN/sqlserver.pid" "$RUN/smtp.pid" "$RUN/s3.pid" "$RUN/partners.pid"
 exit 0

@@ -10,7 +10,7 @@ static class Sales
 {
     /// <summary>Makes a salesperson (with the given USER_ID, once per database: the pages admit some ids only) and
     /// returns a site logged in as it, and its USER_ID.</summary>
-    public static async Task<(Site, long)> LogIn(long id = 0, string partyCode = "")
+    public static async Task<(Site, long)> LogIn(long id = 0, string partyCode = "", string set = null)
     {
         string email = id > 0 ? $"salesman{id}@test.example" : Guid.NewGuid().ToString("N")[..12] + "@test.example";
         if (id == 0 || Db.Scalar("SELECT COUNT(*) FROM USER_MAS WHERE USER_ID = @i", ("@i", id)) is long n && n == 0)
@@ -18,6 +18,7 @@ static class Sales
                 "USER_NAME, EMAIL_ID, PASSWORD, DISPLAY_NAME, COMPANY_NAME, USER_TYPE, STATUS, ACTIVATE_DATE, EXPIRE_DATE, PARTY_CODE) VALUES (" +
                 (id > 0 ? "@i, " : "") + "@e, @e, 'secret', @n, 'Rallerex', 'SALESMAN', 1, NOW(), NOW() + INTERVAL 1 YEAR, @p)",
                 ("@i", id), ("@e", email), ("@n", "Seller " + (id > 0 ? id : Guid.NewGuid().ToString("N")[..6])), ("@p", partyCode));
+        if (set != null) Db.Scalar($"UPDATE USER_MAS SET {set} WHERE EMAIL_ID = @e", ("@e", email));
         var site = new Site();
         Assert.Equal("USER", await site.LogIn(email));
         return (site, Db.UserId(email));
@@ -65,6 +66,26 @@ static class Sales
         var answer = await site.Http.SendAsync(req);
         using var doc = JsonDocument.Parse(await answer.Content.ReadAsStringAsync());
         return doc.RootElement.GetProperty("d").GetString();
+    }
+
+    static readonly string Run = System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../run");
+
+    /// <summary>Waits (up to 30 s) for a file in run/<dir> (the SMTP and partner stand-ins keep what they get there)
+    /// whose text holds every one of the strings, and returns that text.</summary>
+    public static async Task<string> Kept(string dir, params string[] parts)
+    {
+        for (int i = 0; i < 60; i++)
+        {
+            string path = System.IO.Path.Combine(Run, dir);
+            foreach (var f in System.IO.Directory.Exists(path) ? System.IO.Directory.GetFiles(path) : new string[0])
+            {
+                string text = System.IO.File.ReadAllText(f);
+                if (parts.All(text.Contains)) return text;
+            }
+            await Task.Delay(500);
+        }
+        Assert.Fail($"nothing in run/{dir} with {string.Join(", ", parts)}");
+        return null;
     }
 
     /// <summary>Fetches a file the site wrote and checks that it is an .xlsx (a zip).</summary>
@@ -276,5 +297,144 @@ public class SalespersonTests
         var page = await other.Get("User/CustomerApi.aspx");
         Assert.Equal(HttpStatusCode.Redirect, page.StatusCode);
         Assert.EndsWith("/index.aspx", page.Headers.Location.ToString());
+    }
+
+    [Fact]
+    public async Task QuoteApprovalBuysTheStoneAndRejectionMailsTheCustomer()
+    {
+        var (site, _) = await Sales.LogIn();
+        var (approver, me) = await Sales.LogIn(set: "QAPPROVE_ALLOW = 1");
+        // The menu offers quote approval to a salesperson allowed to approve quotes only.
+        Assert.Contains("\"QuoteList.aspx", await (await approver.Get("User/QuoteList.aspx")).Content.ReadAsStringAsync());
+        Assert.DoesNotContain("\"QuoteList.aspx", await (await site.Get("User/ClientQuoteList.aspx")).Content.ReadAsStringAsync());
+
+        long client = Sales.Client(me, "Quoting Co");
+        string email = (string)Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", client));
+        string approved = Sales.Stone(), rejected = Sales.Stone();
+        long qa = Sales.Quote(client, approved), qr = Sales.Quote(client, rejected);
+        Assert.Contains(approved, await approver.Call("QuoteList", "GetQuoteList", new { }));
+
+        // A counter offer puts the quote on the second desk's list.
+        Assert.Equal("SUCCESS", await approver.Call("QuoteList", "UpdateQuoteList", new { Qid = qa.ToString(), QResponse = "31.5 possible" }));
+        Assert.Contains(approved, await approver.Call("Quote_list_2nd", "GetQuoteList", new { }));
+        Assert.DoesNotContain(rejected, await approver.Call("Quote_list_2nd", "GetQuoteList", new { }));
+
+        Assert.Equal("SUCCESS", await approver.Call("QuoteList", "ConfirmQuoteNEW", new { Qid = qa.ToString(), Stone = approved, User = client, salesmanname = "", comment = "" }));
+        Assert.Equal("Confirm", Db.Scalar("SELECT ORDER_STATUS FROM ORDER_STONE WHERE SRNO = @q", ("@q", qa)));
+        Assert.Equal("Yes", Db.Scalar("SELECT APPROVE_STATUS FROM QUOTE_APPROVE WHERE QUOTE_ID = @q AND USER_ID = @u", ("@q", qa), ("@u", me)));
+        Assert.Equal(0, Convert.ToInt32(Db.Scalar("SELECT STATUS FROM STOCK WHERE PACKET_NO = @p", ("@p", approved))));
+        Assert.Equal(1L, Db.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p AND USER_ID = @u AND ORDER_TYPE = 'B'", ("@p", approved), ("@u", client)));
+        // A quote already confirmed is not confirmed twice.
+        Assert.Equal("Quote is already Confirm.", await approver.Call("QuoteList", "ConfirmQuoteNEW", new { Qid = qa.ToString(), Stone = approved, User = client, salesmanname = "", comment = "" }));
+
+        Assert.Equal("SUCCESS", await approver.Call("QuoteList", "RejectQuote", new { Qid = qr.ToString(), Stone = rejected, User = client }));
+        Assert.Equal("Cancel", Db.Scalar("SELECT ORDER_STATUS FROM ORDER_STONE WHERE SRNO = @q", ("@q", qr)));
+        Assert.Equal("Reject", Db.Scalar("SELECT APPROVE_STATUS FROM QUOTE_APPROVE WHERE QUOTE_ID = @q", ("@q", qr)));
+        Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT STATUS FROM STOCK WHERE PACKET_NO = @p", ("@p", rejected))));
+        Assert.Contains(rejected, await Sales.Kept("mail", email, "rejected"));
+        Assert.Equal("NO_RECORD", await approver.Call("QuoteList", "GetPoupAttempData", new { PacketNo = "NONE", USER_ID = client.ToString() }));
+        Assert.Contains("Reject", await approver.Call("QuoteList", "GetPoupAttempData", new { PacketNo = rejected, USER_ID = client.ToString() }));
+    }
+
+    [Fact]
+    public async Task BnJaDistributionSharesTheStockAndExports()
+    {
+        var (site, _) = await Sales.LogIn(10596);
+        for (int i = 0; i < 3; i++) Sales.Stone();
+        int n = Convert.ToInt32(Db.Scalar("SELECT COUNT(*) FROM STOCK WHERE STATUS = 1 AND IFNULL(STAGE, 'A') = 'A'"));
+        Assert.Equal("Success", await site.Call("SetBnJmlPriority", "UPDATE_JA_BN_DISTRIBUTION", new { BN_PER = "50", JA_PER = "25", PRIORITY_TO = "JA" }));
+        Assert.Equal(Math.Round(n * 0.25, MidpointRounding.AwayFromZero), Convert.ToDouble(Db.Scalar("SELECT COUNT(*) FROM STOCK WHERE FTP_SITE = 'JA'")));
+        Assert.Equal(Math.Round(n * 0.75, MidpointRounding.AwayFromZero), Convert.ToDouble(Db.Scalar("SELECT COUNT(*) FROM STOCK WHERE FTP_SITE IN ('BN', 'JA')")));
+        Assert.Equal("FAIL", await site.Call("SetBnJmlPriority", "UPDATE_JA_BN_DISTRIBUTION", new { BN_PER = "half", JA_PER = "25", PRIORITY_TO = "JA" }));
+        await Sales.AssertXlsx(site, "Files/Stock/" + await site.Call("SetBnJmlPriority", "ShareStock", new { }));
+    }
+
+    [Fact]
+    public async Task StageAndQuamevikReports()
+    {
+        var (site, me) = await Sales.LogIn();
+        string free = Sales.Stone(), memo = Sales.Stone(), quamevik = Sales.Stone();
+        Db.Scalar("UPDATE STOCK SET STAGE = 'E' WHERE PACKET_NO IN (@a, @b)", ("@a", free), ("@b", memo));
+        Db.Scalar("INSERT INTO ORDER_STONE (PACKET_NO, USER_ID, ORDER_TYPE) VALUES (@p, @u, 'SM')", ("@p", memo), ("@u", me));
+        Db.Scalar("UPDATE STOCK SET SUPPLIER_NAME = 'QUAMEVIK' WHERE PACKET_NO = @p", ("@p", quamevik));
+
+        string stage = await site.Call("StageStone", "GetData", new { Stage = "E" });
+        Assert.Contains(free, stage);
+        Assert.DoesNotContain(memo, stage);
+        string file = await site.Call("StageStone", "ExcelExport", new { Stage = "E" });
+        await Sales.AssertXlsx(site, "Files/UploadStock/SummaryStock/" + file);
+        Assert.Contains(quamevik, await site.Call("User_quamevikReport", "GetNotification", new { }));
+    }
+
+    [Fact]
+    public async Task RapnetRemovalPolicyDeletesTheLotAtRapnet()
+    {
+        var (site, _) = await Sales.LogIn();
+        Db.Scalar("DELETE FROM RAPNET_CREDENTIALS; INSERT INTO RAPNET_CREDENTIALS (USER_NAME, PASSWORD) VALUES (@u, @p)", ("@u", Encrypt("rapuser")), ("@p", Encrypt("rappass")));
+        string packet = Sales.Stone();
+        var args = new { PACKET_NO = packet, HOURS = 24, FROMREMOVE = "RAPNET", REMOVEFROMWEBSITE = 1, APPROVEDBY = "Boss", COMPANY = 1, COMMENT = "client hold" };
+
+        Assert.Equal("Success", await site.Call("rapnetpolicy", "SavePolicyPacket", args));
+        await Sales.Kept("partners", "DeleteLots", packet, "rapnet-ticket");
+        string now = await site.Call("rapnetpolicy", "StonePolicy", new { TYPEDATA = "" });
+        Assert.Contains(packet, now);
+        Assert.Contains(packet, await site.Call("rapnetpolicy", "GetPacketDetail", new { PACKET_NO = packet }));
+
+        long seq = Convert.ToInt64(Db.Scalar("SELECT MAX(SEQ_NO) FROM REMOVE_UPLOAD_POLICY WHERE PACKET_NO = @p", ("@p", packet)));
+        Assert.Equal("Success", await site.Call("rapnetpolicy", "DeleteStonePolicy", new { SEQ_NO = seq.ToString() }));
+        Assert.DoesNotContain(packet, await site.Call("rapnetpolicy", "StonePolicy", new { TYPEDATA = "" }));
+        // A stone is taken off twice at most.
+        Assert.Equal("Success", await site.Call("rapnetpolicy", "SavePolicyPacket", args));
+        Assert.Equal("MoreThanTwoAttempt", await site.Call("rapnetpolicy", "SavePolicyPacket", args));
+    }
+
+    /// <summary>The Rapnet credentials as the site keeps them (Encryption.Encrypt of Page_Class).</summary>
+    static string Encrypt(string text)
+    {
+        using var aes = System.Security.Cryptography.Aes.Create();
+        var pdb = new System.Security.Cryptography.Rfc2898DeriveBytes("ENCRYPTION_KEY", new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 }, 1000, System.Security.Cryptography.HashAlgorithmName.SHA1);
+        aes.Key = pdb.GetBytes(32); aes.IV = pdb.GetBytes(16);
+        byte[] clear = System.Text.Encoding.Unicode.GetBytes(text);
+        return Convert.ToBase64String(aes.CreateEncryptor().TransformFinalBlock(clear, 0, clear.Length));
+    }
+
+    [Fact]
+    public async Task AnnouncementsAndPushToEveryDevice()
+    {
+        var (site, me) = await Sales.LogIn();
+        string text = "Sale " + Guid.NewGuid().ToString("N")[..6], android = "tok" + Guid.NewGuid().ToString("N")[..8], iphone = "ab12cd34";
+        Db.Scalar("INSERT INTO USER_LOG (USER_ID, LOG_TYPE, LOGIN_TIME, UDID) VALUES (@u, 'ANDROID', NOW(), @a), (@u, 'IPHONE', NOW(), @i)", ("@u", me), ("@a", android), ("@i", iphone));
+
+        Assert.Equal("Success", await site.CallGet("User/UserNotification.aspx/SaveNotification",
+            $"INSERT=1&SEQ_NO=0&txtNotification={text}&txtFromDate=01-01-2030&txtToDate=31-12-2030&IMAGE_PATH=&ISIMAGE=0&ISSLIDER=0&IS_DEFAULT_SLIDER=0&SliderSeq="));
+        string list = await site.Call("UserNotification", "GetNotification", new { id = "", TYPES = "ALL" });
+        Assert.Contains(text, list);
+        long seq = Convert.ToInt64(Db.Scalar("SELECT SEQ_NO FROM ANNOUNCEMENT WHERE DECRIPTION = @t", ("@t", text)));
+        Assert.Equal("Success", await site.Call("UserNotification", "DeleteNotification", new { id = seq.ToString() }));
+        Assert.DoesNotContain(text, await site.Call("UserNotification", "GetNotification", new { id = "", TYPES = "ALL" }));
+
+        await site.Call("UserNotification", "SendNotificationMail", new { msg = text, Title = "News" });
+        await Sales.Kept("partners", "/fcm/send", android, text);
+        await Sales.Kept("partners", "apns", text);
+        Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT SENDING_STATUS FROM NOTIFICATION_INFO WHERE MESSAGE = @t", ("@t", text))));
+    }
+
+    [Fact]
+    public async Task SliderImagesAreSavedListedAndTakenOff()
+    {
+        var (site, _) = await Sales.LogIn();
+        string text = "Slide " + Guid.NewGuid().ToString("N")[..6];
+        Assert.Equal("Success", await site.CallGet("User/SliderUpload.aspx/SaveNotification",
+            $"INSERT=1&SEQ_NO=0&DESCRIPTION={text}&txtFromDate=01-01-2020&txtToDate=31-12-2099&IMAGE_PATH=s.jpg&SEARCH_CRITERIA=SHAPE%3DBR&DASHBOARD=1&PRIORITY=1&EXCLUSIVE=0"));
+        Assert.Contains(text, await site.Call("SliderUpload", "GetNotification", new { id = "", TYPES = "ACTIVE" }));
+        long seq = Convert.ToInt64(Db.Scalar("SELECT SEQ_NO FROM SLIDER_PAGE WHERE DESCRIPTION = @t", ("@t", text)));
+        string image = System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../site/Media/Slider", text + ".jpg");
+        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(image));
+        System.IO.File.WriteAllText(image, "jpg");
+        Assert.Equal("Success", await site.CallGet("User/SliderUpload.aspx/DeleteImageMediaMaster", $"Srno={seq}&Image={Uri.EscapeDataString(text)}.jpg"));
+        Assert.False(System.IO.File.Exists(image));
+        Assert.Equal("", Db.Scalar("SELECT IMAGE_NAME FROM SLIDER_PAGE WHERE SEQ_NO = @s", ("@s", seq)));
+        Assert.Equal("Success", await site.Call("SliderUpload", "DeleteNotification", new { id = seq.ToString() }));
+        Assert.DoesNotContain(text, await site.Call("SliderUpload", "GetNotification", new { id = "", TYPES = "ALL" }));
     }
 }

@@ -52,7 +52,7 @@ public partial class User_SliderUpload : System.Web.UI.Page
             PribevioSqlDB pribevioObj = new PribevioSqlDB();
             if (context.Request["Image"] != "")
             {
-                string sliderFolder = Path.GetFullPath(HttpContext.Current.Server.MapPath("~\\Media\\Slider\\"));
+                string sliderFolder = Path.GetFullPath(HttpContext.Current.Server.MapPath("~/Media/Slider/"));
                 if (!sliderFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 {
                     sliderFolder += Path.DirectorySeparatorChar;

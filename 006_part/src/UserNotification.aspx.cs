@@ -138,7 +138,7 @@ public partial class User_Notification : System.Web.UI.Page
         {
             string SERVER_API_KEY = "YOUR_FCM_SERVER_KEY";
             string SENDER_ID = "YOUR_FCM_SENDER_ID";
-            WebRequest webRequest = WebRequest.Create("https://fcm.googleapis.com/fcm/send");
+            WebRequest webRequest = WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["FcmUrl"]);
             webRequest.Method = "post";
             webRequest.ContentType = "application/json";
             var data = new
@@ -193,7 +193,7 @@ public partial class User_Notification : System.Web.UI.Page
     {
         try
         {
-            int port = 2195;
+            int port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["ApnsPort"]);
 
             String hostname;
             String certificateName;
@@ -201,13 +201,13 @@ public partial class User_Notification : System.Web.UI.Page
 
             if (IS_DEVELOPMENT.Trim() == "0" || IS_DEVELOPMENT.Trim().ToLower() == "no")
             {
-                hostname = "gateway.push.apple.com";
-                certificateName = HttpContext.Current.Server.MapPath("~\\AppleFiles\\Rallerex_APNSKey_Distribution.p12");
+                hostname = System.Configuration.ConfigurationManager.AppSettings["ApnsHost"];
+                certificateName = HttpContext.Current.Server.MapPath("~/AppleFiles/Rallerex_APNSKey_Distribution.p12");
                 certificatePass = "YOUR_CERTIFICATE_PASSWORD";
             }
             else
             {
-                hostname = "gateway.sandbox.push.apple.com";
+                hostname = System.Configuration.ConfigurationManager.AppSettings["ApnsSandboxHost"];
                 certificateName = HttpContext.Current.Server.MapPath("~/AppleFiles/Rallerex_APNSKey_Development.p12");
                 certificatePass = "YOUR_CERTIFICATE_PASSWORD";
             }

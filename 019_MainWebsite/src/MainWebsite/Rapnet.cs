@@ -17,10 +17,10 @@ namespace MainWebsite
         static RapnetService.DiamondManagerSoapClient webServiceManager;
         public static string DiamondUrl;
         /// <summary>
-        /// This label exists even if no form shows it. A caller must replace it with a visible
-        /// label to see progress.
+        /// A caller of the uploads must set it to a visible label to see progress (a Label made
+        /// here would start WinForms, which a server without a display cannot).
         /// </summary>
-        public static Label lblStatus = new Label();
+        public static Label lblStatus;
 
         private static void InitMapping()
         {
@@ -48,9 +48,7 @@ namespace MainWebsite
         {
             try
             {
-                // The wait cursor set here is reset in the finally blocks of the public callers.
-                Cursor.Current = Cursors.WaitCursor;
-                System.ServiceModel.EndpointAddress address = new System.ServiceModel.EndpointAddress("https://technet.rapaport.com/webservices/Upload/DiamondManager.asmx");
+                System.ServiceModel.EndpointAddress address = new System.ServiceModel.EndpointAddress(System.Configuration.ConfigurationManager.AppSettings["RapnetUrl"]);
                 // TimeSpan(0, 1, 10, 0) is 0 days, 1 hour and 10 minutes, so each of these
                 // timeouts is 70 minutes. Transport security means the endpoint is reached over
                 // HTTPS only.
@@ -454,7 +452,6 @@ namespace MainWebsite
             }
             finally
             {
-                Cursor.Current = Cursors.Default;
             }
         }
 

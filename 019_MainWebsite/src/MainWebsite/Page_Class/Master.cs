@@ -261,7 +261,7 @@ namespace MainWebsite.Page_Class
             GetToken js = new GetToken();
             try
             {
-                string url = "http://203.0.113.10:82/api";
+                string url = System.Configuration.ConfigurationManager.AppSettings["HKApiUrl"];
                 var Token = new
                 {
                     Username = "YOUR_HK_USERNAME",
@@ -286,7 +286,7 @@ namespace MainWebsite.Page_Class
 
         public GetExcellentStockData GetHKStockList(string PacketList, string StageList, string CertNoList)
         {
-            string url = "http://203.0.113.10:82/api";
+            string url = System.Configuration.ConfigurationManager.AppSettings["HKApiUrl"];
             GetExcellentStockData js = new GetExcellentStockData();
             GetToken model = GetTokonForHK();
             itemCdlist model1 = new itemCdlist();
@@ -306,7 +306,7 @@ namespace MainWebsite.Page_Class
 
         public GetExcellentSoldData GetHKSaleList(string PacketList, string CertNoList, string FromDate, string ToDate)
         {
-            string url = "http://203.0.113.10:82/api";
+            string url = System.Configuration.ConfigurationManager.AppSettings["HKApiUrl"];
             GetExcellentSoldData js = new GetExcellentSoldData();
             GetToken model = GetTokonForHK();
             itemCdlist1 model1 = new itemCdlist1();
@@ -340,7 +340,7 @@ namespace MainWebsite.Page_Class
                         new KeyValuePair<string, string>("password", "YOUR_USA_PASSWORD"),
                         });
 
-                var response = await clientToken.PostAsync("https://stockfeed.example/api/belgium/get-token",
+                var response = await clientToken.PostAsync(System.Configuration.ConfigurationManager.AppSettings["USAApiUrl"] + "/get-token",
                   requestContent);
 
                 var responseString = await response.Content.ReadAsStringAsync();
@@ -376,11 +376,11 @@ namespace MainWebsite.Page_Class
                     string sK = string.Empty;
                     if (StockType == "MEMO")
                     {
-                        sK = clientSearch.UploadString("http://stockfeed.example/api/belgium/botswana-inhand-onmemo", "POST", jsonString);
+                        sK = clientSearch.UploadString(System.Configuration.ConfigurationManager.AppSettings["USAApiUrl"] + "/botswana-inhand-onmemo", "POST", jsonString);
                     }
                     else
                     {
-                        sK = clientSearch.UploadString("http://stockfeed.example/api/belgium/consign-inhand-onmemo", "POST", jsonString);
+                        sK = clientSearch.UploadString(System.Configuration.ConfigurationManager.AppSettings["USAApiUrl"] + "/consign-inhand-onmemo", "POST", jsonString);
                     }
 
                     js = Newtonsoft.Json.JsonConvert.DeserializeObject<RootObjectOS>(sK.ToString());
@@ -412,11 +412,11 @@ namespace MainWebsite.Page_Class
                 string sK = string.Empty;
                 if (StockType == "MEMO")
                 {
-                    sK = clientSearch.UploadString("http://stockfeed.example/api/belgium/botswana-sold", "POST", jsonString);
+                    sK = clientSearch.UploadString(System.Configuration.ConfigurationManager.AppSettings["USAApiUrl"] + "/botswana-sold", "POST", jsonString);
                 }
                 else
                 {
-                    sK = clientSearch.UploadString("http://stockfeed.example/api/belgium/consign-sold", "POST", jsonString);
+                    sK = clientSearch.UploadString(System.Configuration.ConfigurationManager.AppSettings["USAApiUrl"] + "/consign-sold", "POST", jsonString);
                 }
                 js = Newtonsoft.Json.JsonConvert.DeserializeObject<RootObjectOS>(sK.ToString());
             }

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" MasterPageFile="~/User/user.master" AutoEventWireup="true" Inherits="User_Quote_list_2nd" Title="Quote Approval (answered)" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+<script src="sales.js"></script>
+<fieldset><legend>Quotes waiting for approval</legend>
+    <button onclick="return pm('GetQuoteList', this.parentNode)">Show</button> <output></output></fieldset>
+<fieldset><legend>Quotes of a customer on a stone</legend>
+    Packet <input name="PacketNo" /> Customer id <input name="USER_ID" />
+    <button onclick="return pm('GetPoupAttempData', this.parentNode)">Show</button> <output></output></fieldset>
+<fieldset><legend>Approve a quote (the stone is bought)</legend>
+    Quote id <input name="Qid" /> Packet <input name="Stone" /> Customer id <input name="User" type="number" />
+    Salespersons <input name="salesmanname" /> Comment <input name="comment" />
+    <button onclick="return pm('ConfirmQuoteNEW', this.parentNode)">Approve</button> <output></output></fieldset>
+<fieldset><legend>Reject a quote</legend>
+    Quote id <input name="Qid" /> Packet <input name="Stone" /> Customer id <input name="User" type="number" />
+    <button onclick="return pm('RejectQuote', this.parentNode)">Reject</button> <output></output></fieldset>
+</asp:Content>
