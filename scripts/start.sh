@@ -1,13 +1,16 @@
 #!/bin/bash
 # Starts MariaDB (fresh, loaded from db/), the SQL Server stand-in on 127.0.0.1:1433, the SMTP stand-in on
-# 127.0.0.1:2525 (mail in run/mail), the S3 stand-in on 127.0.0.1:4569 (data in run/s3), the partner/push/Rapnet
-# stand-ins on 127.0.0.1:4590-4592 (requests in run/partners) and the site on
+# 127.0.0.1:2525 (mail in run/mail), the S3 stand-in on 127.0.0.1:4569 (data in run/s3), the Rapaport price-sheet
+# stand-in on 127.0.0.1:8091, the partner/push/Rapnet stand-ins on 127.0.0.1:4590-4592 (requests in run/partners)
+# and the site on
 # http://127.0.0.1:8080/ (nginx and fastcgi-mono-server4); runs until stopped (Ctrl-C or
 # scripts/stop.sh). With -d it starts everything in the background and returns.
 set -e
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 RUN="$ROOT/run"
 mkdir -p "$RUN/nginx-temp" "$RUN/logs"
+# Folders the pages write to (downloads, certificates, stock sheets).
+mkdir -p "$ROOT/site/Download" "$ROOT/site/Certificate/ResizedImage" "$ROOT/site/Stock"
 "$ROOT/scripts/stop.sh" >/dev/null 2>&1 || true
 "$ROOT/scripts/db.sh"
 dotnet "$ROOT/stubs/SqlServer/bin/SqlServerStub.dll" --mariadb-socket "$RUN/mysql.sock" >"$RUN/logs/sqlserver.log" 2>&1 &
@@ -17,7 +20,9 @@ node "$ROOT/stubs/smtp/server.js" >"$RUN/logs/smtp.log" 2>&1 &
 echo $! > "$RUN/smtp.pid"
 node "$ROOT/stubs/s3/server.js" >"$RUN/logs/s3.log" 2>&1 &
 echo $! > "$RUN/s3.pid"
-for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}"; do
+node "$ROOT/stubs/rapaport/server.js" >"$RUN/logs/rapaport.log" 2>&1 &
+echo $! > "$RUN/rapaport.pid"
+for port in "${SMTP_PORT:-2525}" "${S3_PORT:-4569}" "${RAPAPORT_PORT:-8091}"; do
   for i in $(seq 1 50); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.2; done
 done
 node "$ROOT/stubs/partners/server.js" >"$RUN/logs/partners.log" 2>&1 &   # partner APIs, push, Rapnet (run/partners)
