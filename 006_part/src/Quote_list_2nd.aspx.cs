@@ -183,7 +183,7 @@ public partial class User_Quote_list_2nd : System.Web.UI.Page
 
             string str = "SP_QUOTE_APPROVE " + USER_ID + "," + Qid + ",'Reject'";
             pribevioObj.ExecuteQuary(str);
-            BuyBidAndQuote.SendQuoteReject("'" + Qid + "'");
+            BuyBidAndQuote.SendQuoteReject(Qid);
 
 
             return "SUCCESS";

@@ -321,7 +321,7 @@ public partial class User_ShowStoneReport : System.Web.UI.Page
         try
         {
             var Msg = new System.Net.Mail.MailMessage();
-            var smtpServer = new System.Net.Mail.SmtpClient(System.Configuration.ConfigurationManager.AppSettings["GmailSmtpHost"]);
+            var smtpServer = new System.Net.Mail.SmtpClient(System.Configuration.ConfigurationManager.AppSettings["SmtpHost"]);
 
             Msg.From = new System.Net.Mail.MailAddress("sales@contoso-stones.example");//Email Configuration 
             Msg.To.Add(EmailID);
@@ -364,7 +364,7 @@ public partial class User_ShowStoneReport : System.Web.UI.Page
             It = new Attachment(AttachmentPath);
             Msg.Attachments.Add(It);
 
-            smtpServer.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["GmailSmtpPort"]);
+            smtpServer.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
             smtpServer.Credentials = new System.Net.NetworkCredential("sales@contoso-stones.example", "SMTP_PASSWORD");
             smtpServer.EnableSsl = true;
             smtpServer.Send(Msg);

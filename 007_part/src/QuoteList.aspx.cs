@@ -158,7 +158,7 @@ public partial class QuoteList : System.Web.UI.Page
                 string UserName = Convert.ToString(HttpContext.Current.Session["USER_ID"]);
                 string SP = "SP_QUOTE_APPROVE " + UserName + "," + Qid + ",'Reject'";
                 DB.ExecuteQuary(SP);
-                BuyBidAndQuote.SendQuoteReject("'" + Qid + "'");
+                BuyBidAndQuote.SendQuoteReject(Qid);
                 
                     return "SUCCESS";
             

@@ -292,7 +292,7 @@ public partial class CheckVideoStatus : System.Web.UI.Page
             try
             {
                 System.Net.Mail.MailMessage mailMessage = new System.Net.Mail.MailMessage();
-                System.Net.Mail.SmtpClient sMail = new System.Net.Mail.SmtpClient(System.Configuration.ConfigurationManager.AppSettings["GmailSmtpHost"]);
+                System.Net.Mail.SmtpClient sMail = new System.Net.Mail.SmtpClient(System.Configuration.ConfigurationManager.AppSettings["SmtpHost"]);
                 mailMessage.From = new System.Net.Mail.MailAddress("reports@mailer.example");
                 // The message has no To address, so the CC entry is its only recipient.
                 mailMessage.CC.Add(Convert.ToString("reports@mailer.example"));
@@ -303,7 +303,7 @@ public partial class CheckVideoStatus : System.Web.UI.Page
                 System.Net.Mail.Attachment attachment = new System.Net.Mail.Attachment(outputDir + FileName);
                 mailMessage.Attachments.Add(attachment);
                 // Port 587 with SSL enabled uses STARTTLS on Gmail's SMTP server.
-                sMail.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["GmailSmtpPort"]);
+                sMail.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
                 sMail.Credentials = new System.Net.NetworkCredential("reports@mailer.example", "YOUR_SMTP_PASSWORD");
                 sMail.EnableSsl = true;
                 sMail.Send(mailMessage);

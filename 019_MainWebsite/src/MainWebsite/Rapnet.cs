@@ -59,9 +59,9 @@ namespace MainWebsite
                 // running at the same time overwrite each other's session.
                 ticket = webServiceManager.Login(RapnetUserName, RapnetPassword);
 
-                // The per-operation timeout is set to TimeSpan.MaxValue, so large uploads are not
-                // cut short by the client.
-                webServiceManager.InnerChannel.OperationTimeout = TimeSpan.MaxValue;
+                // The per-operation timeout is set to the longest one (Mono's channels take at most
+                // Int32.MaxValue ms), so large uploads are not cut short by the client.
+                webServiceManager.InnerChannel.OperationTimeout = TimeSpan.FromMilliseconds(int.MaxValue);
             }
             catch (Exception ex)
             {
