@@ -448,4 +448,24 @@ public class SalespersonTests
         Assert.Equal("Success", await site.Call("SliderUpload", "DeleteNotification", new { id = seq.ToString() }));
         Assert.DoesNotContain(text, await site.Call("SliderUpload", "GetNotification", new { id = "", TYPES = "ALL" }));
     }
+
+    [Fact]
+    public async Task UsaAndHongKongPacketsComeFromThePartnersApis()
+    {
+        var (site, _) = await Sales.LogIn(10624);
+        Assert.Equal(HttpStatusCode.OK, (await site.Get("User/User_USAOrHKPacketInfo.aspx")).StatusCode);
+        string a = "HK" + Guid.NewGuid().ToString("N")[..6], b = "US" + Guid.NewGuid().ToString("N")[..6];
+        object Args(string location, string type) => new { PacketNos = a + "," + b, Location = location, Type = type, chkOnTranRecord = "1",
+            FromDate = "2030-01-01", ToDate = "2030-01-31", Days = "ALL", Xlab = "0" };
+
+        var hk = JsonDocument.Parse(await site.Call("User_USAOrHKPacketInfo", "GetUserSalesData", Args("HK", "STOCK"))).RootElement;
+        Assert.Equal(new[] { a, b }, hk.GetProperty("gridData").EnumerateArray().Select(r => r[Array.IndexOf(hk.GetProperty("storeFieldName").EnumerateArray().Select(c => c.GetString()).ToArray(), "PacketNo")].GetString()));
+        await Sales.Kept("partners", "/diamapi/getcustomstock", "Bearer hk-token", a);
+        Assert.Contains("USA Customer", await site.Call("User_USAOrHKPacketInfo", "GetUserSalesData", Args("USA", "SALE")));
+        await Sales.Kept("partners", "/belgium/consign-sold", "Bearer usa-token", b);
+        await Sales.AssertXlsx(site, "Files/Stock/" + await site.Call("User_USAOrHKPacketInfo", "ShareStock", Args("ALL", "STOCK")));
+
+        var (other, _) = await Sales.LogIn();
+        Assert.Equal(HttpStatusCode.Redirect, (await other.Get("User/User_USAOrHKPacketInfo.aspx")).StatusCode);
+    }
 }
