@@ -88,6 +88,16 @@ static class Sales
         return null;
     }
 
+    /// <summary>Submits a page's form as a click on its submit button (asp:Button) named <paramref name="button"/>.</summary>
+    public static async Task<System.Net.Http.HttpResponseMessage> Click(Site site, string path, string button)
+    {
+        string html = await (await site.Get(path)).Content.ReadAsStringAsync();
+        var form = System.Text.RegularExpressions.Regex.Matches(html, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\"")
+            .ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+        form[button] = "click";
+        return await site.Http.PostAsync(path, new System.Net.Http.FormUrlEncodedContent(form));
+    }
+
     /// <summary>Fetches a file the site wrote and checks that it is an .xlsx (a zip).</summary>
     public static async Task AssertXlsx(Site site, string path)
     {
@@ -162,6 +172,14 @@ public class SalespersonTests
 
         await site.Call("viewdetail", "SetTrendSearch", new { User_ID = client, TrendSeq = seq.ToString() });
         Assert.Equal(trend, Db.Scalar("SELECT GROUP_CONCAT(PACKET_NO) FROM TRAND_STOCK WHERE USER_SEQ = @u", ("@u", client)));
+
+        string email = (string)Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", client));
+        Assert.Equal("success", await site.CallGet("User/viewdetail.aspx/UpdateUserInfo",
+            $"Insert=1&UserId={client}&txtEmailID={email}&txtPassword=secret&txtCompanyName=Renamed%20Co&CompanyDesc=undefined&txtSAddress=Dock%201&txtSCity=Antwerp"));
+        Assert.Equal("Renamed Co", Db.Scalar("SELECT COMPANY_NAME FROM USER_MAS WHERE USER_ID = @u", ("@u", client)));
+        Assert.Equal("Antwerp", Db.Scalar("SELECT CITY FROM USER_ADDRESS WHERE USER_ID = @u", ("@u", client)));
+        // A new client's e-mail that is taken already is refused.
+        Assert.Equal("Exist", await site.CallGet("User/viewdetail.aspx/UpdateUserInfo", $"Insert=0&UserId={client}&txtEmailID={email}&CompanyDesc=undefined"));
     }
 
     [Fact]
@@ -313,6 +331,7 @@ public class SalespersonTests
         string approved = Sales.Stone(), rejected = Sales.Stone();
         long qa = Sales.Quote(client, approved), qr = Sales.Quote(client, rejected);
         Assert.Contains(approved, await approver.Call("QuoteList", "GetQuoteList", new { }));
+        Assert.Contains(rejected, await approver.Call("SpecialQuoteList", "GetQuoteList", new { }));     // quoted today
 
         // A counter offer puts the quote on the second desk's list.
         Assert.Equal("SUCCESS", await approver.Call("QuoteList", "UpdateQuoteList", new { Qid = qa.ToString(), QResponse = "31.5 possible" }));
@@ -467,5 +486,48 @@ public class SalespersonTests
 
         var (other, _) = await Sales.LogIn();
         Assert.Equal(HttpStatusCode.Redirect, (await other.Get("User/User_USAOrHKPacketInfo.aspx")).StatusCode);
+    }
+
+    [Fact]
+    public async Task MediaAvailabilityReportIsMailedAsExcel()
+    {
+        var (site, _) = await Sales.LogIn(10559);
+        Sales.Stone("BR", 1.5m);
+        // The report reads every stone on sale and its carats; stones that other tests left without carats count as 0 ct.
+        Db.Scalar("UPDATE STOCK SET CTS = 0 WHERE CTS IS NULL");
+        Assert.Contains("../CheckVideoStatus.aspx", await (await site.Get("User/TermsCondition.aspx")).Content.ReadAsStringAsync());
+        Assert.Equal(HttpStatusCode.OK, (await Sales.Click(site, "CheckVideoStatus.aspx", "Button2")).StatusCode);
+
+        string mail = await Sales.Kept("mail", "reports@mailer.example", "Images & Videos Not Uploaded");
+        Assert.Contains("Image_Video_Status_Summary_", mail);
+        Assert.Empty(System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "../../../../site/Files/Download"), "Image_Video_Status_Summary_*"));
+    }
+
+    [Fact]
+    public async Task SalespersonMenuFollowsTheUsersRights()
+    {
+        var (boss, _) = await Sales.LogIn(10559);
+        string menu = await (await boss.Get("User/TermsCondition.aspx")).Content.ReadAsStringAsync();
+        foreach (string page in new[] { "ShowStoneReport", "MySalesReport", "PerfomaReport", "User_USAOrHKPacketInfo", "SetBnJmlPriority", "PendingBillReport" })
+            Assert.Contains($"\"{page}.aspx", menu);
+        // Every page of the salesperson tools is there for it.
+        foreach (string page in new[] { "QuoteList", "Quote_list_2nd", "SpecialQuoteList", "ClientQuoteList", "User_SalesQuoteReport", "User_ClientDirectory",
+                     "viewdetail", "ShowStoneReport", "MyStonesInShow", "MySalesReport", "PerfomaReport", "PendingBillReport", "CustomerApi",
+                     "User_USAOrHKPacketInfo", "SetBnJmlPriority", "StageStone", "User_quamevikReport", "rapnetpolicy", "UserNotification", "SliderUpload" })
+            Assert.Equal(HttpStatusCode.OK, (await boss.Get($"User/{page}.aspx")).StatusCode);
+
+        var (site, me) = await Sales.LogIn();
+        menu = await (await site.Get("User/TermsCondition.aspx")).Content.ReadAsStringAsync();
+        Assert.Contains("\"User_ClientDirectory.aspx", menu);
+        Assert.Contains("\"ClientQuoteList.aspx", menu);
+        Assert.DoesNotContain("\"SetBnJmlPriority.aspx", menu);
+        Assert.DoesNotContain("\"MySalesReport.aspx", menu);
+        // A salesperson with sales in the sales report sees the reports.
+        Db.Scalar("INSERT INTO SALES_REPORT_DATA (TRANS_DATE, SALESMAN_NAME, NET_VALUE) SELECT CURDATE(), DISPLAY_NAME, 1 FROM USER_MAS WHERE USER_ID = @u", ("@u", me));
+        var again = new Site();
+        Assert.Equal("USER", await again.LogIn((string)Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", me))));
+        menu = await (await again.Get("User/TermsCondition.aspx")).Content.ReadAsStringAsync();
+        Assert.Contains("\"MySalesReport.aspx", menu);
+        Assert.Contains("\"PendingBillReport.aspx", menu);
     }
 }
