@@ -522,12 +522,32 @@ public class SalespersonTests
         Assert.Contains("\"ClientQuoteList.aspx", menu);
         Assert.DoesNotContain("\"SetBnJmlPriority.aspx", menu);
         Assert.DoesNotContain("\"MySalesReport.aspx", menu);
-        // A salesperson with sales in the sales report sees the reports.
+        // A salesperson with clients and sales in the sales report sees the reports.
+        Sales.Client(me);
         Db.Scalar("INSERT INTO SALES_REPORT_DATA (TRANS_DATE, SALESMAN_NAME, NET_VALUE) SELECT CURDATE(), DISPLAY_NAME, 1 FROM USER_MAS WHERE USER_ID = @u", ("@u", me));
         var again = new Site();
         Assert.Equal("USER", await again.LogIn((string)Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", me))));
         menu = await (await again.Get("User/TermsCondition.aspx")).Content.ReadAsStringAsync();
         Assert.Contains("\"MySalesReport.aspx", menu);
         Assert.Contains("\"PendingBillReport.aspx", menu);
+    }
+
+    // The exports read the stones through the stock grid's SP_GET_WEB_STOCK and mail them with EmailUtility, whose
+    // India time zone Mono finds by its IANA id only: both come with the stock search area (issue 6).
+    [Fact(Skip = "needs SP_GET_WEB_STOCK and EmailUtility's time zone from the stock search area, not yet on main")]
+    public async Task ShowListsAreMailedAsExcel()
+    {
+        var (site, me) = await Sales.LogIn();
+        string email = (string)Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", me));
+        string show = "Show " + Guid.NewGuid().ToString("N")[..6], packet = Sales.Stone();
+        Db.Scalar("INSERT INTO SHOW_STONE (SHOW_NAME, USER_ID, PACKET_NO) VALUES (@s, @u, @p)", ("@s", show), ("@u", me), ("@p", packet));
+        Db.Scalar("INSERT INTO SHOW_BASKET_STONES_MASTER (SHOW_NAME, PACKET_NO) VALUES (@s, @p)", ("@s", show), ("@p", packet));
+
+        Assert.Equal("Success", await site.Call("ShowStoneReport", "ExportShowReportData", new { ShowName = show, SelectedPacketNo = packet, PacketNos = $"'{packet}'" }));
+        await Sales.Kept("mail", email, "TradeShow Stone(s) List");
+        Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT MAIL_STATUS FROM SHOW_BASKET_STONES_MASTER WHERE PACKET_NO = @p", ("@p", packet))));
+
+        Assert.NotEqual("Error", await site.Call("MyStonesInShow", "ExportMyStonesShowReportData", new { ShowName = show }));
+        await Sales.Kept("mail", email, show.ToUpper() + " STOCK");
     }
 }

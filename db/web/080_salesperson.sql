@@ -68,8 +68,9 @@ ALTER TABLE SHOW_BASKET_STONES_MASTER ADD COLUMN IF NOT EXISTS SALESMAN_IDS VARC
 
 DELIMITER //
 
--- The user area's menu: a salesperson with a seller code and sales in the sales report data sees the reports.
-CREATE PROCEDURE CHECK_SALES_REPORT(IN SALESMAN_ID VARCHAR(20))
+-- The user area's menu: a salesperson with sales in the sales report data sees the reports (the stock search area
+-- writes this too, from its clients: that one, loaded first, stands).
+CREATE PROCEDURE IF NOT EXISTS CHECK_SALES_REPORT(IN SALESMAN_ID VARCHAR(20))
 BEGIN
   SELECT U.DISPLAY_NAME FROM USER_MAS U
    WHERE U.USER_ID = SALESMAN_ID AND U.USER_TYPE = 'SALESMAN'
