@@ -8,8 +8,9 @@ using Xunit;
 /// <summary>Salespersons, their clients and stones for the salesperson tools' tests.</summary>
 static class Sales
 {
-    /// <summary>Makes a salesperson (with the given USER_ID, once per database: the pages admit some ids only) and
-    /// returns a site logged in as it, and its USER_ID.</summary>
+    /// <summary>Makes a salesperson (with the given USER_ID, once per database: the pages admit some ids only; 102097 is
+    /// on every list, and no number that the table hands out reaches it once it is there) and returns a site logged in
+    /// as it, and its USER_ID.</summary>
     public static async Task<(Site, long)> LogIn(long id = 0, string partyCode = "", string set = null)
     {
         string email = id > 0 ? $"salesman{id}@test.example" : Guid.NewGuid().ToString("N")[..12] + "@test.example";
@@ -289,14 +290,14 @@ public class SalespersonTests
 
         Assert.Equal(new[] { pending }, Packets(await site.CallGet("User/PendingBillReport.aspx/GetReport_SoftData", Query("SOFTWARE"))));
         // The report's managers see every seller's stones.
-        var (boss, _) = await Sales.LogIn(10559);
+        var (boss, _) = await Sales.LogIn(102097);
         Assert.Contains(others, Packets(await boss.CallGet("User/PerfomaReport.aspx/GetReport_SoftData", Query("SOFTWARE"))));
     }
 
     [Fact]
     public async Task CustomerApiReportIsForItsListedUsersOnly()
     {
-        var (site, _) = await Sales.LogIn(124842);
+        var (site, _) = await Sales.LogIn(102097);
         int seq = new Random().Next(100000, 999999);
         string api = Db.NewUser();
         Db.Scalar("INSERT INTO API_COMPANY (NAME_SEQ, COMPANY_NAME, USER_ID, REFRENCE) VALUES (@n, 'Api Co', @u, 'ref')", ("@n", seq), ("@u", Db.UserId(api)));
@@ -358,7 +359,7 @@ public class SalespersonTests
     [Fact]
     public async Task BnJaDistributionSharesTheStockAndExports()
     {
-        var (site, _) = await Sales.LogIn(10596);
+        var (site, _) = await Sales.LogIn(102097);
         for (int i = 0; i < 3; i++) Sales.Stone();
         int n = Convert.ToInt32(Db.Scalar("SELECT COUNT(*) FROM STOCK WHERE STATUS = 1 AND IFNULL(STAGE, 'A') = 'A'"));
         Assert.Equal("Success", await site.Call("SetBnJmlPriority", "UPDATE_JA_BN_DISTRIBUTION", new { BN_PER = "50", JA_PER = "25", PRIORITY_TO = "JA" }));
@@ -436,9 +437,8 @@ public class SalespersonTests
         Db.Scalar("INSERT INTO USER_LOG (USER_ID, LOG_TYPE, LOGIN_TIME, UDID) VALUES (@u, 'ANDROID', NOW(), @a), (@u, 'IPHONE', NOW(), @i)", ("@u", me), ("@a", android), ("@i", iphone));
 
         Assert.Equal("Success", await site.CallGet("User/UserNotification.aspx/SaveNotification",
-            $"INSERT=1&SEQ_NO=0&txtNotification={text}&txtFromDate=01-01-2030&txtToDate=31-12-2030&IMAGE_PATH=&ISIMAGE=0&ISSLIDER=0&IS_DEFAULT_SLIDER=0&SliderSeq="));
-        string list = await site.Call("UserNotification", "GetNotification", new { id = "", TYPES = "ALL" });
-        Assert.Contains(text, list);
+            $"INSERT=1&SEQ_NO=0&txtNotification={text}&txtFromDate=01-01-2020&txtToDate=31-12-2099&IMAGE_PATH=&ISIMAGE=0&ISSLIDER=0&IS_DEFAULT_SLIDER=0&SliderSeq="));
+        Assert.Contains(text, await site.Call("UserNotification", "GetNotification", new { id = "", TYPES = "ACTIVE" }));   // shown today
         long seq = Convert.ToInt64(Db.Scalar("SELECT SEQ_NO FROM ANNOUNCEMENT WHERE DECRIPTION = @t", ("@t", text)));
         Assert.Equal("Success", await site.Call("UserNotification", "DeleteNotification", new { id = seq.ToString() }));
         Assert.DoesNotContain(text, await site.Call("UserNotification", "GetNotification", new { id = "", TYPES = "ALL" }));
@@ -471,7 +471,7 @@ public class SalespersonTests
     [Fact]
     public async Task UsaAndHongKongPacketsComeFromThePartnersApis()
     {
-        var (site, _) = await Sales.LogIn(10624);
+        var (site, _) = await Sales.LogIn(102097);
         Assert.Equal(HttpStatusCode.OK, (await site.Get("User/User_USAOrHKPacketInfo.aspx")).StatusCode);
         string a = "HK" + Guid.NewGuid().ToString("N")[..6], b = "US" + Guid.NewGuid().ToString("N")[..6];
         object Args(string location, string type) => new { PacketNos = a + "," + b, Location = location, Type = type, chkOnTranRecord = "1",
@@ -491,7 +491,7 @@ public class SalespersonTests
     [Fact]
     public async Task MediaAvailabilityReportIsMailedAsExcel()
     {
-        var (site, _) = await Sales.LogIn(10559);
+        var (site, _) = await Sales.LogIn(102097);
         Sales.Stone("BR", 1.5m);
         // The report reads every stone on sale and its carats; stones that other tests left without carats count as 0 ct.
         Db.Scalar("UPDATE STOCK SET CTS = 0 WHERE CTS IS NULL");
@@ -506,7 +506,7 @@ public class SalespersonTests
     [Fact]
     public async Task SalespersonMenuFollowsTheUsersRights()
     {
-        var (boss, _) = await Sales.LogIn(10559);
+        var (boss, _) = await Sales.LogIn(102097);
         string menu = await (await boss.Get("User/TermsCondition.aspx")).Content.ReadAsStringAsync();
         foreach (string page in new[] { "ShowStoneReport", "MySalesReport", "PerfomaReport", "User_USAOrHKPacketInfo", "SetBnJmlPriority", "PendingBillReport" })
             Assert.Contains($"\"{page}.aspx", menu);
