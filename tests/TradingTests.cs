@@ -469,6 +469,14 @@ static class StandIn
     /// <summary>A stone's state at the partner ("hk" or "usa").</summary>
     public static string Partner(string partner, string stone) =>
         JsonNode.Parse(System.IO.File.ReadAllText(File("partners/stock.json")))?[partner]?[stone]?["status"]?.ToString();
+    /// <summary>Sets a stone's state at the partner ("hk" or "usa"), as another account there would.</summary>
+    public static void SetPartner(string partner, string stone, JsonObject s)
+    {
+        string path = File("partners/stock.json");
+        var state = System.IO.File.Exists(path) ? JsonNode.Parse(System.IO.File.ReadAllText(path)) : new JsonObject();
+        (state[partner] ??= new JsonObject())[stone] = s;
+        System.IO.File.WriteAllText(path, state.ToJsonString());
+    }
 }
 
 /// <summary>Hong Kong and USA stones (INT_STAGE S) are held, released and sold at the partners too (J19, J20).</summary>
@@ -489,9 +497,7 @@ public class PartnerTests
         Assert.Equal("held", StandIn.Partner("hk", p));
 
         // A stone the partner holds for someone else is not held here.
-        var state = JsonNode.Parse(System.IO.File.ReadAllText(StandIn.File("partners/stock.json")));
-        state["hk"][theirs] = new JsonObject { ["status"] = "held", ["by"] = "partner" };
-        System.IO.File.WriteAllText(StandIn.File("partners/stock.json"), state.ToJsonString());
+        StandIn.SetPartner("hk", theirs, new JsonObject { ["status"] = "held", ["by"] = "partner" });
         Assert.Contains(theirs + "-Stock not available: " + theirs, await site.Call(Page + "SaveHoldStone", Hold(theirs)));
         Assert.Equal("A", Trade.Stage(theirs));
 
@@ -523,11 +529,14 @@ public class RapnetTests
     static string Encrypt(string text) => (string)System.Reflection.Assembly.LoadFrom(Path.Combine(AppContext.BaseDirectory, "../../../../site/bin/MainWebsite.dll"))
         .GetType("MainWebsite.Page_Class.Encryption").GetMethod("Encrypt").Invoke(null, new object[] { text });
 
+    /// <summary>The Rapnet account the site reads (the first RAPNET_CREDENTIALS row): rapnet-user.</summary>
+    internal static void Credentials() => Db.Scalar("INSERT INTO RAPNET_CREDENTIALS (USER_NAME, PASSWORD) SELECT @u, @p FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM RAPNET_CREDENTIALS)",
+                  ("@u", Encrypt("rapnet-user")), ("@p", Encrypt("rapnet-secret")));
+
     [Fact]
     public async Task ASaleDeletesTheStonesLotOnRapnet()
     {
-        Db.Scalar("INSERT INTO RAPNET_CREDENTIALS (USER_NAME, PASSWORD) SELECT @u, @p FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM RAPNET_CREDENTIALS)",
-                  ("@u", Encrypt("rapnet-user")), ("@p", Encrypt("rapnet-secret")));
+        Credentials();
         var (site, _) = await Trade.Customer();
         string p = Trade.NewStone();
         string lots = StandIn.File("rapnet/lots.json");
