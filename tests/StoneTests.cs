@@ -262,8 +262,11 @@ public class PartnerFeedTests
     [Fact]
     public async Task FeedLogsTheDownloadOfAValidPartner()
     {
-        string email = Db.NewUser();
-        await new Site().Get("Quatalor/QuatalorStcok.aspx?" + Encrypt("uname") + "=" + Encrypt(email) + "&" + Encrypt("pwd") + "=" + Encrypt("secret"));
+        string email = Db.NewUser(), pid = Stones.New(Stones.Shape());
+        Db.Scalar("UPDATE STOCK SET INT_STAGE = 'A' WHERE PACKET_NO = @p", ("@p", pid));
+        string csv = await new Site().Html("Quatalor/QuatalorStcok.aspx?" + Encrypt("uname") + "=" + Encrypt(email) + "&" + Encrypt("pwd") + "=" + Encrypt("secret"));
+        Assert.StartsWith("PACKET_NO,", csv);
+        Assert.Contains("\r\n" + pid + ",", csv);
         Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM USER_LOG_INFO WHERE ACTION_TYPE = 'DownloadStockCsv' AND USER_ID = @u",
             ("@u", Db.UserId(email).ToString()))));
     }

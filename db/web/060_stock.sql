@@ -83,7 +83,9 @@ BEGIN
 END//
 
 -- The SQL text of one grid column (the STOCK column of that name, a computed one, or NULL for a name that is
--- neither); prices are multiplied by the currency rate when one is given.
+-- neither); prices are multiplied by the currency rate when one is given. HIDE_CTS/HIDE_VALUE/HIDE_NET_VALUE are the
+-- numbers the mails total (0 for none); Select and Expand the grid's check-box and expander placeholders (empty);
+-- ROWNUMBER the row's number in the sort.
 CREATE FUNCTION WEB_STOCK_COLUMN(P_NAME VARCHAR(100), P_RATE DECIMAL(18,4), P_FINAL_DISC DECIMAL(10,2)) RETURNS TEXT READS SQL DATA
 BEGIN
   DECLARE V_RATE TEXT DEFAULT IF(P_RATE > 0, CONCAT('*', P_RATE), '');
@@ -92,12 +94,12 @@ BEGIN
     WHEN 'RATE' THEN CONCAT('ROUND(S.RATE', V_RATE, ',2)')
     WHEN 'NET_RATE' THEN CONCAT('ROUND(S.NET_RATE', V_RATE, ',2)')
     WHEN 'NET_VALUE' THEN CONCAT('ROUND(S.NET_VALUE', V_RATE, ',2)')
-    WHEN 'HIDE_NET_VALUE' THEN CONCAT('ROUND(S.NET_VALUE', V_RATE, ',2)')
+    WHEN 'HIDE_NET_VALUE' THEN CONCAT('IFNULL(ROUND(S.NET_VALUE', V_RATE, ',2),0)')
     WHEN 'FINAL_DISC_PER' THEN V_DISC
     WHEN 'FINAL_NET_RATE' THEN CONCAT('ROUND(S.RATE*(100+', V_DISC, ')/100', V_RATE, ',2)')
     WHEN 'FINAL_NET_VALUE' THEN CONCAT('ROUND(S.RATE*(100+', V_DISC, ')/100*S.CTS', V_RATE, ',2)')
-    WHEN 'HIDE_VALUE' THEN CONCAT('ROUND(S.VALUE', V_RATE, ',2)')
-    WHEN 'HIDE_CTS' THEN 'S.CTS'
+    WHEN 'HIDE_VALUE' THEN CONCAT('IFNULL(ROUND(S.VALUE', V_RATE, ',2),0)')
+    WHEN 'HIDE_CTS' THEN 'IFNULL(S.CTS,0)'
     WHEN 'HIDE_DISC' THEN 'S.DISC_PER'
     WHEN 'STONE_STATUS' THEN 'S.STATUS'
     WHEN 'IS_NEW' THEN 'IF(S.PRICE_STAGE=''NEW'',1,0)'
@@ -106,6 +108,9 @@ BEGIN
     WHEN 'VIDEO_LIST' THEN 'S.VIDEO_PATH'
     WHEN 'AUCTION_DISC' THEN 'S.AUCTION_DISC_PER'
     WHEN 'AUCTION_PRICE_CTS' THEN 'S.AUCTION_NET_RATE'
+    WHEN 'Select' THEN ''''''
+    WHEN 'Expand' THEN ''''''
+    WHEN 'ROWNUMBER' THEN 'S.WEB_RN'
     ELSE IF(EXISTS (SELECT 1 FROM information_schema.COLUMNS C WHERE C.TABLE_SCHEMA = DATABASE() AND C.TABLE_NAME = 'stock'
                     AND C.COLUMN_NAME = P_NAME), CONCAT('S.`', P_NAME, '`'), 'NULL') END;
 END//
@@ -170,7 +175,7 @@ BEGIN
                           (SELECT NULLIF(MAX(O.ORDER_BY), '') FROM COL_SORT O WHERE V_GROUP > 0 AND O.GROUP_ID = V_GROUP),
                           (SELECT NULLIF(MAX(O.ORDER_BY), '') FROM COL_SORT O WHERE O.GROUP_ID = V_DEFAULT), 'S.SRNO');
   END IF;
-  -- The grid's columns, then those the callers read by name.
+  -- The grid's columns, then those the callers read by name (the mails, the CSV feed, which drops some of them).
   SET V_LIST = '', V_SELECT = '', I = 1,
       V_NAME = CONCAT(IFNULL(V_COLS, ''), ',SRNO,PACKET_NO,REPORT_NO,LAB,SHAPE,CTS,COLOR,PURITY,CUT,POLISH,SYMM,FLS,RATE,DISC_PER,',
                       'NET_RATE,NET_VALUE,STAGE,INT_STAGE,STATUS,LOCATION,FM_NO,SHADE,HA,BRILLIANCY,EYE_CLEAN,TABLE_PER,DEPTH_PER,',
@@ -178,7 +183,7 @@ BEGIN
                       'REPORT_COMMENT,LASER_INSCRIPTION,CENTER_NATTS,SIDE_NATTS,CENTER_FEATHER,SIDE_FEATHER,XTOP,COP,POP,',
                       'CERTI_LINK,LAB_LINK,CERTI_IMAGE,REAL_IMAGE,REAL_LIST,HEART_IMAGE,ARROW_IMAGE,ASST_SCOPE_IMAGE,',
                       'PLOTTING_IMAGE,VIDEO_PATH,VIDEO_LIST,HIDE_NET_VALUE,AUCTION_DISC,AUCTION_PRICE_CTS,STONE_STATUS,IS_NEW,HIDE_CTS,',
-                      'HIDE_VALUE,HIDE_DISC,PAIR_PACKET_NO');
+                      'HIDE_VALUE,HIDE_DISC,PAIR_PACKET_NO,IMAGE_3D,Select,Expand,ROWNUMBER');
   WHILE I <= 1 + LENGTH(V_NAME) - LENGTH(REPLACE(V_NAME, ',', '')) DO
     SET @c = TRIM(SUBSTRING_INDEX(SUBSTRING_INDEX(V_NAME, ',', I), ',', -1)), I = I + 1;
     IF @c <> '' AND FIND_IN_SET(@c, V_LIST) = 0 THEN
