@@ -60,6 +60,16 @@ public static class Trade
         return false;
     }
 
+    /// <summary>Waits for the background mails of a trade in <paramref name="packet"/> to be sent (one names it, then none
+    /// comes for a second): the site's mail threads share one MailMessage (MailSender's statics), so mails still being
+    /// sent when a test ends can take over the next test's.</summary>
+    public static async Task MailsDone(string packet)
+    {
+        await Mailed("", packet);
+        string dir = Path.Combine(AppContext.BaseDirectory, "../../../../run/mail");
+        while (Directory.GetFiles(dir).Max(File.GetLastWriteTimeUtc) > DateTime.UtcNow.AddSeconds(-1)) await Task.Delay(250);
+    }
+
     public static string Stage(string packet) => Convert.ToString(Db.Scalar("SELECT STAGE FROM STOCK WHERE PACKET_NO = @p", ("@p", packet)));
 
     /// <summary>Calls a page method marked UseHttpGet (JSON content type, arguments in the query string); returns "d".</summary>
@@ -150,6 +160,7 @@ public class BuyTests
         Assert.True(await Trade.Mailed(email, p));
 
         Assert.Equal("|" + p + "|Stones are not available.|", await other.Call(Page + "saveBuy_New", Buy(p)));
+        await Trade.MailsDone(p);
     }
 
     [Fact]
@@ -163,6 +174,7 @@ public class BuyTests
         Assert.Equal(mine + "|" + theirs + "|Your order has been confirmed.|", await site.Call(Page + "saveBuy_New", Buy(mine + "," + theirs)));
         Assert.Equal("B", Db.Scalar("SELECT GROUP_CONCAT(ORDER_TYPE) FROM ORDER_STONE WHERE PACKET_NO = @p", ("@p", mine)));
         Assert.Equal("H", Trade.Stage(theirs));
+        await Trade.MailsDone(mine);
     }
 }
 
@@ -174,6 +186,7 @@ public class InvoicePrintTests
         var (site, _) = await Trade.Customer();
         string p = Trade.NewStone();
         await site.Call("User/searchresult.aspx/saveBuy_New", BuyTests.Buy(p));
+        await Trade.MailsDone(p);
         string seq = Convert.ToString(Db.Scalar("SELECT SEQ_NO FROM INVOICE_COUNTRY_DETAIL WHERE PACKET_NO = @p", ("@p", p)));
 
         Assert.Contains("\"" + seq + "\",\"" + p + "\",\"Buyer Co\"", await site.Call("User/Invoice_Print.aspx/GridData", new { }));
@@ -519,6 +532,7 @@ public class PartnerTests
         Assert.Equal("sold", StandIn.Partner("usa", "R" + usa));
         Assert.Equal("sold", StandIn.Partner("hk", hk));
         Assert.Single(StandIn.Calls("partners", "\"itemCD\":\"" + hk + "\"", "\"status\":\"C\""));
+        await Trade.MailsDone(hk);
     }
 }
 
@@ -548,6 +562,7 @@ public class RapnetTests
         Assert.NotEmpty(StandIn.Calls("rapnet", "\"operation\":\"Login\"", "\"user\":\"rapnet-user\""));
         Assert.Single(StandIn.Calls("rapnet", "\"operation\":\"DeleteLots\"", "\"lots\":[\"" + p + "\"]"));
         Assert.Equal("deleted", JsonNode.Parse(System.IO.File.ReadAllText(lots))[p].ToString());
+        await Trade.MailsDone(p);
     }
 }
 
