@@ -60,6 +60,16 @@ public static class Trade
         return false;
     }
 
+    /// <summary>Waits for the background mails of a trade in <paramref name="packet"/> to be sent (one names it, then none
+    /// comes for a second): the site's mail threads share one MailMessage (MailSender's statics), so mails still being
+    /// sent when a test ends can take over the next test's.</summary>
+    public static async Task MailsDone(string packet)
+    {
+        await Mailed("", packet);
+        string dir = Path.Combine(AppContext.BaseDirectory, "../../../../run/mail");
+        while (Directory.GetFiles(dir).Max(File.GetLastWriteTimeUtc) > DateTime.UtcNow.AddSeconds(-1)) await Task.Delay(250);
+    }
+
     public static string Stage(string packet) => Convert.ToString(Db.Scalar("SELECT STAGE FROM STOCK WHERE PACKET_NO = @p", ("@p", packet)));
 
     /// <summary>Calls a page method marked UseHttpGet (JSON content type, arguments in the query string); returns "d".</summary>
@@ -150,6 +160,7 @@ public class BuyTests
         Assert.True(await Trade.Mailed(email, p));
 
         Assert.Equal("|" + p + "|Stones are not available.|", await other.Call(Page + "saveBuy_New", Buy(p)));
+        await Trade.MailsDone(p);
     }
 
     [Fact]
@@ -163,6 +174,7 @@ public class BuyTests
         Assert.Equal(mine + "|" + theirs + "|Your order has been confirmed.|", await site.Call(Page + "saveBuy_New", Buy(mine + "," + theirs)));
         Assert.Equal("B", Db.Scalar("SELECT GROUP_CONCAT(ORDER_TYPE) FROM ORDER_STONE WHERE PACKET_NO = @p", ("@p", mine)));
         Assert.Equal("H", Trade.Stage(theirs));
+        await Trade.MailsDone(mine);
     }
 }
 
@@ -174,6 +186,7 @@ public class InvoicePrintTests
         var (site, _) = await Trade.Customer();
         string p = Trade.NewStone();
         await site.Call("User/searchresult.aspx/saveBuy_New", BuyTests.Buy(p));
+        await Trade.MailsDone(p);
         string seq = Convert.ToString(Db.Scalar("SELECT SEQ_NO FROM INVOICE_COUNTRY_DETAIL WHERE PACKET_NO = @p", ("@p", p)));
 
         Assert.Contains("\"" + seq + "\",\"" + p + "\",\"Buyer Co\"", await site.Call("User/Invoice_Print.aspx/GridData", new { }));
@@ -469,6 +482,14 @@ static class StandIn
     /// <summary>A stone's state at the partner ("hk" or "usa").</summary>
     public static string Partner(string partner, string stone) =>
         JsonNode.Parse(System.IO.File.ReadAllText(File("partners/stock.json")))?[partner]?[stone]?["status"]?.ToString();
+    /// <summary>Sets a stone's state at the partner ("hk" or "usa"), as another account there would.</summary>
+    public static void SetPartner(string partner, string stone, JsonObject s)
+    {
+        string path = File("partners/stock.json");
+        var state = System.IO.File.Exists(path) ? JsonNode.Parse(System.IO.File.ReadAllText(path)) : new JsonObject();
+        (state[partner] ??= new JsonObject())[stone] = s;
+        System.IO.File.WriteAllText(path, state.ToJsonString());
+    }
 }
 
 /// <summary>Hong Kong and USA stones (INT_STAGE S) are held, released and sold at the partners too (J19, J20).</summary>
@@ -489,9 +510,7 @@ public class PartnerTests
         Assert.Equal("held", StandIn.Partner("hk", p));
 
         // A stone the partner holds for someone else is not held here.
-        var state = JsonNode.Parse(System.IO.File.ReadAllText(StandIn.File("partners/stock.json")));
-        state["hk"][theirs] = new JsonObject { ["status"] = "held", ["by"] = "partner" };
-        System.IO.File.WriteAllText(StandIn.File("partners/stock.json"), state.ToJsonString());
+        StandIn.SetPartner("hk", theirs, new JsonObject { ["status"] = "held", ["by"] = "partner" });
         Assert.Contains(theirs + "-Stock not available: " + theirs, await site.Call(Page + "SaveHoldStone", Hold(theirs)));
         Assert.Equal("A", Trade.Stage(theirs));
 
@@ -513,6 +532,7 @@ public class PartnerTests
         Assert.Equal("sold", StandIn.Partner("usa", "R" + usa));
         Assert.Equal("sold", StandIn.Partner("hk", hk));
         Assert.Single(StandIn.Calls("partners", "\"itemCD\":\"" + hk + "\"", "\"status\":\"C\""));
+        await Trade.MailsDone(hk);
     }
 }
 
@@ -523,11 +543,14 @@ public class RapnetTests
     static string Encrypt(string text) => (string)System.Reflection.Assembly.LoadFrom(Path.Combine(AppContext.BaseDirectory, "../../../../site/bin/MainWebsite.dll"))
         .GetType("MainWebsite.Page_Class.Encryption").GetMethod("Encrypt").Invoke(null, new object[] { text });
 
+    /// <summary>The Rapnet account the site reads (the first RAPNET_CREDENTIALS row): rapnet-user.</summary>
+    internal static void Credentials() => Db.Scalar("INSERT INTO RAPNET_CREDENTIALS (USER_NAME, PASSWORD) SELECT @u, @p FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM RAPNET_CREDENTIALS)",
+                  ("@u", Encrypt("rapnet-user")), ("@p", Encrypt("rapnet-secret")));
+
     [Fact]
     public async Task ASaleDeletesTheStonesLotOnRapnet()
     {
-        Db.Scalar("INSERT INTO RAPNET_CREDENTIALS (USER_NAME, PASSWORD) SELECT @u, @p FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM RAPNET_CREDENTIALS)",
-                  ("@u", Encrypt("rapnet-user")), ("@p", Encrypt("rapnet-secret")));
+        Credentials();
         var (site, _) = await Trade.Customer();
         string p = Trade.NewStone();
         string lots = StandIn.File("rapnet/lots.json");
@@ -539,6 +562,7 @@ public class RapnetTests
         Assert.NotEmpty(StandIn.Calls("rapnet", "\"operation\":\"Login\"", "\"user\":\"rapnet-user\""));
         Assert.Single(StandIn.Calls("rapnet", "\"operation\":\"DeleteLots\"", "\"lots\":[\"" + p + "\"]"));
         Assert.Equal("deleted", JsonNode.Parse(System.IO.File.ReadAllText(lots))[p].ToString());
+        await Trade.MailsDone(p);
     }
 }
 

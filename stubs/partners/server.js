@@ -4,7 +4,8 @@
 // - Hong Kong (http://203.0.113.10:82/api, HongkongApiUrl): POST /api/auth/login (JSON log-in) → {success, data:
 //   {token, name}}; with that Bearer token, POST /api/diamapi/updatestonestatus {items: [{itemCD, qty, amount}],
 //   status H|U|C} → {success, data: "Stock updated successfully" | "Stock Unfreezed successfully" | "Stock confirmed
-//   successfully" | why not}; /api/diamapi/getcustomstock {itemCD: [...]} and getsoldstock → {success, data: [...]}.
+//   successfully" | why not}; /api/diamapi/getcustomstock {itemCD: [...]} (held) and getsoldstock (sold) → {success,
+//   data: [...]} (the salesperson's USA/HK packets page, User_USAOrHKPacketInfo, lists them too).
 // - USA/Belgium (https://partner-api.example/api/belgium, BelgiumApiUrl; https://stockfeed.example/api/belgium,
 //   StockFeedApiUrl): POST /api/belgium/get-token (form username, password) → {token}; with it, botswana-disc-update
 //   (form packetno, operation HOLD|UNHOLD, user: Botswana_Sold for a sale) → {output: [{ST, MSG}]}, MSG "Hold Request of
@@ -51,7 +52,8 @@ function answer(route, body, by) {
     }
   } else if (route === '/api/diamapi/getcustomstock' || route === '/api/diamapi/getsoldstock') {
     const rows = list(hk, route.endsWith('soldstock') ? 'sold' : 'held', (body.itemCD || []).filter(Boolean));
-    out = [200, { success: true, data: rows.map(([k, s]) => ({ packetNo: k, stage: s.status, weight: Number(s.qty) || 0, netRate: s.amount, comments: s.by })), error: null }];
+    out = [200, { success: true, data: rows.map(([k, s]) => ({ packetNo: k, stage: s.status, weight: Number(s.qty) || 0, disc_Perc: '0',
+      netRate: String(s.amount || 0), comments: s.by, location: 'HONG KONG', CustomerName: s.by })), error: null }];
   } else if (route === '/api/belgium/botswana-disc-update') {
     const to = body.operation === 'UNHOLD' ? 'released' : body.user === 'Botswana_Sold' ? 'sold' : 'held';
     if (!allowed(usa[body.packetno], by, to)) out = [200, { output: [{ ST: 0, MSG: 'Stock not available: ' + body.packetno }], message: 'Fail', code: 200 }];
@@ -63,7 +65,7 @@ function answer(route, body, by) {
     const keys = String(body.report || body.packet || '').split(',').filter(Boolean);
     const rows = list(usa, route.endsWith('sold') ? 'sold' : 'held', keys);
     out = [200, { record: rows.map(([k, s]) => ({ PacketNo: k, ReportNo: k, Stage: s.status, Weight: Number(s.wgt) || 0, Rate: Number(s.rate) || 0,
-      Disc: Number(s.discper) || 0, NetRate: Number(s.adrate) || 0, Lab: s.lab, Comments: s.note, Customer: s.user_from })), message: 'Success', code: 200 }];
+      Disc: Number(s.discper) || 0, NetRate: Number(s.adrate) || 0, Lab: s.lab || '', Comments: s.note, Customer: s.user_from })), message: 'Success', code: 200 }];
   } else return [404, { success: false, error: 'Unknown path ' + route }];
   fs.writeFileSync(STATE, JSON.stringify(state, null, 1));
   return out;
