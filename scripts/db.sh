@@ -6,10 +6,10 @@ ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 RUN="$ROOT/run"
 DATA="$RUN/mariadb"
 SOCK="$RUN/mysql.sock"
-rm -rf "$DATA"; mkdir -p "$DATA" "$RUN/logs"
+rm -rf "$DATA" "$RUN/mariadb-tmp"; mkdir -p "$DATA" "$RUN/logs" "$RUN/mariadb-tmp"
 OPTS="--no-defaults --datadir=$DATA --socket=$SOCK --skip-networking --lower-case-table-names=1 --user=root"
 mariadb-install-db $OPTS --auth-root-authentication-method=normal >"$RUN/logs/mariadb-install.log" 2>&1
-/usr/sbin/mariadbd $OPTS --sql-mode=MSSQL --pid-file="$RUN/mariadb.pid" --log-error="$RUN/logs/mariadb.log" 2>>"$RUN/logs/mariadb.log" &
+/usr/sbin/mariadbd $OPTS --sql-mode=MSSQL --tmpdir="$RUN/mariadb-tmp" --pid-file="$RUN/mariadb.pid" --log-error="$RUN/logs/mariadb.log" 2>>"$RUN/logs/mariadb.log" &
 for i in $(seq 1 60); do [ -S "$SOCK" ] && mariadb --no-defaults -S "$SOCK" -uroot -e 'select 1' >/dev/null 2>&1 && break; sleep 0.5; done
 load() { # database, folder
   mariadb --no-defaults -S "$SOCK" -uroot -e "CREATE DATABASE IF NOT EXISTS $1 CHARACTER SET utf8mb4"

@@ -382,7 +382,7 @@ public class SalespersonTests
 
     // The page sends "SP_SEStageNotOnSMandEC'E'" (no space before the argument), which SQL Server runs and the SQL
     // Server stand-in does not yet turn into a CALL.
-    [Fact(Skip = "SQL Server stand-in: a bare procedure call with its first argument right after the name")]
+    [Fact]
     public async Task StageReportListsStonesOnNoMemo()
     {
         var (site, me) = await Sales.LogIn();
