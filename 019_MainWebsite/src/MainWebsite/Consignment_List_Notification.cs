@@ -62,14 +62,14 @@ public class Consignment_List_Notification
         try
         {
             MailMessage msg = new MailMessage();
-            SmtpClient client = new SmtpClient("smtp.gmail.com");
+            SmtpClient client = new SmtpClient(ConfigurationManager.AppSettings["SmtpHost"]);
             msg.From = new MailAddress("sales@mailhost.example");
             msg.To.Add(SalesmanEmailID);
             msg.Priority = MailPriority.High;
             msg.IsBodyHtml = true;
             msg.Subject = "Estimate Reply Date Overdue Consignment Stone(s) List";
             msg.Body = MsgBody;
-            client.Port = 587;
+            client.Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"]);
             client.Credentials = new NetworkCredential("sales@mailhost.example", "YOUR_SMTP_PASSWORD");
             client.EnableSsl = true;
             if (ConfigurationManager.AppSettings["IsMailSend"] == "Y")

@@ -122,7 +122,7 @@ namespace MainWebsite
             try
             {
                 MailMessage message = new MailMessage();
-                SmtpClient smtp = new SmtpClient("smtp.gmail.com");
+                SmtpClient smtp = new SmtpClient(ConfigurationManager.AppSettings["SmtpHost"]);
 
                 message.From = new MailAddress(Salesman_Email);
 
@@ -136,7 +136,7 @@ namespace MainWebsite
                 Attachment attachment = new Attachment(AttachmentPath);
                 message.Attachments.Add(attachment);
 
-                smtp.Port = 587;
+                smtp.Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"]);
                 smtp.Credentials = new NetworkCredential(Salesman_Email, Salesman_Pwd);
                 smtp.EnableSsl = true;
                 if (ConfigurationManager.AppSettings["IsMailSend"] == "Y")

@@ -173,7 +173,7 @@ namespace MainWebsite
                 xmlBodyMark = Int_Stage == "J" ? xmlBodyMark.Replace("Table1", "Table") : xmlBodyMark;
 
                 MailMessage msg = new MailMessage();
-                SmtpClient smtpServer = new SmtpClient("smtp.gmail.com");
+                SmtpClient smtpServer = new SmtpClient(ConfigurationManager.AppSettings["SmtpHost"]);
                 //Message Sender
                 msg.From = new MailAddress("sales@stonetrade.example");
                 //Message Recipient
@@ -187,7 +187,7 @@ namespace MainWebsite
                 //Message Body
                 msg.Body = MsgBody;
                 //MailServer Port
-                smtpServer.Port = 587;
+                smtpServer.Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"]);
                 // Port 587 with SSL enabled, which SmtpClient carries out as STARTTLS.
                 smtpServer.Credentials = new System.Net.NetworkCredential("sales@stonetrade.example", "YOUR_SMTP_PASSWORD");
                 smtpServer.EnableSsl = true;

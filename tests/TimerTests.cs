@@ -1,0 +1,95 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using Xunit;
+
+/// <summary>The background jobs that Application_Start's timers run (J86–J90). The daily and 5-minute ones are run
+/// through their static method by a small program under Mono with the site's settings.</summary>
+public class TimerTests
+{
+    static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../"));
+
+    // The program: what Application_Start sets before its timers start, then the timer's method.
+    const string Program = @"class Timer { static void Main(string[] a) {
+        System.AppDomain.CurrentDomain.SetData("".appPath"", a[2]);
+        MainWebsite.DataClass.DataContent.WebConnString = System.Configuration.ConfigurationManager.ConnectionStrings[""WebConnectionString""].ConnectionString;
+        System.Type.GetType(a[0] + "", MainWebsite"").GetMethod(a[1]).Invoke(null, null); } }";
+
+    static readonly Lazy<string> Exe = new Lazy<string>(() =>
+    {
+        string dir = Directory.CreateTempSubdirectory("timers").FullName, exe = Path.Combine(dir, "Timer.exe");
+        File.WriteAllText(Path.Combine(dir, "Timer.cs"), Program);
+        Exec("mcs", $"-out:{exe} -r:{Root}site/bin/MainWebsite.dll -r:System.Configuration {dir}/Timer.cs");
+        var web = XDocument.Load(Root + "site/Web.config").Root;
+        new XDocument(new XElement("configuration", web.Element("appSettings"), web.Element("connectionStrings"))).Save(exe + ".config");
+        return exe;
+    });
+
+    static void Exec(string file, string args)
+    {
+        var psi = new ProcessStartInfo(file, args) { RedirectStandardOutput = true, RedirectStandardError = true };
+        psi.Environment["MONO_IOMAP"] = "all";
+        psi.Environment["MONO_PATH"] = Root + "site/bin";
+        using var p = Process.Start(psi);
+        string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
+        Assert.True(p.WaitForExit(120000) && p.ExitCode == 0, output);
+    }
+
+    static void RunTimer(string cls, string method) => Exec("mono", $"{Exe.Value} MainWebsite.{cls} {method} {Root}site/");
+
+    /// <summary>The mails to <paramref name="to"/> that the SMTP stand-in kept.</summary>
+    static string[] Mails(string to) => Directory.GetFiles(Root + "run/mail", "*.json")
+        .Where(j => JsonDocument.Parse(File.ReadAllText(j)).RootElement.GetProperty("to").EnumerateArray().Any(t => t.GetString() == to))
+        .Select(j => File.ReadAllText(Path.ChangeExtension(j, ".eml"))).ToArray();
+
+    static string Id() => Guid.NewGuid().ToString("N").Substring(0, 10);
+
+    static string Stone(long salesman, string columns = "", string values = "")
+    {
+        string packet = Id();
+        Db.Scalar($"INSERT INTO STOCK (PACKET_NO, SHAPE, CTS, COLOR, PURITY, CUT, POLISH, SYMM, STATUS, SALESMAN_CODE{columns}) " +
+                  $"VALUES (@p, 'ROUND', 1.01, 'D', 'VS1', 'EX', 'EX', 'EX', 1, @s{values})", ("@p", packet), ("@s", salesman));
+        return packet;
+    }
+
+    [Fact]
+    public void StonesStillOnQuameVikOrEvveMexAreMailedToTheirSalespersonOnce()
+    {
+        string salesman = Db.NewUser("SALESMAN");
+        long id = Db.UserId(salesman);
+        string onB = Stone(id, ", INT_STAGE", ", 'B'"), onJ = Stone(id, ", INT_STAGE", ", 'J'"), inStock = Stone(id, ", INT_STAGE", ", 'A'");
+        RunTimer("QuameVikEvveMexStoneNotification", "SendNotification_For_Pending_Stones_ToSalesPerson");
+        var mails = Mails(salesman);
+        Assert.Equal(2, mails.Length);
+        string b = mails.Single(m => m.Contains("Subject: QuameVik hold stone(s) details")), j = mails.Single(m => m.Contains("Subject: EvveMex"));
+        Assert.Contains("Dear Test User", b);
+        Assert.Contains(onB, b);
+        Assert.Contains(onJ, j);
+        Assert.DoesNotContain(inStock, b + j);
+        Assert.Equal(2L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM QUAMEVIK_EVVEMEX_NOTIFICATION WHERE USER_ID = @u AND MAIL_SENT = 1 AND " +
+            "(PACKET_NO = @b AND INT_STAGE = 'B' OR PACKET_NO = @j AND INT_STAGE = 'J')", ("@u", id), ("@b", onB), ("@j", onJ))));
+
+        RunTimer("QuameVikEvveMexStoneNotification", "SendNotification_For_Pending_Stones_ToSalesPerson");
+        Assert.Equal(2, Mails(salesman).Length);
+    }
+
+    [Fact]
+    public void ConsignmentStonesPastTheirEstimatedReturnAreMailedToTheirSalesperson()
+    {
+        string salesman = Db.NewUser("SALESMAN");
+        long id = Db.UserId(salesman);
+        const string memo = ", MEMO_PARTY, MEMO_ISSUE_DATE, MEMO_EST_RETURN_DATE";
+        string overdue = Stone(id, memo, ", 'Acme', NOW() - INTERVAL 10 DAY, NOW() - INTERVAL 1 DAY");
+        string due = Stone(id, memo, ", 'Acme', NOW() - INTERVAL 10 DAY, NOW() + INTERVAL 1 DAY");
+        RunTimer("Consignment_List_Notification", "Consignment_Stones_Cross_Estimate_Time_ToSalesPerson");
+        string mail = Mails(salesman).Single();
+        Assert.Contains("Subject: Estimate Reply Date Overdue Consignment Stone(s) List", mail);
+        Assert.Contains(overdue, mail);
+        Assert.Contains("Acme", mail);
+        Assert.DoesNotContain(due, mail);
+    }
+}
