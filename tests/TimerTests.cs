@@ -56,12 +56,20 @@ public class TimerTests
         return packet;
     }
 
+    /// <summary>A stone held by <paramref name="user"/> with this hold type.</summary>
+    static string Held(long user, string holdType)
+    {
+        string packet = Stone(user, ", STAGE", ", 'H'");
+        Db.Scalar("INSERT INTO ORDER_STONE (PACKET_NO, USER_ID, ORDER_TYPE) VALUES (@p, @u, @t)", ("@p", packet), ("@u", user), ("@t", holdType));
+        return packet;
+    }
+
     [Fact]
-    public void StonesStillOnQuameVikOrEvveMexAreMailedToTheirSalespersonOnce()
+    public void StonesHeldForQuameVikOrEvveMexAreMailedToTheSalespersonOnce()
     {
         string salesman = Db.NewUser("SALESMAN");
         long id = Db.UserId(salesman);
-        string onB = Stone(id, ", INT_STAGE", ", 'B'"), onJ = Stone(id, ", INT_STAGE", ", 'J'"), inStock = Stone(id, ", INT_STAGE", ", 'A'");
+        string onB = Held(id, "B"), onJ = Held(id, "J"), held = Held(id, "H");
         RunTimer("QuameVikEvveMexStoneNotification", "SendNotification_For_Pending_Stones_ToSalesPerson");
         var mails = Mails(salesman);
         Assert.Equal(2, mails.Length);
@@ -69,7 +77,7 @@ public class TimerTests
         Assert.Contains("Dear Test User", b);
         Assert.Contains(onB, b);
         Assert.Contains(onJ, j);
-        Assert.DoesNotContain(inStock, b + j);
+        Assert.DoesNotContain(held, b + j);
         Assert.Equal(2L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM QUAMEVIK_EVVEMEX_NOTIFICATION WHERE USER_ID = @u AND MAIL_SENT = 1 AND " +
             "(PACKET_NO = @b AND INT_STAGE = 'B' OR PACKET_NO = @j AND INT_STAGE = 'J')", ("@u", id), ("@b", onB), ("@j", onJ))));
 

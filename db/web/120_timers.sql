@@ -1,20 +1,22 @@
--- Background timers started by Application_Start (J86–J90). A stone's salesperson is STOCK.SALESMAN_CODE.
--- Stones sent to QuameVik have STOCK.INT_STAGE 'B', to EvveMex 'J'; the packets their salesperson was told of are
--- kept here by stage, so that each is mailed once (J88, every 5 minutes).
+-- Background timers started by Application_Start (J86–J90).
+-- J88 (every 5 minutes): stones a salesperson holds for QuameVik (ORDER_STONE hold type 'B') or EvveMex ('J'); the
+-- packets the salesperson was told of are kept by hold type (INT_STAGE), so that each hold is mailed once.
 CREATE TABLE QUAMEVIK_EVVEMEX_NOTIFICATION (
   SRNO INT AUTO_INCREMENT PRIMARY KEY, PACKET_NO VARCHAR(64), USER_ID INT, INT_STAGE VARCHAR(10), MAIL_SENT INT,
   TRANS_DATE DATETIME DEFAULT CURRENT_TIMESTAMP
 );
 
--- Stones still on QuameVik or EvveMex that their salesperson has not been told of.
+-- Stones still held for QuameVik or EvveMex that the salesperson holding them has not been told of since the hold.
 CREATE VIEW QUAMEVIK_EVVEMEX_PENDING AS
-  SELECT S.INT_STAGE, S.PACKET_NO, S.CTS, S.COLOR, S.PURITY, S.CUT, S.POLISH, S.SYMM, S.TRANS_DATE,
+  SELECT O.ORDER_TYPE AS INT_STAGE, O.PACKET_NO, S.CTS, S.COLOR, S.PURITY, S.CUT, S.POLISH, S.SYMM, O.TRANS_DATE,
          U.DISPLAY_NAME AS SALES_PERSON_NAME, U.EMAIL_ID, U.USER_ID
-    FROM STOCK S JOIN USER_MAS U ON U.USER_ID = S.SALESMAN_CODE
-   WHERE S.STATUS = 1 AND S.INT_STAGE IN ('B', 'J') AND NOT EXISTS (SELECT 1 FROM QUAMEVIK_EVVEMEX_NOTIFICATION N
-         WHERE N.PACKET_NO = S.PACKET_NO AND N.INT_STAGE = S.INT_STAGE);
+    FROM ORDER_STONE O JOIN STOCK S ON S.PACKET_NO = O.PACKET_NO JOIN USER_MAS U ON U.USER_ID = O.USER_ID
+   WHERE O.ORDER_TYPE IN ('B', 'J') AND O.ORDER_STATUS = 'PENDING' AND S.STATUS = 1 AND S.STAGE = 'H'
+     AND NOT EXISTS (SELECT 1 FROM QUAMEVIK_EVVEMEX_NOTIFICATION N
+                      WHERE N.PACKET_NO = O.PACKET_NO AND N.INT_STAGE = O.ORDER_TYPE AND N.TRANS_DATE >= O.TRANS_DATE);
 
--- Stones on consignment (in stock, given out on memo) whose estimated return date has passed (J89, daily).
+-- J89 (daily): stones on consignment (in stock, given out on memo) whose estimated return date has passed, with
+-- their salesperson (STOCK.SALESMAN_CODE).
 CREATE VIEW CONSIGNMENT_OVERDUE AS
   SELECT S.PACKET_NO, S.SHAPE, S.CTS, S.COLOR, S.PURITY, S.MEMO_PARTY, S.MEMO_ISSUE_DATE, S.MEMO_EST_RETURN_DATE,
          U.DISPLAY_NAME AS SALESMAN_NAME, U.EMAIL_ID AS SALESMAN_EMAIL
@@ -23,7 +25,7 @@ CREATE VIEW CONSIGNMENT_OVERDUE AS
 
 DELIMITER //
 
--- J88: the QuameVik stones, the EvveMex stones, then each one's salespersons' e-mails, comma separated.
+-- J88: the QuameVik holds, the EvveMex holds, then each one's salespersons' e-mails, comma separated.
 CREATE PROCEDURE USP_GET_QUAMEVIK_EVVEMEX_STONES_FOR_SEND_NOTIFICATION()
 BEGIN
   SELECT * FROM QUAMEVIK_EVVEMEX_PENDING P WHERE P.INT_STAGE = 'B';
@@ -32,7 +34,7 @@ BEGIN
   SELECT IFNULL(GROUP_CONCAT(DISTINCT P.EMAIL_ID), '') AS JA_SALES_PERSONS_LIST FROM QUAMEVIK_EVVEMEX_PENDING P WHERE P.INT_STAGE = 'J';
 END//
 
--- J88: the packets a salesperson was mailed (<DocumentElement><Table><PACKET_NO/><USER_ID/></Table>...) at a stage.
+-- J88: the packets a salesperson was mailed (<DocumentElement><Table><PACKET_NO/><USER_ID/></Table>...) of a hold type.
 CREATE PROCEDURE USP_SAVE_QUAMEVIK_EVVEMEX_STONE_NOTIFICATION(IN XML_STRING TEXT, IN MAIL_SENT INT, IN INT_STAGE VARCHAR(10))
 BEGIN
   DECLARE N INT DEFAULT ExtractValue(XML_STRING, 'count(//Table)');
