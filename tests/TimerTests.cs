@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Text.Json;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -26,6 +28,9 @@ public class TimerTests
         Exec("mcs", $"-out:{exe} -r:{Root}site/bin/MainWebsite.dll -r:System.Configuration {dir}/Timer.cs");
         var web = XDocument.Load(Root + "site/Web.config").Root;
         new XDocument(new XElement("configuration", web.Element("appSettings"), web.Element("connectionStrings"))).Save(exe + ".config");
+        // The same program with the exclusive-stones mail switched off.
+        File.Copy(exe, Path.Combine(dir, "Off.exe"));
+        File.WriteAllText(Path.Combine(dir, "Off.exe.config"), File.ReadAllText(exe + ".config").Replace("\"IsMailSendExclusive\" value=\"Y\"", "\"IsMailSendExclusive\" value=\"N\""));
         return exe;
     });
 
@@ -34,15 +39,17 @@ public class TimerTests
         var psi = new ProcessStartInfo(file, args) { RedirectStandardOutput = true, RedirectStandardError = true };
         psi.Environment["MONO_IOMAP"] = "all";
         psi.Environment["MONO_PATH"] = Root + "site/bin";
+        psi.Environment["XDG_CONFIG_HOME"] = Root + "run/config"; // the trust store the start fills (SMTP stand-in)
         using var p = Process.Start(psi);
         string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
         Assert.True(p.WaitForExit(120000) && p.ExitCode == 0, output);
     }
 
-    static void RunTimer(string cls, string method) => Exec("mono", $"{Exe.Value} MainWebsite.{cls} {method} {Root}site/");
+    static void RunTimer(string cls, string method, string exe = "Timer") =>
+        Exec("mono", $"{Path.GetDirectoryName(Exe.Value)}/{exe}.exe MainWebsite.{cls} {method} {Root}site/");
 
     /// <summary>The mails to <paramref name="to"/> that the SMTP stand-in kept.</summary>
-    static string[] Mails(string to) => Directory.GetFiles(Root + "run/mail", "*.json")
+    public static string[] Mails(string to) => Directory.GetFiles(Root + "run/mail", "*.json")
         .Where(j => JsonDocument.Parse(File.ReadAllText(j)).RootElement.GetProperty("to").EnumerateArray().Any(t => t.GetString() == to))
         .Select(j => File.ReadAllText(Path.ChangeExtension(j, ".eml"))).ToArray();
 
@@ -100,4 +107,32 @@ public class TimerTests
         Assert.Contains("Acme", mail);
         Assert.DoesNotContain(due, mail);
     }
+
+    [Fact]
+    public void ExclusiveStonesAreMailedAsASheetFromEachSalespersonToTheirCustomersWhenSwitchedOn()
+    {
+        string salesman = Db.NewUser("SALESMAN"), customer = Db.NewUser(), second = Db.NewUser(), never = Db.NewUser();
+        long id = Db.UserId(salesman);
+        Db.Scalar("UPDATE USER_MAS SET SHOW_TO_USER = '1', EMAIL_PWD = 'mailpw' WHERE USER_ID = @s", ("@s", id));
+        Db.Scalar("UPDATE USER_MAS SET SALESMAN_CODE = @s WHERE EMAIL_ID IN (@c, @d, @n)", ("@s", id), ("@c", customer), ("@d", second), ("@n", never));
+        Db.Scalar("INSERT INTO USER_LOG_INFO (USER_ID, ACTION_TYPE) SELECT USER_ID, 'LOGIN' FROM USER_MAS WHERE EMAIL_ID IN (@c, @d)", ("@c", customer), ("@d", second));
+        string exclusive = Stone(0, ", STAGE, INT_STAGE", ", 'A', 'A'"), other = Stone(0, ", STAGE, INT_STAGE", ", 'A', 'A'");
+        Db.Scalar("INSERT INTO EXCLUSIVE_STONES (PACKET_NO) VALUES (@p)", ("@p", exclusive));
+        RunTimer("ExclusiveStonesNotification", "SendExclusiveStonesList", "Off");
+        Assert.Empty(Mails(customer));
+
+        RunTimer("ExclusiveStonesNotification", "SendExclusiveStonesList");
+        string mail = Mails(customer).Single();
+        Assert.Contains("From: " + salesman, mail);
+        Assert.Contains("Subject: Rallerex Exclusive Stone(s) List", mail);
+        var attached = Regex.Match(mail, @"filename=(\S+\.xlsx)\r?\n\r?\n([A-Za-z0-9+/=\r\n]+)");
+        using var sheet = new ZipArchive(new MemoryStream(Convert.FromBase64String(Regex.Replace(attached.Groups[2].Value, @"\s", ""))));
+        string cells = new StreamReader(sheet.GetEntry("xl/sharedStrings.xml").Open()).ReadToEnd();
+        Assert.Contains(exclusive, cells);
+        Assert.DoesNotContain(other, cells);
+        Assert.Single(Mails(second));
+        Assert.Empty(Mails(never));
+        Assert.False(File.Exists(Root + "site/Files/Stock/" + attached.Groups[1].Value));
+    }
 }
+

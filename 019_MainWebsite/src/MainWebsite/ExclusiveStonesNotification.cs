@@ -110,6 +110,7 @@ namespace MainWebsite
                                 }
                             }
                         }
+                        File.Delete(strUploadedFileName);
                     }
                 }
             }
@@ -142,10 +143,6 @@ namespace MainWebsite
                 if (ConfigurationManager.AppSettings["IsMailSend"] == "Y")
                 {
                     smtp.Send(message);
-                }
-                if (File.Exists(AttachmentPath))
-                {
-                    File.Delete(AttachmentPath);
                 }
             }
             catch (Exception ex)
