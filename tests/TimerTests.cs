@@ -136,3 +136,52 @@ public class TimerTests
     }
 }
 
+/// <summary>The timers that run every minute or two, waited for (at most 3 minutes) on rows the test prepares.</summary>
+static class Waiting
+{
+    /// <summary>Logs in a new customer with a salesperson who may hold stones for up to 60 minutes; returns the session,
+    /// the customer's and the salesperson's e-mails.</summary>
+    public static async Task<(Site Site, string Customer, string Salesman)> Customer()
+    {
+        var site = new Site();
+        string customer = Db.NewUser(), salesman = Db.NewUser("SALESMAN");
+        Db.Scalar("UPDATE USER_MAS SET HOLD_DURATION = '60', HOLD_TYPE = 'H', SALESMAN_CODE = @s WHERE EMAIL_ID = @e", ("@e", customer), ("@s", Db.UserId(salesman)));
+        Assert.Equal("USER", await site.LogIn(customer));
+        return (site, customer, salesman);
+    }
+
+    public static string OnOffer()
+    {
+        string packet = "T" + Guid.NewGuid().ToString("N").Substring(0, 9);
+        Db.Scalar("INSERT INTO STOCK (PACKET_NO, SHAPE, CTS, COLOR, PURITY, RATE, DISC_PER, NET_RATE, NET_VALUE, STAGE, STATUS) " +
+                  "VALUES (@p, 'ROUND', 1.01, 'E', 'VS1', 10000, -20, 8000, 8080, 'A', 1)", ("@p", packet));
+        return packet;
+    }
+
+    public static async Task<string> Post(Site site, string method, object args) =>
+        JsonDocument.Parse(await site.PageMethod("User/searchresult.aspx/" + method, JsonSerializer.Serialize(args))).RootElement.GetProperty("d").GetString();
+
+    public static object Scalar(string sql, string packet) => Db.Scalar(sql, ("@p", packet));
+
+    public static async Task Until(Func<bool> done)
+    {
+        for (var end = DateTime.Now.AddMinutes(3); !done(); await Task.Delay(2000))
+            Assert.True(DateTime.Now < end, "the timer did not run within 3 minutes");
+    }
+}
+
+public class HoldTimerTests
+{
+    [Fact]
+    public async Task AHoldPastItsTimeIsReleasedByTheMinuteTimer()
+    {
+        var (site, _, _) = await Waiting.Customer();
+        string p = Waiting.OnOffer();
+        Assert.Contains("Hold Stone", await Waiting.Post(site, "SaveHoldStone", new { SelectType = "H", Selection = p, Hold = "30", Narration = "", HoldType = "H", PartyName = "", PartySeq = "0" }));
+        Assert.Equal("H", Waiting.Scalar("SELECT STAGE FROM STOCK WHERE PACKET_NO = @p", p));
+        // Half an hour later.
+        Waiting.Scalar("UPDATE ORDER_STONE SET END_DATE = NOW() - INTERVAL 1 SECOND WHERE PACKET_NO = @p", p);
+        await Waiting.Until(() => (string)Waiting.Scalar("SELECT STAGE FROM STOCK WHERE PACKET_NO = @p", p) == "A");
+        Assert.Equal(0L, Convert.ToInt64(Waiting.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p", p)));
+    }
+}
