@@ -185,3 +185,28 @@ public class HoldTimerTests
         Assert.Equal(0L, Convert.ToInt64(Waiting.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p", p)));
     }
 }
+
+public class QuoteTimerTests
+{
+    [Fact]
+    public async Task QuotesAnsweredInTheBackOfficeAreConfirmedOrCancelledAndMailed()
+    {
+        var (site, customer, salesman) = await Waiting.Customer();
+        string yes = Waiting.OnOffer(), no = Waiting.OnOffer();
+        Assert.Equal(yes + "," + no + "||Your quote has been sent.|", await Waiting.Post(site, "QuoteSave",
+            new { PacketNoList = yes + "," + no, QuoteColumn = "12,12", InstructionBy = "", Comments = "", Device = "WEBSITE" }));
+        // The back office answers: QUOTE_APPROVE rows on the quotes.
+        foreach (var (p, answer) in new[] { (yes, "Yes"), (no, "Reject") })
+            Db.Scalar("INSERT INTO QUOTE_APPROVE (QUOTE_ID, USER_ID, APPROVE_STATUS, DEVICE) SELECT SRNO, 1, @a, 'SOFTWARE' FROM ORDER_STONE " +
+                      "WHERE PACKET_NO = @p AND ORDER_TYPE = 'Q'", ("@p", p), ("@a", answer));
+        string Status(string p) => (string)Waiting.Scalar("SELECT ORDER_STATUS FROM ORDER_STONE WHERE PACKET_NO = @p AND ORDER_TYPE = 'Q'", p);
+        await Waiting.Until(() => Status(yes) == "Confirm" && Status(no) == "Cancel");
+        Assert.Equal(0, Convert.ToInt32(Waiting.Scalar("SELECT STATUS FROM STOCK WHERE PACKET_NO = @p", yes)));
+        Assert.Equal(1, Convert.ToInt32(Waiting.Scalar("SELECT STATUS FROM STOCK WHERE PACKET_NO = @p", no)));
+        await Waiting.Until(() => TimerTests.Mails(customer).Length == 2 && TimerTests.Mails(salesman).Length == 1);
+        var mails = TimerTests.Mails(customer);
+        Assert.Contains(mails, m => m.Contains("Subject: Regarding stone(s) that are confirmed through Quote") && m.Contains(yes));
+        Assert.Contains(mails, m => m.Contains("Subject: Regarding your quote has been rejected"));
+        Assert.Contains(no, TimerTests.Mails(salesman).Single());
+    }
+}

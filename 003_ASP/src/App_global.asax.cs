@@ -74,8 +74,10 @@ namespace ASP
             // With AutoReset true, a run that takes longer than the interval can overlap the next
             // one, so these jobs may run concurrently with themselves.
             newTimer.AutoReset = true;
+            var c = HttpContext.Current;
             newTimer.Elapsed += delegate
             {
+                HttpContext.Current = c;
                 MainWebsite.BuyBidAndQuote.CheckQuoteSTATUS();
             };
             newTimer.Enabled = true;
