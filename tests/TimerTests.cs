@@ -10,7 +10,7 @@ using System.Xml.Linq;
 using Xunit;
 
 /// <summary>The background jobs that Application_Start's timers run (J86–J90). The daily and 5-minute ones are run
-/// through their static method by a small program under Mono with the site's settings.</summary>
+/// through their static method by a small program under Mono with the site's settings; the others are waited for.</summary>
 public class TimerTests
 {
     static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../"));
@@ -49,7 +49,7 @@ public class TimerTests
         Exec("mono", $"{Path.GetDirectoryName(Exe.Value)}/{exe}.exe MainWebsite.{cls} {method} {Root}site/");
 
     /// <summary>The mails to <paramref name="to"/> that the SMTP stand-in kept.</summary>
-    public static string[] Mails(string to) => Directory.GetFiles(Root + "run/mail", "*.json")
+    static string[] Mails(string to) => Directory.GetFiles(Root + "run/mail", "*.json")
         .Where(j => JsonDocument.Parse(File.ReadAllText(j)).RootElement.GetProperty("to").EnumerateArray().Any(t => t.GetString() == to))
         .Select(j => File.ReadAllText(Path.ChangeExtension(j, ".eml"))).ToArray();
 
@@ -134,14 +134,12 @@ public class TimerTests
         Assert.Empty(Mails(never));
         Assert.False(File.Exists(Root + "site/Files/Stock/" + attached.Groups[1].Value));
     }
-}
 
-/// <summary>The timers that run every minute or two, waited for (at most 3 minutes) on rows the test prepares.</summary>
-static class Waiting
-{
+    // J86 and J87: the site's own timers, waited for (at most 3 minutes) on rows the test prepares.
+
     /// <summary>Logs in a new customer with a salesperson who may hold stones for up to 60 minutes; returns the session,
     /// the customer's and the salesperson's e-mails.</summary>
-    public static async Task<(Site Site, string Customer, string Salesman)> Customer()
+    static async Task<(Site Site, string Customer, string Salesman)> Customer()
     {
         var site = new Site();
         string customer = Db.NewUser(), salesman = Db.NewUser("SALESMAN");
@@ -150,63 +148,49 @@ static class Waiting
         return (site, customer, salesman);
     }
 
-    public static string OnOffer()
-    {
-        string packet = "T" + Guid.NewGuid().ToString("N").Substring(0, 9);
-        Db.Scalar("INSERT INTO STOCK (PACKET_NO, SHAPE, CTS, COLOR, PURITY, RATE, DISC_PER, NET_RATE, NET_VALUE, STAGE, STATUS) " +
-                  "VALUES (@p, 'ROUND', 1.01, 'E', 'VS1', 10000, -20, 8000, 8080, 'A', 1)", ("@p", packet));
-        return packet;
-    }
+    static string OnOffer() => Stone(0, ", RATE, DISC_PER, NET_RATE, NET_VALUE, STAGE", ", 10000, -20, 8000, 8080, 'A'");
 
-    public static async Task<string> Post(Site site, string method, object args) =>
+    static async Task<string> Post(Site site, string method, object args) =>
         JsonDocument.Parse(await site.PageMethod("User/searchresult.aspx/" + method, JsonSerializer.Serialize(args))).RootElement.GetProperty("d").GetString();
 
-    public static object Scalar(string sql, string packet) => Db.Scalar(sql, ("@p", packet));
+    static object Q(string sql, string packet) => Db.Scalar(sql, ("@p", packet));
 
-    public static async Task Until(Func<bool> done)
+    static async Task Until(Func<bool> done)
     {
         for (var end = DateTime.Now.AddMinutes(3); !done(); await Task.Delay(2000))
             Assert.True(DateTime.Now < end, "the timer did not run within 3 minutes");
     }
-}
 
-public class HoldTimerTests
-{
     [Fact]
     public async Task AHoldPastItsTimeIsReleasedByTheMinuteTimer()
     {
-        var (site, _, _) = await Waiting.Customer();
-        string p = Waiting.OnOffer();
-        Assert.Contains("Hold Stone", await Waiting.Post(site, "SaveHoldStone", new { SelectType = "H", Selection = p, Hold = "30", Narration = "", HoldType = "H", PartyName = "", PartySeq = "0" }));
-        Assert.Equal("H", Waiting.Scalar("SELECT STAGE FROM STOCK WHERE PACKET_NO = @p", p));
+        var (site, _, _) = await Customer();
+        string p = OnOffer();
+        Assert.Contains("Hold Stone", await Post(site, "SaveHoldStone", new { SelectType = "H", Selection = p, Hold = "30", Narration = "", HoldType = "H", PartyName = "", PartySeq = "0" }));
+        Assert.Equal("H", Q("SELECT STAGE FROM STOCK WHERE PACKET_NO = @p", p));
         // Half an hour later.
-        Waiting.Scalar("UPDATE ORDER_STONE SET END_DATE = NOW() - INTERVAL 1 SECOND WHERE PACKET_NO = @p", p);
-        await Waiting.Until(() => (string)Waiting.Scalar("SELECT STAGE FROM STOCK WHERE PACKET_NO = @p", p) == "A");
-        Assert.Equal(0L, Convert.ToInt64(Waiting.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p", p)));
+        Q("UPDATE ORDER_STONE SET END_DATE = NOW() - INTERVAL 1 SECOND WHERE PACKET_NO = @p", p);
+        await Until(() => (string)Q("SELECT STAGE FROM STOCK WHERE PACKET_NO = @p", p) == "A");
+        Assert.Equal(0L, Convert.ToInt64(Q("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p", p)));
     }
-}
 
-public class QuoteTimerTests
-{
     [Fact]
-    public async Task QuotesAnsweredInTheBackOfficeAreConfirmedOrCancelledAndMailed()
+    public async Task QuotesAnsweredInTheBackOfficeAreConfirmedOrCancelledAndMailedByTheTwoMinuteTimer()
     {
-        var (site, customer, salesman) = await Waiting.Customer();
-        string yes = Waiting.OnOffer(), no = Waiting.OnOffer();
-        Assert.Equal(yes + "," + no + "||Your quote has been sent.|", await Waiting.Post(site, "QuoteSave",
+        var (site, customer, salesman) = await Customer();
+        string yes = OnOffer(), no = OnOffer();
+        Assert.Equal(yes + "," + no + "||Your quote has been sent.|", await Post(site, "QuoteSave",
             new { PacketNoList = yes + "," + no, QuoteColumn = "12,12", InstructionBy = "", Comments = "", Device = "WEBSITE" }));
         // The back office answers: QUOTE_APPROVE rows on the quotes.
         foreach (var (p, answer) in new[] { (yes, "Yes"), (no, "Reject") })
             Db.Scalar("INSERT INTO QUOTE_APPROVE (QUOTE_ID, USER_ID, APPROVE_STATUS, DEVICE) SELECT SRNO, 1, @a, 'SOFTWARE' FROM ORDER_STONE " +
                       "WHERE PACKET_NO = @p AND ORDER_TYPE = 'Q'", ("@p", p), ("@a", answer));
-        string Status(string p) => (string)Waiting.Scalar("SELECT ORDER_STATUS FROM ORDER_STONE WHERE PACKET_NO = @p AND ORDER_TYPE = 'Q'", p);
-        await Waiting.Until(() => Status(yes) == "Confirm" && Status(no) == "Cancel");
-        Assert.Equal(0, Convert.ToInt32(Waiting.Scalar("SELECT STATUS FROM STOCK WHERE PACKET_NO = @p", yes)));
-        Assert.Equal(1, Convert.ToInt32(Waiting.Scalar("SELECT STATUS FROM STOCK WHERE PACKET_NO = @p", no)));
-        await Waiting.Until(() => TimerTests.Mails(customer).Length == 2 && TimerTests.Mails(salesman).Length == 1);
-        var mails = TimerTests.Mails(customer);
-        Assert.Contains(mails, m => m.Contains("Subject: Regarding stone(s) that are confirmed through Quote") && m.Contains(yes));
-        Assert.Contains(mails, m => m.Contains("Subject: Regarding your quote has been rejected"));
-        Assert.Contains(no, TimerTests.Mails(salesman).Single());
+        string Status(string p) => (string)Q("SELECT ORDER_STATUS FROM ORDER_STONE WHERE PACKET_NO = @p AND ORDER_TYPE = 'Q'", p);
+        await Until(() => Status(yes) == "Confirm" && Status(no) == "Cancel");
+        Assert.Equal(0, Convert.ToInt32(Q("SELECT STATUS FROM STOCK WHERE PACKET_NO = @p", yes)));
+        Assert.Equal(1, Convert.ToInt32(Q("SELECT STATUS FROM STOCK WHERE PACKET_NO = @p", no)));
+        bool Mailed(string to, string subject, string packet) => Mails(to).Any(m => m.Contains("Subject: " + subject) && m.Contains(packet));
+        await Until(() => Mailed(customer, "Regarding stone(s) that are confirmed through Quote", yes) && Mailed(customer, "Regarding your quote has been rejected", "")
+                          && Mailed(salesman, "Regarding your client quote has been rejected", no));
     }
 }
