@@ -238,6 +238,10 @@ public class ServicesTests
         Assert.Equal("H", Trade.Stage(q));
         Db.Scalar("INSERT INTO BLOCK_STONE (PACKET_NO, ORDER_NO, USER_ID) VALUES (@p, 7, @u)", ("@p", p), ("@u", Db.UserId(salesman)));
         Assert.Equal("Rejected", S(await Call("WhRejectConfirmStone", new { MobNo = mob, PacketNo = p })));
+        Assert.Equal(" Order timeout.", (await Call("WhConfirmStone", new { MobNo = mob, PacketNo = p, CompanyName = "", Comments = "", ConfirmSeqNo = "7" }))[0].GetProperty("ConfirmStoneMsg").GetString());
+        Db.Scalar("INSERT INTO BLOCK_STONE (PACKET_NO, ORDER_NO, USER_ID) VALUES (@p, 8, @u)", ("@p", q), ("@u", Db.UserId(salesman)));
+        Assert.Equal(q + " is confirmed.", (await Call("WhConfirmStone", new { MobNo = mob, PacketNo = q, CompanyName = "Gems", Comments = "wa", ConfirmSeqNo = "8" }))[0].GetProperty("ConfirmStoneMsg").GetString());
+        Assert.Equal("S", Trade.Stage(q));
     }
     [Fact]
     public async Task CrmFeedAnswersFromTheBackOfficeAndTheWebsite()
