@@ -216,6 +216,17 @@ public class ServicesTests
         Assert.Equal(sid, Convert.ToInt64(Db.Scalar("SELECT SALESMAN_ID FROM USER_APPROVED WHERE USER_ID = @u", ("@u", id))));
         Assert.True(await Trade.Mailed(waiting, "Welcome to Rallerex Diamonds"));
         Assert.Equal("Login Again", S(await Call("GetCustomersTempApprove", new { Token = "0", Start = "1", Stop = "10" })));
+
+        // The customer's quote: answered, then approved from the app, which buys the stone for the customer.
+        string p = Trade.NewStone();
+        string qid = Convert.ToString(Db.Scalar("INSERT INTO ORDER_STONE (PACKET_NO, USER_ID, ORDER_TYPE, ORDER_STATUS, RATE, DISC_PER, QUOTE) " +
+            "VALUES (@p, @u, 'Q', 'PENDING', 10000, -20, 22); SELECT LAST_INSERT_ID()", ("@p", p), ("@u", id)));
+        Assert.Contains(p, S(await Call("GetQuoteList", new { Token = token })));
+        Assert.Equal("SUCCESS", S(await Call("UpdateQuoteListNEW", new { Token = token, Qid = qid, QResponse = "21 ok", device = "ANDROID" })));
+        Assert.Equal("ANDROID", Db.Scalar("SELECT DEVICE FROM QUOTE_APPROVE WHERE QUOTE_ID = @q AND APPROVE_STATUS = 'Response'", ("@q", qid)));
+        Assert.Equal("SUCCESS", S(await Call("ConfirmQuote", new { Token = token, Qid = qid, Stone = p })));
+        Assert.Equal("S", Trade.Stage(p));
+        Assert.Equal("Confirm", Db.Scalar("SELECT ORDER_STATUS FROM ORDER_STONE WHERE SRNO = @q", ("@q", qid)));
     }
 
     [Fact]
