@@ -216,6 +216,17 @@ public class ServicesTests
         Assert.Equal(sid, Convert.ToInt64(Db.Scalar("SELECT SALESMAN_ID FROM USER_APPROVED WHERE USER_ID = @u", ("@u", id))));
         Assert.True(await Trade.Mailed(waiting, "Welcome to Rallerex Diamonds"));
         Assert.Equal("Login Again", S(await Call("GetCustomersTempApprove", new { Token = "0", Start = "1", Stop = "10" })));
+
+        // The customer's quote: answered, then approved from the app, which buys the stone for the customer.
+        string p = Trade.NewStone();
+        string qid = Convert.ToString(Db.Scalar("INSERT INTO ORDER_STONE (PACKET_NO, USER_ID, ORDER_TYPE, ORDER_STATUS, RATE, DISC_PER, QUOTE) " +
+            "VALUES (@p, @u, 'Q', 'PENDING', 10000, -20, 22); SELECT LAST_INSERT_ID()", ("@p", p), ("@u", id)));
+        Assert.Contains(p, S(await Call("GetQuoteList", new { Token = token })));
+        Assert.Equal("SUCCESS", S(await Call("UpdateQuoteListNEW", new { Token = token, Qid = qid, QResponse = "21 ok", device = "ANDROID" })));
+        Assert.Equal("ANDROID", Db.Scalar("SELECT DEVICE FROM QUOTE_APPROVE WHERE QUOTE_ID = @q AND APPROVE_STATUS = 'Response'", ("@q", qid)));
+        Assert.Equal("SUCCESS", S(await Call("ConfirmQuote", new { Token = token, Qid = qid, Stone = p })));
+        Assert.Equal("S", Trade.Stage(p));
+        Assert.Equal("Confirm", Db.Scalar("SELECT ORDER_STATUS FROM ORDER_STONE WHERE SRNO = @q", ("@q", qid)));
     }
 
     [Fact]
@@ -238,6 +249,10 @@ public class ServicesTests
         Assert.Equal("H", Trade.Stage(q));
         Db.Scalar("INSERT INTO BLOCK_STONE (PACKET_NO, ORDER_NO, USER_ID) VALUES (@p, 7, @u)", ("@p", p), ("@u", Db.UserId(salesman)));
         Assert.Equal("Rejected", S(await Call("WhRejectConfirmStone", new { MobNo = mob, PacketNo = p })));
+        Assert.Equal(" Order timeout.", (await Call("WhConfirmStone", new { MobNo = mob, PacketNo = p, CompanyName = "", Comments = "", ConfirmSeqNo = "7" }))[0].GetProperty("ConfirmStoneMsg").GetString());
+        Db.Scalar("INSERT INTO BLOCK_STONE (PACKET_NO, ORDER_NO, USER_ID) VALUES (@p, 8, @u)", ("@p", q), ("@u", Db.UserId(salesman)));
+        Assert.Equal(q + " is confirmed.", (await Call("WhConfirmStone", new { MobNo = mob, PacketNo = q, CompanyName = "Gems", Comments = "wa", ConfirmSeqNo = "8" }))[0].GetProperty("ConfirmStoneMsg").GetString());
+        Assert.Equal("S", Trade.Stage(q));
     }
     [Fact]
     public async Task CrmFeedAnswersFromTheBackOfficeAndTheWebsite()
