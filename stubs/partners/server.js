@@ -12,7 +12,9 @@
 //   Stock is Placed" | "Hold Stock is Released" | why not; botswana-inhand-onmemo / consign-inhand-onmemo (held) and
 //   botswana-sold / consign-sold (sold) → {record: [...], message, code}.
 // It keeps each stone's state in PARTNERS_DIR (run/partners)/stock.json, {"hk": {itemCD: {...}}, "usa": {packetno:
-// {...}}} with status held|released|sold and "by", the account that logged in. A stone held or sold by another account
+// {...}}} with status held|released|sold, "by", the account that logged in, and "time", when it was held, released or
+// sold (the lists' transTime / TransDate / TransTime). A USA stone is on the botswana-* lists, or on the consign-* lists
+// when written there with "list": "consign". A stone held or sold by another account
 // (e.g. written there with "by": "partner") is refused, and so is a release of a stone it never held. Every request
 // is appended to calls.log as one JSON line {time, path, by, body}.
 'use strict';
@@ -29,7 +31,8 @@ const tokens = {};
 const load = () => fs.existsSync(STATE) ? JSON.parse(fs.readFileSync(STATE, 'utf8')) : {};
 // Whether a stone may go to state `to` for account `by`.
 const allowed = (s, by, to) => s ? s.status === 'released' || s.by === by && (s.status !== 'sold' || to === 'sold') : to !== 'released';
-const list = (stock, status, keys) => Object.entries(stock || {}).filter(([k, s]) => s.status === status && (!keys.length || keys.includes(k)));
+const list = (stock, status, keys, on) => Object.entries(stock || {}).filter(([k, s]) => s.status === status && (!keys.length || keys.includes(k)) &&
+  (!on || (s.list || 'botswana') === on));
 
 function answer(route, body, by) {
   const state = load(), hk = state.hk = state.hk || {}, usa = state.usa = state.usa || {};
@@ -47,25 +50,26 @@ function answer(route, body, by) {
     const items = body.items || [], refused = items.filter(i => !allowed(hk[i.itemCD], by, to)).map(i => i.itemCD);
     if (!to || refused.length) out = [200, { success: false, data: 'Stock not available: ' + refused.join(','), error: null }];
     else {
-      items.forEach(i => hk[i.itemCD] = { status: to, by, qty: i.qty, amount: i.amount, holdDuration: body.holdDuration });
+      items.forEach(i => hk[i.itemCD] = { status: to, by, qty: i.qty, amount: i.amount, holdDuration: body.holdDuration, time: new Date().toISOString() });
       out = [200, { success: true, data: { held: 'Stock updated successfully', released: 'Stock Unfreezed successfully', sold: 'Stock confirmed successfully' }[to], error: null }];
     }
   } else if (route === '/api/diamapi/getcustomstock' || route === '/api/diamapi/getsoldstock') {
     const rows = list(hk, route.endsWith('soldstock') ? 'sold' : 'held', (body.itemCD || []).filter(Boolean));
     out = [200, { success: true, data: rows.map(([k, s]) => ({ packetNo: k, stage: s.status, weight: Number(s.qty) || 0, disc_Perc: '0',
-      netRate: String(s.amount || 0), comments: s.by, location: 'HONG KONG', CustomerName: s.by })), error: null }];
+      netRate: String(s.amount || 0), comments: s.by, location: 'HONG KONG', CustomerName: s.by, transTime: s.time, TransDate: s.time })), error: null }];
   } else if (route === '/api/belgium/botswana-disc-update') {
     const to = body.operation === 'UNHOLD' ? 'released' : body.user === 'Botswana_Sold' ? 'sold' : 'held';
     if (!allowed(usa[body.packetno], by, to)) out = [200, { output: [{ ST: 0, MSG: 'Stock not available: ' + body.packetno }], message: 'Fail', code: 200 }];
     else {
-      usa[body.packetno] = { status: to, by, lab: body.lab, wgt: body.wgt, rate: body.rate, discper: body.discper, adrate: body.adrate, note: body.note, user_from: body.user_from };
+      usa[body.packetno] = { list: (usa[body.packetno] || {}).list, time: new Date().toISOString(), status: to, by, lab: body.lab, wgt: body.wgt, rate: body.rate, discper: body.discper, adrate: body.adrate, note: body.note, user_from: body.user_from };
       out = [200, { output: [{ ST: 1, MSG: to === 'released' ? 'Hold Stock is Released' : 'Hold Request of Stock is Placed' }], message: 'Success', code: 200 }];
     }
   } else if (/^\/api\/belgium\/(botswana|consign)-(inhand-onmemo|sold)$/.test(route)) {
     const keys = String(body.report || body.packet || '').split(',').filter(Boolean);
-    const rows = list(usa, route.endsWith('sold') ? 'sold' : 'held', keys);
+    const rows = list(usa, route.endsWith('sold') ? 'sold' : 'held', keys, route.split('/').pop().split('-')[0]);
     out = [200, { record: rows.map(([k, s]) => ({ PacketNo: k, ReportNo: k, Stage: s.status, Weight: Number(s.wgt) || 0, Rate: Number(s.rate) || 0,
-      Disc: Number(s.discper) || 0, NetRate: Number(s.adrate) || 0, Lab: s.lab || '', Comments: s.note, Customer: s.user_from })), message: 'Success', code: 200 }];
+      Disc: Number(s.discper) || 0, NetRate: Number(s.adrate) || 0, Lab: s.lab || '', Comments: s.note, Customer: s.user_from,
+      TransTime: s.time })), message: 'Success', code: 200 }];
   } else return [404, { success: false, error: 'Unknown path ' + route }];
   fs.writeFileSync(STATE, JSON.stringify(state, null, 1));
   return out;
