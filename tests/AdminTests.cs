@@ -245,8 +245,12 @@ public class AdminMasterTests
         var site = await Adm.LogIn();
         string type = "T" + Adm.Id().ToUpper();
         Db.Scalar("INSERT INTO PARAMETER_MAS (PARAMETER, DESCRIPTION) VALUES (@t, 'Test type')", ("@t", type));
-        Assert.Equal("Save", await site.PmGet("Admin/myform.aspx/SaveTypeMaster", ("Srno", 0), ("Parameter", type), ("txtDescription", "Test type"),
-            ("txtTypeMasterToolTip", "tip"), ("txtOrderNo", 1), ("ShowToUser", 1), ("Status", 1), ("FilterType", "LIST")));
+        var typeArgs = new (string, object)[] { ("Srno", 0), ("Parameter", type), ("txtDescription", "Test type"),
+            ("txtTypeMasterToolTip", "tip"), ("txtOrderNo", 1), ("ShowToUser", 1), ("Status", 1), ("FilterType", "LIST") };
+        Assert.Equal("Save", await site.PmGet("Admin/myform.aspx/SaveTypeMaster", typeArgs));
+        // A second type of the same name is refused (the page's answer stays "Save": PribevioSqlDB.ExecuteQuary keeps its error).
+        await site.PmGet("Admin/myform.aspx/SaveTypeMaster", typeArgs);
+        Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM TYPE_MAS WHERE PARAMETER = @t", ("@t", type))));
         (string, object)[] Category(string name, int order) => new (string, object)[] { ("Srno", 0), ("ddlType", type), ("CategorypagetxtCategory", name),
             ("CategorypagetxtDescription", name), ("txtToolTip", name + " tip"), ("CategorypagetxtOrderNo", order), ("GroupName", "G"), ("Status", 1), ("oldImage", "") };
         Assert.Equal("Save", await site.PmGet("Admin/myform.aspx/SaveCategoryMaster", Category("one", 1)));

@@ -178,6 +178,10 @@ public class SalespersonTests
         Assert.Equal("success", await site.CallGet("User/viewdetail.aspx/UpdateUserInfo",
             $"Insert=1&UserId={client}&txtEmailID={email}&txtPassword=secret&txtCompanyName=Renamed%20Co&CompanyDesc=undefined&txtSAddress=Dock%201&txtSCity=Antwerp"));
         Assert.Equal("Renamed Co", Db.Scalar("SELECT COMPANY_NAME FROM USER_MAS WHERE USER_ID = @u", ("@u", client)));
+        // What the page does not send stays: status, salesperson, dates; the client still logs in.
+        Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM USER_MAS WHERE USER_ID = @u AND STATUS = 1 AND SALESMAN_CODE = @s " +
+            "AND ACTIVATE_DATE IS NOT NULL AND EXPIRE_DATE > NOW()", ("@u", client), ("@s", me))));
+        Assert.Equal("USER", await new Site().LogIn(email));
         Assert.Equal("Antwerp", Db.Scalar("SELECT CITY FROM USER_ADDRESS WHERE USER_ID = @u", ("@u", client)));
         // A new client's e-mail that is taken already is refused.
         Assert.Equal("Exist", await site.CallGet("User/viewdetail.aspx/UpdateUserInfo", $"Insert=0&UserId={client}&txtEmailID={email}&CompanyDesc=undefined"));
@@ -410,10 +414,16 @@ public class SalespersonTests
         string now = await site.Call("rapnetpolicy", "StonePolicy", new { TYPEDATA = "" });
         Assert.Contains(packet, now);
         Assert.Contains(packet, await site.Call("rapnetpolicy", "GetPacketDetail", new { PACKET_NO = packet }));
+        // Removed from the website: out of a customer's search while the policy lasts.
+        var (customer, _) = await Stock.Customer();
+        Assert.Equal("0", await customer.Method("jquerypagemethod.aspx/CountStock", new { WhereCon = Stock.InPackets(packet) }));
+        await customer.Method("jquerypagemethod.aspx/SetSessionSearch", new { WhereCon = Stock.InPackets(packet), value = "", ActiveField = "" });
+        Assert.Equal("NO_RECORD", await customer.Grid("FULL"));
 
         long seq = Convert.ToInt64(Db.Scalar("SELECT MAX(SEQ_NO) FROM REMOVE_UPLOAD_POLICY WHERE PACKET_NO = @p", ("@p", packet)));
         Assert.Equal("Success", await site.Call("rapnetpolicy", "DeleteStonePolicy", new { SEQ_NO = seq.ToString() }));
         Assert.DoesNotContain(packet, await site.Call("rapnetpolicy", "StonePolicy", new { TYPEDATA = "" }));
+        Assert.Equal("1", await customer.Method("jquerypagemethod.aspx/CountStock", new { WhereCon = Stock.InPackets(packet) }));
         // A stone is taken off twice at most.
         Assert.Equal("Success", await site.Call("rapnetpolicy", "SavePolicyPacket", args));
         Assert.Equal("MoreThanTwoAttempt", await site.Call("rapnetpolicy", "SavePolicyPacket", args));
