@@ -11,7 +11,7 @@ ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 RUN="$ROOT/run"
 mkdir -p "$RUN/nginx-temp" "$RUN/logs"
 # Folders the pages write to (downloads, certificates, stock sheets).
-mkdir -p "$ROOT/site/Download" "$ROOT/site/Certificate/ResizedImage" "$ROOT/site/Stock/Download" "$ROOT/site/App_Data/Downloads"
+mkdir -p "$ROOT/site/Download" "$ROOT/site/Files/Download" "$ROOT/site/Certificate/ResizedImage" "$ROOT/site/Stock/Download" "$ROOT/site/App_Data/Downloads"
 "$ROOT/scripts/stop.sh" >/dev/null 2>&1 || true
 "$ROOT/scripts/db.sh"
 dotnet "$ROOT/stubs/SqlServer/bin/SqlServerStub.dll" --mariadb-socket "$RUN/mysql.sock" >"$RUN/logs/sqlserver.log" 2>&1 &
@@ -47,7 +47,15 @@ cat "$RUN/smtp/cert.pem" "$RUN/rapnet/cert.pem" "$RUN/push/cert.pem" > "$RUN/tru
 cert-sync --quiet --user "$RUN/trust.pem" >/dev/null 2>&1 || true
 sed "s|@RUN@|$RUN|g; s|@SITE@|$ROOT/site|g" "$ROOT/scripts/nginx.conf" > "$RUN/nginx.conf"
 export MONO_IOMAP=all
-fastcgi-mono-server4 --applications=/:"$ROOT/site" --socket=tcp:127.0.0.1:9000 \
+# A copy of the packaged server (the file the fastcgi-mono-server4 script runs) in run/fastcgi/, with a config beside
+# it that keeps the process alive on an exception of the finalizer thread (OleDbConnection's finalizer after an
+# .xls upload throws again under Mono); Mono reads the config beside the real file, so no symlink.
+FCGI=/usr/lib/mono/4.5/fastcgi-mono-server4.exe
+mkdir -p "$RUN/fastcgi"
+cp -fL "$FCGI" "$RUN/fastcgi/fastcgi-mono-server4.exe"
+sed 's|</configuration>|\t<runtime><legacyUnhandledExceptionPolicy enabled="1"/></runtime>\n</configuration>|' \
+  "$FCGI.config" > "$RUN/fastcgi/fastcgi-mono-server4.exe.config"
+mono $MONO_OPTIONS "$RUN/fastcgi/fastcgi-mono-server4.exe" --applications=/:"$ROOT/site" --socket=tcp:127.0.0.1:9000 \
   >"$RUN/logs/fastcgi.log" 2>&1 &
 echo $! > "$RUN/fastcgi.pid"
 for i in $(seq 1 100); do (echo > /dev/tcp/127.0.0.1/9000) 2>/dev/null && break; sleep 0.2; done

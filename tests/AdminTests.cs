@@ -461,6 +461,25 @@ public class AdminImportTests
         Assert.Contains(stone, await site.PmGet("Admin/ImportExclusiveStone.aspx/GetExclusiveStones"));
     }
 
+    // Mono has no OleDb provider to read .xls: each page answers its error, and the connection's finalizer, which throws
+    // again, does not end the host.
+    [Fact]
+    public async Task XlsUploadsAnswerThePagesErrorAndTheSiteGoesOn()
+    {
+        var site = await Adm.LogIn();
+        byte[] xls = Encoding.ASCII.GetBytes("not a workbook");
+        for (int i = 0; i < 2; i++)
+        {
+            string html = await (await site.Get("Admin/ImportExclusiveStone.aspx")).Content.ReadAsStringAsync();
+            Assert.Contains("OleDb is not implemented", await site.Submit("Admin/ImportExclusiveStone.aspx", html, "btnImport", null, ("fuStockFile", "stones.xls", xls)));
+            html = await (await site.Get("Admin/ImportStock.aspx")).Content.ReadAsStringAsync();
+            Assert.Contains("ExcelFileUpload", await site.Submit("Admin/ImportStock.aspx", html, "btnLoadStock", new Dictionary<string, string> { ["ddlType"] = "1" }, ("ExcelFileUpload", Adm.Id() + ".xls", xls)));
+            html = await (await site.Get("Admin/RapnetPolicy.aspx")).Content.ReadAsStringAsync();
+            Assert.Contains("Record not found.", await site.Submit("Admin/RapnetPolicy.aspx", html, "BtnUploadStock", new Dictionary<string, string> { ["InsertStock"] = "on" }, ("RapExcelFileUpload", Adm.Id() + ".xls", xls)));
+        }
+        Assert.Equal(HttpStatusCode.OK, (await site.Get("Admin/AdminHome.aspx")).StatusCode);
+    }
+
     [Fact]
     public async Task RapnetPolicySheetNeedsItsColumnsAndAPolicyIsRemoved()
     {
