@@ -306,12 +306,15 @@ static class SqlRewriter
         switch (t)
         {
             case "varchar" or "nvarchar" or "char" or "nchar" or "text" or "ntext":
-                string str = fmt == null ? $"CAST({x} AS CHAR)" : $"DATE_FORMAT({x}, {AddLit(lits, fmt)})";
+                if (fmt != null || style == 0) x = DateMath(x, lits);
+                string str = style == 0 ? $"CONCAT(DATE_FORMAT({x}, {AddLit(lits, "%b ")}), LPAD(DATE_FORMAT({x}, {AddLit(lits, "%e")}), 2, {AddLit(lits, " ")}), DATE_FORMAT({x}, {AddLit(lits, " %Y ")}), LPAD(DATE_FORMAT({x}, {AddLit(lits, "%l:%i%p")}), 7, {AddLit(lits, " ")}))"
+                    : fmt == null ? $"CAST({x} AS CHAR)" : $"DATE_FORMAT({x}, {AddLit(lits, fmt)})";
                 int n = int.TryParse(len, out var l) ? l : style == 121 ? 23 : 0; // style 121 has milliseconds, %f gives microseconds
                 return n > 0 ? $"LEFT({str}, {n})" : str;
             case "datetime" or "smalldatetime" or "datetime2" or "date":
                 string target = t == "date" ? "DATE" : "DATETIME";
-                return fmt == null || style is 120 or 121 ? $"CAST({x} AS {target})" : $"CAST(STR_TO_DATE({x}, {AddLit(lits, fmt)}) AS {target})";
+                // The style applies to text only: a datetime value (which STR_TO_DATE does not read) is taken as it is.
+                return fmt == null || style is 120 or 121 ? $"CAST({x} AS {target})" : $"CAST(IFNULL(STR_TO_DATE({x}, {AddLit(lits, fmt)}), {x}) AS {target})";
             case "time": return $"CAST({x} AS TIME)";
             case "int" or "bigint" or "smallint" or "tinyint": return $"CAST({x} AS SIGNED)";
             case "bit": return $"CAST({x} AS UNSIGNED)";
@@ -321,6 +324,16 @@ static class SqlRewriter
             case "uniqueidentifier": return $"CAST({x} AS CHAR(36))";
             default: return null;
         }
+    }
+
+    // Date arithmetic of T-SQL in a date-styled CONVERT: d - n is n days before d, d - e the span as a time past 1900-01-01.
+    static string DateMath(string x, List<string> lits)
+    {
+        var m = Regex.Match(x, $@"^(?<a>{Operand})\s*-\s*(?:(?<n>\d+)|(?<b>{Operand}))$", I);
+        if (!m.Success) return x;
+        string a = m.Groups["a"].Value;
+        return m.Groups["n"].Success ? $"({a} - INTERVAL {m.Groups["n"].Value} DAY)"
+            : $"TIMESTAMPADD(SECOND, TIMESTAMPDIFF(SECOND, {m.Groups["b"].Value}, {a}), {AddLit(lits, "1900-01-01")})";
     }
 
     // CAST(x AS type) -> as CONVERT(type, x) (so AS INT -> AS SIGNED, AS VARCHAR(n) -> LEFT(CAST(x AS CHAR), n)); the
