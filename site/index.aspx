@@ -14,6 +14,7 @@
         </asp:DropDownList>
         <uc:HomePopupMaster runat="server" />
     </form>
+    <div id="mediaPopup"></div>
     <div id="login">
         <h2>Log in</h2>
         <input id="txtUserName" type="text" placeholder="E-mail" />
@@ -42,6 +43,12 @@
                 else document.getElementById("loginResult").innerText = r;
             });
         }
+        post("MediaPopup", {}, function (r) {
+            if (!r) return;
+            var row = JSON.parse(r).rowList[0], box = document.getElementById("mediaPopup");
+            box.innerHTML = row[0];
+            if (row[1]) { var img = document.createElement("img"); img.src = "Media/" + row[1]; box.appendChild(img); }
+        });
         function forgot() {
             post("ForgetPassword", { EMAIL_ID: txtForgotEmail.value }, function (r) {
                 document.getElementById("forgotResult").innerText = r;
