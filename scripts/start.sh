@@ -12,6 +12,7 @@ RUN="$ROOT/run"
 mkdir -p "$RUN/nginx-temp" "$RUN/logs"
 # Folders the pages write to (downloads, certificates, stock sheets).
 mkdir -p "$ROOT/site/Download" "$ROOT/site/Certificate/ResizedImage" "$ROOT/site/Stock/Download" "$ROOT/site/App_Data/Downloads"
+mkdir -p "$ROOT/site/ProfileImages"   # the app's profile photos (FileUpload)
 "$ROOT/scripts/stop.sh" >/dev/null 2>&1 || true
 "$ROOT/scripts/db.sh"
 dotnet "$ROOT/stubs/SqlServer/bin/SqlServerStub.dll" --mariadb-socket "$RUN/mysql.sock" >"$RUN/logs/sqlserver.log" 2>&1 &

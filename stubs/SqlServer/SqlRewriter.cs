@@ -33,7 +33,7 @@ static class SqlRewriter
     static readonly Regex SetOpRx = new(@"\G\b(?:UNION|EXCEPT|INTERSECT)\b", I);
     static readonly Regex TopRx = new(@"\bSELECT(?<d>\s+DISTINCT)?\s+TOP\s*(?:\(\s*(?<n>[^()]+?)\s*\)|(?<n>\d+\b|@\w+\b))", I);
     static readonly Regex ExecRx = new($@"(?<=^|;)(?<ws>\s*)EXEC(?:UTE)?\s+(?<name>{ProcName})(?<args>[^;]*)", I);
-    static readonly Regex BareRx = new($@"^\s*(?<name>{ProcName})(?<args>(?:(?:\s+|(?=\uE000))(?:\uE000|[-+\d@(]|NULL\b)[^;]*)?)\s*;?\s*$", I);
+    static readonly Regex BareRx = new($@"^\s*(?<name>{ProcName})(?<args>(?:(?:\s+|(?=\uE000))(?:\uE000|[-+\d@(A-Za-z_])[^;]*)?)\s*;?\s*$", I);
     // A DateTime spliced into the text under en-US (M/d/yyyy h:mm:ss tt), with or without its time; the text of a T-SQL
     // CONVERT(type, 'text', style) is left to its style.
     static readonly Regex UsDateRx = new(@"^\d{1,2}/\d{1,2}/\d{4}(?: \d{1,2}:\d{2}:\d{2}(?: [AP]M)?)?$");
@@ -397,6 +397,7 @@ static class SqlRewriter
         {
             var a = Regex.Replace(a0, @"\s+OUT(PUT)?$", "", I);
             a = Regex.IsMatch(a, @"^DEFAULT$", I) ? "NULL" : a;
+            a = Regex.IsMatch(a, @"^(?!NULL$)[A-Za-z_]\w*$", I) ? "'" + a + "'" : a; // an unquoted word is a string, as in T-SQL
             var m = Regex.Match(a, @"^@(\w+)\s*=\s*(.+)$", RegexOptions.Singleline);
             if (m.Success) named[m.Groups[1].Value] = m.Groups[2].Value; else positional.Add(a);
         }
