@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json;
@@ -274,6 +275,36 @@ public class ServicesTests
         Assert.Equal("SUCCESS", S(await Call("UpdPrimarySalesman", new { PartySeq = party.ToString(), ContactSeq = contact.ToString(), SalesmanSeq = salesman.ToString() }, "CRMService")));
         var sales = await Call("GetSaleForCrm", new { SALESMAN_DXL_SEQ = salesman.ToString(), FromDate = "01-01-2030", ToDate = "31-01-2030" }, "CRMService");
         Assert.Equal("8080.00", sales.GetProperty("Data")[0].GetProperty("VALUE").GetString());
+    }
+
+    [Fact]
+    public async Task CrmGivesAPartysDetailsAndTakesItsContacts()
+    {
+        string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+        long party = Convert.ToInt64(Db.Scalar("INSERT INTO RALLEREXSOFT.PARTY_MAS (PARTY_NAME, TERMS) VALUES ('Gems " + tag + "', '30 DAYS'); SELECT LAST_INSERT_ID()"));
+        Db.Scalar("INSERT INTO RALLEREXSOFT.PARTY_ADDRESS (PARTY_SEQ, CITY) VALUES (@p, 'MUMBAI'); INSERT INTO RALLEREXSOFT.PARTY_BANK (PARTY_SEQ, BANK_NAME) VALUES (@p, 'Bank One');" +
+                  "INSERT INTO RALLEREXSOFT.PARTY_CONTACT (PARTY_SEQ, CONTACT_NAME, CRM_CONTACT_ID) VALUES (@p, 'Ann', 'C1'), (@p, 'Bob', 'C2')", ("@p", party));
+        string contacts = "[{\"CRM_CONTACT_ID\":\"C2\",\"CONTACT_NAME\":\"Bob Buyer\",\"DESIGNATION\":\"MANAGER\"},{\"CRM_CONTACT_ID\":\"C3\",\"CONTACT_NAME\":\"Cy\"}]";
+        Assert.Equal("SUCCESS", S(await Call("UpdContact", new { PartySeq = party.ToString(), Contactjson = contacts }, "CRMService")));
+        var det = await Call("GetPartyDetails", new { PartySeq = party.ToString() }, "CRMService");
+        Assert.Equal("30 DAYS", det.GetProperty("PartyInfo").GetProperty("TERMS").GetString());
+        Assert.Equal("MUMBAI", det.GetProperty("PartyAddress").GetProperty("CITY").GetString());
+        Assert.Equal("Bank One", det.GetProperty("PartyBankInfo").GetProperty("BANK_NAME").GetString());
+        var names = det.GetProperty("PartyDesignationInfo").EnumerateArray().Select(c => c.GetProperty("CONTACT_NAME").GetString() + "/" + c.GetProperty("DESIGNATION").GetString());
+        Assert.Equal(new[] { "Ann/", "Bob Buyer/MANAGER", "Cy/" }, names);
+        Assert.Equal("FAIL", S(await Call("UpdContact", new { PartySeq = "0", Contactjson = contacts }, "CRMService")));
+    }
+
+    [Fact]
+    public async Task AppFillsAShowBasketAndListsIt()
+    {
+        string show = "Show " + Guid.NewGuid().ToString("N").Substring(0, 6), p = Trade.NewStone(), q = Trade.NewStone();
+        string Row(string packet) => "<BasketMaster><PACKET_NO>" + packet + "</PACKET_NO><SHOW_NAME>" + show + "</SHOW_NAME><SALESMAN_IDS>5</SALESMAN_IDS></BasketMaster>";
+        Assert.Equal("Success", S(await Call("SaveIntoBasket", new { MasterXML = "<DocumentElement>" + Row(p) + Row(q) + "</DocumentElement>", Action = "ADD" })));
+        var basket = JsonDocument.Parse(S(await Call("Get_Show_Basket_Report", new { ShowName = show, StartIndex = "1", EndIndex = "10" }))).RootElement;
+        Assert.Equal(2, basket.GetProperty("totalrecords").GetInt32());
+        Assert.Equal(new[] { p, q }, basket.GetProperty("data").EnumerateArray().Select(r => r[1].GetString()));
+        Assert.Equal(16160m, decimal.Parse(basket.GetProperty("totalnetvalue_cts").GetString(), System.Globalization.CultureInfo.InvariantCulture));
     }
 
     [Fact]
