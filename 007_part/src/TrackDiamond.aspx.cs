@@ -43,7 +43,7 @@ public partial class User_TrackDiamond : System.Web.UI.Page
                 }
                 else if (Convert.ToString(Dt.Rows[0]["WEBSITE_NAME"]).Trim().ToUpper() == "WWW.BRINKSGLOBAL.COM")
                 {
-                    requestval = "https://query.yahooapis.com/v1/public/yql?q=select%20*%20from%20html%20where%20url=%27http://www.brinksglobal.com/TrackView.aspx?a=" + Dt.Rows[0]["TRACK_NO"] + "%27%20and%20xpath=%27//div[@class=%22ShipmentView%22]%27";
+                    requestval = (System.Configuration.ConfigurationManager.AppSettings["YahooQueryUrl"] ?? "https://query.yahooapis.com/v1/public/yql") + "?q=select%20*%20from%20html%20where%20url=%27http://www.brinksglobal.com/TrackView.aspx?a=" + Dt.Rows[0]["TRACK_NO"] + "%27%20and%20xpath=%27//div[@class=%22ShipmentView%22]%27";
                     return Dt.Rows[0]["WEBSITE_NAME"] + "$" + Dt.Rows[0]["TRACK_NO"] + "$" + GetString(requestval) + "$" + Dt.Rows[0]["PACKET_NO"];
                 }
                 else

@@ -9,6 +9,10 @@
 // - the JSONP proxy page that fetches Brinks' tracking page (https://jsonp-proxy.example/?url=https://www.brinksglobal.com/
 //   TrackView.aspx?a=<tracking number>, Web.config JsonpProxyUrl): GET /?url=... answers the HTML kept in
 //   CARRIERS_DIR/brinks/<tracking number>.html, or a "not found" page.
+// - Yahoo's query service (YQL) that User/TrackDiamond.aspx asks for the same Brinks page (https://query.yahooapis.com/
+//   v1/public/yql?q=select * from html where url='...TrackView.aspx?a=<no>' and xpath='//div[@class="ShipmentView"]',
+//   Web.config YahooQueryUrl): GET /v1/public/yql answers YQL's XML, <query yahoo:count="n"><results> holding the divs of
+//   that class in the kept page (or in the "not found" page).
 // Every request is appended to CARRIERS_DIR/calls.log as one JSON line {time, carrier, trackingNumber, found}.
 'use strict';
 const http = require('http');
@@ -23,6 +27,19 @@ const kept = (carrier, no, ext) => {
   return no && fs.existsSync(f) ? fs.readFileSync(f, 'utf8') : null;
 };
 
+// The <div class="cls"> elements of an HTML page (the YQL xpath //div[@class="cls"]), each up to its own </div>.
+const divsOfClass = (html, cls) => {
+  const out = [], tag = /<div\b[^>]*>|<\/div>/gi;
+  let m, depth = 0, start = -1;
+  while ((m = tag.exec(html))) {
+    if (m[0][1] !== '/') {
+      if (depth > 0) depth++;
+      else if (new RegExp(`class=["']${cls.replace(/[^\w-]/g, '')}["']`).test(m[0])) { depth = 1; start = m.index; }
+    } else if (depth > 0 && --depth === 0) out.push(html.slice(start, tag.lastIndex));
+  }
+  return out;
+};
+
 http.createServer((req, res) => {
   const url = new URL(req.url, 'http://127.0.0.1');
   let carrier, no, found, type = 'application/json', body;
@@ -34,13 +51,20 @@ http.createServer((req, res) => {
     body = JSON.stringify({ TrackPackagesResponse: { successful: true, errorList: [{ code: '0', message: 'Request was successfully processed.' }],
       packageList: [found ? Object.assign({ trackingNbr: no }, JSON.parse(pkg), { errorList: [{ code: '', message: '' }] })
         : { trackingNbr: no, errorList: [{ code: '1041', message: 'This tracking number cannot be found. Please check the number or contact the sender.' }] }] } });
-  } else if (url.searchParams.has('url')) {
+  } else if (url.searchParams.has('url') || url.pathname === '/v1/public/yql') {
     carrier = 'brinks';
-    no = new URL(url.searchParams.get('url')).searchParams.get('a') || '';
+    const q = url.searchParams.get('q') || '';
+    try { no = new URL(url.searchParams.get('url') || (q.match(/url='([^']*)'/) || [])[1]).searchParams.get('a') || ''; } catch (e) { no = ''; }
     const page = kept(carrier, no, '.html');
     found = page !== null;
     type = 'text/html; charset=utf-8';
     body = found ? page : `<html><body><div class="ShipmentView">Shipment ${no.replace(/[<&]/g, '')} not found.</div></body></html>`;
+    if (url.pathname === '/v1/public/yql') {
+      const divs = divsOfClass(body, (q.match(/@class="([^"]*)"/) || [])[1] || '');
+      type = 'text/xml; charset=utf-8';
+      body = `<?xml version="1.0" encoding="UTF-8"?>\n<query xmlns:yahoo="http://www.yahooapis.com/v1/base.rng" yahoo:count="${divs.length}" ` +
+        `yahoo:created="${new Date().toISOString()}" yahoo:lang="en-US"><results>${divs.join('')}</results></query>`;
+    }
   } else {
     res.writeHead(404);
     return res.end();
