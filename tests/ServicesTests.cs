@@ -145,8 +145,8 @@ public class ServicesTests
 
         // The app's bids name stones by number (the code compares packet numbers as decimals).
         string bid = new Random().Next(100000000, 999999999).ToString();
-        Db.Scalar("INSERT INTO STOCK (PACKET_NO, SHAPE, CTS, RATE, DISC_PER, NET_RATE, STAGE, STATUS, BID_START_TIME, BID_END_TIME) " +
-                  "VALUES (@p, 'ROUND', 1.01, 10000, -20, 8000, 'A', 1, NOW() - INTERVAL 1 HOUR, NOW() + INTERVAL 1 HOUR)", ("@p", bid));
+        Db.Scalar("INSERT INTO STOCK (PACKET_NO, SHAPE, CTS, RATE, DISC_PER, NET_RATE, STAGE, STATUS, PRICE_STAGE, BID_START_TIME, BID_END_TIME) " +
+                  "VALUES (@p, 'ROUND', 1.01, 10000, -20, 8000, 'A', 2, 'NEW', NOW() - INTERVAL 1 HOUR, NOW() + INTERVAL 1 HOUR)", ("@p", bid));
         string offer = JsonSerializer.Serialize(new[] { new { PACKET_NO = bid, RAP = 10000, DISC = -20, PRICE_CTS = 8000, BID_PRICE_CTS = 8500, BID_VALUE = 8585 } });
         Assert.Equal(bid + "||", S(await Call("SAVE_BID", new { BIDMASTERS = offer, Bidtype = "INSERT", Token = token, bidfrom = "ANDROID" })));
         Assert.Equal(-15m, Convert.ToDecimal(Db.Scalar("SELECT BID_DISC FROM BID_DETAIL WHERE PACKET_NO = @p AND STATUS = 'PENDING'", ("@p", bid))));

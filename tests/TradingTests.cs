@@ -70,6 +70,20 @@ public static class Trade
         while (Directory.GetFiles(dir).Max(File.GetLastWriteTimeUtc) > DateTime.UtcNow.AddSeconds(-1)) await Task.Delay(250);
     }
 
+    /// <summary>The text (shared strings) of the .xlsx sheets attached to the mails kept for <paramref name="to"/>.</summary>
+    public static string Sheets(string to)
+    {
+        string dir = Path.Combine(AppContext.BaseDirectory, "../../../../run/mail"), text = "";
+        foreach (string f in Directory.GetFiles(dir, "*.json").Where(f => File.ReadAllText(f).Contains(to)))
+            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(Path.ChangeExtension(f, ".eml")),
+                         @"filename=[^\r\n]*\.xlsx\r?\n(?:[^\r\n]+\r?\n)*\r?\n([A-Za-z0-9+/=\r\n]+)"))
+            {
+                using var zip = new System.IO.Compression.ZipArchive(new MemoryStream(Convert.FromBase64String(System.Text.RegularExpressions.Regex.Replace(m.Groups[1].Value, @"\s", ""))));
+                text += new StreamReader(zip.GetEntry("xl/sharedStrings.xml").Open()).ReadToEnd();
+            }
+        return text;
+    }
+
     public static string Stage(string packet) => Convert.ToString(Db.Scalar("SELECT STAGE FROM STOCK WHERE PACKET_NO = @p", ("@p", packet)));
 
     /// <summary>Calls a page method marked UseHttpGet (JSON content type, arguments in the query string); returns "d".</summary>
@@ -219,6 +233,24 @@ public class QuoteTests
         Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM ORDER_STONE WHERE PACKET_NO = @p", ("@p", p))));
         // The quote desk hears of it.
         Assert.True(await Trade.Mailed("desk@test.example", p + " ROUND 1.01 E VS1"));
+    }
+
+    [Fact]
+    public async Task QuoteIsMailedToTheCustomerAndTheDeskWithTheQuoteAndTheStonesLocation()
+    {
+        Trade.Sender();
+        var (site, user) = await Trade.Customer();
+        string location = "HK" + Guid.NewGuid().ToString("N").Substring(0, 8), p = Trade.NewStone(location);
+        string email = Convert.ToString(Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", user)));
+        Db.Scalar("INSERT INTO CATEGORY_MAS (TYPE, CATEGORY, VALUE_1, TOOLTIP) VALUES ('LOCATION', @l, '150', 'Ships from Hong Kong.')", ("@l", location));
+        Assert.Equal(p + "||Your quote has been sent.|", await site.Call(Page + "QuoteSave", Quote(p, "17.25")));
+        // The mails show the quote in the stones' table, and the location's note.
+        foreach (string to in new[] { email, "desk@test.example" })
+        {
+            Assert.True(await Trade.Mailed(to, p + ": Ships from Hong Kong."));
+            Assert.True(await Trade.Mailed(to, "style='border:solid 1px'>17.25</td>"));
+        }
+        await Trade.MailsDone(p);
     }
 
     [Fact]
@@ -438,13 +470,17 @@ public class BidAndAuctionTests
     {
         Trade.Sender();
         var (site, user) = await Trade.Customer();
-        string p = OpenStone(), closed = Trade.NewStone();
+        // Bids are taken on new arrivals not yet released; a stone in stock is not bid on.
+        string p = OpenStone(), closed = OpenStone();
+        Db.Scalar("UPDATE STOCK SET STATUS = 2, PRICE_STAGE = 'NEW' WHERE PACKET_NO = @p", ("@p", p));
         Assert.Contains("\"PACKET_NO\":\"" + p + "\"", await site.Call("User/searchresult.aspx/Get_Stones_Before_BID_List", new { PacketNos = p + "," + closed }));
         Assert.Equal(p + "||", await site.Call("User/searchresult.aspx/SAVE_BID", new { BIDMASTER = Offer(p, "BID", 8500m), Bidtype = "INSERT" }));
         Assert.Equal("|" + closed + "|NOSUCH", await site.Call("User/searchresult.aspx/SAVE_BID", new { BIDMASTER = Offer(closed, "BID", 8500m).Concat(Offer("NOSUCH", "BID", 1m)).ToArray(), Bidtype = "INSERT" }));
         Assert.Equal(-15m, Convert.ToDecimal(Db.Scalar("SELECT BID_DISC FROM BID_DETAIL WHERE PACKET_NO = @p AND CLIENT_ID = @u AND STATUS = 'PENDING'", ("@p", p), ("@u", user))));
         string email = Convert.ToString(Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", user)));
         Assert.True(await Trade.Mailed(email, p));
+        // The bid sheet (.xlsx) holds the stone bid on.
+        Assert.Contains(p, Trade.Sheets(email));
 
         var mine = JsonDocument.Parse(await site.CallGet("User/User_MyBid.aspx/Get_BID_Data?iDisplayStart=0&iDisplayLength=10&FromDate=&ToDate=")).RootElement;
         Assert.Equal(p, mine.GetProperty("aaData")[0].GetProperty("PACKET_NO").GetString());
@@ -463,6 +499,9 @@ public class BidAndAuctionTests
         Assert.Contains("\"BASE_PRICE_CTS\":\"7000.00\"", await site.Call("jquerypagemethod.aspx/Get_Stones_Before_Action_List", new { PacketNos = p }));
         Assert.Equal("|||" + p, await site.Call("jquerypagemethod.aspx/SAVE_AUCTION", new { AUCTIONMASTER = Offer(p, "AUCTION", 6900m), type = "INSERT" }));
         Assert.Equal(p + "|||", await site.Call("jquerypagemethod.aspx/SAVE_AUCTION", new { AUCTIONMASTER = Offer(p, "AUCTION", 7100m), type = "INSERT" }));
+        string email = Convert.ToString(Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", user)));
+        Assert.True(await Trade.Mailed(email, p));
+        Assert.Contains(p, Trade.Sheets(email));
 
         var mine = JsonDocument.Parse(await site.CallGet("User/mypage.aspx/Get_AUCTION_Data?iDisplayStart=0&iDisplayLength=10&FromDate=&ToDate=")).RootElement;
         Assert.Equal(p, mine.GetProperty("aaData")[0].GetProperty("PACKET_NO").GetString());
@@ -616,6 +655,8 @@ public class CarrierTests
         Assert.Contains("Delivered at Antwerp", await site.Call(Jpm + "StoneTracking", new { TrackDiamondNo = no }));
         string page = await site.Call(Jpm + "StoneTrackingService", new { TrackDiamondNo = no });
         Assert.Contains("Delivered at Antwerp", await (await site.Get(page.TrimStart('/'))).Content.ReadAsStringAsync());
-        Assert.Equal(2, StandIn.Calls("carriers", "\"carrier\":\"brinks\"", "\"trackingNumber\":\"" + no + "\"", "\"found\":true").Length);
+        // The page's own method asks Yahoo's query service for the page's ShipmentView.
+        Assert.Contains("<results><div class=\"ShipmentView\">Delivered at Antwerp</div></results>", await site.Call("User/TrackDiamond.aspx/StoneTracking", new { TrackDiamondNo = no, UserId = "" }));
+        Assert.Equal(3, StandIn.Calls("carriers", "\"carrier\":\"brinks\"", "\"trackingNumber\":\"" + no + "\"", "\"found\":true").Length);
     }
 }
