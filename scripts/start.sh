@@ -12,6 +12,8 @@ RUN="$ROOT/run"
 mkdir -p "$RUN/nginx-temp" "$RUN/logs"
 # Folders the pages write to (downloads, certificates, stock sheets).
 mkdir -p "$ROOT/site/Download" "$ROOT/site/Certificate/ResizedImage" "$ROOT/site/Stock/Download" "$ROOT/site/App_Data/Downloads"
+# ShareStock's media (emptied after each of its mails) and EmailAll's certificates, pictures and videos.
+mkdir -p "$ROOT"/site/Files/Download "$ROOT"/site/{Certificates,RealImages,PlottingImages,HeartImages,ArrowImages,AssetScopeImages,VideoFile}
 "$ROOT/scripts/stop.sh" >/dev/null 2>&1 || true
 "$ROOT/scripts/db.sh"
 dotnet "$ROOT/stubs/SqlServer/bin/SqlServerStub.dll" --mariadb-socket "$RUN/mysql.sock" >"$RUN/logs/sqlserver.log" 2>&1 &

@@ -760,7 +760,7 @@ namespace MainWebsite
 
             try
             {
-                client.DownloadFile("http://203.0.113.10/" + FromUrl, System.Web.Hosting.HostingEnvironment.MapPath("~/" + ToUrl));
+                client.DownloadFile((ConfigurationManager.AppSettings["ImagesDownloadUrl"] ?? "http://203.0.113.10/") + FromUrl, System.Web.Hosting.HostingEnvironment.MapPath("~/" + ToUrl));
                 client.Dispose();
             }
             catch(Exception)

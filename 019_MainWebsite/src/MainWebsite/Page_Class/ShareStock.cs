@@ -302,9 +302,9 @@ namespace MainWebsite.Page_Class
                         Process process = new Process();
                         process.StartInfo.CreateNoWindow = true;
                         process.StartInfo.UseShellExecute = true;
-                        process.StartInfo.WorkingDirectory = "D:\\RallerexExcel\\bin\\Debug";
-                        process.StartInfo.FileName = "RallerexExcel.exe";
-                        process.StartInfo.Arguments = WhereCondition.Replace(" ", "*") + "`" + ExcelFileToDownload + "`" + StockType + "`" + UserSeq.ToString() + "`" + Currency + "`" + ShowFinalCalc + "`" + "0" + "`" + "-1" + "`" + SortBy + "`" + FormName + "`" + DownloadExcel + "`" + ExcelInMail;
+                        process.StartInfo.WorkingDirectory = Path.Combine(HttpRuntime.AppDomainAppPath, System.Configuration.ConfigurationManager.AppSettings["RallerexExcelFolder"] ?? "D:\\RallerexExcel\\bin\\Debug");
+                        process.StartInfo.FileName = Path.Combine(process.StartInfo.WorkingDirectory, "RallerexExcel.exe");
+                        process.StartInfo.Arguments = "\"" + WhereCondition.Replace(" ", "*") + "`" + ExcelFileToDownload + "`" + StockType + "`" + UserSeq.ToString() + "`" + Currency + "`" + ShowFinalCalc + "`" + "0" + "`" + "-1" + "`" + SortBy + "`" + FormName + "`" + DownloadExcel + "`" + ExcelInMail + "\"";
 
                         process.Start();
                         process.WaitForExit(); // Waits here for the process to exit
@@ -1403,8 +1403,8 @@ namespace MainWebsite.Page_Class
 
         public string AttachFile(string ImageName, string PacketNo, string ReportNo, string Description, string Fmstock="")
         {
-            string ImagePath = string.Empty, ImageLink = "https://s3.ap-south-1.amazonaws.com/rallerexgroup/",BaseUrl = objDB.DnaLink();
-            string imgnewLink = @"https://s3.amazonaws.com/diamondmedia/";
+            string ImagePath = string.Empty, ImageLink = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"] + "/rallerexgroup/",BaseUrl = objDB.DnaLink();
+            string imgnewLink = System.Configuration.ConfigurationManager.AppSettings["S3ServiceURL"] + "/diamondmedia/";
 
             System.Net.WebClient client = new System.Net.WebClient();
             string FilePath = HttpContext.Current.Server.MapPath("~/Files/Download/" + PacketNo + "/");
