@@ -524,9 +524,7 @@ public class SalespersonTests
         Assert.Contains("\"PendingBillReport.aspx", menu);
     }
 
-    // The show report's export reads the stones through the stock grid's SP_GET_WEB_STOCK. (My stones in show's export,
-    // ExportMyStonesShowReportData, goes through ShareStock.ExportWebStock, which runs the outside program
-    // D:\RallerexExcel\bin\Debug\RallerexExcel.exe to write the sheet: not here, so it answers FAIL and is not tested.)
+    // The show report's export reads the stones through the stock grid's SP_GET_WEB_STOCK.
     [Fact]
     public async Task ShowListsAreMailedAsExcel()
     {

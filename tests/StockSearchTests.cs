@@ -257,6 +257,31 @@ public class StockSearchTests
         Assert.DoesNotContain(c, cells);
     }
 
+    // Share with Excel: the outside RallerexExcel.exe (its stand-in) writes the ticked stones with the user's own grid columns.
+    [Fact]
+    public async Task SharingWithExcelGivesTheSheetOfTheTickedStones()
+    {
+        var (site, _) = await Stock.Customer();
+        string shape = Stock.NewShape(), a = Stock.Add(shape, 1), b = Stock.Add(shape, 2), c = Stock.Add(shape, 3);
+        await site.Method("jquerypagemethod.aspx/InsertColumnSetting", new
+        {
+            INSERT_VALUES = "SELECT 'PACKET_NO','Stone',0,'FORM_NAME',1,0,USER_ID,0,1,1,0 UNION ALL SELECT 'CTS','Weight',0,'FORM_NAME',1,0,USER_ID,0,1,2,0", GROUP_ID = 0, ORDER = ""
+        });
+        string file = await site.Method("User/searchresult.aspx/ShareStock", new
+        {
+            WhereCondi = Stock.InPackets(a, b), DownloadExcel = 1, ToEmailId = "", Subject = "", Message = "", StockType = "FULL", ShowFinalCalc = 0
+        });
+        Assert.Matches("/Files/Stock/Quatalor_[0-9A-Z_]+\\.xlsx$", file);
+        var xlsx = await site.Http.GetByteArrayAsync("Files/Stock/" + System.IO.Path.GetFileName(file));
+        using var zip = new System.IO.Compression.ZipArchive(new System.IO.MemoryStream(xlsx));
+        string cells = new System.IO.StreamReader(zip.GetEntry("xl/sharedStrings.xml").Open()).ReadToEnd();
+        Assert.Contains("<t>Stone</t><t>Weight</t>", Regex.Replace(cells, "</?si>", ""));
+        Assert.DoesNotContain("<t>Shape</t>", cells);
+        Assert.Contains(a, cells);
+        Assert.Contains(b, cells);
+        Assert.DoesNotContain(c, cells);
+    }
+
     [Fact]
     public async Task AnEmailedSelectionReachesTheMailServer()
     {

@@ -19,6 +19,9 @@
     <button type="button" onclick="pmJson('searchresult.aspx/EmailAll', { WhereCondi: selected(), EmailList: mailTo.value, Subject: mailSubject.value, Msg: mailMessage.value, MailType: mailType.value, StockType: type })">E-mail</button>
     <button type="button" onclick="pmJson('searchresult.aspx/SendSelectionMail', { SelectionType: 'CART', Selection: ticked('PACKET_NO').join(',') })">Mail me the selection</button>
     <a id="download"></a>
+    <br />Share the ticked stones: <label><input type="checkbox" id="shExcel" checked /> Excel</label> <label><input type="checkbox" id="shPic" /> pictures</label>
+    <label><input type="checkbox" id="shCerti" /> certificates</label> <label><input type="checkbox" id="shVideo" /> videos</label>
+    <button type="button" onclick="share('Download')">Download</button> <button type="button" onclick="share('Send')">Mail to the address above</button>
     <br />Note on the first ticked stone <input id="note" /> (note no. <input id="noteNo" size="4" />)
     <button type="button" onclick="notes('AddStockNote', { User_Note: note.value }, true)">Add note</button>
     <button type="button" onclick="notes('AddStockNote', { User_Note: null })">Notes</button>
@@ -67,6 +70,16 @@
                     if (how == "EXPORT_EXCEL" && /\.xlsx$/.test(r)) { download.href = "../Stock/Download/" + r; download.textContent = r; download.click(); }
                     else out.textContent = r;
                 });
+        }
+        // ShareStock: the ticked stones' sheet, pictures, certificates and videos, to download (the first file is linked) or mailed.
+        function share(how) {
+            var a = { WhereCondi: selected(), StockType: type, ShowFinalCalc: final.checked ? 1 : 0, ToEmailId: mailTo.value, Subject: mailSubject.value, Message: mailMessage.value };
+            ["Excel", "Pic", "Certi", "Video"].forEach(function (k) { a[how + k] = document.getElementById("sh" + k).checked ? 1 : 0; });
+            if (how == "Send") a.DownloadExcel = 0;
+            pmJson("searchresult.aspx/ShareStock", a, function (r) {
+                out.textContent = r;
+                if (r.indexOf("/Files/") >= 0) { download.href = "../Files/" + r.split(",")[0].split("/Files/")[1]; download.textContent = download.href.split("/").pop(); }
+            });
         }
         // Notes of a stone (a new one is also mailed to the office).
         function notes(method, args, notify) {
