@@ -13,6 +13,8 @@ mkdir -p "$RUN/nginx-temp" "$RUN/logs"
 # Folders the pages write to (downloads, certificates, stock sheets).
 mkdir -p "$ROOT/site/Download" "$ROOT/site/Files/Download" "$ROOT/site/Certificate/ResizedImage" "$ROOT/site/Stock/Download" "$ROOT/site/App_Data/Downloads" \
   "$ROOT/site/ProfileImages"
+# EmailAll's certificates, pictures and videos.
+mkdir -p "$ROOT"/site/{Certificates,RealImages,PlottingImages,HeartImages,ArrowImages,AssetScopeImages,VideoFile}
 "$ROOT/scripts/stop.sh" >/dev/null 2>&1 || true
 "$ROOT/scripts/db.sh"
 dotnet "$ROOT/stubs/SqlServer/bin/SqlServerStub.dll" --mariadb-socket "$RUN/mysql.sock" >"$RUN/logs/sqlserver.log" 2>&1 &
