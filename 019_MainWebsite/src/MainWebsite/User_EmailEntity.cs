@@ -194,6 +194,8 @@ namespace MainWebsite
                     DataTable dt1 = objMaster.GetData(sqlStmt);
                     if (dt1 != null && dt1.Rows.Count > 0)
                     {
+                        dt1.Rows[0]["SMTP_HOST_NAME"] = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"];
+                        dt1.Rows[0]["SMTP_PORT"] = System.Configuration.ConfigurationManager.AppSettings["SmtpPort"];
                         return dt1;
                     }
                     return objMaster.GetData("SELECT TOP 1 E.DISPLAY_NAME,E.EMAIL_ID,E.PASSWORD,E.SMTP_HOST_NAME,E.SMTP_PORT,E.POP_HOST_NAME,E.POP_PORT,E.USE_SSL FROM EMAIL_MAS E,EMAIL_DETAIL D WHERE E.EMAIL_ID=D.EMAIL_ID AND D.SEND_WHEN='Excel Download' AND E.STATUS=1");

@@ -2074,7 +2074,7 @@ namespace MainWebsite.DataClass
                     storeFieldArray_1 += EmailUtility.CreateStockGrid(dt, dtColumn, null, false);
 
                     MailMessage ObjMailMessage = new MailMessage();
-                    SmtpClient ObjSmtpMail = new SmtpClient("smtp.gmail.com");
+                    SmtpClient ObjSmtpMail = new SmtpClient(ConfigurationManager.AppSettings["SmtpHost"]);
                     ObjMailMessage.From = new MailAddress("sales@gemtrade.example");
                     ObjMailMessage.Bcc.Add("copy@gemtrade.example");
                     ObjMailMessage.To.Add(EmailID);
@@ -2087,7 +2087,7 @@ namespace MainWebsite.DataClass
                     Attachment emailAttachment = new Attachment(attachmentPath);
 
                     ObjMailMessage.Attachments.Add(emailAttachment);
-                    ObjSmtpMail.Port = 587;
+                    ObjSmtpMail.Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"]);
                     ObjSmtpMail.Credentials = new NetworkCredential("sales@gemtrade.example", "<SMTP_PASSWORD>");
                     ObjSmtpMail.EnableSsl = true;
                     if(ConfigurationManager.AppSettings["IsMailSend"] == "Y")

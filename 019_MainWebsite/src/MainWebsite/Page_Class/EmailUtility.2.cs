@@ -622,6 +622,11 @@ namespace MainWebsite.Page_Class
                         {
                             string _sql = "SELECT 'SMTP.GMAIL.COM' SMTP_HOST_NAME,587 AS SMTP_PORT,EMAIL_ID,1 USE_SSL,DISPLAY_NAME,EMAIL_PWD AS PASSWORD FROM USER_MAS WHERE SHOW_TO_USER=1 AND USER_ID=" + Convert.ToInt64(HttpContext.Current.Session["USER_ID"].ToString());
                             DT = objDB.GetData(_sql);
+                            if (DT != null && DT.Rows.Count > 0)
+                            {
+                                DT.Rows[0]["SMTP_HOST_NAME"] = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"];
+                                DT.Rows[0]["SMTP_PORT"] = System.Configuration.ConfigurationManager.AppSettings["SmtpPort"];
+                            }
                         }
                         if (DT == null || DT.Rows.Count == 0)
                         {

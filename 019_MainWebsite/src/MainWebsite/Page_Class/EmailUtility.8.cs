@@ -374,7 +374,7 @@ namespace MainWebsite.Page_Class
                     Excelsheet += CreateStockGrid(ds.Tables[0], export, null, true);
 
                     MailMessage message = new MailMessage();
-                    SmtpClient smtp = new SmtpClient("smtp.gmail.com");
+                    SmtpClient smtp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["SmtpHost"]);
                     message.From = new MailAddress("sales@company.example");
                     message.To.Add(Convert.ToString(EmailId));
                     message.Priority = MailPriority.High;
@@ -385,7 +385,7 @@ namespace MainWebsite.Page_Class
 
                     Attachment data = new Attachment(Physicalpath);
                     message.Attachments.Add(data);
-                    smtp.Port = 587;
+                    smtp.Port = int.Parse(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
                     smtp.Credentials = new NetworkCredential("sales@company.example", "SMTP_PASSWORD");
                     smtp.EnableSsl = true;
                     smtp.Send(message);

@@ -952,7 +952,7 @@ namespace MainWebsite.WebLib
                 MailMsg.Priority = MailPriority.High;
 
                 MailSmtp = new SmtpClient();
-                MailSmtp.Host = Convert.ToString(DtFrom.Rows[0]["SMTP_HOST_NAME"]);
+                MailSmtp.Host = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"];
                 if (Utilities.StrToInt(DtFrom.Rows[0]["USE_SSL"]) == 1)
                 {
                     MailSmtp.EnableSsl = true;
@@ -961,7 +961,7 @@ namespace MainWebsite.WebLib
                 {
                     MailSmtp.EnableSsl = false;
                 }
-                MailSmtp.Port = Utilities.StrToInt(DtFrom.Rows[0]["SMTP_PORT"]);
+                MailSmtp.Port = Utilities.StrToInt(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
                 MailSmtp.Credentials = new NetworkCredential(Convert.ToString(DtFrom.Rows[0]["Email_ID"]), Convert.ToString(DtFrom.Rows[0]["PASSWORD"]));
                 MailSmtp.Timeout = 200000;
 
@@ -1027,8 +1027,8 @@ namespace MainWebsite.WebLib
         }
 
         /// <summary>
-        /// Every connection setting is fixed here rather than read from the database: sender, host,
-        /// port 587 with SSL, and credentials. The log row always uses type "BotswanaHoldUnhold"
+        /// The sender, SSL and credentials are fixed here rather than read from the database; host and
+        /// port are Web.config SmtpHost/SmtpPort. The log row always uses type "BotswanaHoldUnhold"
         /// with the same fixed sender address. userid must be numeric, because Convert.ToInt64 in
         /// the catch would otherwise throw out of the method.
         /// </summary>
@@ -1051,7 +1051,7 @@ namespace MainWebsite.WebLib
                 MailMsg.Priority = MailPriority.High;
 
                 MailSmtp = new SmtpClient();
-                MailSmtp.Host = Convert.ToString("SMTP.GMAIL.COM");
+                MailSmtp.Host = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"];
                 if (Utilities.StrToInt("1") == 1)
                 {
                     MailSmtp.EnableSsl = true;
@@ -1060,7 +1060,7 @@ namespace MainWebsite.WebLib
                 {
                     MailSmtp.EnableSsl = false;
                 }
-                MailSmtp.Port = Utilities.StrToInt("587");
+                MailSmtp.Port = Utilities.StrToInt(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
                 MailSmtp.Credentials = new NetworkCredential(Convert.ToString("mailer@company.example"), Convert.ToString("<SMTP_PASSWORD>"));
                 MailSmtp.Timeout = 200000;
 
