@@ -285,7 +285,7 @@ public partial class FineRestService : IFineRestService
 
         try
         {
-            string Filter = " AND PACKET_NO IN (" + QuotePacketList(SelectPacketList) + ")";
+            string Filter = " AND PACKET_NO IN (" + QuotePacketList(SelectPacketList).Replace("'", "''") + ")";
             Result = MainWebsite.Page_Class.EmailUtility.ExportShowStonesInMail(EmailID, ShowName, Filter);
         }
         catch (Exception ex)
