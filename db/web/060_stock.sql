@@ -387,3 +387,15 @@ BEGIN
 END//
 
 DELIMITER ;
+
+-- The accounts EmailManager.SendEmail mails from (the grid's and the report pages' Share: certificates, pictures,
+-- videos, Excel): 'SEND' is the site's account of the 'All' event or, for USER_TYPE 'SALESMAN', the salesperson's
+-- own address (USER_MAS, SHOW_TO_USER 1, as the code's salesman senders pick it) through that account's server;
+-- 'RECEIVE' is the account copied, the 'All' one, as those senders pick it.
+CREATE PROCEDURE SP_GET_EMAIL_SENDER(IN USER_TYPE VARCHAR(20), IN USER_ID INT)
+  WITH A AS (SELECT E.* FROM EMAIL_MAS E JOIN EMAIL_DETAIL D ON D.EMAIL_ID = E.EMAIL_ID WHERE D.SEND_WHEN = 'All' AND E.STATUS = 1 LIMIT 1)
+  SELECT 'SEND' AS ETYPE, IFNULL(U.EMAIL_ID, A.EMAIL_ID) AS EMAIL_ID, IFNULL(U.DISPLAY_NAME, A.DISPLAY_NAME) AS DISPLAY_NAME,
+         IF(U.USER_ID IS NULL, A.PASSWORD, U.EMAIL_PWD) AS PASSWORD, A.SMTP_HOST_NAME, A.SMTP_HOST_NAME AS SMTP, A.SMTP_PORT, A.USE_SSL
+    FROM A LEFT JOIN USER_MAS U ON USER_TYPE = 'SALESMAN' AND U.USER_ID = USER_ID AND U.SHOW_TO_USER = 1 AND U.STATUS = 1
+  UNION ALL
+  SELECT 'RECEIVE', A.EMAIL_ID, A.DISPLAY_NAME, A.PASSWORD, A.SMTP_HOST_NAME, A.SMTP_HOST_NAME, A.SMTP_PORT, A.USE_SSL FROM A;
