@@ -41,9 +41,12 @@ INSERT INTO EMAIL_MAS (USER_NAME, LOCATION, EMAIL_ID, DISPLAY_NAME, SENDER_ID, P
 INSERT INTO EMAIL_DETAIL (EMAIL_ID, SEND_WHEN, RECEIVE_WHEN) VALUES ('sales@rallerex.example', 'Excel Download', ''),
   ('sales@rallerex.example', 'ERROR', ''), ('sales@rallerex.example', 'All', ''), ('sales@rallerex.example', '', 'Registration');
 
--- The company: the mail footer reads the default LOCATION_MAS row, the contact page the first COMP_MAS row.
-INSERT INTO COMP_MAS (COMP_NAME, ADDRESS_1, ADDRESS_2, CITY, PIN_CODE, COUNTRY, PHONE_NO_1, PHONE_NO_2, FAX_NO, EMAIL_ID, RAPNET_ID, IDEX_ID, IS_DEFAULT)
-  VALUES ('Rallerex Diamonds', 'Opera House', 'Charni Road', 'Mumbai', '400004', 'India', '+91 22 0000 0000', '', '', 'sales@rallerex.example', '', '', 1);
+-- The company: the mail footer reads the default LOCATION_MAS row, the contact page the first COMP_MAS row (the
+-- Share mail's footer reads it whole: DATE_OF_ESTABLISH may not be empty).
+INSERT INTO COMP_MAS (COMP_NAME, ADDRESS_1, ADDRESS_2, CITY, PIN_CODE, COUNTRY, PHONE_NO_1, PHONE_NO_2, FAX_NO, EMAIL_ID, RAPNET_ID, IDEX_ID, IS_DEFAULT,
+  DATE_OF_ESTABLISH)
+  VALUES ('Rallerex Diamonds', 'Opera House', 'Charni Road', 'Mumbai', '400004', 'India', '+91 22 0000 0000', '', '', 'sales@rallerex.example', '', '', 1,
+  '2000-01-01');
 INSERT INTO LOCATION_MAS (LOCATION, COMP_NAME, ADDRESS, CITY, COUNTRY, PHONE_NO_1, PHONE_NO_2, EMAIL_ID, STATUS, ISDEFAULT)
   VALUES ('MUMBAI', 'Rallerex Diamonds', 'Opera House, Charni Road, Mumbai 400004', 'Mumbai', 'India', '+91 22 0000 0000', '', 'sales@rallerex.example', 1, 1);
 
