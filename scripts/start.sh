@@ -11,7 +11,8 @@ ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 RUN="$ROOT/run"
 mkdir -p "$RUN/nginx-temp" "$RUN/logs"
 # Folders the pages write to (downloads, certificates, stock sheets).
-mkdir -p "$ROOT/site/Download" "$ROOT/site/Certificate/ResizedImage" "$ROOT/site/Stock/Download" "$ROOT/site/App_Data/Downloads"
+mkdir -p "$ROOT/site/Download" "$ROOT/site/Certificate/ResizedImage" "$ROOT/site/Stock/Download" "$ROOT/site/App_Data/Downloads" \
+  "$ROOT/site/Files/Download"
 "$ROOT/scripts/stop.sh" >/dev/null 2>&1 || true
 "$ROOT/scripts/db.sh"
 dotnet "$ROOT/stubs/SqlServer/bin/SqlServerStub.dll" --mariadb-socket "$RUN/mysql.sock" >"$RUN/logs/sqlserver.log" 2>&1 &
