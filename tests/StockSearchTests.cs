@@ -283,6 +283,21 @@ public class StockSearchTests
         Assert.Contains(b, await Stock.Mail(email, "Regarding stone(s) added in CART list"));
     }
 
+    // Share: the ticked stones' certificates (CertiImages/<report no>.pdf in the S3 stand-in) go out attached.
+    [Fact]
+    public async Task SharedCertificatesReachTheMailServer()
+    {
+        var (site, _) = await Stock.Customer();
+        string a = Stock.Add(Stock.NewShape(), 1), friend = Guid.NewGuid().ToString("N").Substring(0, 10) + "@test.example";
+        using (var s3 = new System.Net.Http.HttpClient())
+            await s3.PutAsync("http://127.0.0.1:4569/rallerexgroup/CertiImages/" + a + ".pdf", new System.Net.Http.StringContent("%PDF certificate " + a));
+        Assert.Equal("SUCCESS", await site.Method("User/searchresult.aspx/ShareStock", new
+        {
+            WhereCondi = Stock.InPackets(a), DownloadExcel = 0, SendCerti = 1, ToEmailId = friend, Subject = "", Message = "Certificates", StockType = "FULL"
+        }));
+        Assert.Contains("filename=" + a + ".pdf", await Stock.Mail(friend, "Rallerex Diamond Inventory", "%PDF certificate " + a));
+    }
+
     [Fact]
     public async Task NonCertifiedStonesListAndGoOutByMail()
     {

@@ -295,6 +295,7 @@ public class MemoTests
         Assert.Equal("M", Trade.Stage(p));
         Assert.Equal("Party Co", Db.Scalar("SELECT MEMO_PARTY FROM STOCK WHERE PACKET_NO = @p", ("@p", p)));
         Assert.Equal(new DateTime(2030, 12, 31), Convert.ToDateTime(Db.Scalar("SELECT MEMO_EST_RETURN_DATE FROM STOCK WHERE PACKET_NO = @p", ("@p", p))));
+        Assert.True(await Trade.Mailed("memo@test.example", p));
 
         Assert.Equal("Success", await site.Call(Page + "DeleteSelected", new { SelectionType = "EM", Selection = p }));
         Assert.Equal("A", Trade.Stage(p));
@@ -508,6 +509,7 @@ public class PartnerTests
         Assert.Equal("H", Trade.Stage(p));
         Assert.Single(StandIn.Calls("partners", "/api/diamapi/updatestonestatus", "\"itemCD\":\"" + p + "\"", "\"status\":\"H\""));
         Assert.Equal("held", StandIn.Partner("hk", p));
+        Assert.True(await Trade.Mailed("vikram@hkpartner.example", p + " Hold Request")); // the partner's desk
 
         // A stone the partner holds for someone else is not held here.
         StandIn.SetPartner("hk", theirs, new JsonObject { ["status"] = "held", ["by"] = "partner" });
