@@ -231,9 +231,9 @@ public class AdminMasterTests
     {
         var site = await Adm.LogIn();
         string name = "Co" + Adm.Id();
-        Assert.Equal("", await site.PmGet("Admin/Default.aspx/saveCompanyData", ("COMP_CODE", ""), ("txtCompName1", name), ("txtCity", "Surat"), ("txtPhoneNo1", "123")));
+        Assert.Equal("", await site.PmGet("Admin/Default.aspx/saveCompanyData", ("COMP_CODE", ""), ("txtCompName1", name), ("dateOfEstablish", "01-01-2001"), ("txtCity", "Surat"), ("txtPhoneNo1", "123")));
         long code = Convert.ToInt64(Db.Scalar("SELECT COMP_CODE FROM COMP_MAS WHERE COMP_NAME = @n", ("@n", name)));
-        await site.PmGet("Admin/Default.aspx/saveCompanyData", ("COMP_CODE", code), ("txtCompName1", name), ("txtCity", "Antwerp"));
+        await site.PmGet("Admin/Default.aspx/saveCompanyData", ("COMP_CODE", code), ("txtCompName1", name), ("dateOfEstablish", "01-01-2001"), ("txtCity", "Antwerp"));
         string data = await site.Pm("Admin/Default.aspx/getCompanyData", new { });
         Assert.Contains("\"COMP_NAME\" : \"" + name + "\",", data);
         Assert.Equal("Antwerp", Db.Scalar("SELECT CITY FROM COMP_MAS WHERE COMP_CODE = @c", ("@c", code)));
