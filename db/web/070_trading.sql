@@ -639,10 +639,6 @@ END//
 CREATE PROCEDURE DELETE_BID(IN packetno TEXT, IN customerId VARCHAR(20)) CALL DELETE_BIDS('BID', packetno, customerId)//
 CREATE PROCEDURE AUCTION_DELETE(IN packetno TEXT, IN customerId VARCHAR(20)) CALL DELETE_BIDS('AUCTION', packetno, customerId)//
 
-DELIMITER ;
-
-DELIMITER //
-
 -- The helpers the trading forms and the app ask before a trade (J19, J21). A stone's location adds a charge per stone
 -- (CATEGORY_MAS TYPE 'LOCATION', CATEGORY the location, VALUE_1) and a note to the buyer (its TOOLTIP); a brand (FM
 -- Forevermark, CM Canadamark, DOR Tracr) a charge per carat (CATEGORY_MAS TYPE 'FM_CHARGES', CATEGORY the brand, VALUE_1).
