@@ -293,6 +293,9 @@ public class SalespersonTests
         await Sales.AssertXlsx(site, "Files/Stock/" + file);
 
         Assert.Equal(new[] { pending }, Packets(await site.CallGet("User/PendingBillReport.aspx/GetReport_SoftData", Query("SOFTWARE"))));
+        // A user with no seller code sees no seller's stones.
+        var (customer, _) = await Stock.Customer();
+        Assert.Empty(Packets(await customer.CallGet("User/PerfomaReport.aspx/GetReport_SoftData", Query("SOFTWARE"))));
         // The report's managers see every seller's stones.
         var (boss, _) = await Sales.LogIn(102097);
         Assert.Contains(others, Packets(await boss.CallGet("User/PerfomaReport.aspx/GetReport_SoftData", Query("SOFTWARE"))));
@@ -473,17 +476,21 @@ public class SalespersonTests
     {
         var (site, _) = await Sales.LogIn(102097);
         Assert.Equal(HttpStatusCode.OK, (await site.Get("User/User_USAOrHKPacketInfo.aspx")).StatusCode);
-        string a = "HK" + Guid.NewGuid().ToString("N")[..6], b = "US" + Guid.NewGuid().ToString("N")[..6];
-        object Args(string location, string type) => new { PacketNos = a + "," + b, Location = location, Type = type, chkOnTranRecord = "1",
-            FromDate = "2030-01-01", ToDate = "2030-01-31", Days = "ALL", Xlab = "0" };
+        string a = "HK" + Guid.NewGuid().ToString("N")[..6], b = "US" + Guid.NewGuid().ToString("N")[..6], c = "US" + Guid.NewGuid().ToString("N")[..6];
+        object Args(string location, string type, string onTransactionRecord = "1", string from = "01-01-2030") => new { PacketNos = a + "," + b + "," + c,
+            Location = location, Type = type, chkOnTranRecord = onTransactionRecord, FromDate = from, ToDate = "31-01-2030", Days = "ALL", Xlab = "0" };
 
-        // The partners hold a and b in Hong Kong and have sold b in the USA (their stand-in answers from its state).
+        // The partners hold a and b in Hong Kong, have sold b in the USA on 15-01-2030 and hold c there (their stand-in answers from its state).
         foreach (string p in new[] { a, b }) StandIn.SetPartner("hk", p, new() { ["status"] = "held", ["by"] = "partner" });
-        StandIn.SetPartner("usa", b, new() { ["status"] = "sold", ["by"] = "partner", ["user_from"] = "USA Customer" });
+        StandIn.SetPartner("usa", b, new() { ["status"] = "sold", ["by"] = "partner", ["user_from"] = "USA Customer", ["time"] = "2030-01-15T10:00:00.000Z" });
+        StandIn.SetPartner("usa", c, new() { ["status"] = "held", ["by"] = "partner", ["user_from"] = "USA Holder" });
 
         var hk = JsonDocument.Parse(await site.Call("User_USAOrHKPacketInfo", "GetUserSalesData", Args("HK", "STOCK"))).RootElement;
         Assert.Equal(new[] { a, b }, hk.GetProperty("gridData").EnumerateArray().Select(r => r[Array.IndexOf(hk.GetProperty("storeFieldName").EnumerateArray().Select(c => c.GetString()).ToArray(), "PacketNo")].GetString()));
         Assert.Contains("USA Customer", await site.Call("User_USAOrHKPacketInfo", "GetUserSalesData", Args("USA", "SALE")));
+        Assert.DoesNotContain("USA Customer", await site.Call("User_USAOrHKPacketInfo", "GetUserSalesData", Args("USA", "SALE", from: "16-01-2030")));
+        // Without the partners' own transfers the USA list still holds the partner's USA stones.
+        Assert.Contains("USA Holder", await site.Call("User_USAOrHKPacketInfo", "GetUserSalesData", Args("USA", "STOCK", "0")));
         await Sales.AssertXlsx(site, "Files/Stock/" + await site.Call("User_USAOrHKPacketInfo", "ShareStock", Args("ALL", "STOCK")));
 
         var (other, _) = await Sales.LogIn();

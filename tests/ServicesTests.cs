@@ -184,6 +184,12 @@ public class ServicesTests
         Assert.Equal(p, list.GetProperty("Records")[0][0].GetString());
         Assert.Contains(p, S(await Call("GetMyShowListData", new { Token = token, ShowName = show })));
         Assert.Equal("Login Again", S(await Call("GetMyShowListData", new { Token = "0", ShowName = show })));
+
+        // The salesperson's stones in the show go out as a sheet to the address given.
+        string q = Trade.NewStone(), to = "show" + Guid.NewGuid().ToString("N").Substring(0, 6) + "@example.com";
+        Assert.Equal("Success", S(await Call("SaveAddToShow", new { Token = token, PacketNo = q, ShowName = show, Comments = "", ShowAction = "Selection" })));
+        Assert.Equal("SUCCESS", S(await Call("ExportMyStonesShowReportData", new { Token = token, EmailId = to, ShowTypes = show })));
+        Assert.True(await Trade.Mailed(to, ".xlsx"));
     }
 
     [Fact]

@@ -731,6 +731,11 @@ public partial class FineRestService : IFineRestService
             {
                 return "Login Again";
             }
+            DataTable dtdetail = MainWebsite.CloudService.CloudService.GetUserDetail(_userId);
+            HttpContext.Current.Session["LOG_ID"] = Token;
+            HttpContext.Current.Session["USER_ID"] = _userId;
+            HttpContext.Current.Session["USER_TYPE"] = dtdetail.Rows[0]["USER_TYPE"];
+            HttpContext.Current.Session["SHOW_TO_USER"] = dtdetail.Rows[0]["SHOW_TO_USER"];
             iDataContent idata = new MainWebsite.DataClass.DataContent();
             string requestBody = MainWebsite.DataClass.ShowStoneReport.ExportMyStonesShowReportData(ShowTypes, ref idata, Convert.ToString(_userId), EmailId);
             return requestBody;

@@ -23,7 +23,7 @@ DELIMITER //
 CREATE FUNCTION TXT_DATE(T VARCHAR(50)) RETURNS DATE DETERMINISTIC
   RETURN COALESCE(STR_TO_DATE(T, '%d-%m-%Y'), STR_TO_DATE(T, '%Y-%m-%d'), STR_TO_DATE(T, '%m/%d/%Y'))//
 
--- J44: the outstanding proforma stones from FromDate to ToDate (blank: any), of seller SalesID ('0' or blank: all),
+-- J44: the outstanding proforma stones from FromDate to ToDate (blank: any), of seller SalesID ('0': all; blank: none),
 -- of one packet when PacketNo is given; the columns are the report's (Perfomadata).
 CREATE PROCEDURE WEB_PERFOMA_OUTSTANDING_REPORT(IN FromDate VARCHAR(50), IN ToDate VARCHAR(50), IN SalesID VARCHAR(50), IN PacketNo VARCHAR(64))
 BEGIN
@@ -38,7 +38,7 @@ BEGIN
     FROM PRF_OUTSTANDING P
    WHERE (IFNULL(FromDate, '') = '' OR P.TRANS_DATE >= TXT_DATE(FromDate))
      AND (IFNULL(ToDate, '') = '' OR P.TRANS_DATE < TXT_DATE(ToDate) + INTERVAL 1 DAY)
-     AND (IFNULL(SalesID, '') IN ('', '0') OR P.SELLER_SEQ = SalesID)
+     AND (SalesID = '0' OR P.SELLER_SEQ = NULLIF(SalesID, ''))
      AND (IFNULL(PacketNo, '') = '' OR P.PACKET_NO = PacketNo)
    ORDER BY P.TRANS_DATE, P.SRNO;
 END//

@@ -5,12 +5,14 @@
 //   {token, name}}; with that Bearer token, POST /api/diamapi/updatestonestatus {items: [{itemCD, qty, amount}],
 //   status H|U|C} → {success, data: "Stock updated successfully" | "Stock Unfreezed successfully" | "Stock confirmed
 //   successfully" | why not}; /api/diamapi/getcustomstock {itemCD: [...]} (held) and getsoldstock (sold) → {success,
-//   data: [...]} (the salesperson's USA/HK packets page, User_USAOrHKPacketInfo, lists them too).
+//   data: [...]}, getsoldstock only the stones sold from fromDate to toDate when sent (the salesperson's USA/HK
+//   packets page, User_USAOrHKPacketInfo, lists them too).
 // - USA/Belgium (https://partner-api.example/api/belgium, BelgiumApiUrl; https://stockfeed.example/api/belgium,
 //   StockFeedApiUrl): POST /api/belgium/get-token (form username, password) → {token}; with it, botswana-disc-update
 //   (form packetno, operation HOLD|UNHOLD, user: Botswana_Sold for a sale) → {output: [{ST, MSG}]}, MSG "Hold Request of
 //   Stock is Placed" | "Hold Stock is Released" | why not; botswana-inhand-onmemo / consign-inhand-onmemo (held) and
-//   botswana-sold / consign-sold (sold) → {record: [...], message, code}.
+//   botswana-sold / consign-sold (sold, from from_date to to_date when sent) → {record: [...], message, code}, each
+//   with Location USA (the site writes only its USA stones there).
 // It keeps each stone's state in PARTNERS_DIR (run/partners)/stock.json, {"hk": {itemCD: {...}}, "usa": {packetno:
 // {...}}} with status held|released|sold, "by", the account that logged in, and "time", when it was held, released or
 // sold (the lists' transTime / TransDate / TransTime). A USA stone is on the botswana-* lists, or on the consign-* lists
@@ -31,8 +33,11 @@ const tokens = {};
 const load = () => fs.existsSync(STATE) ? JSON.parse(fs.readFileSync(STATE, 'utf8')) : {};
 // Whether a stone may go to state `to` for account `by`.
 const allowed = (s, by, to) => s ? s.status === 'released' || s.by === by && (s.status !== 'sold' || to === 'sold') : to !== 'released';
-const list = (stock, status, keys, on) => Object.entries(stock || {}).filter(([k, s]) => s.status === status && (!keys.length || keys.includes(k)) &&
-  (!on || (s.list || 'botswana') === on));
+// A date as the page's range sends it (dd-mm-yyyy, dd/mm/yyyy or yyyy-mm-dd) → yyyy-mm-dd; '' when none is sent.
+const day = d => { const m = String(d || '').match(/^(\d{1,2})[-\/](\d{1,2})[-\/](\d{4})/);
+  return m ? `${m[3]}-${m[2].padStart(2, '0')}-${m[1].padStart(2, '0')}` : String(d || '').slice(0, 10); };
+const list = (stock, status, keys, on, from, to) => Object.entries(stock || {}).filter(([k, s]) => s.status === status && (!keys.length || keys.includes(k)) &&
+  (!on || (s.list || 'botswana') === on) && (!day(from) || String(s.time || '') >= day(from)) && (!day(to) || String(s.time || '').slice(0, 10) <= day(to)));
 
 function answer(route, body, by) {
   const state = load(), hk = state.hk = state.hk || {}, usa = state.usa = state.usa || {};
@@ -54,7 +59,7 @@ function answer(route, body, by) {
       out = [200, { success: true, data: { held: 'Stock updated successfully', released: 'Stock Unfreezed successfully', sold: 'Stock confirmed successfully' }[to], error: null }];
     }
   } else if (route === '/api/diamapi/getcustomstock' || route === '/api/diamapi/getsoldstock') {
-    const rows = list(hk, route.endsWith('soldstock') ? 'sold' : 'held', (body.itemCD || []).filter(Boolean));
+    const rows = list(hk, route.endsWith('soldstock') ? 'sold' : 'held', (body.itemCD || []).filter(Boolean), null, body.fromDate, body.toDate);
     out = [200, { success: true, data: rows.map(([k, s]) => ({ packetNo: k, stage: s.status, weight: Number(s.qty) || 0, disc_Perc: '0',
       netRate: String(s.amount || 0), comments: s.by, location: 'HONG KONG', CustomerName: s.by, transTime: s.time, TransDate: s.time })), error: null }];
   } else if (route === '/api/belgium/botswana-disc-update') {
@@ -66,9 +71,9 @@ function answer(route, body, by) {
     }
   } else if (/^\/api\/belgium\/(botswana|consign)-(inhand-onmemo|sold)$/.test(route)) {
     const keys = String(body.report || body.packet || '').split(',').filter(Boolean);
-    const rows = list(usa, route.endsWith('sold') ? 'sold' : 'held', keys, route.split('/').pop().split('-')[0]);
+    const rows = list(usa, route.endsWith('sold') ? 'sold' : 'held', keys, route.split('/').pop().split('-')[0], body.from_date, body.to_date);
     out = [200, { record: rows.map(([k, s]) => ({ PacketNo: k, ReportNo: k, Stage: s.status, Weight: Number(s.wgt) || 0, Rate: Number(s.rate) || 0,
-      Disc: Number(s.discper) || 0, NetRate: Number(s.adrate) || 0, Lab: s.lab || '', Comments: s.note, Customer: s.user_from,
+      Disc: Number(s.discper) || 0, NetRate: Number(s.adrate) || 0, Lab: s.lab || '', Location: 'USA', Comments: s.note, Customer: s.user_from,
       TransTime: s.time })), message: 'Success', code: 200 }];
   } else return [404, { success: false, error: 'Unknown path ' + route }];
   fs.writeFileSync(STATE, JSON.stringify(state, null, 1));
