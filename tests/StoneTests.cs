@@ -230,6 +230,23 @@ public class MediaZipTests
     }
 
     [Fact]
+    public async Task StonePagesStillAnswerAfterZipDownloads()
+    {
+        // The zip page's Response.End is taken by its own catch; the abort must not fall on later requests.
+        string pid = Stones.New(Stones.Shape());
+        Stones.Put("example-media-bucket/RealImages/" + pid + ".jpg", Stones.Jpeg);
+        Stones.Put("example-media-bucket/HeartImages/" + pid + ".jpg", Stones.Jpeg);
+        var site = new Site();
+        await site.LogIn(Db.NewUser());
+        for (int i = 0; i < 5; i++)
+        {
+            await site.Get("DownloadQUATALORFile.aspx?flName=~/Download&StockType=&downloadfile=images&pid=" + pid);
+            for (int k = 0; k < 3; k++)
+                Assert.Equal(HttpStatusCode.OK, (await site.Get("DiamondView.aspx?pid=" + pid)).StatusCode);
+        }
+    }
+
+    [Fact]
     public async Task StoneWithoutMediaGivesNoZip()
     {
         var answer = await new Site().Get("DownloadQUATALORFile.aspx?flName=~/Download&StockType=&downloadfile=images&pid=" + Stones.New(Stones.Shape()));
