@@ -80,6 +80,19 @@ static class Adm
         return mem.ToArray();
     }
 
+    /// <summary>An Excel 2003 (.xls) workbook of one sheet, Sheet1, holding the given rows as text cells.</summary>
+    public static byte[] Xls(params string[][] rows)
+    {
+        var book = new NPOI.HSSF.UserModel.HSSFWorkbook();
+        var sheet = book.CreateSheet("Sheet1");
+        for (int i = 0; i < rows.Length; i++)
+            for (int c = 0; c < rows[i].Length; c++)
+                (sheet.GetRow(i) ?? sheet.CreateRow(i)).CreateCell(c).SetCellValue(rows[i][c]);
+        var mem = new MemoryStream();
+        book.Write(mem);
+        return mem.ToArray();
+    }
+
     /// <summary>A sender account for the mails of the given events, made through the mail-sender master (J60), and a
     /// default location (J58) whose address the mails' footer shows.</summary>
     public static async Task MailSetup(Site site, params string[] events)
@@ -455,33 +468,19 @@ public class AdminImportTests
     }
 
     [Fact]
-    public async Task ExclusiveStonesTakeOnlyExcel2003Sheets()
+    public async Task ExclusiveStonesAreImportedOnceFromExcel2003SheetsOnly()
     {
         var site = await Adm.LogIn();
-        string stone = "X" + Adm.Id();
+        string first = "X" + Adm.Id(), second = "X" + Adm.Id();
         string html = await (await site.Get("Admin/ImportExclusiveStone.aspx")).Content.ReadAsStringAsync();
-        Assert.Contains("Select Excel[2003] .xls File only.", await site.Submit("Admin/ImportExclusiveStone.aspx", html, "btnImport", null, ("fuStockFile", "stones.xlsx", Adm.Workbook(new[] { "PACKET_NO" }))));
-        Db.Scalar("INSERT INTO EXCLUSIVE_STONES VALUES (@p)", ("@p", stone));
-        Assert.Contains(stone, await site.PmGet("Admin/ImportExclusiveStone.aspx/GetExclusiveStones"));
-    }
-
-    // Mono has no OleDb provider to read .xls: each page answers its error, and the connection's finalizer, which throws
-    // again, does not end the host.
-    [Fact]
-    public async Task XlsUploadsAnswerThePagesErrorAndTheSiteGoesOn()
-    {
-        var site = await Adm.LogIn();
-        byte[] xls = Encoding.ASCII.GetBytes("not a workbook");
+        Assert.Contains("Select Excel[2003] .xls File only.", await site.Submit("Admin/ImportExclusiveStone.aspx", html, "btnImport", null, ("fuStockFile", "stones.xlsx", Adm.Workbook(new[] { "PACKET_NO" }, new[] { first }))));
         for (int i = 0; i < 2; i++)
-        {
-            string html = await (await site.Get("Admin/ImportExclusiveStone.aspx")).Content.ReadAsStringAsync();
-            Assert.Contains("OleDb is not implemented", await site.Submit("Admin/ImportExclusiveStone.aspx", html, "btnImport", null, ("fuStockFile", "stones.xls", xls)));
-            html = await (await site.Get("Admin/ImportStock.aspx")).Content.ReadAsStringAsync();
-            Assert.Contains("ExcelFileUpload", await site.Submit("Admin/ImportStock.aspx", html, "btnLoadStock", new Dictionary<string, string> { ["ddlType"] = "1" }, ("ExcelFileUpload", Adm.Id() + ".xls", xls)));
-            html = await (await site.Get("Admin/RapnetPolicy.aspx")).Content.ReadAsStringAsync();
-            Assert.Contains("Record not found.", await site.Submit("Admin/RapnetPolicy.aspx", html, "BtnUploadStock", new Dictionary<string, string> { ["InsertStock"] = "on" }, ("RapExcelFileUpload", Adm.Id() + ".xls", xls)));
-        }
-        Assert.Equal(HttpStatusCode.OK, (await site.Get("Admin/AdminHome.aspx")).StatusCode);
+            Assert.Contains("Records uploaded sucessfully.", await site.Submit("Admin/ImportExclusiveStone.aspx", html, "btnImport", null,
+                ("fuStockFile", "stones.xls", Adm.Xls(new[] { "PACKET_NO" }, new[] { first }, new[] { second }))));
+        Assert.Equal(2L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM EXCLUSIVE_STONES WHERE PACKET_NO IN (@a, @b)", ("@a", first), ("@b", second))));
+        string list = await site.PmGet("Admin/ImportExclusiveStone.aspx/GetExclusiveStones");
+        Assert.Contains(first, list);
+        Assert.Contains(second, list);
     }
 
     [Fact]
@@ -502,14 +501,17 @@ public class AdminImportTests
         Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM RAP_POLICY WHERE RAP_PACKET_NO = @p", ("@p", packet))));
     }
 
-    [Fact]
-    public async Task RapnetPolicySheetBecomesPolicies()
+    [Theory]
+    [InlineData(".xlsx")]
+    [InlineData(".xls")]
+    public async Task RapnetPolicySheetBecomesPolicies(string extension)
     {
         var site = await Adm.LogIn();
         string packet = "P" + Adm.Id(), html = await (await site.Get("Admin/RapnetPolicy.aspx")).Content.ReadAsStringAsync();
         var insert = new Dictionary<string, string> { ["InsertStock"] = "on" };
-        html = await site.Submit("Admin/RapnetPolicy.aspx", html, "BtnUploadStock", insert, ("RapExcelFileUpload", Adm.Id() + ".xlsx",
-            Adm.Workbook(new[] { "RAP_PACKET_NO", "RAP_REPORT_NO", "RAP_DISC_PER", "RAP_STAGE" }, new[] { packet, "R1", "-20", "AVAILABLE" })));
+        var rows = new[] { new[] { "RAP_PACKET_NO", "RAP_REPORT_NO", "RAP_DISC_PER", "RAP_STAGE" }, new[] { packet, "R1", "-20", "AVAILABLE" } };
+        html = await site.Submit("Admin/RapnetPolicy.aspx", html, "BtnUploadStock", insert, ("RapExcelFileUpload", Adm.Id() + extension,
+            extension == ".xls" ? Adm.Xls(rows) : Adm.Workbook(rows)));
         await site.Submit("Admin/RapnetPolicy.aspx", html, "BtnUploadsStock", insert);
         Assert.Equal("R1", Db.Scalar("SELECT RAP_REPORT_NO FROM RAP_POLICY WHERE RAP_PACKET_NO = @p", ("@p", packet)));
     }
