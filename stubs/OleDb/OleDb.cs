@@ -40,10 +40,11 @@ namespace System.Data.OleDb
                         DataRow row = header ? null : sheet.NewRow();
                         for (int i = 0; i < reader.FieldCount; i++)
                         {
-                            string text = Convert.ToString(reader.GetValue(i), CultureInfo.InvariantCulture);
+                            object value = reader.GetValue(i);
+                            string text = Convert.ToString(value, CultureInfo.InvariantCulture);
                             if (header)
                                 sheet.Columns.Add(string.IsNullOrEmpty(text) ? "F" + (i + 1) : text);
-                            else if (reader.GetValue(i) != null)
+                            else if (value != null)
                                 row[i] = text;
                         }
                         if (!header)
