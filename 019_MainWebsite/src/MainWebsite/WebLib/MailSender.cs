@@ -14,15 +14,12 @@ namespace MainWebsite.WebLib
 {
 
     /// <summary>
-    /// Every instance shares MailSmtp and MailMsg because both are static. A call on one MailSender
-    /// can replace or dispose the message another caller is still building. Each
-    /// AddMailReceiver/AddMailAttach/SendMail sequence assumes no other request touches this class
-    /// in between.
+    /// Each instance builds and sends its own message: MailSmtp and MailMsg belong to the instance.
     /// </summary>
     public class MailSender
     {
-        private static SmtpClient MailSmtp;
-        private static MailMessage MailMsg;
+        private SmtpClient MailSmtp;
+        private MailMessage MailMsg;
         DataTable DtFrom;
 
         DataTable DtCompReceiver;
@@ -103,7 +100,7 @@ namespace MainWebsite.WebLib
 
         /// <summary>
         /// Unlike AddMailReceiver, this always starts a new message. It drops any recipients or
-        /// attachments already queued on the shared MailMsg.
+        /// attachments already queued on this instance's MailMsg.
         /// </summary>
         public void AddMailReceiverNew(List<ToEmailData> ToEmailId)
         {
@@ -201,7 +198,7 @@ namespace MainWebsite.WebLib
             }
         }
         /// <summary>
-        /// Sends the shared MailMsg built by the AddMailReceiver/AddMailAttach calls, and uses the
+        /// Sends this instance's MailMsg built by the AddMailReceiver/AddMailAttach calls, and uses the
         /// MailSmtp created there. Calling this first fails on the null fields; the failure is
         /// caught and the method returns "FAIL".
         /// </summary>
@@ -330,7 +327,7 @@ namespace MainWebsite.WebLib
                 {
                     MailSmtp.Send(MailMsg);
                 }
-                // The message is disposed after a successful send but the static field still
+                // The message is disposed after a successful send but the field still
                 // points to it. Another SendMail on the same message needs a fresh MailMsg first.
                 MailMsg.Dispose();
                 return "SEND";
@@ -343,7 +340,7 @@ namespace MainWebsite.WebLib
 
         /// <summary>
         /// Builds a new message addressed only to the "Excel Download" receivers, replacing the
-        /// shared MailMsg and MailSmtp.
+        /// instance's MailMsg and MailSmtp.
         /// </summary>
         private string SendToAdmin(string Subject, string MsgBody)
         {
@@ -466,7 +463,7 @@ namespace MainWebsite.WebLib
             }
             catch (Exception ex)
             {
-                // Cleanup clears and disposes the shared objects but leaves the fields set. A
+                // Cleanup clears and disposes the message and client but leaves the fields set. A
                 // later AddMailAttach or SendMail on this instance sees a disposed message unless
                 // a method that creates a new one runs first.
                 MailMsg.Attachments.Clear();
