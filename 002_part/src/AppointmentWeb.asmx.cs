@@ -577,7 +577,7 @@ public partial class FineRestService : IFineRestService
             string DisplayName = Convert.ToString((Obj.ExecuteMyScalar("SELECT DISPLAY_NAME FROM USER_MAS WHERE USER_ID ="+UserId1))); 
 
             string Result = Convert.ToString(DataQuery.AddToWatchList(XmlString, Convert.ToString(userId)));
-            if (Result != "" || Result != null)
+            if (Result != "" && Result != null)
             {
                 UserLogInfo objUL = new UserLogInfo();
                 objUL.USER_ID = Convert.ToInt32(userId);
