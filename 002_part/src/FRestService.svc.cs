@@ -185,6 +185,7 @@ public partial class FineRestService : IFineRestService
             }
             else
             {
+                strId = Convert.ToString(_userId);
                 objTranPartyMas.USER_ID = Convert.ToInt32(strId);
                 objTranPartyMas.TRANSTYPE = 1;
             }
@@ -262,8 +263,12 @@ public partial class FineRestService : IFineRestService
                 PribevioSqlDB obj1 = new PribevioSqlDB();
                 DataTable dtsaleman = obj1.GetData("SELECT DISPLAY_NAME,EMAIL_ID FROM USER_MAS WHERE USER_TYPE='SALESMAN' and user_id =" + objE.SALESMAN_CODE + "");
                 MainWebsite.Page_Class.MailContext.RegistrationMailContent("Registration", "CUSTOMER", objE.FIRST_NAME + objE.MIDDLE_NAME + objE.LAST_NAME, objE.COMPANY_NAME, Convert.ToString(objE.DISPLAY_NAME == "" ? objE.FIRST_NAME : objE.DISPLAY_NAME), objE.EMAIL_ID, strPath,"");
-                MainWebsite.Page_Class.MailContext.RegistrationMailContent("Registration", "SALESMAN", objE.FIRST_NAME + objE.MIDDLE_NAME + objE.LAST_NAME, objE.COMPANY_NAME, Convert.ToString(objE.DISPLAY_NAME == "" ? objE.FIRST_NAME : objE.DISPLAY_NAME), dtsaleman.Rows[0]["EMAIL_ID"].ToString(),"","");
-                MainWebsite.Page_Class.MailContext.RegistrationMailContent("Registration", "Admin", objE.FIRST_NAME + objE.MIDDLE_NAME + objE.LAST_NAME, objE.COMPANY_NAME, dtsaleman.Rows[0]["DISPLAY_NAME"].ToString(), objE.EMAIL_ID, "","");
+                bool blnSalesmanFound = dtsaleman != null && dtsaleman.Rows.Count > 0;
+                if (blnSalesmanFound)
+                {
+                    MainWebsite.Page_Class.MailContext.RegistrationMailContent("Registration", "SALESMAN", objE.FIRST_NAME + objE.MIDDLE_NAME + objE.LAST_NAME, objE.COMPANY_NAME, Convert.ToString(objE.DISPLAY_NAME == "" ? objE.FIRST_NAME : objE.DISPLAY_NAME), dtsaleman.Rows[0]["EMAIL_ID"].ToString(),"","");
+                }
+                MainWebsite.Page_Class.MailContext.RegistrationMailContent("Registration", "Admin", objE.FIRST_NAME + objE.MIDDLE_NAME + objE.LAST_NAME, objE.COMPANY_NAME, blnSalesmanFound ? dtsaleman.Rows[0]["DISPLAY_NAME"].ToString() : "", objE.EMAIL_ID, "","");
             }
             return "success";
         }
@@ -383,19 +388,20 @@ public partial class FineRestService : IFineRestService
                 writer.Write(StringToByteArray(DeviceID.ToUpper()));
 
                 string payload = "";
+                string jsonMessage = new JavaScriptSerializer().Serialize(Message ?? "");
 
                 if (ScreenNo == "2")
                 {
-                    payload = "{\"aps\":{\"alert\":\"" + Message + "\",\"sound\":\"default\",\"content-available\":1,\"badge\":" + Counter + "},\"ScreenNo\":\"" + ScreenNo + "\",\"Counter\":\"" + Counter + "\",\"StoneNoList\":\"" + StoneNoList + "\" ,\"Notification_Id\":\"" + Notification_Id + "\",\"Customer_Id\":\"" + Customer_Id + "\"}";
+                    payload = "{\"aps\":{\"alert\":" + jsonMessage + ",\"sound\":\"default\",\"content-available\":1,\"badge\":" + Counter + "},\"ScreenNo\":\"" + ScreenNo + "\",\"Counter\":\"" + Counter + "\",\"StoneNoList\":\"" + StoneNoList + "\" ,\"Notification_Id\":\"" + Notification_Id + "\",\"Customer_Id\":\"" + Customer_Id + "\"}";
                 }
                 else
                 {
-                    payload = "{\"aps\":{\"alert\":\"" + Message + "\",\"sound\":\"default\",\"content-available\":1,\"badge\":" + Counter + "},\"ScreenNo\":\"" + ScreenNo + "\",\"StoneNoList\":\"" + StoneNoList + "\" ,\"Notification_Id\":\"" + Notification_Id + "\",\"Customer_Id\":\"" + Customer_Id + "\"}";
+                    payload = "{\"aps\":{\"alert\":" + jsonMessage + ",\"sound\":\"default\",\"content-available\":1,\"badge\":" + Counter + "},\"ScreenNo\":\"" + ScreenNo + "\",\"StoneNoList\":\"" + StoneNoList + "\" ,\"Notification_Id\":\"" + Notification_Id + "\",\"Customer_Id\":\"" + Customer_Id + "\"}";
                 }
 
-                writer.Write((byte)0);
-                writer.Write((byte)payload.Length);
                 byte[] b1 = System.Text.Encoding.UTF8.GetBytes(payload);
+                writer.Write((byte)(b1.Length >> 8));
+                writer.Write((byte)(b1.Length & 0xFF));
                 writer.Write(b1);
                 writer.Flush();
                 byte[] array = memoryStream.ToArray();
@@ -677,7 +683,7 @@ public partial class FineRestService : IFineRestService
         strxmldata = strxmldata + "<SYMM>" + Symm + "</SYMM>";
         strxmldata = strxmldata + "<FLS>" + Fls + "</FLS>";
         strxmldata = strxmldata + "<STAGE>" + Stage + "</STAGE>";
-        strxmldata = strxmldata + "<SHOW_NAME>" + SalesmanId + "</SALESMAN_IDS>";
+        strxmldata = strxmldata + "<SALESMAN_IDS>" + SalesmanId + "</SALESMAN_IDS>";
         strxmldata = strxmldata + "</BasketMaster></DocumentElement>";
         return MainWebsite.DataClass.ShowStoneReport.SaveIntoBasket(strxmldata, Action);
     }
