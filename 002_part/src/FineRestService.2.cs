@@ -386,7 +386,7 @@ public partial class FineRestService : IFineRestService
         {
             return "Login Again";
         }
-        return (DataTableToJSONWithStringBuilder(dbsql.GetData("SP_GET_BANK_RATE_1 " + ToSqlLiteral(Terms) + ",'"+Convert.ToString(UserID)+"'")));
+        return (DataTableToJSONWithStringBuilder(dbsql.GetData("SP_GET_BANK_RATE_1 " + (string.IsNullOrEmpty(Terms) ? "''" : ToSqlLiteral(Terms)) + ",'"+Convert.ToString(UserID)+"'")));
     }
 
     private static string ToSqlLiteral(string value)
@@ -536,14 +536,14 @@ public partial class FineRestService : IFineRestService
                                 string packet_no = objProp.PACKET_NO.ToString().Trim();
                                 string url = "http://www.stone-viewer.example/DiamondView.aspx?pid=" + packet_no;
                                 HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'><a href='" + url + "' target='_blank'>DNA</a></td>");
-                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.SHAPE + "</td>");
-                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.CTS + "</td>");
-                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.COLOR + "</td>");
-                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.CLARITY + "</td>");
-                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.CUT + "</td>");
-                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.POLISH + "</td>");
-                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.SYM + "</td>");
-                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.FLS + "</td>");
+                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + HttpUtility.HtmlEncode(Convert.ToString(objProp.SHAPE)) + "</td>");
+                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + HttpUtility.HtmlEncode(Convert.ToString(objProp.CTS)) + "</td>");
+                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + HttpUtility.HtmlEncode(Convert.ToString(objProp.COLOR)) + "</td>");
+                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + HttpUtility.HtmlEncode(Convert.ToString(objProp.CLARITY)) + "</td>");
+                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + HttpUtility.HtmlEncode(Convert.ToString(objProp.CUT)) + "</td>");
+                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + HttpUtility.HtmlEncode(Convert.ToString(objProp.POLISH)) + "</td>");
+                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + HttpUtility.HtmlEncode(Convert.ToString(objProp.SYM)) + "</td>");
+                                HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + HttpUtility.HtmlEncode(Convert.ToString(objProp.FLS)) + "</td>");
                                 HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.RAP + "</td>");
                                 HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.DISC + "</td>");
                                 HtmlString.Append("<td align='center' valign ='middle' style='border:solid 1px'>" + objProp.PRICE_CTS + "</td>");
