@@ -275,7 +275,8 @@ public partial class FineRestService : IFineRestService
             return retObj;
         }
         string USER_SEQ = Convert.ToString(objSql.ExecuteMyScalar("SELECT USER_ID FROM USER_LOG WHERE SRNO=" + tokenNo + " AND LOGOUT_TIME IS NULL"));
-        if (Convert.ToInt32(USER_SEQ) <= 0)
+        int userSeqNo;
+        if (!int.TryParse(USER_SEQ, out userSeqNo) || userSeqNo <= 0)
         {
             retObj.MSG = "LOGIN_AGAIN";
             return retObj;
@@ -298,7 +299,7 @@ public partial class FineRestService : IFineRestService
                         if (Convert.ToString(stringsArr[cnt]).Contains("#txtFromCarat:"))
                         {
                             string[] stringArr = Convert.ToString(stringsArr[cnt]).Split(':');
-                            temp += "<MST_Parameter_For_Search_Result>";
+                            temp = "<MST_Parameter_For_Search_Result>";
                             temp += "<Parametertype>CTS</Parametertype>";
                             temp += "<Parametervalue_code>CTS</Parametervalue_code>";
                             temp += "<FromValue> " + stringArr[1] + " </FromValue>";
@@ -417,6 +418,7 @@ public partial class FineRestService : IFineRestService
                 {
                     return "Login Again";
                 }
+                user_seq = Convert.ToString(user_seqNum);
             }
 
             UserData userobj = new UserData();
@@ -532,8 +534,11 @@ public partial class FineRestService : IFineRestService
                 PribevioSqlDB pribevioDB = new PribevioSqlDB();
                 DataTable Adm = pribevioDB.GetData("SELECT DISPLAY_NAME,EMAIL_ID FROM USER_MAS WHERE USER_TYPE='SALESMAN' and user_id =" + userobj.SALESMAN_CODE);
                 MailContext.RegistrationMailContent("Registration", "CUSTOMER", (UserData.FIRST_NAME + UserData.MIDDLE_NAME + UserData.LAST_NAME), UserData.COMPANY_NAME, Convert.ToString((UserData.DISPLAY_NAME == "" ? UserData.FIRST_NAME : UserData.DISPLAY_NAME)), emailid, mailbody, "");
-                MailContext.RegistrationMailContent("Registration", "SALESMAN", (UserData.FIRST_NAME + UserData.MIDDLE_NAME + UserData.LAST_NAME), UserData.COMPANY_NAME, Convert.ToString((UserData.DISPLAY_NAME == "" ? UserData.FIRST_NAME : UserData.DISPLAY_NAME)), Adm.Rows[0]["EMAIL_ID"].ToString(), "", "");
-                MailContext.RegistrationMailContent("Registration", "Admin", (UserData.FIRST_NAME + UserData.MIDDLE_NAME + UserData.LAST_NAME), UserData.COMPANY_NAME, Adm.Rows[0]["DISPLAY_NAME"].ToString(), emailid, "", "");
+                if (Adm != null && Adm.Rows.Count > 0)
+                {
+                    MailContext.RegistrationMailContent("Registration", "SALESMAN", (UserData.FIRST_NAME + UserData.MIDDLE_NAME + UserData.LAST_NAME), UserData.COMPANY_NAME, Convert.ToString((UserData.DISPLAY_NAME == "" ? UserData.FIRST_NAME : UserData.DISPLAY_NAME)), Adm.Rows[0]["EMAIL_ID"].ToString(), "", "");
+                    MailContext.RegistrationMailContent("Registration", "Admin", (UserData.FIRST_NAME + UserData.MIDDLE_NAME + UserData.LAST_NAME), UserData.COMPANY_NAME, Adm.Rows[0]["DISPLAY_NAME"].ToString(), emailid, "", "");
+                }
                 #endregion
             }
 
