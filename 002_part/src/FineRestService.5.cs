@@ -55,6 +55,12 @@ public partial class FineRestService : IFineRestService
     {
         string retMessages = string.Empty;
 
+        int UserID = CloudService.CloudService.CheckToken(Token);
+        if (UserID <= 0)
+        {
+            return "Login Again";
+        }
+
         PribevioSqlDB SqlDB = new PribevioSqlDB();
         try
         {
@@ -194,7 +200,7 @@ public partial class FineRestService : IFineRestService
             {
                 PribevioSqlDB sqldb = new PribevioSqlDB();
                 string data = "Select * from" +
-               "(select U.USER_ID,U.USER_NAME,U.COMPANY_NAME,U.FIRST_NAME +  ' ' + U.LAST_NAME AS NAME,U.PASSWORD,U.CITY,U.STATE,U.COUNTRY,M.DESCRIPTION,U.USER_TYPE,U.REG_DATE," +
+               "(select U.USER_ID,U.USER_NAME,U.COMPANY_NAME,U.FIRST_NAME +  ' ' + U.LAST_NAME AS NAME,'' AS PASSWORD,U.CITY,U.STATE,U.COUNTRY,M.DESCRIPTION,U.USER_TYPE,U.REG_DATE," +
                "ROW_NUMBER() OVER (Order by U.USER_ID) AS RowNumber " +
                "from USER_MAS U LEFT JOIN MEMBER_MAS M ON M.MEMBER_NO = U.MEMBER_TYPE where U.STATUS = 0)a " +
                "where a.RowNumber between " + int.Parse(Start) + " and " + int.Parse(Stop) + " ORDER BY a.USER_ID desc";
@@ -284,7 +290,8 @@ public partial class FineRestService : IFineRestService
             SqlDB.ExecuteQuary("update USER_MAS set STATUS='" + QuoteEscape(Status) + "',USER_TYPE='" + QuoteEscape(UserType) + "',FM_TERMS='" + QuoteEscape(FMTerms) + "',FM_ALLOW_STOCK='" + QuoteEscape(PermissionFmStock) + "',SALESMAN_CODE='" + QuoteEscape(SalesMan) + "',GROUP_ID='" + QuoteEscape(UserGroup) + "',TERMS='" + QuoteEscape(Terms) + "',BID_ALLOW='" + QuoteEscape(BidAllowed) + "',BUY_ALLOW='" + QuoteEscape(BuyAllowed) + "',QUOT_ALLOW='" + QuoteEscape(QuotAllowed) + "' where USER_ID='" + QuoteEscape(UserId) + "'");
             SqlDB.ExecuteQuary("insert into USER_APPROVED (SALESMAN_ID,USER_ID) values('" + UserIDD + "','" + QuoteEscape(UserId) + "')");
 
-            DataTable dt = SqlDB.GetData("SELECT DISPLAY_NAME,EMAIL_ID FROM USER_MAS WHERE USER_TYPE='SALESMAN' and user_id =" + int.Parse(SalesMan) + "");
+            int salesManId;
+            DataTable dt = int.TryParse(SalesMan, out salesManId) ? SqlDB.GetData("SELECT DISPLAY_NAME,EMAIL_ID FROM USER_MAS WHERE USER_TYPE='SALESMAN' and user_id =" + salesManId + "") : null;
 
 
             MailContext.RegistrationMailContent("Approval", "Customer", Name, CompanyName, "", EMAIL_ID, "", "");
