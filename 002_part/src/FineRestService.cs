@@ -352,11 +352,15 @@ public partial class FineRestService : IFineRestService
                                 }
                                 else
                                 {
+                                    dbClass.ExecuteQuary("UPDATE ORDER_STONE SET ORDER_STATUS='Pending' WHERE SRNO=" + Qid + " And USER_ID=" + dtUseID.Rows[0][0]);
+                                    dbClass.ExecuteQuary("UPDATE QUOTE_APPROVE SET APPROVE_STATUS='C_'+APPROVE_STATUS WHERE QUOTE_ID=" + Qid);
                                     return "MEMO";
                                 }
                             }
                             else
                             {
+                                dbClass.ExecuteQuary("UPDATE ORDER_STONE SET ORDER_STATUS='Pending' WHERE SRNO=" + Qid + " And USER_ID=" + dtUseID.Rows[0][0]);
+                                dbClass.ExecuteQuary("UPDATE QUOTE_APPROVE SET APPROVE_STATUS='C_'+APPROVE_STATUS WHERE QUOTE_ID=" + Qid);
                                 return "FAIL";
 
                             }
@@ -579,11 +583,15 @@ public partial class FineRestService : IFineRestService
                                 }
                                 else
                                 {
+                                    dbClass.ExecuteQuary("UPDATE ORDER_STONE SET ORDER_STATUS='Pending',CONFIRM_FROM='' WHERE SRNO=" + Qid + " And USER_ID=" + dtUseID.Rows[0][0]);
+                                    dbClass.ExecuteQuary("UPDATE QUOTE_APPROVE SET APPROVE_STATUS='C_'+APPROVE_STATUS WHERE QUOTE_ID=" + Qid);
                                     return "MEMO";
                                 }
                             }
                             else
                             {
+                                dbClass.ExecuteQuary("UPDATE ORDER_STONE SET ORDER_STATUS='Pending',CONFIRM_FROM='' WHERE SRNO=" + Qid + " And USER_ID=" + dtUseID.Rows[0][0]);
+                                dbClass.ExecuteQuary("UPDATE QUOTE_APPROVE SET APPROVE_STATUS='C_'+APPROVE_STATUS WHERE QUOTE_ID=" + Qid);
                                 return "FAIL";
 
                             }
