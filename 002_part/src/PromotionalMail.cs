@@ -141,6 +141,7 @@ public class PromotionalMail
         }
         catch (Exception ex)
         {
+            System.Diagnostics.Trace.TraceError("SendPromotionalMailDaily failed: " + ex);
         }
     }
     //--------SEND MAIL FUNCTIONALITY
@@ -152,6 +153,8 @@ public class PromotionalMail
             DataTable _DtSalesmanList = DataQuery.GetSalesmanListForSendMail();
             for (int i = 0; i < _DtSalesmanList.Rows.Count; ++i)
             {
+              try
+              {
                 MailMessage mail = new MailMessage();
                 SmtpClient smtpClient = new SmtpClient("smtp.gmail.com");
                 mail.From = new MailAddress("sales@stonetrade.example");
@@ -164,10 +167,16 @@ public class PromotionalMail
                 smtpClient.Credentials = new NetworkCredential("sales@stonetrade.example", "YOUR_SMTP_PASSWORD");
                 smtpClient.EnableSsl = true;
                 smtpClient.Send(mail);
+              }
+              catch (Exception ex)
+              {
+                System.Diagnostics.Trace.TraceError("Promotional mail to row " + i + " failed: " + ex);
+              }
             }
         }
         catch (Exception ex)
         {
+            System.Diagnostics.Trace.TraceError("SendMail failed: " + ex);
         }
     }
 }
