@@ -35,6 +35,7 @@ public class StageList : IStageList
             }
             else
             {
+                objresp = new CRMLoginData();
                 objresp.MSG = "No-Data";
                 return objresp;
             }
