@@ -47,8 +47,13 @@ public class UploadFiles : System.Web.Services.WebService
         string Msg = string.Empty;
         try
         {
+            string fullPath = ResolvePath(FileName);
+            if (IsServerFile(fullPath))
+            {
+                throw new UnauthorizedAccessException("This file type cannot be uploaded.");
+            }
             MemoryStream ms = new MemoryStream(FileBytes);
-            FileStream fs = new FileStream(ResolvePath(FileName), FileMode.Create);
+            FileStream fs = new FileStream(fullPath, FileMode.Create);
             ms.WriteTo(fs);
             ms.Close();
             fs.Close();
@@ -62,5 +67,13 @@ public class UploadFiles : System.Web.Services.WebService
             Msg = ex.Message.ToString();
         }
         return Msg;
+    }
+
+    private static readonly string[] ServerExtensions = { ".aspx", ".asmx", ".ashx", ".asax", ".ascx", ".asp", ".axd", ".config", ".cshtml", ".vbhtml", ".master", ".svc", ".soap", ".rem", ".dll", ".exe", ".cs", ".vb", ".php", ".cer", ".shtml", ".shtm", ".stm", ".browser", ".skin", ".sitemap", ".resx", ".licx" };
+
+    private static bool IsServerFile(string path)
+    {
+        string ext = (Path.GetExtension(path.TrimEnd('.', ' ')) ?? string.Empty).ToLowerInvariant();
+        return Array.IndexOf(ServerExtensions, ext) >= 0;
     }
 }
