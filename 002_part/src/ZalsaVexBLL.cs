@@ -671,7 +671,7 @@ public class AIPriceController : ApiController
         }
         catch (Exception ex)
         {
-            ex.ToString();
+            throw;
         }
         finally
         {
