@@ -103,7 +103,7 @@ public class User_user : System.Web.UI.MasterPage
     {
         if (this.Session["USER_ID"] != null)
         {
-            lblWelcome.InnerHtml = this.GetGlobalResourceObject("multilanguage", "Welcome") + "," + (Convert.ToString(this.Session["DISPLAY_NAME"]) == "Visitor" ? "Guest" : Convert.ToString(this.Session["DISPLAY_NAME"]));
+            lblWelcome.InnerHtml = this.GetGlobalResourceObject("multilanguage", "Welcome") + "," + (Convert.ToString(this.Session["DISPLAY_NAME"]) == "Visitor" ? "Guest" : HttpUtility.HtmlEncode(Convert.ToString(this.Session["DISPLAY_NAME"])));
             lnkSignIn.Text = string.Concat(this.GetGlobalResourceObject("multilanguage", "SignOut"));
             lblLastLogin.InnerText = this.GetGlobalResourceObject("multilanguage", "LastLogin") + "  : " + Convert.ToString(this.Session["LAST_LOGIN_DATE"]);
             lblActdate.InnerText = this.GetGlobalResourceObject("multilanguage", "ActivationDate") + ": " + Convert.ToString(this.Session["ACTIVATE_DATE"]);
