@@ -40,7 +40,7 @@ public partial class Admin_ImportStock : System.Web.UI.Page
         object[] state = (object[])savedState;
         base.LoadViewState(state[0]);
         _refreshState = Boolean.Parse(state[1].ToString());
-        _isRefresh = (_refreshState == Boolean.Parse(Session["__ISREFRESH"].ToString()));
+        _isRefresh = Session["__ISREFRESH"] != null && (_refreshState == Boolean.Parse(Session["__ISREFRESH"].ToString()));
     }
 
     protected override object SaveViewState()
@@ -179,7 +179,12 @@ public partial class Admin_ImportStock : System.Web.UI.Page
             try
             {
                 string Extension = System.IO.Path.GetExtension(ExcelFileUpload.PostedFile.FileName);
-                string ExcelPath = Server.MapPath("/Files/UploadStock/") + ExcelFileUpload.FileName;
+                if (Extension.ToUpper() != ".XLS" && Extension.ToUpper() != ".XLSX")
+                {
+                    lblMsg.Text = "Please select an excel file.";
+                    return;
+                }
+                string ExcelPath = Server.MapPath("/Files/UploadStock/") + System.IO.Path.GetFileName(ExcelFileUpload.FileName);
 
                 ExcelFileUpload.SaveAs(ExcelPath);
                 Response.Cookies["FileName"].Value = ExcelFileUpload.FileName;
@@ -259,7 +264,12 @@ public partial class Admin_ImportStock : System.Web.UI.Page
                 {
                     string id = InsertExcelUploadHistory(Convert.ToString(ddlType.SelectedItem.Text), DtStock.Rows.Count, FileName, Utilities.StrToInt(DataContent.GetUserData("USER_ID")), 0, CompId);
 
-                    UpdateDataTableToStock(DtStock, id, false, CompId);
+                    string upErr = UpdateDataTableToStock(DtStock, id, false, CompId);
+                    if (upErr.Length > 0)
+                    {
+                        lblMsg.Text = "Some records could not be imported.";
+                        return;
+                    }
                     id = InsertExcelUploadHistory(Convert.ToString(ddlType.SelectedItem.Text), DtStock.Rows.Count, FileName, Utilities.StrToInt(DataContent.GetUserData("USER_ID")), 1, CompId, id);
                 }
             }
@@ -462,7 +472,7 @@ public partial class Admin_ImportStock : System.Web.UI.Page
                     }
                     if (ColName.ToUpper().Trim() == "CTS")
                     {
-                        ctss = Convert.ToDecimal(ColVal.Replace("'", ""));
+                        ctss = (ColVal == "null" || ColVal == "") ? 0 : Convert.ToDecimal(ColVal.Replace("'", ""));
                     }
                     if (ColName.ToUpper().Trim() == "RATE")
                     {
@@ -498,7 +508,7 @@ public partial class Admin_ImportStock : System.Web.UI.Page
                         }
                         else if (ColName.ToUpper().Trim() == "COLOR")
                         {
-                            sbVal.Append(((sbVal.Length > 0) ? "," : "") + (ColVal.ToString().Trim().Length >= 8 ? (ColVal.ToString().Trim().Substring(0, 8).ToString()) + "'" : ColVal.ToString().Trim()));
+                            sbVal.Append(((sbVal.Length > 0) ? "," : "") + (ColVal.ToString().Trim().Length > 8 ? (ColVal.ToString().Trim().Substring(0, 8).ToString()) + "'" : ColVal.ToString().Trim()));
                         }
                         else if (ColName.ToUpper().Trim() == "RATE")
                         {
@@ -751,6 +761,10 @@ public partial class Admin_ImportStock : System.Web.UI.Page
     #endregion Web Methods
 
     #region Property
-    static DataTable DtStock = new DataTable();
+    DataTable DtStock
+    {
+        get { return Session["__DTSTOCK"] as DataTable; }
+        set { Session["__DTSTOCK"] = value; }
+    }
     #endregion Property
 }
