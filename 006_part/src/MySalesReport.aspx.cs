@@ -45,7 +45,7 @@ public partial class User_MySalesReport : System.Web.UI.Page
             var groupedInfoDetails = model.GroupBy(item => new { item.SALES_MAN_NAME })
                                        .Select(gcs => new KeyValue
                                        {
-                                           Net_Value = list1.Where(t => t.Split(',')[0].Trim() == gcs.First().SALES_MAN_NAME).First().Split(',')[1].ToString(),
+                                           Net_Value = list1.Where(t => t.Split(',')[0].Trim() == gcs.First().SALES_MAN_NAME).Select(t => t.Split(',')[1].ToString()).FirstOrDefault() ?? "0",
                                            SALES_MAN_NAME = gcs.First().SALES_MAN_NAME.ToString(),
                                            Quality_Rank = ((float)gcs.Sum(p => p.NEW_PER)) / 10000,
                                            Quality = gcs.ToList(),
