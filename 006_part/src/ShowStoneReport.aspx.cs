@@ -376,7 +376,7 @@ public partial class User_ShowStoneReport : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-
+            throw;
         }
     }
 
