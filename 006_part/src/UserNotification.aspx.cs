@@ -53,7 +53,7 @@ public partial class User_Notification : System.Web.UI.Page
             }
             else
             {
-                pribevioObj.ExecuteQuary("update ANNOUNCEMENT set FROM_DATE='" + FromDate + "',TO_DATE='" + ToDate + "',DECRIPTION='" + SqlText.Quote(DESCRIPTION) + "',IMAGE_NAME='" + SqlText.Quote(IMAGE_PATH) + "',IS_DEFAULT_SLIDER='" + SqlText.Quote(IS_DEFAULT_SLIDER) + "',SLIDER_SEQ='" + SqlText.Quote(SLIDER_SEQ) + "' WHERE SEQ_NO=" + SqlText.Number(SEQ_NO) + "");
+                pribevioObj.ExecuteQuary("update ANNOUNCEMENT set FROM_DATE='" + FromDate + "',TO_DATE='" + ToDate + "',DECRIPTION='" + SqlText.Quote(DESCRIPTION) + "',IMAGE_NAME='" + SqlText.Quote(IMAGE_PATH) + "',IS_IMAGE='" + SqlText.Quote(ISIMAGE) + "',IS_SLIDER='" + SqlText.Quote(ISSLIDER) + "',IS_DEFAULT_SLIDER='" + SqlText.Quote(IS_DEFAULT_SLIDER) + "',SLIDER_SEQ='" + SqlText.Quote(SLIDER_SEQ) + "' WHERE SEQ_NO=" + SqlText.Number(SEQ_NO) + "");
             }
             return "Success";
         }
@@ -249,9 +249,9 @@ public partial class User_Notification : System.Web.UI.Page
                 var serializer = new JavaScriptSerializer();
                 var json = serializer.Serialize(data);
 
-                writer.Write((byte)0);
-                writer.Write((byte)(s.Length));
                 byte[] b1 = System.Text.Encoding.UTF8.GetBytes(json);
+                writer.Write((byte)(b1.Length >> 8));
+                writer.Write((byte)(b1.Length & 0xFF));
                 writer.Write(b1);
                 writer.Flush();
                 byte[] array = memoryStream.ToArray();
@@ -267,6 +267,10 @@ public partial class User_Notification : System.Web.UI.Page
             return "Message sent";
         }
         catch (CryptographicException ex)
+        {
+            return ex.Message;
+        }
+        catch (Exception ex)
         {
             return ex.Message;
         }
