@@ -70,7 +70,7 @@ public partial class User_rapnetpolicy : System.Web.UI.Page
                     UploadStatus = "MoreThanTwoAttempt";
                 }
             }
-            if (FROMREMOVE.Contains("RAPNET"))
+            if (UploadStatus == "Success" && FROMREMOVE.Contains("RAPNET"))
             {
                 Rapnet.DeleteStock(PACKET_NO);
             }
