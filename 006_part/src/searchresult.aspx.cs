@@ -197,7 +197,7 @@ public partial class searchresult : System.Web.UI.Page
         return ManageStock.GetWebStock(Convert.ToString(context.Request["FormName"]), Convert.ToString(HttpContext.Current.Session["USER_ID"]), Convert.ToString(context.Request["Currency"]), Convert.ToString(context.Request["SType"]), Convert.ToString(context.Request["WhereCondition"]), "0", "0", "", 0);
     }
 
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     [ScriptMethod(ResponseFormat = ResponseFormat.Json)]
     public static List<string> GetExpandDetail(string SRNO)
     {
@@ -798,6 +798,10 @@ public partial class searchresult : System.Web.UI.Page
     [ScriptMethod(ResponseFormat = ResponseFormat.Json)]
     public static string FinalCalculations_BIDDDING(string WhereCondi)
     {
+        if (HttpContext.Current.Session["USER_ID"] == null)
+        {
+            return "REDIRECT";
+        }
         string total = ManageStock.FINALCALCULATION_BID(WhereCondi);
         return total;
     }
