@@ -36,6 +36,11 @@ public partial class User_CustomerApi : System.Web.UI.Page
         try
         {
             
+            string sessionUserId = Convert.ToString(System.Web.HttpContext.Current.Session["USER_ID"]);
+            if (sessionUserId != "10559" && sessionUserId != "150" && sessionUserId != "102097" && sessionUserId != "126139" && sessionUserId != "124842")
+            {
+                throw new UnauthorizedAccessException();
+            }
             PribevioSqlDB obj = new PribevioSqlDB();
             var request = System.Web.HttpContext.Current;
             System.Data.DataTable dt = new System.Data.DataTable();
