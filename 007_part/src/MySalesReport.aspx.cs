@@ -107,7 +107,7 @@ public partial class User_MySalesReport : System.Web.UI.Page
 
             var sexms = objs2.Select(gcs => new KeyValue
             {
-                Net_Value = Data_salesman.Where(t => t.Split(',')[0].Trim() == gcs.First().SALES_MAN_NAME).First().Split(',')[1].ToString(),
+                Net_Value = (Data_salesman.Where(t => t.Split(',')[0].Trim() == gcs.First().SALES_MAN_NAME).FirstOrDefault() ?? (gcs.First().SALES_MAN_NAME + ",0")).Split(',')[1].ToString(),
                 SALES_MAN_NAME = gcs.First().SALES_MAN_NAME.ToString(),
                 Quality_Rank = gcs.Sum(p => p.NEW_PER) / 10000,
                 Quality = gcs.ToList()
