@@ -299,7 +299,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
                 DataTable dt2 = DataClass.DataQuery.Seller_Instruction_List();
                 dtResult = JoinTwoDataTablesOnOneColumn(dt1, dt2, "PacketNo", JoinType.Left);
                 DataView dv = dtResult.DefaultView;
-                dv.RowFilter = "(PRF_TYPE ='CONS_PRF' )";
+                dv.RowFilter = "(PRF_TYPE ='CONS_PRF' ) AND IS_SALESMAN_APPROVED = 1";
                 dtResult = dv.ToTable();
                 FilteredData = DataTableToList(dtResult).Where(row => (row.IS_SALESMAN_APPROVED == 1)).ToList();
             }
@@ -415,7 +415,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
                 var data1 = GetTable("", "", "", "");
                 HttpContext.Current.Session["dtSession"] = data1;
                 DataView dv = data1.DefaultView;
-                dv.RowFilter = "PACKET_NO = '" + EscapeFilterLiteral(packet_No) + "'";
+                dv.RowFilter = "PACKETNO = '" + EscapeFilterLiteral(packet_No) + "'";
                 dt = dv.ToTable();
 
                 FilteredData = DataTableToList(dt).Where(row => row.IS_SALESMAN_APPROVED == 1).ToList();
@@ -522,11 +522,11 @@ public partial class User_PerfomaReport : System.Web.UI.Page
                 {
                     if (j < table.Columns.Count - 1)
                     {
-                        JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + table.Rows[i][j].ToString() + "\",");
+                        JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + new JavaScriptSerializer().Serialize(table.Rows[i][j].ToString()) + ",");
                     }
                     else if (j == table.Columns.Count - 1)
                     {
-                        JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + table.Rows[i][j].ToString() + "\"");
+                        JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + new JavaScriptSerializer().Serialize(table.Rows[i][j].ToString()));
                     }
                 }
                 if (i == table.Rows.Count - 1)
