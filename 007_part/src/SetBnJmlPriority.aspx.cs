@@ -24,6 +24,11 @@ public partial class User_SetBnJmlPriority : System.Web.UI.Page
     [System.Web.Script.Services.ScriptMethod(ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
     public static string UPDATE_JA_BN_DISTRIBUTION(string BN_PER, string JA_PER, string PRIORITY_TO)
     {
+        if (HttpContext.Current.Session["USER_ID"] == null || HttpContext.Current.Session["VISITOR_ID"] != null)
+        {
+            return "FAIL";
+        }
+
         PribevioSqlDB objDataClass = new PribevioSqlDB();
 
         try
