@@ -53,6 +53,10 @@ public partial class User_SpecialQuoteList : System.Web.UI.Page
             String Approve_Qty = Convert.ToString("124139");
 
             string UserID = Convert.ToString(HttpContext.Current.Session["USER_ID"]);
+            if (string.IsNullOrEmpty(UserID))
+            {
+                return "FAILTOPERMISSION";
+            }
             string Msg = string.Empty;
             string DupliErrMsg = string.Empty;
             string LastQuoteConfErrMsg = string.Empty;
