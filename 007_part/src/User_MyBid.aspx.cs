@@ -166,6 +166,10 @@ public partial class User_MyBid : System.Web.UI.Page
         string UserType = "";
         try
         {
+            if (HttpContext.Current.Session["USER_ID"] == null)
+                return "";
+            if (Convert.ToString(HttpContext.Current.Session["USER_TYPE"]) == "CUSTOMER" && Convert.ToString(UserId) != Convert.ToString(HttpContext.Current.Session["USER_ID"]))
+                return "";
             UserType = "customer";
             DataTable dt = DataQuery.Get_Bid_History(UserType, UserId, packet_no);
 
