@@ -22,18 +22,26 @@ public partial class User_USAOrHKPacketInfo : System.Web.UI.Page
 
     public static DataTable dtUSAStock = new DataTable();
     public static DataTable dtUSASale = new DataTable();
+    private static readonly object SyncRoot = new object();
     protected void Page_Load(object sender, EventArgs e)
     {
         if (Convert.ToString(Session["USER_ID"]) == "10559" || Convert.ToString(Session["USER_ID"]) == "150" || Convert.ToString(Session["USER_ID"]) == "102097" ||
             Convert.ToString(Session["USER_ID"]) == "124842" || Convert.ToString(Session["USER_ID"]) == "10596" || Convert.ToString(Session["USER_ID"]) == "172" ||
             Convert.ToString(Session["USER_ID"]) == "173" || Convert.ToString(Session["USER_ID"]) == "10624" || Convert.ToString(Session["USER_ID"]) == "126139")
         {
-            CreateDataTable();
+            lock (SyncRoot)
+            {
+                CreateDataTable();
+            }
         }
         else
         {
             Response.Redirect("../index.aspx");
         }
+    }
+    private static bool IsAllowedUser(string userId)
+    {
+        return new[] { "10559", "150", "102097", "124842", "10596", "172", "173", "10624", "126139" }.Contains(userId);
     }
     private static void CreateDataTable()
     {
@@ -132,6 +140,11 @@ public partial class User_USAOrHKPacketInfo : System.Web.UI.Page
     public static string GetUserSalesData(string PacketNos, string Location, string Type, string chkOnTranRecord, string FromDate, string ToDate, string Days, string Xlab)
     {
         string result = string.Empty;
+        if (!IsAllowedUser(Convert.ToString(HttpContext.Current.Session["USER_ID"])))
+        {
+            return "Failed";
+        }
+        lock (SyncRoot)
         try
         {
             dtSale.Rows.Clear();
@@ -201,7 +214,8 @@ public partial class User_USAOrHKPacketInfo : System.Web.UI.Page
         MainExcelExport excelexport = new MainExcelExport();
         string url = "";
         string strfname = Location + "StoneInfo";
-        if (HttpContext.Current.Session["USER_ID"] != null && HttpContext.Current.Session["VISITOR_ID"] == null)
+        lock (SyncRoot)
+        if (HttpContext.Current.Session["USER_ID"] != null && HttpContext.Current.Session["VISITOR_ID"] == null && IsAllowedUser(Convert.ToString(HttpContext.Current.Session["USER_ID"])))
         {
             dtSale.Rows.Clear();
             dtStock.Rows.Clear();
@@ -332,6 +346,7 @@ public partial class User_USAOrHKPacketInfo : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            throw;
         }
         return dtStock;
     }
@@ -627,6 +642,7 @@ public partial class User_USAOrHKPacketInfo : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            throw;
         }
         return dtSale;
     }
@@ -963,7 +979,7 @@ public partial class User_USAOrHKPacketInfo : System.Web.UI.Page
             {
                 if (!(chkOnTranRecord == "0" && (item.location.Trim().ToUpper() == "USA" && item.CustomerName.Trim().ToUpper() == "PRECIOUS DIAMONDS INC.")))
                 {
-                    if (Convert.ToDateTime(item.transTime) >= StoneDate)
+                    if (!string.IsNullOrEmpty(Convert.ToString(item.transTime)) && Convert.ToDateTime(item.transTime) >= StoneDate && (Days != ">30" || Convert.ToDateTime(item.transTime).Date < DateTime.Today.AddDays(-30)))
                     {
                         DataRow dr;
                         string TransTime = "";
@@ -1042,7 +1058,7 @@ public partial class User_USAOrHKPacketInfo : System.Web.UI.Page
                 {
                     if (!(chkOnTranRecord == "0" && (item.Location.ToString() == "HONG KONG" && item.Customer.ToString() == "EXCELLENT DIAMONDS LIMITED")))
                     {
-                        if (Convert.ToDateTime(item.TransTime) >= StoneDate)
+                        if (!string.IsNullOrEmpty(item.TransTime) && Convert.ToDateTime(item.TransTime) >= StoneDate && (Days != ">30" || Convert.ToDateTime(item.TransTime).Date < DateTime.Today.AddDays(-30)))
                         {
                             string TransTime = "";
                             int Days1 = 0;
@@ -1092,7 +1108,7 @@ public partial class User_USAOrHKPacketInfo : System.Web.UI.Page
                 {
                     if (!(chkOnTranRecord == "0" && (item.Location.ToString() == "HONG KONG" && item.Customer.ToString() == "EXCELLENT DIAMONDS LIMITED")))
                     {
-                        if (Convert.ToDateTime(item.TransTime) >= StoneDate)
+                        if (!string.IsNullOrEmpty(item.TransTime) && Convert.ToDateTime(item.TransTime) >= StoneDate && (Days != ">30" || Convert.ToDateTime(item.TransTime).Date < DateTime.Today.AddDays(-30)))
                         {
                             string TransTime = "";
                             int Days1 = 0;
@@ -1141,7 +1157,11 @@ public partial class User_USAOrHKPacketInfo : System.Web.UI.Page
             string Xlabo = PacketNos;
             DateTime StoneDate = DateTime.Today;
             int d = 0;
-            if (Days != "ALL")
+            if (Days == ">30")
+            {
+                d = 31;
+            }
+            else if (Days != "ALL")
             {
                 StoneDate = DateTime.Today.AddDays(-Convert.ToDouble(Days));
                 d = Convert.ToInt32(Days);
@@ -1292,6 +1312,7 @@ public partial class User_USAOrHKPacketInfo : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            throw;
         }
         return dtStock;
     }
