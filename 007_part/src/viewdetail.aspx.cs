@@ -180,6 +180,7 @@ public partial class User_viewdetail : System.Web.UI.Page
             }
         }
         HttpContext.Current.Session["SEARCH_PARAM"] = "";
-        HttpContext.Current.Session["ACTIVE_FIELD"] = objList[0].SEARCH_CRITERIA;
+        if (objList != null && objList.Count > 0)
+            HttpContext.Current.Session["ACTIVE_FIELD"] = objList[0].SEARCH_CRITERIA;
     }
 }
