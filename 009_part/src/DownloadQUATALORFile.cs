@@ -166,7 +166,7 @@ public class DownloadQUATALORFile : System.Web.UI.Page, global::System.Web.Sessi
 														client.DownloadFile(urls3 + "viewer3/MP4_Videos/" + val + ".mp4", System.Web.HttpContext.Current.Server.MapPath("~/Download/Quatalor_VideoR_" + summry + ".mp4"));
 													}
 												}else{
-													Amazon.S3.IO.S3FileInfo gobjS3Stocks = new Amazon.S3.IO.S3FileInfo(S3Client, s3Bucket + "/Images", val + ".jpg");
+													Amazon.S3.IO.S3FileInfo gobjS3Stocks = new Amazon.S3.IO.S3FileInfo(S3Client, s3Bucket + "/" + select[j] + "Images", val + ".jpg");
 													if(gobjS3Stocks.Exists)
 													{
 														shareStock.DownloadImage(client, urls3 + select[j] + "Images/" + val + ".jpg", summry, DESCRIPTION, select[j]);
@@ -204,7 +204,7 @@ public class DownloadQUATALORFile : System.Web.UI.Page, global::System.Web.Sessi
 													if (gobjS3CertiR.Exists){
 														client.DownloadFile(urls3 + "CertiImages/" + packet_no + ".pdf", System.Web.HttpContext.Current.Server.MapPath("~/Download/Quatalor_Certi_" + summry + ".pdf"));
 													}
-													if (Convert.ToString(Request.QueryString["downloadfile"]) == "certi" && pidarrlength <= 2){
+													if (Convert.ToString(Request.QueryString["downloadfile"]) == "certi" && pidarrlength == 1){
 														DownLoadFileFromServer(summry + ".pdf", System.Web.HttpContext.Current.Server.MapPath("~/Download/" + "Quatalor_Certi_" + summry + ".pdf"));
 													}
 												}
@@ -272,7 +272,7 @@ public class DownloadQUATALORFile : System.Web.UI.Page, global::System.Web.Sessi
 							try{
 								var userID= HttpContext.Current.Session["USER_ID"]!=null? HttpContext.Current.Session["USER_ID"].ToString():"15";
 								
-								var Mix_Stock = "'" + string.Join(",", pidArr) + "'";
+								var Mix_Stock = "'" + string.Join(",", Array.ConvertAll(pidArr, p => p.Replace("'", "''''"))) + "'";
 								var stk = " AND S.PACKET_NO IN ('" + Mix_Stock.Replace(",","'',''") + "')";
 								var file=MainWebsite.Page_Class.EmailUtility.EmailStock(userID, "", stk, "");
 								var filePath = file.TrimEnd(',');
@@ -304,10 +304,10 @@ public class DownloadQUATALORFile : System.Web.UI.Page, global::System.Web.Sessi
 						Response.Flush();
 						Response.End();
 					}else{
-						Response.Redirect(Server.MapPath(Request.UrlReferrer.AbsolutePath), false);
+						Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.AbsolutePath : "~/", false);
 					}
 				}else{
-					Response.Redirect(Server.MapPath(Request.UrlReferrer.AbsolutePath), false);
+					Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.AbsolutePath : "~/", false);
 				}
 			}
 		}
