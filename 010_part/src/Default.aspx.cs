@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Web;
 using System.Web.Services;
 using System.Web.UI;
@@ -44,13 +45,14 @@ public partial class Admin_Default : System.Web.UI.Page
         PribevioSqlDB db = new PribevioSqlDB();
         HttpContext currentContext = HttpContext.Current;
         DateTime? str = null;
-        if (currentContext.Request["dateOfEstablish"] != null)
+        if (!string.IsNullOrEmpty(currentContext.Request["dateOfEstablish"]))
         {
 
             var establishDate = DateTime.ParseExact(currentContext.Request["dateOfEstablish"], "dd-MM-yyyy", null);
             string strDate = establishDate.ToString("yyyy-MM-dd");
             str = Convert.ToDateTime(strDate);
         }
+        string establishSql = str.HasValue ? "'" + str.Value.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "'" : "NULL";
         query = "SELECT COUNT(1) FROM COMP_MAS WHERE COMP_CODE ='" + SqlText(currentContext.Request["COMP_CODE"]) + "'";
         int count = Convert.ToInt32(db.ExecuteMyScalar(query));
         if (count > 0)
@@ -58,7 +60,7 @@ public partial class Admin_Default : System.Web.UI.Page
             query = "UPDATE COMP_MAS SET COMP_NAME ='" + SqlText(currentContext.Request["txtCompName1"]) + "',"
                     + "SHORT_NAME ='" + SqlText(currentContext.Request["txtCompShortName"]) + "',"
                     + "TAG_LINE = '" + SqlText(currentContext.Request["txtTagLine"]) + "',"
-                    + "DATE_OF_ESTABLISH ='" + str + "',"
+                    + "DATE_OF_ESTABLISH =" + establishSql + ","
                     + "OWNER_NAME ='" + SqlText(currentContext.Request["txtOwner1"]) + "',"
                     + " LOGO_PATH ='" + SqlText(currentContext.Request[""]) + "',"
                     + "CONTACT_PERSON_NAME ='" + SqlText(currentContext.Request["txtContactPerson1"]) + "',"
@@ -78,7 +80,7 @@ public partial class Admin_Default : System.Web.UI.Page
                     + "RAPNET_ID ='" + SqlText(currentContext.Request["txtRapnetid"]) + "',"
                     + "IDEX_ID ='" + SqlText(currentContext.Request["txtIdexId"]) + "',"
                     + "DIAMOND_WORLD_ID = '" + SqlText(currentContext.Request["txtDiamondWorldId"]) + "',"
-                    + "TRANS_DATE ='" + DateTime.Now + "'" +
+                    + "TRANS_DATE ='" + DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "'" +
                     " WHERE COMP_CODE ='" + SqlText(currentContext.Request["COMP_CODE"]) + "'";
             db.ExecuteQuary(query);
             return "";
@@ -89,7 +91,7 @@ public partial class Admin_Default : System.Web.UI.Page
                                   "VALUES('" + SqlText(currentContext.Request["txtCompName1"]) + "',"
                                             + "'" + SqlText(currentContext.Request["txtCompShortName"]) + "',"
                                             + "'" + SqlText(currentContext.Request["txtTagLine"]) + "',"
-                                            + "'" + str + "',"
+                                            + establishSql + ","
                                             + "'" + SqlText(currentContext.Request["txtOwner1"]) + "',"
                                             + "'" + SqlText(currentContext.Request[""]) + "',"
                                             + "'" + SqlText(currentContext.Request["txtContactPerson1"]) + "',"
@@ -109,7 +111,7 @@ public partial class Admin_Default : System.Web.UI.Page
                                             + "'" + SqlText(currentContext.Request["txtRapnetid"]) + "',"
                                             + "'" + SqlText(currentContext.Request["txtIdexId"]) + "',"
                                             + "'" + SqlText(currentContext.Request["txtDiamondWorldId"]) + "',"
-                                            + "'" + DateTime.Now + "')";
+                                            + "'" + DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "')";
             db.ExecuteQuary(query);
             return "";
         }
