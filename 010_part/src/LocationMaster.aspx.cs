@@ -35,7 +35,7 @@ public partial class LocationMaster : System.Web.UI.Page
             HttpContext  myContext = HttpContext.Current;
             string MULTI_BRANCH = WebSetting.GetWebSettingValue("MULTI_BRANCH");
             if (MULTI_BRANCH == "0")
-                dtb.ExecuteQuary("Delete from Location_mas");
+                dtb.ExecuteQuary("Delete from Location_mas WHERE SRNO <> '" + SqlText(myContext.Request["SRNO"]) + "'");
             else if (myContext.Request["chkIsDefault"] == "1")
             {
                 DefautLocationSql = "SELECT COUNT(ISDEFAULT)  FROM  LOCATION_MAS WHERE ISDEFAULT = 1 AND SRNO <> '" + SqlText(myContext.Request["SRNO"]) + "'";
