@@ -388,7 +388,7 @@ public partial class Admin_myform : System.Web.UI.Page
                 }
 
 
-                Query = "UPDATE CATEGORY_MAS SET CATEGORY ='" + SqlText(currentContext.Request["CategorypagetxtCategory"].ToUpper()) + "',DESCRIPTION ='" + SqlText(currentContext.Request["CategorypagetxtDescription"]) + "',TYPE='" + SqlText(currentContext.Request["ddlType"]) + "',TOOLTIP='" + SqlText(currentContext.Request["txtToolTip"]) + "',ORDER_NO='" + Convert.ToInt32(currentContext.Request["CategorypagetxtOrderNo"]) + "',GROUP_NAME='" + SqlText(currentContext.Request["GroupName"].ToUpper()) + "',STATUS='" + Convert.ToByte(currentContext.Request["Status"]) + "',CERTI_IMAGE='" + SqlText(picName) + "' WHERE TYPE='" + SqlText(currentContext.Request["ddlType"]) + "' AND SRNO =" + SqlIdList(currentContext.Request["Srno"]) + "";
+                Query = "UPDATE CATEGORY_MAS SET CATEGORY ='" + SqlText(currentContext.Request["CategorypagetxtCategory"].ToUpper()) + "',DESCRIPTION ='" + SqlText(currentContext.Request["CategorypagetxtDescription"]) + "',TYPE='" + SqlText(currentContext.Request["ddlType"]) + "',TOOLTIP='" + SqlText(currentContext.Request["txtToolTip"]) + "',ORDER_NO='" + Convert.ToInt32(currentContext.Request["CategorypagetxtOrderNo"]) + "',GROUP_NAME='" + SqlText(currentContext.Request["GroupName"].ToUpper()) + "',STATUS='" + Convert.ToByte(currentContext.Request["Status"]) + "',CERTI_IMAGE='" + SqlText(picName) + "' WHERE SRNO =" + SqlIdList(currentContext.Request["Srno"]) + "";
                 db.ExecuteQuary(Query);
                 strReturn = "Update";
 
