@@ -207,7 +207,7 @@ public partial class Diamondfullview : System.Web.UI.Page, System.Web.SessionSta
                 infoTable.Style.Add("display", "none");
             }
 
-            bool isIframeContain = false;
+            bool isIframeContain = true;
 
             // The i and t values are compared without regard to case here. Any i other than V or T
             // leaves the viewer frame source unchanged.
