@@ -179,12 +179,15 @@ public class MailNotificationDemo : System.Web.UI.Page
                 
                 MailBody += "</div></div>";
                 MailBody += "</body></html>";
-                SendMail(MailBody);
+                if (!SendMail(MailBody))
+                {
+                    throw new SmtpException("Promo mail could not be sent.");
+                }
             }
         }
         catch (Exception ex)
         {
-
+            throw;
         }
     }
 
