@@ -368,9 +368,11 @@ public partial class testingDemo : System.Web.UI.Page
             //Setting the Request method HEAD
             request.Method = "HEAD";
             //Getting the Web Response.
-            HttpWebResponse response = request.GetResponse() as HttpWebResponse;
-            //Returns TRUE if the Status code == 200
-            return (response.StatusCode == HttpStatusCode.OK);
+            using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
+            {
+                //Returns TRUE if the Status code == 200
+                return (response.StatusCode == HttpStatusCode.OK);
+            }
         }
         catch
         {
