@@ -467,7 +467,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
                 plottingImage.Src = "Images/noImage.png";
             }
         }
-        if (Convert.ToString(dt.Rows[0]["FM_NO"]) != "")
+        if (FMNo != "")
         {
             if (IIDGRCERTIIMAGE.Exists)
             {
@@ -482,7 +482,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
         {
             certificateSrc.Attributes["urllink"] = dirPath + "CertiImages/" + ReportNum + ".pdf#zoom=100";
         }
-        else if (Convert.ToString(dt.Rows[0]["CERTI_LINK"]) != string.Empty)
+        else if (dt != null && dt.Rows.Count > 0 && Convert.ToString(dt.Rows[0]["CERTI_LINK"]) != string.Empty)
         {
             certificateSrc.Attributes["urllink"] = Convert.ToString(dt.Rows[0]["CERTI_LINK"]) + "#zoom=100";
         }
