@@ -302,9 +302,11 @@ public partial class diamonddetail : System.Web.UI.Page
             //Setting the Request method HEAD, you can also use GET too.
             request.Method = "HEAD";
             //Getting the Web Response.
-            HttpWebResponse response = request.GetResponse() as HttpWebResponse;
-            //Returns TRUE if the Status code == 200
-            return (response.StatusCode == HttpStatusCode.OK);
+            using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
+            {
+                //Returns TRUE if the Status code == 200
+                return (response.StatusCode == HttpStatusCode.OK);
+            }
         }
         catch
         {
@@ -360,9 +362,8 @@ public partial class diamonddetail : System.Web.UI.Page
                                 // prefix, so repeated requests for the same stone overwrite one
                                 // file.
                                 wc.DownloadFile(DownLink + "Viewer3/Imaged/MP4_Videos/" + urlPacketId + ".mp4", HttpContext.Current.Server.MapPath("~/Download/Quatalor_Video_" + xyz + ".mp4"));
-                                // This branch streams the copied file back through Response and
-                                // does not return the name. Only the Mov branch below returns xyz.
-                                DownLoadFileFromServer(xyz + ".mp4", HttpContext.Current.Server.MapPath("~/Download/Quatalor_Video_" + xyz + ".mp4"));
+                                // Like the Mov branch below, this branch returns the name xyz.
+                                return xyz;
                             }
                             else if (RemoteFileExists(DownLink + "Mov/" + urlPacketId + ".mp4"))
                             {
@@ -379,9 +380,8 @@ public partial class diamonddetail : System.Web.UI.Page
                 }
             }
         }
-        // Every path ends here with "Fail" except the Mov branch: missing Download folder, empty
-        // id, no 360 viewer, no video on either path, and the MP4_Videos branch once its write
-        // returns.
+        // Every path ends here with "Fail" except the MP4_Videos and Mov branches: missing
+        // Download folder, empty id, no 360 viewer, and no video on either path.
         return "Fail";
     }
 
@@ -399,6 +399,10 @@ public partial class diamonddetail : System.Web.UI.Page
             Response.WriteFile(FilePath);
             Response.Flush();
             Response.End();
+        }
+        catch (System.Threading.ThreadAbortException)
+        {
+            throw;
         }
         catch (Exception)
         {
