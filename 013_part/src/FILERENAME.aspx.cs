@@ -18,8 +18,8 @@ public partial class FILERENAME : System.Web.UI.Page
 
         try 
         {
-            // Any exception, such as a missing FILERENAME folder or a copy target that already
-            // exists, ends the whole run here, and later folders are not processed.
+            // Any exception, such as a missing FILERENAME folder, ends the whole run here,
+            // and later folders are not processed.
             foreach (string directory in arr) 
             {
                 var fileNames = Directory.GetFiles (directory, "*.pdf").Select (Path.GetFileName);
@@ -42,8 +42,8 @@ public partial class FILERENAME : System.Web.UI.Page
                         str = "DB "+ str + hyphen;
 
                         // Two files with the same text before the underscore map to the same
-                        // target, and the second copy throws.
-                        File.Copy (Path.Combine (directory, file), Path.Combine (directory + "\\FILERENAME", str));
+                        // target, and the later copy replaces the earlier one.
+                        File.Copy (Path.Combine (directory, file), Path.Combine (directory + "\\FILERENAME", str), true);
                     }
                 }
             }
