@@ -32,11 +32,11 @@ public partial class PrintUserLastLoginDetail : System.Web.UI.Page
 
         SQL = @"SELECT row_number() over (order by U.USER_ID) as SRNO,
                 U.USER_NAME AS UserName, 
-                U.FIRST_NAME +''+ U.MIDDLE_NAME +''+ U.LAST_NAME as Name,
-                U.ADDRESS_1 +''+ U.ADDRESS_2+''+ U.ADDRESS_3+''+U.CITY+''+U.STATE+'' as UserAddress,
+                ISNULL(U.FIRST_NAME,'') +' '+ ISNULL(U.MIDDLE_NAME,'') +' '+ ISNULL(U.LAST_NAME,'') as Name,
+                ISNULL(U.ADDRESS_1,'') +' '+ ISNULL(U.ADDRESS_2,'')+' '+ ISNULL(U.ADDRESS_3,'')+' '+ISNULL(U.CITY,'')+' '+ISNULL(U.STATE,'')+'' as UserAddress,
                 U.MOBILE_NO as MobileNo,U.STD_CODE as StdCode, U.PHONE_NO_1 as PhoneNo,U.EMAIL_ID as EmailID,
                 
-                CONVERT(VARCHAR,MAX(L.LOGIN_TIME)-1,0)  AS DATE1
+                CONVERT(VARCHAR,MAX(L.LOGIN_TIME),0)  AS DATE1
                 FROM USER_MAS U,USER_LOG L 
                 WHERE  U.USER_ID=L.USER_ID
                 GROUP BY U.USER_ID, U.USER_NAME,U.FIRST_NAME,U.MIDDLE_NAME,U.LAST_NAME,U.ADDRESS_1,U.ADDRESS_2,U.ADDRESS_3,U.CITY,
