@@ -337,9 +337,9 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
                                         shares.DownloadImage(client, urls3 + "ArrowImages/" + str_id + ".jpg", reportno_1, reportno, "Arrow");
                                     }
 
-                                    else if (s3FileInfoT_AssetSmallB2B.Exists)
+                                    else if (s3FileInfoT_ArrowSmallB2B.Exists)
                                     {
-                                        shares.DownloadImage(client, B2BS3_Access_Url + str_id + "/ASET_White_BG.jpg", reportno_1, reportno, "Asset");
+                                        shares.DownloadImage(client, B2BS3_Access_Url + str_id + "/Arrow_Black_BG.jpg", reportno_1, reportno, "Arrow");
                                     }
 
                                 }
@@ -607,9 +607,9 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
                                                         shares.DownloadImage(client, urls3 + "ArrowImages/" + str_id + ".jpg", reportno_1, reportno, "Arrow");
                                                     }
 
-                                                    else if (s3FileInfoT_AssetSmallB2B.Exists)
+                                                    else if (s3FileInfoT_ArrowSmallB2B.Exists)
                                                     {
-                                                        shares.DownloadImage(client, B2BS3_Access_Url + str_id + "/ASET_White_BG.jpg", reportno_1, reportno, "Asset");
+                                                        shares.DownloadImage(client, B2BS3_Access_Url + str_id + "/Arrow_Black_BG.jpg", reportno_1, reportno, "Arrow");
                                                     }
 
                                                 }
@@ -861,12 +861,18 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
                                                         if (s3FileInfoCIID.Exists)
                                                         {
                                                             client.DownloadFile(urls3 + "IIDGR_CERTI/" + fmid + ".pdf", Server.MapPath("~/" + "Download" + "/" + "DiaDna_CertiFM_" + reportno_1 + ".pdf"));
-                                                            DownLoadFileFromServer(reportno_1 + ".pdf", Server.MapPath("~/" + "Download" + "/" + "DiaDna_CertiFM_" + reportno_1 + ".pdf"));
+                                                            if (qst_id.Length < 2)
+                                                            {
+                                                                DownLoadFileFromServer(reportno_1 + ".pdf", Server.MapPath("~/" + "Download" + "/" + "DiaDna_CertiFM_" + reportno_1 + ".pdf"));
+                                                            }
                                                         }
                                                         else if (s3FileInfoCIID_B2B.Exists)
                                                         {
                                                             client.DownloadFile(S3_Access_Url_NEW + "CERTPDF/" + fmid + ".pdf", Server.MapPath("~/" + "Download" + "/" + "DiaDna_CertiFM_" + reportno_1 + ".pdf"));
-                                                            DownLoadFileFromServer(reportno_1 + ".pdf", Server.MapPath("~/" + "Download" + "/" + "DiaDna_CertiFM_" + reportno_1 + ".pdf"));
+                                                            if (qst_id.Length < 2)
+                                                            {
+                                                                DownLoadFileFromServer(reportno_1 + ".pdf", Server.MapPath("~/" + "Download" + "/" + "DiaDna_CertiFM_" + reportno_1 + ".pdf"));
+                                                            }
                                                         }
                                                     }
                                                     else
@@ -879,7 +885,7 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
                                                         {
                                                             client.DownloadFile(S3_Access_Url_NEW + "CERTPDF/" + reportNo + ".pdf", Server.MapPath("~/" + "Download" + "/" + "DiaDna_Certi_" + reportno_1 + ".pdf"));
                                                         }
-                                                        if (Convert.ToString(Request.QueryString["downloadfile"]) == "certi" && qst_id.Length <= 2)
+                                                        if (Convert.ToString(Request.QueryString["downloadfile"]) == "certi" && qst_id.Length < 2)
                                                         {
                                                             DownLoadFileFromServer(reportno_1 + ".pdf", Server.MapPath("~/" + "Download" + "/" + "DiaDna_Certi_" + reportno_1 + ".pdf"));
                                                         }
@@ -1072,7 +1078,7 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
 
                     if (Directory.GetFiles(HttpContext.Current.Server.MapPath("~/" + "Download" + "/")).Length == 0)
                     {
-                        Response.Redirect(Server.MapPath(Request.UrlReferrer.AbsolutePath), false);
+                        Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.AbsolutePath : "~/", false);
                     }
                     else
                     {
@@ -1103,7 +1109,7 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
                 }
                 else
                 {
-                    Response.Redirect(Server.MapPath(Request.UrlReferrer.AbsolutePath), false);
+                    Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.AbsolutePath : "~/", false);
                 }
             }
 
