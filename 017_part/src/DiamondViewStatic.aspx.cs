@@ -90,7 +90,7 @@ public class DiamondViewStatic : System.Web.UI.Page
 
         if (directoryInfo.Exists)
         {
-            LiVideo2.Attributes["videourl"] = "https://media.gemviewer.example/viewer4/imaged/754058672/754058672.html";
+            LiVideo2.Attributes["videourl"] = "https://media.gemviewer.example/viewer3/imaged/754058672/754058672.html";
         }
         else
         {
