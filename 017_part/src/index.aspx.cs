@@ -206,6 +206,7 @@ public partial class index : System.Web.UI.Page
                     {
                         HttpContext.Current.Session.Abandon();
                         HttpContext.Current.Session.Clear();
+                        FormsAuthentication.SignOut();
                         return "BLOCKCLIENTS";
                     }
                     else
