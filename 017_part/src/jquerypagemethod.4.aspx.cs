@@ -43,6 +43,12 @@ public partial class jquerypagemethod : System.Web.UI.Page, IRequiresSessionStat
 
 
         dtUser = dbPribevio.GetData(mySQL + "AND USER_ID = '" + userIdValue + "'");
+        foreach (DataColumn col in dtUser.Columns)
+        {
+            if (col.DataType != typeof(string) || "WHOLE_SELLER,JEWELLERY_MFG,POLISHED_DIST,END_USER,RETAILER,OTHER".Split(',').Contains(col.ColumnName)) continue;
+            foreach (DataRow row in dtUser.Rows)
+                if (row[col] != DBNull.Value) row[col] = HttpUtility.HtmlEncode(row[col].ToString());
+        }
 
 
         string muSql = string.Empty;
