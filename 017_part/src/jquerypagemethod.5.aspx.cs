@@ -37,7 +37,7 @@ public partial class jquerypagemethod : System.Web.UI.Page
     public static string GetTermNotesGrid(string whereCondition)
     {
         PribevioSqlDB dmsDB = new PribevioSqlDB();
-        string strSql = "SELECT SRNO,CASE WHEN POSITION='T' THEN 'Top' ELSE 'Bottom' END POSITION, NOTE, CASE WHEN FORM_NAME='SEARCH_RESULT' THEN 'Search Result' WHEN FORM_NAME='WATCH_LIST' THEN 'Watch List' WHEN FORM_NAME='ORDER_LIST' THEN 'Order List'  WHEN FORM_NAME='ORDER_EMAIL' THEN 'Order Email' END FORM_NAME, SORT_ORDER,CASE WHEN STATUS=1 THEN 'True' ELSE 'False' END STATUS FROM TERMS_NOTES ORDER BY FORM_NAME,POSITION desc" + whereCondition + "";
+        string strSql = "SELECT SRNO,CASE WHEN POSITION='T' THEN 'Top' ELSE 'Bottom' END POSITION, NOTE, CASE WHEN FORM_NAME='SEARCH_RESULT' THEN 'Search Result' WHEN FORM_NAME='WATCH_LIST' THEN 'Watch List' WHEN FORM_NAME='ORDER_LIST' THEN 'Order List'  WHEN FORM_NAME='ORDER_EMAIL' THEN 'Order Email' END FORM_NAME, SORT_ORDER,CASE WHEN STATUS=1 THEN 'True' ELSE 'False' END STATUS FROM TERMS_NOTES ORDER BY FORM_NAME,POSITION desc" + (Regex.IsMatch(whereCondition ?? "", @"^(\s*,\s*\w+(\s+(asc|desc))?)*\s*$", RegexOptions.IgnoreCase) ? whereCondition : "") + "";
         DataTable dt = new DataTable();
         dt = dmsDB.GetData(strSql);
         return DatatableToJson(dt);
@@ -76,6 +76,11 @@ public partial class jquerypagemethod : System.Web.UI.Page
 
     }
 
+    private static bool IsQuotedDateRange(string value)
+    {
+        return Regex.IsMatch(value ?? "", @"^\s*'[^']*'\s+AND\s+'[^']*'\s*$", RegexOptions.IgnoreCase);
+    }
+
     //Stone Notes Srart
     [System.Web.Script.Services.ScriptMethod(ResponseFormat = ResponseFormat.Json, UseHttpGet = true)]
     [WebMethod(EnableSession = true)]
@@ -109,9 +114,10 @@ public partial class jquerypagemethod : System.Web.UI.Page
         DataTable dt = new DataTable();
         string strSQL = string.Empty;
         string CONDITION = string.Empty;
+        string countSQL = string.Empty;
         if (GET_VIEW.Contains("tbStonewise"))
         {
-            if (DateFilter != "") { CONDITION = "WHERE  CONVERT(datetime,TRANS_DATE,105) BETWEEN " + DateFilter; }
+            if (DateFilter != "" && IsQuotedDateRange(DateFilter)) { CONDITION = "WHERE  CONVERT(datetime,TRANS_DATE,105) BETWEEN " + DateFilter; }
 
             if (WhereCondi != null)//When Click On Down Inside Stone_Notes Page
             {
@@ -126,11 +132,12 @@ public partial class jquerypagemethod : System.Web.UI.Page
                        + System.Environment.NewLine + "(SELECT ROW_NUMBER() OVER (ORDER BY PACKET_NO) AS SRNO, PACKET_NO, COUNT(PACKET_NO) AS NOOFNOTES FROM STOCK_NOTES "
                        + CONDITION + "  GROUP BY PACKET_NO) A,STOCK B "
                        + System.Environment.NewLine + " WHERE  A.PACKET_NO=B.PACKET_NO) A1 WHERE  A1.SRNO BETWEEN ((" + iPage + "-1)*" + iDisplayLength + ") + 1 AND " + iPage + "*" + iDisplayLength + "";
+                countSQL = "SELECT COUNT(*) FROM (SELECT A.PACKET_NO FROM (SELECT PACKET_NO FROM STOCK_NOTES " + CONDITION + "  GROUP BY PACKET_NO) A,STOCK B WHERE  A.PACKET_NO=B.PACKET_NO) A1";
             }
         }
         else
         {
-            if (DateFilter != "") { CONDITION = " AND CONVERT(datetime,A.TRANS_DATE,105) BETWEEN " + DateFilter; }
+            if (DateFilter != "" && IsQuotedDateRange(DateFilter)) { CONDITION = " AND CONVERT(datetime,A.TRANS_DATE,105) BETWEEN " + DateFilter; }
             if (WhereCondi != null)
             {
                 strSQL = "   select row_number() over(ORDER BY a.SRNO) as SRNO,A.PACKET_NO,B.SHAPE,B.CTS,B.COLOR,B.PURITY,B.LAB,B.CUT,B.POLISH,B.SYMM,B.FLS,B.DISC_PER ,A.NOTE,CONVERT(VARCHAR,A.TRANS_DATE,105) + SUBSTRING(CONVERT(VARCHAR,A.TRANS_DATE,131),11,15)"
@@ -141,6 +148,7 @@ public partial class jquerypagemethod : System.Web.UI.Page
                 strSQL = "SELECT A1.* from("
                       + "SELECT ROW_NUMBER() OVER (ORDER BY a.USER_ID) AS SRNO, a.USER_ID,B.FIRST_NAME +' '+ B.LAST_NAME AS CUST_NAME, COUNT(a.USER_ID)  AS NOOFNOTES,B.PHONE_NO_1,B.EMAIL_ID,B.COUNTRY"
                       + System.Environment.NewLine + "FROM STOCK_NOTES A,USER_MAS B,STOCK S  WHERE A.USER_ID=B.USER_ID AND S.PACKET_NO=A.PACKET_NO " + CONDITION + " GROUP BY a.USER_ID,B.FIRST_NAME +' '+ B.LAST_NAME ,B.PHONE_NO_1,B.EMAIL_ID,B.COUNTRY ) A1 WHERE  A1.SRNO BETWEEN ((" + iPage + "-1)*" + iDisplayLength + ") + 1 AND " + iPage + "*" + iDisplayLength + "";
+                countSQL = "SELECT COUNT(*) FROM (SELECT a.USER_ID FROM STOCK_NOTES A,USER_MAS B,STOCK S  WHERE A.USER_ID=B.USER_ID AND S.PACKET_NO=A.PACKET_NO " + CONDITION + " GROUP BY a.USER_ID,B.FIRST_NAME +' '+ B.LAST_NAME ,B.PHONE_NO_1,B.EMAIL_ID,B.COUNTRY ) A1";
             }
         }
         #region Step 1. Get DataTable.
@@ -148,7 +156,7 @@ public partial class jquerypagemethod : System.Web.UI.Page
         #endregion
         if (dt != null)
         {
-            totalrows = dt.Rows.Count;
+            totalrows = countSQL != "" ? Convert.ToInt32(dmsDB.ExecuteMyScalar(countSQL)) : dt.Rows.Count;
         }
         String Json = String.Empty;
         if (dt != null && dt.Rows.Count > 0)
@@ -170,7 +178,7 @@ public partial class jquerypagemethod : System.Web.UI.Page
             {
                 sEcho = sEcho,
                 aaData = ModelList,
-                iTotalRecords = list.Count(),
+                iTotalRecords = totalrows,
                 iTotalDisplayRecords = totalrows
             };
 
@@ -463,9 +471,14 @@ public partial class jquerypagemethod : System.Web.UI.Page
 
                     PribevioSqlDB dmsDBSan = new PribevioSqlDB();
                     DataTable salesman = dmsDBSan.GetData("SELECT DISPLAY_NAME,EMAIL_ID FROM USER_MAS WHERE USER_TYPE='SALESMAN' and user_id =" + objUser.SALESMAN_CODE + "");
-                    MailContext.RegistrationMailContent("Registration", "CUSTOMER", context.Request["txtFirstName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], salesman.Rows[0]["DISPLAY_NAME"].ToString(), context.Request["txtEmailID"], HTMLContent2, "");
-                    MailContext.RegistrationMailContent("Registration", "SALESMAN", context.Request["txtFirstName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], salesman.Rows[0]["DISPLAY_NAME"].ToString(), salesman.Rows[0]["EMAIL_ID"].ToString(), "", "");
-                    MailContext.RegistrationMailContent("Registration", "Admin", context.Request["txtFirstName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], salesman.Rows[0]["DISPLAY_NAME"].ToString(), context.Request["txtEmailID"], "", "");
+                    bool hasSalesman = salesman != null && salesman.Rows.Count > 0;
+                    string SALESMAN_NAME = hasSalesman ? salesman.Rows[0]["DISPLAY_NAME"].ToString() : "";
+                    MailContext.RegistrationMailContent("Registration", "CUSTOMER", context.Request["txtFirstName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], SALESMAN_NAME, context.Request["txtEmailID"], HTMLContent2, "");
+                    if (hasSalesman)
+                    {
+                        MailContext.RegistrationMailContent("Registration", "SALESMAN", context.Request["txtFirstName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], SALESMAN_NAME, salesman.Rows[0]["EMAIL_ID"].ToString(), "", "");
+                    }
+                    MailContext.RegistrationMailContent("Registration", "Admin", context.Request["txtFirstName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], SALESMAN_NAME, context.Request["txtEmailID"], "", "");
                     #endregion
                 }
                 else
