@@ -471,7 +471,7 @@ public partial class jquerypagemethod : System.Web.UI.Page, IRequiresSessionStat
 
             PribevioSqlDB SDB = new PribevioSqlDB();
 
-            SQLQuary = "DELETE FROM STOCK_NOTES WHERE SRNO = '" + SqlLiteral(SRNO) + "'";
+            SQLQuary = "DELETE FROM STOCK_NOTES WHERE SRNO = '" + SqlLiteral(SRNO) + "' AND USER_ID = '" + SqlLiteral(Convert.ToString(HttpContext.Current.Session["USER_ID"])) + "'";
 
             SDB.ExecuteQuary(SQLQuary);
         }
