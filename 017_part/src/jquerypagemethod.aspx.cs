@@ -146,7 +146,7 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
                 Dt.Columns[j].ColumnName.ToString();
                 if (ColumnCaption != null)
                 {
-                    text2 = text2.Replace(ColumnCaption.Rows[j]["CAPTION"].ToString() + j + "¾", Dt.Rows[i][j].ToString());
+                    text2 = text2.Replace(ColumnCaption.Rows[j]["CAPTION"].ToString() + j + "¾", HttpUtility.JavaScriptStringEncode(Dt.Rows[i][j].ToString()));
                 }
                 else
                 {
@@ -155,12 +155,15 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
                         Dt.Columns[j],
                         j,
                         "¾"
-                    }), Dt.Rows[i][j].ToString());
+                    }), HttpUtility.JavaScriptStringEncode(Dt.Rows[i][j].ToString()));
                 }
             }
             stringBuilder.Append(text2 + "},");
         }
-        stringBuilder = new StringBuilder(stringBuilder.ToString().Substring(0, stringBuilder.ToString().Length - 1));
+        if (Dt.Rows.Count > 0)
+        {
+            stringBuilder = new StringBuilder(stringBuilder.ToString().Substring(0, stringBuilder.ToString().Length - 1));
+        }
         stringBuilder.Append("]}");
         return stringBuilder.ToString();
     }
@@ -382,9 +385,9 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
             }
             return "SUCCESS";
         }
-        catch (Exception ex)
+        catch (Exception)
         {
-            return ex.ToString();
+            return "FAIL";
         }
     }
 
