@@ -31,7 +31,7 @@ public class site : MasterPage
     {
         if (Session["USER_ID"] != null)
         {
-            lblWelcome.InnerHtml = GetGlobalResourceObject("multilanguage", "Welcome") + "," + (Convert.ToString(Session["DISPLAY_NAME"]) == "Visitor" ? "Guest" : Convert.ToString(Session["DISPLAY_NAME"]));
+            lblWelcome.InnerHtml = GetGlobalResourceObject("multilanguage", "Welcome") + "," + (Convert.ToString(Session["DISPLAY_NAME"]) == "Visitor" ? "Guest" : HttpUtility.HtmlEncode(Convert.ToString(Session["DISPLAY_NAME"])));
             lblActdate.InnerText = GetGlobalResourceObject("multilanguage", "ActivationDate") + ": " + Convert.ToString(Session["ACTIVATE_DATE"]);
             lnkSignIn.Text = string.Concat(GetGlobalResourceObject("multilanguage", "SignOut"));
             lblLastLogin.InnerText = (GetGlobalResourceObject("multilanguage", "LastLogin")) + "  : " + Convert.ToString(Session["LAST_LOGIN_DATE"]);
