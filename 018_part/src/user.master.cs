@@ -250,7 +250,13 @@ public partial class User_user : System.Web.UI.MasterPage
                 PribevioSqlDB pribevioSqlObj = new PribevioSqlDB();
                 long userId = Convert.ToInt64(Session["USER_ID"]);
                 // Closes only the newest website log row for this user by setting its logout time.
-                pribevioSqlObj.ExecuteQuary("UPDATE USER_LOG SET LOGOUT_TIME=DBO.GET_CURRENT_DATE() WHERE SRNO=(SELECT MAX(SRNO) FROM USER_LOG WHERE USER_ID=" + userId.ToString(CultureInfo.InvariantCulture) + " AND LOG_TYPE='WEBSITE')");
+                try
+                {
+                    pribevioSqlObj.ExecuteQuary("UPDATE USER_LOG SET LOGOUT_TIME=DBO.GET_CURRENT_DATE() WHERE SRNO=(SELECT MAX(SRNO) FROM USER_LOG WHERE USER_ID=" + userId.ToString(CultureInfo.InvariantCulture) + " AND LOG_TYPE='WEBSITE')");
+                }
+                catch (Exception)
+                {
+                }
                 Session.Clear();
                 Session.RemoveAll();
                 Session.Abandon();
