@@ -197,9 +197,9 @@ public class APPOINT_MAS
             mySql.AddCmdParameter("@SEQ_NO", SqlDataType.Int , _SEQ_NO, SqlParaDirection.InOut, true);
             mySql.AddCmdParameter("@COMP_NAME", SqlDataType.Varchar, _COMP_NAME, SqlParaDirection.In, true);
             mySql.AddCmdParameter("@APPOINT_NAME", SqlDataType.Varchar, _APPOINT_NAME, SqlParaDirection.In, true);
-            // Always sends today's date, not the APPOINT_DATE property, so any date set on the
-            // object is not saved here.
-            mySql.AddCmdParameter("@APPOINT_DATE", SqlDataType.Date , DateTime.Now.Date, SqlParaDirection.In, true);
+            // Sends the APPOINT_DATE property, or today's date when none has been set on the
+            // object.
+            mySql.AddCmdParameter("@APPOINT_DATE", SqlDataType.Date , _APPOINT_DATE == DateTime.MinValue ? DateTime.Now.Date : _APPOINT_DATE.Date, SqlParaDirection.In, true);
             mySql.AddCmdParameter("@APPOINT_TIME", SqlDataType.DateTime, _APPOINT_TIME, SqlParaDirection.In, true);
             mySql.AddCmdParameter("@USER_SEQ", SqlDataType.Int , _USER_SEQ, SqlParaDirection.In, true);
             mySql.AddCmdParameter("@MOBILE_NO", SqlDataType.Varchar, _MOBILE_NO, SqlParaDirection.In, true);
