@@ -242,9 +242,8 @@ public class EMAIL_MAS
         {
             SqlObj.Prepare("sp_EMAIL_MAS", QueryType.StoredProcedure);
 
-            // TinyInt holds only 0 to 255, so a SEQ_NO above 255 cannot round-trip through this
-            // parameter.
-            SqlObj.AddCmdParameter("@SEQ_NO", SqlDataType.TinyInt, _SEQ_NO, SqlParaDirection.InOut, true);
+            // SEQ_NO is sent as an Int so the full key range round-trips through this parameter.
+            SqlObj.AddCmdParameter("@SEQ_NO", SqlDataType.Int, _SEQ_NO, SqlParaDirection.InOut, true);
             SqlObj.AddCmdParameter("@USER_SEQ", SqlDataType.Int, _USER_SEQ, SqlParaDirection.In, true);
             SqlObj.AddCmdParameter("@DISPLAY_NAME", SqlDataType.Varchar, _DISPLAY_NAME, SqlParaDirection.In, true);
             SqlObj.AddCmdParameter("@EMAIL_ID", SqlDataType.Varchar, _EMAIL_ID, SqlParaDirection.In, true);
