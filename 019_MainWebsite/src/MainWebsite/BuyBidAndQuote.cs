@@ -1069,6 +1069,7 @@ namespace MainWebsite
         #region Qme Confirm Stone Auto Quote for ADMIN User
         public static string ConfirmQuoteNEWAuto(string Qid, string Stone, int User, string salesmanname = "", string comment = "")
         {
+            bool statusConfirmed = false;
             try
             {
                 PribevioSqlDB objGateway = new PribevioSqlDB();
@@ -1077,6 +1078,7 @@ namespace MainWebsite
                 string Quesp = "SP_QUOTE_APPROVE " + AdminUserId + "," + qidNo + ",'Yes'";
                 objGateway.ExecuteQuary(Quesp);
                 objGateway.ExecuteQuary("UPDATE ORDER_STONE SET ORDER_STATUS='Confirm' WHERE SRNO=" + qidNo + " And USER_ID=" + User + "");
+                statusConfirmed = true;
 
                 string ConfMsg = BuyBidAndQuote.saveBuy_New1(User, Stone, "", "0", "QUOTE", "", "0", "", "", "", "", "Confirm Stone By Quote", false, false, "0.00", "0.00", "0.00", "", "", "", true, "QUOTE", "", "", "", "0", "", "0");
                 if ((ConfMsg != "FAIL") && (ConfMsg != "TRYLATER"))
@@ -1096,6 +1098,7 @@ namespace MainWebsite
                             //Quote Confirm From Salesman
                             return "SUCCESS";
                         }
+                        objGateway.ExecuteQuary("UPDATE ORDER_STONE SET ORDER_STATUS='Pending' WHERE SRNO=" + qidNo + " And USER_ID=" + User + "");
                         return "MEMO";
                     }
                     return "FAIL";
@@ -1105,6 +1108,16 @@ namespace MainWebsite
             }
             catch (Exception ex)
             {
+                if (statusConfirmed)
+                {
+                    try
+                    {
+                        new PribevioSqlDB().ExecuteQuary("UPDATE ORDER_STONE SET ORDER_STATUS='Pending' WHERE SRNO=" + Convert.ToInt64(Qid) + " And USER_ID=" + User + "");
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
                 return "FAIL";
             }
         }
