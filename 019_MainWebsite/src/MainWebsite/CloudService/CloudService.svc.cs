@@ -554,12 +554,14 @@ namespace MainWebsite.CloudService
                     }
                     else if (SelectionType == "CART")
                     {
-                        if (HttpContext.Current.Response.Cookies["STOCKID"] != null)
+                        if (HttpContext.Current.Request.Cookies["STOCKID"] != null)
                         {
                             string StockID = string.Empty;
                             var cookie = HttpContext.Current.Request.Cookies["STOCKID"];
                             if (cookie.Value != null)
                             {
+                                string[] selIds = Selection.Split(',').Select(x => x.Trim()).ToArray();
+                                StockID = string.Join(",", cookie.Value.Split(',').Where(x => !selIds.Contains(x.Trim())));
                                 cookie.Value = StockID;
                                 if (cookie.Value == string.Empty)
                                 {
@@ -863,7 +865,7 @@ namespace MainWebsite.CloudService
             string User_Id = Convert.ToString(UserId);
 
             HttpContext.Current.Session["LOG_ID"] = Token;
-            string range = AppointmentInfo.ADD_TO_OFFICE(USER_ID, SEL_PACKETS, APPOINT_DATE, APPOINT_TIME, SALESMAN, COMMENT, ClientName, RoomNo, BrokerName, BrokerId, AssistedSalesman, CustomerName, CustomerId, Salesman_name, Salesman_id);
+            string range = AppointmentInfo.ADD_TO_OFFICE(User_Id, SEL_PACKETS, APPOINT_DATE, APPOINT_TIME, SALESMAN, COMMENT, ClientName, RoomNo, BrokerName, BrokerId, AssistedSalesman, CustomerName, CustomerId, Salesman_name, Salesman_id);
             return range;
         }
 
@@ -1002,7 +1004,7 @@ namespace MainWebsite.CloudService
                         LstStoneMsg.Add(ObjStoneMsg);
                         return LstStoneMsg;
                     }
-                    if (Convert.ToInt32(HoldDuration) >= Convert.ToInt32(dtUserDetail.Rows[0]["HOLD_DURATION"].ToString()))
+                    if (Convert.ToInt32(HoldDuration) > Convert.ToInt32(dtUserDetail.Rows[0]["HOLD_DURATION"].ToString()))
                     {
                         ObjStoneMsg.HoldStoneMsg = "Hold Duration is not valid.";
                         LstStoneMsg.Add(ObjStoneMsg);
