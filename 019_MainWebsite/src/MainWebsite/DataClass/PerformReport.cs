@@ -84,9 +84,8 @@ namespace MainWebsite.DataClass
                 if (dataType == "SOFTWARE")
                 {
                     // Uservalue is always empty here, so the cached table is used whenever the
-                    // session already holds one, and fromdate, todate and PartySeq are not re-read
-                    // until the session entry is replaced.
-                    if (Uservalue != "GotoSoftware" && HttpContext.Current.Session["dtSession"] != null)
+                    // session already holds one built for the same fromdate, todate and party filter.
+                    if (Uservalue != "GotoSoftware" && HttpContext.Current.Session["dtSession"] != null && Convert.ToString(HttpContext.Current.Session["dtSessionKey"]) == fromDate + "|" + toDate + "|" + PartyName)
                     {
                         DataTable dtt = HttpContext.Current.Session["dtSession"] as DataTable;
                         DataTable DHH = DataQuery.Seller_Instruction_List();
@@ -99,6 +98,7 @@ namespace MainWebsite.DataClass
                         // rows.
                         DataTable dt = GetTable(fromDate, toDate, PartyName, "", connectionstring);
                         HttpContext.Current.Session["dtSession"] = dt;
+                        HttpContext.Current.Session["dtSessionKey"] = fromDate + "|" + toDate + "|" + PartyName;
 
                         DataTable DHR = DataQuery.Seller_Instruction_List();
                         dbdata = JoinTwoDataTablesOnOneColumn(dt, DHR, "PacketNo", JoinType.Left);
@@ -270,8 +270,7 @@ namespace MainWebsite.DataClass
 
         /// <summary>
         /// Returns an empty string, not "[]", for a table with no rows. Every value is written as a
-        /// quoted string via ToString with no escaping, so a quote or backslash in the data yields
-        /// invalid JSON.
+        /// quoted string via ToString, escaped for JavaScript string content.
         /// </summary>
         public static string DataTableToJSONWithStringBuilder(DataTable table)
         {
@@ -286,11 +285,11 @@ namespace MainWebsite.DataClass
                     {
                         if (j < table.Columns.Count - 1)
                         {
-                            JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + table.Rows[i][j].ToString() + "\",");
+                            JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + HttpUtility.JavaScriptStringEncode(table.Rows[i][j].ToString()) + "\",");
                         }
                         else if (j == table.Columns.Count - 1)
                         {
-                            JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + table.Rows[i][j].ToString() + "\"");
+                            JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + HttpUtility.JavaScriptStringEncode(table.Rows[i][j].ToString()) + "\"");
                         }
                     }
                     if (i == table.Rows.Count - 1)
