@@ -46,10 +46,9 @@ namespace MainWebsite.DataClass
                                                          let first_Gc = gcs
                                                          select new KeyValue
                                                          {
-                                                             // First() throws if a salesman in the quality table
-                                                             // has no non-zero net value row, turning the whole
-                                                             // result into "Error".
-                                                             Net_Value = List1.Where(t => t.Split(',')[0].Trim() == first_Gc.First().SALES_MAN_NAME).First().Split(',')[1].ToString(),
+                                                             // Net_Value is "0" if a salesman in the quality table
+                                                             // has no non-zero net value row.
+                                                             Net_Value = List1.Where(t => t.Split(',')[0].Trim() == first_Gc.First().SALES_MAN_NAME).Select(t => t.Split(',')[1].ToString()).FirstOrDefault() ?? "0",
                                                              SALES_MAN_NAME = first_Gc.First().SALES_MAN_NAME.ToString(),
                                                              Quality_Rank = first_Gc.Sum(p => p.NEW_PER) / 10000f,
 
