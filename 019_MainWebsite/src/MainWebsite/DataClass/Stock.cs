@@ -304,8 +304,8 @@ namespace MainWebsite.DataClass
     public class UploadStock
     {
         /// <summary>
-        /// Static field holding the last table read by ReadExcelStock; it is replaced on every call
-        /// and is shared across all threads.
+        /// Static field shared across all threads; ReadExcelStock keeps the table it reads in a
+        /// local variable of its own.
         /// </summary>
         private static System.Data.DataTable DtStock = new System.Data.DataTable();
         /// <summary>
@@ -388,10 +388,10 @@ namespace MainWebsite.DataClass
             try
             {
                 string Msg = "";
-                // The result is stored in the static DtStock shared by every request in the
-                // application domain, so concurrent uploads overwrite each other's table. The
-                // table is returned directly instead of being copied.
-                DtStock = ReadExcelStockWithMasValidate(Path, Extension, ref Msg);
+                // The result is held in a local DtStock for this request only, so concurrent
+                // uploads keep their own tables. The table is returned directly instead of being
+                // copied.
+                System.Data.DataTable DtStock = ReadExcelStockWithMasValidate(Path, Extension, ref Msg);
 
                 if ((DtStock != null && DtStock.Rows.Count > 0))
                 {
