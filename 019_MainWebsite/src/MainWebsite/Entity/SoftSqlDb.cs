@@ -33,7 +33,7 @@ namespace MainWebsite.Entity
 
         public void CloseCon()
         {
-            if (this.con.State != ConnectionState.Closed)
+            if (this.con.State != ConnectionState.Closed && (this.SqlTr == null || this.SqlTr.Connection == null))
             {
                 this.con.Close();
             }
@@ -53,13 +53,13 @@ namespace MainWebsite.Entity
             try
             {
                 this.OpenCon();
-                SqlCommand command = new SqlCommand(Strque, this.con);
+                SqlCommand command = new SqlCommand(Strque, this.con, this.SqlTr);
                 command.CommandTimeout = 0;
                 command.ExecuteNonQuery();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ex.ToString();
+                throw;
             }
             finally
             {
@@ -72,7 +72,7 @@ namespace MainWebsite.Entity
             try
             {
                 this.OpenCon();
-                SqlCommand command = new SqlCommand(strSql, this.con);
+                SqlCommand command = new SqlCommand(strSql, this.con, this.SqlTr);
                 return command.ExecuteScalar();
             }
             catch (Exception)
@@ -91,7 +91,7 @@ namespace MainWebsite.Entity
             {
                 DataTable dataTable = new DataTable();
                 this.OpenCon();
-                SqlCommand selectCommand = new SqlCommand(strSql, this.con);
+                SqlCommand selectCommand = new SqlCommand(strSql, this.con, this.SqlTr);
                 selectCommand.CommandTimeout = 300;
                 SqlDataAdapter adapter = new SqlDataAdapter(selectCommand);
                 adapter.Fill(dataTable);
@@ -114,7 +114,7 @@ namespace MainWebsite.Entity
             {
                 DataSet dataSet = new DataSet();
                 this.OpenCon();
-                SqlCommand command = new SqlCommand(strSql, this.con);
+                SqlCommand command = new SqlCommand(strSql, this.con, this.SqlTr);
                 command.CommandTimeout = 0;
                 SqlDataAdapter adapter = new SqlDataAdapter();
                 adapter.SelectCommand = command;
@@ -138,7 +138,7 @@ namespace MainWebsite.Entity
             {
                 DataSet dataSet = new DataSet();
                 this.OpenCon();
-                SqlCommand selectCommand = new SqlCommand(strSql, this.con);
+                SqlCommand selectCommand = new SqlCommand(strSql, this.con, this.SqlTr);
                 SqlDataAdapter adapter = new SqlDataAdapter(selectCommand);
                 adapter.Fill(dataSet);
                 adapter.Dispose();
