@@ -115,7 +115,9 @@ namespace MainWebsite
                 }
             }
             catch (Exception ex)
-            { }
+            {
+                System.Diagnostics.Trace.TraceError("SendExclusiveStonesList failed: " + ex.ToString());
+            }
         }
 
         public static void SendNotificationMail(string Salesman_Email, string Salesman_Pwd, string Client_Name, string Client_Email, string AttachmentPath)
