@@ -182,11 +182,11 @@ namespace MainWebsite
                     }
                     else if (Type == "SB" || Type == "EB" || Type == "CB" || Type == "B")
                     {
-                        ReHoldType = "SELECT PACKET_NO FROM ORDER_STONE WHERE /*USER_ID=" + UserId + " AND*/ PACKET_NO IN('" + strSelection + "') AND ORDER_TYPE = 'B'";
+                        ReHoldType = "SELECT PACKET_NO FROM ORDER_STONE WHERE USER_ID=" + UserId + " AND PACKET_NO IN('" + strSelection + "') AND ORDER_TYPE = 'B'";
                     }
                     else if (Type == "SJ" || Type == "EJ" || Type == "CJ" || Type == "J")
                     {
-                        ReHoldType = "SELECT PACKET_NO FROM ORDER_STONE WHERE /*USER_ID=" + UserId + " AND*/ PACKET_NO IN('" + strSelection + "') AND ORDER_TYPE = 'J'";
+                        ReHoldType = "SELECT PACKET_NO FROM ORDER_STONE WHERE USER_ID=" + UserId + " AND PACKET_NO IN('" + strSelection + "') AND ORDER_TYPE = 'J'";
                     }
                     else if (Type == "SX" || Type == "EX" || Type == "CX" || Type == "I")
                     {
