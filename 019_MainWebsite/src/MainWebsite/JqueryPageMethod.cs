@@ -55,17 +55,18 @@ namespace MainWebsite
                         string ColName = Dt.Columns[j].ColumnName.ToString();
                         if (ColumnCaption != null)
                         {
-                            TempRow = TempRow.Replace(ColumnCaption.Rows[j]["CAPTION"].ToString() + j.ToString() + "¾", Dt.Rows[i][j].ToString());
+                            TempRow = TempRow.Replace(ColumnCaption.Rows[j]["CAPTION"].ToString() + j.ToString() + "¾", HttpUtility.JavaScriptStringEncode(Dt.Rows[i][j].ToString()));
                         }
                         else
                         {
-                            TempRow = TempRow.Replace(Dt.Columns[j] + j.ToString() + "¾", Dt.Rows[i][j].ToString());
+                            TempRow = TempRow.Replace(Dt.Columns[j] + j.ToString() + "¾", HttpUtility.JavaScriptStringEncode(Dt.Rows[i][j].ToString()));
                         }
                     }
                     Sb.Append(TempRow + "},");
                 }
 
-                Sb = new StringBuilder(Sb.ToString().Substring(0, Sb.ToString().Length - 1));
+                if (Dt.Rows.Count > 0)
+                    Sb = new StringBuilder(Sb.ToString().Substring(0, Sb.ToString().Length - 1));
                 Sb.Append("]}");
                 return Sb.ToString();
             }
