@@ -34,7 +34,7 @@ namespace MainWebsite
             try
             {
                 string newLog = ex.Message + " " + Convert.ToString(ex.InnerException) + Environment.NewLine + "===========================================";
-                File.WriteAllText(LogFilePath, newLog);
+                File.AppendAllText(LogFilePath, newLog);
             }
             catch (Exception Exec)
             {
