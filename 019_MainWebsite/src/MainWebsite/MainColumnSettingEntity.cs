@@ -244,6 +244,7 @@ namespace MainWebsite
                 string str = string.Empty;
                 str = "delete FROM COLUMN_SETTING  where FORM_NAME='" + EscapeSql(Form_Nm) + "'";
                 ObjOutSql.Prepare(str, CType.SQL);
+                ObjOutSql.ExecuteCommand();
             }
             catch (Exception ex)
             {
