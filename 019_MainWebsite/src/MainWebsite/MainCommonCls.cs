@@ -84,6 +84,7 @@ namespace MainWebsite
                     }
                     else if (Type == 3)
                     {
+                        j = ChkType.Items.IndexOf(lst);
                         if (strIndex == "")
                         {
                             strIndex = Convert.ToString(j);
@@ -237,7 +238,7 @@ namespace MainWebsite
             {
                 foreach (ListItem lst in ChkBox.Items)
                 {
-                    if (StrValue.Contains(lst.Value))
+                    if (StrValue.Split(',').Select(s => s.Trim()).Contains(lst.Value))
                     {
                         lst.Selected = true;
                     }
@@ -245,7 +246,11 @@ namespace MainWebsite
             }
             else
             {
-                ChkBox.SelectedItem.Value = "-1";
+                ListItem anyItem = ChkBox.Items.FindByValue("-1");
+                if (anyItem != null)
+                {
+                    anyItem.Selected = true;
+                }
             }
         }
 
@@ -256,7 +261,7 @@ namespace MainWebsite
             {
                 foreach (ListItem lst in ChkBox.Items)
                 {
-                    if (StrValue.Contains(lst.Value))
+                    if (StrValue.Split(',').Select(s => s.Trim()).Contains(lst.Value))
                     {
                         lst.Selected = true;
                         AnyStatus = true;
@@ -266,7 +271,11 @@ namespace MainWebsite
             }
             else
             {
-                ChkBox.SelectedItem.Value = "-1";
+                ListItem anyItem = ChkBox.Items.FindByValue("-1");
+                if (anyItem != null)
+                {
+                    anyItem.Selected = true;
+                }
             }
             if (AnyStatus == true)
             {
@@ -296,15 +305,15 @@ namespace MainWebsite
         {
             string str = strValue.Replace("ASC", "").Replace("DESC", "").Trim();
             str = str.Remove(str.Length - 1, 1);
-            ddlSort.SelectedItem.Value = str;
+            ddlSort.SelectedIndex = ddlSort.Items.IndexOf(ddlSort.Items.FindByValue(str));
 
             if (strValue.Contains("ASC") == true)
             {
-                ddlSort_Order.SelectedItem.Text = "ASC";
+                ddlSort_Order.SelectedIndex = ddlSort_Order.Items.IndexOf(ddlSort_Order.Items.FindByText("ASC"));
             }
             else if (strValue.Contains("DESC") == true)
             {
-                ddlSort_Order.SelectedItem.Text = "DESC";
+                ddlSort_Order.SelectedIndex = ddlSort_Order.Items.IndexOf(ddlSort_Order.Items.FindByText("DESC"));
             }
         }
 
