@@ -380,10 +380,10 @@ namespace MainWebsite
                         }
 
                         string output = Page_Class.BotswanaServices.BotswanaServicesCall(PacketNo, "HOLD", myPartyName + "," + myNarration + "," + myEmpName, myLotOutEmail);
-                        myResult = output.Split('|');
-                        if(output[0].ToString() == "")
+                        myResult = Convert.ToString(output).Split('|');
+                        if(string.IsNullOrEmpty(output))
                         {
-                            myResult[1] = PacketNo + "- Botswana Service is return null.";
+                            myResult = new string[] { "", PacketNo + "- Botswana Service is return null.", "" };
                         }
                         PacketNo = myResult[0];
                         DataTable dtt = MyDB.GetData("SELECT PACKET_NO,REPORT_NO,INT_STAGE,LOCATION FROM STOCK WHERE PACKET_NO IN('" + PacketNo.Replace("'", "''").Replace(",", "','") + "')");
