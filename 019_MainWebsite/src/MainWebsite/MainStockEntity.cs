@@ -720,7 +720,7 @@ namespace MainWebsite
                 }
                 else
                 {
-                    DT = DB.GetData(RetSql + WhereCondition);
+                    DT = DB.GetData(SelectField + RetSql + " ) C WHERE 1=1 " + WhereCondition);
                 }
                 return DT;
             }
