@@ -94,7 +94,7 @@ namespace MainWebsite
                 DataTable dtrollback = new DataTable();
                 dtrollback = objMaster.GetData(sqlStmt);
 
-                if (dtrollback.Rows.Count == 0)
+                if (dtrollback.Rows.Count <= 1)
                 {
                     sqlStmt = "SELECT -1 AS SRNO,'<-----SELECT----->' AS PARAMETER ,'<-----SELECT----->' AS DESCRIPTION  FROM PARAMETER_MAS UNION  SELECT SRNO,PARAMETER,DESCRIPTION  FROM  PARAMETER_MAS " +
                          " WHERE 1=1  " + WhereCondition;
