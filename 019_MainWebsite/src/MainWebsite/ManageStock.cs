@@ -1726,10 +1726,10 @@ namespace MainWebsite
 
         public String GetGirdleCode(String FromCode, String ToCode)
         {
-            return "(DBO.GET_CATE_NO('GIRDLE*',SUBSTRING(GIRDLE,1,CHARINDEX('-',GIRDLE)-1)) >= DBO.GET_CATE_NO('GIRDLE*','" + FromCode + "') " + Environment.NewLine +
-                   " AND DBO.GET_CATE_NO('GIRDLE*',SUBSTRING(GIRDLE,1,CHARINDEX('-',GIRDLE)-1)) <= DBO.GET_CATE_NO('GIRDLE*','" + ToCode + "') " + Environment.NewLine +
-                   " OR  DBO.GET_CATE_NO('GIRDLE*',SUBSTRING(GIRDLE,CHARINDEX('-',GIRDLE)+1,LEN(GIRDLE)))>=DBO.GET_CATE_NO('GIRDLE*','" + FromCode + "') " + Environment.NewLine +
-                   " AND DBO.GET_CATE_NO('GIRDLE*',SUBSTRING(GIRDLE,CHARINDEX('-',GIRDLE)+1,LEN(GIRDLE))) <=DBO.GET_CATE_NO('GIRDLE*','" + ToCode + "')) ";
+            return "(DBO.GET_CATE_NO('GIRDLE*',SUBSTRING(GIRDLE,1,CHARINDEX('-',GIRDLE)-1)) >= DBO.GET_CATE_NO('GIRDLE*','" + SqlText(FromCode) + "') " + Environment.NewLine +
+                   " AND DBO.GET_CATE_NO('GIRDLE*',SUBSTRING(GIRDLE,1,CHARINDEX('-',GIRDLE)-1)) <= DBO.GET_CATE_NO('GIRDLE*','" + SqlText(ToCode) + "') " + Environment.NewLine +
+                   " OR  DBO.GET_CATE_NO('GIRDLE*',SUBSTRING(GIRDLE,CHARINDEX('-',GIRDLE)+1,LEN(GIRDLE)))>=DBO.GET_CATE_NO('GIRDLE*','" + SqlText(FromCode) + "') " + Environment.NewLine +
+                   " AND DBO.GET_CATE_NO('GIRDLE*',SUBSTRING(GIRDLE,CHARINDEX('-',GIRDLE)+1,LEN(GIRDLE))) <=DBO.GET_CATE_NO('GIRDLE*','" + SqlText(ToCode) + "')) ";
         }
 
         //Query dependent on the selection given from the search form window.
@@ -1750,7 +1750,7 @@ namespace MainWebsite
                 }
                 else
                 {
-                    dt = Db.GetData(_Query + WhereCondition);
+                    dt = Db.GetData(SelectField + _Query + " ) C WHERE 1=1 " + WhereCondition);
                 }
                 
                 return dt;
@@ -1839,7 +1839,7 @@ namespace MainWebsite
                 }
 
                 //Packet validation.
-                if (System.Convert.ToInt16(Db.ExecuteMyScalar("SELECT SRNO FROM STOCK WHERE PACKET_NO='" + PacketNo.Trim().Replace("'", "''") + "' AND LAB='" + (Lab ?? string.Empty).Replace("'", "''") + "'")) > 0)
+                if (TransType != 2 && System.Convert.ToInt64(Db.ExecuteMyScalar("SELECT SRNO FROM STOCK WHERE PACKET_NO='" + PacketNo.Trim().Replace("'", "''") + "' AND LAB='" + (Lab ?? string.Empty).Replace("'", "''") + "'")) > 0)
                 {
                     TransType = 1;
                 }
@@ -1982,6 +1982,7 @@ namespace MainWebsite
             catch (Exception e)
             {
                 sResult = e.Message;
+                return sResult;
             }
 
             finally
