@@ -21,10 +21,13 @@ namespace MainWebsite.Page_Class
         public static string SuccessPacketNos = "";
         public static string FailPacketNos = "";
         public static string RetMsg = "";
+        private static readonly object SyncRoot = new object();
 
         public static string BotswanaServicesCall(string PacketNOs, string Type, string Comment = "Botswana Hold",string DisplayName="")
         {
             string result = "";
+            lock (SyncRoot)
+            {
             try
             {
                 Comments = Comment; string RESULT = string.Empty;
@@ -186,6 +189,7 @@ namespace MainWebsite.Page_Class
                 RetMsg = null;
                 Comments = null;
             }
+            }
         }
 
         public static void WriteLog(string message)
@@ -259,7 +263,7 @@ namespace MainWebsite.Page_Class
                             Root Resp = new Root();
                             Resp = JsonConvert.DeserializeObject<Root>(Res.ToString());
                             string info = "";
-                            if (Resp.output != null)
+                            if (Resp != null && Resp.output != null)
                             {
                                 foreach (Output resp in Resp.output)
                                 {
@@ -326,7 +330,7 @@ namespace MainWebsite.Page_Class
                             Root Resp = new Root();
                             Resp = JsonConvert.DeserializeObject<Root>(Res.ToString());
                             string info = "";
-                            if (Resp.output != null)
+                            if (Resp != null && Resp.output != null)
                             {
                                 foreach (Output resp in Resp.output)
                                 {
@@ -469,7 +473,7 @@ namespace MainWebsite.Page_Class
                             Root Resp = new Root();
                             Resp = JsonConvert.DeserializeObject<Root>(Res.ToString());
                             string info = "";
-                            if (Resp.output != null)
+                            if (Resp != null && Resp.output != null)
                             {
                                 foreach (Output resp in Resp.output)
                                 {
@@ -557,6 +561,7 @@ namespace MainWebsite.Page_Class
                             item.qty = DS.Rows[i]["CTS"].ToString();
                             item.amount = DS.Rows[i]["NET_RATE"].ToString();
                             item.txnCurr = "US$";
+                            ObjPacket.Clear();
                             ObjPacket.Add(item);
                             ObjRoot.items = ObjPacket;
                             ObjRoot.status = "H";
@@ -613,6 +618,7 @@ namespace MainWebsite.Page_Class
                             item.qty = DS.Rows[i]["CTS"].ToString();
                             item.amount = DS.Rows[i]["NET_RATE"].ToString();
                             item.txnCurr = "US$";
+                            ObjPacket.Clear();
                             ObjPacket.Add(item);
                             ObjRoot.items = ObjPacket;
                             ObjRoot.status = "U";
@@ -719,6 +725,7 @@ namespace MainWebsite.Page_Class
                             item.qty = DS.Rows[i]["CTS"].ToString();
                             item.amount = DS.Rows[i]["NET_RATE"].ToString();
                             item.txnCurr = "US$";
+                            ObjPacket.Clear();
                             ObjPacket.Add(item);
                             ObjRoot.items = ObjPacket;
                             ObjRoot.status = "C";
