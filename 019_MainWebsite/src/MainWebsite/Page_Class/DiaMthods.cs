@@ -1336,7 +1336,7 @@ namespace MainWebsite.Page_Class
                 }
 
                 DataTable dtbl = Sql.GetData("SELECT CASE WHEN SHAPE='BR' THEN 'ROUND' WHEN SHAPE = 'PS' THEN 'FANCY' ELSE '-' END AS SHAPE,COLOR,PURITY,RATE " +
-                                             "FROM RAPAPORT WHERE " + args.Size + " BETWEEN FROM_WEIGHT AND TO_WEIGHT AND COLOR = " + args.Color + " AND PURITY = " + args.Purity + " AND SHAPE = '" + (args.Shape == "ROUND" ? "BR" : "PS") + "'" +
+                                             "FROM RAPAPORT WHERE " + args.Size + " BETWEEN FROM_WEIGHT AND TO_WEIGHT AND COLOR = " + args.Color.Replace("''", "'") + " AND PURITY = " + args.Purity.Replace("''", "'") + " AND SHAPE = '" + (args.Shape == "'BR'" ? "BR" : "PS") + "'" +
                                               " AND TRANS_DATE = (SELECT MAX(TRANS_DATE) FROM RAPAPORT) ");
 
 
@@ -1586,7 +1586,7 @@ namespace MainWebsite.Page_Class
                 if (CONF_LIST[i].CONTACT_ID == from)
                 {
                     WebClient wClient = new WebClient();
-                    string responce = wClient.DownloadString(string.Format(UserSettings.CONF_OK_PATH, from, CONF_LIST[i].PACKET_NO, args[0], args[1], CONF_LIST[i].SEQ_NO));
+                    string responce = wClient.DownloadString(string.Format(UserSettings.CONF_OK_PATH, from, CONF_LIST[i].PACKET_NO, Uri.EscapeDataString(args[0]), Uri.EscapeDataString(args[1]), CONF_LIST[i].SEQ_NO));
 
                     RootObject responcemsg = JsonConvert.DeserializeObject<RootObject>(responce);
                     if (responcemsg != null && responcemsg.WhConfirmStoneResult.Count > 0)
