@@ -567,7 +567,7 @@ namespace MainWebsite.Page_Class
                     long.TryParse(UserID, out UserNo);
                     dtContact = objEntity.GetUserDetails("FIRST_NAME +' '+ LAST_NAME AS CONTACT_NAME,COUNTRY,PHONE_NO_1,EMAIL_ID,MOBILE_NO,ADDRESS_1,ADDRESS_2,ADDRESS_3,CITY,STATE,PIN_CODE,PHONE_NO_1,MOBILE_NO,EMAIL_ID,COMPANY_NAME,USER_TYPE,SHOW_TO_USER,USER_TYPE", "AND USER_ID=" + UserNo);
 
-                    if (dtContact.Rows[0]["User_Type"].ToString().ToUpper() == "USER" || dtContact.Rows[0]["User_Type"].ToString().ToUpper() == "CUSTOMER" || dtContact.Rows[0]["User_Type"].ToString().ToUpper() == "SALESMAN")
+                    if (dtContact.Rows.Count > 0 && (dtContact.Rows[0]["User_Type"].ToString().ToUpper() == "USER" || dtContact.Rows[0]["User_Type"].ToString().ToUpper() == "CUSTOMER" || dtContact.Rows[0]["User_Type"].ToString().ToUpper() == "SALESMAN"))
                     {
 
                         string Footer = objcls.EmailFooter(dtLocation);
