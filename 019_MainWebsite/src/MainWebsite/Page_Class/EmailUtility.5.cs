@@ -262,13 +262,13 @@ namespace MainWebsite.Page_Class
                             }
                             string[] sLabel;
                             sLabel = sId.Split(',');
-                            DataTable dtDetail = fsssql.GetData("SELECT CERTI_LINK,CTS FROM STOCK WHERE PACKET_NO IN('" + sId.Replace(",", "','") + "')");
+                            DataTable dtDetail = fsssql.GetData("SELECT PACKET_NO,CERTI_LINK,CTS FROM STOCK WHERE PACKET_NO IN('" + sId.Replace(",", "','") + "')");
                             sbImages.Append("<div style='float:left'><br/></div><div style = 'overflow : auto; width:800px;float:left'>" + "<table frame='border' rules='all' style='border:solid 1px #777;width: 100%;text-align: center;white-space:nowrap;'><tr><th>Packet No</th>" + "<th>Cts</th>" + "<th>Certi Link </th>" + "</tr>");
                             if (dtDetail != null)
                             {
                                 for (int j = 0; j < sLabel.Length && j < dtDetail.Rows.Count; j++)
                                 {
-                                    sbImages.Append("<tr><td>").Append(sLabel[j]).Append("</td><td>").Append(dtDetail.Rows[j]["CTS"].ToString());
+                                    sbImages.Append("<tr><td>").Append(dtDetail.Rows[j]["PACKET_NO"].ToString()).Append("</td><td>").Append(dtDetail.Rows[j]["CTS"].ToString());
                                     sbImages.Append("</td><td>").Append(dtDetail.Rows[j]["CERTI_LINK"].ToString()).Append("</td></td>");
                                 }
                             }
@@ -277,10 +277,12 @@ namespace MainWebsite.Page_Class
                             Msg += sbImages;
                             ExDataSource = new DataTable();
                             ExlColumn = new DataTable();
+                            dtExcelColumn = ExlColumn;
                             Users = fsssql.GetDataset("SP_GET_WEB_STOCK ''," + HttpContext.Current.Session["USER_ID"].ToString() + ",0,'',' AND PACKET_NO IN (''" + sId.Replace(",", "'',''") + "'')'");
                             if (Users != null)
                             {
                                 ExDataSource = Users.Tables[0];
+                                dtLocationStock = ExDataSource;
                                 DataTable ColumnList = Users.Tables[1];
                                 ExlColumn.Columns.Add("COLUMN_NAME", typeof(string));
                                 ExlColumn.Columns.Add("CAPTION", typeof(string));
@@ -329,12 +331,12 @@ namespace MainWebsite.Page_Class
                     {
                         string[] Label = sId.Split(',');
                         string ImageLink = "";
-                        DataTable dtdetail = fsssql.GetData("SELECT CTS FROM STOCK WHERE PACKET_NO IN('" + sId.Replace(",", "','") + "')");
+                        DataTable dtdetail = fsssql.GetData("SELECT PACKET_NO,CTS FROM STOCK WHERE PACKET_NO IN('" + sId.Replace(",", "','") + "')");
                         sbImages.Append("<div style='float:left'><b>Image Link(s) Details are as below.</b><br /><br/></div><div style = 'overflow : auto; width:800px; float:left'>" + "<table frame='border' rules='all' style='border:solid 1px #777;width: 100%;text-align: center;white-space:nowrap;'><tr><th>Packet No</th>" + "<th>Cts</th>" + "<th>Image Link</th></tr>");
                         for (int j = 0; j < Label.Length && j < dtdetail.Rows.Count; j++)
                         {
-                            ImageLink = objHttp.Request.Url.Host + "/DiamondView.aspx?pid=" + Label[j];
-                            sbImages.Append("<tr><td>").Append(Label[j]).Append("</td><td>").Append(dtdetail.Rows[j]["CTS"].ToString());
+                            ImageLink = objHttp.Request.Url.Host + "/DiamondView.aspx?pid=" + dtdetail.Rows[j]["PACKET_NO"];
+                            sbImages.Append("<tr><td>").Append(dtdetail.Rows[j]["PACKET_NO"].ToString()).Append("</td><td>").Append(dtdetail.Rows[j]["CTS"].ToString());
                             sbImages.Append("</td><td><a href='" + ImageLink).Append("'>").Append(ImageLink).Append("</a></td></tr>");
                         }
                         sbImages.Append("</table></div>");
@@ -353,7 +355,7 @@ namespace MainWebsite.Page_Class
                     else if (Folder == "CERTILINK")
                     {
                         string[] Label = sId.Split(',');
-                        DataTable dtdetail = fsssql.GetData("SELECT CERTI_LINK FROM STOCK WHERE PACKET_NO IN('" + sId.Replace(",", "','") + "')");
+                        DataTable dtdetail = fsssql.GetData("SELECT PACKET_NO,CERTI_LINK,CTS FROM STOCK WHERE PACKET_NO IN('" + sId.Replace(",", "','") + "')");
                         DataTable dtCts = fsssql.GetData("SELECT CTS FROM STOCK WHERE PACKET_NO IN('" + sId.Replace(",", "','") + "')");
                         if (Msg == "" || Folder == "EmailAll")
                         {
@@ -371,7 +373,7 @@ namespace MainWebsite.Page_Class
                         {
                             for (int j = 0; j < Label.Length && j < dtdetail.Rows.Count && j < dtCts.Rows.Count; j++)
                             {
-                                sbImages.Append("<tr><td>").Append(Label[j]).Append("</td><td>").Append(dtCts.Rows[j]["CTS"].ToString());
+                                sbImages.Append("<tr><td>").Append(dtdetail.Rows[j]["PACKET_NO"].ToString()).Append("</td><td>").Append(dtdetail.Rows[j]["CTS"].ToString());
                                 sbImages.Append("</td><td>").Append(dtdetail.Rows[j]["CERTI_LINK"].ToString()).Append("</td></td>");
                             }
                         }
@@ -390,7 +392,7 @@ namespace MainWebsite.Page_Class
                     else if (Folder == "EmailAll" && ImgAttch_Policy == "LINK")
                     {
                         string[] Label = sId.Split(',');
-                        DataTable dtdetail = fsssql.GetData("SELECT CERTI_LINK FROM STOCK WHERE PACKET_NO IN('" + sId.Replace(",", "','") + "')");
+                        DataTable dtdetail = fsssql.GetData("SELECT PACKET_NO,CERTI_LINK,CTS FROM STOCK WHERE PACKET_NO IN('" + sId.Replace(",", "','") + "')");
                         DataTable dtCts = fsssql.GetData("SELECT CTS FROM STOCK WHERE PACKET_NO IN('" + sId.Replace(",", "','") + "')");
                         string ImageLink = "";
                         sbImages.Append("<div style='float:left'><b>Image Link(s) Details are as below.</b><br /><br/></div><div style = 'overflow : auto; width:800px;float:left'>" + "<table frame='border' rules='all' style='border:solid 1px #777;width: 100%;text-align: center;white-space:nowrap;'><tr><th>Packet No</th>" + "<th>Cts</th>" + "<th>Image Link</th>" + "<th>Certi Link </th>" + "</tr>");
@@ -398,8 +400,8 @@ namespace MainWebsite.Page_Class
                         {
                             for (int j = 0; j < Label.Length && j < dtdetail.Rows.Count && j < dtCts.Rows.Count; j++)
                             {
-                                ImageLink = objHttp.Request.Url.Host + "/DiamondView.aspx?pid=" + Label[j];
-                                sbImages.Append("<tr><td>").Append(Label[j]).Append("</td><td>").Append(dtCts.Rows[j]["CTS"].ToString());
+                                ImageLink = objHttp.Request.Url.Host + "/DiamondView.aspx?pid=" + dtdetail.Rows[j]["PACKET_NO"];
+                                sbImages.Append("<tr><td>").Append(dtdetail.Rows[j]["PACKET_NO"].ToString()).Append("</td><td>").Append(dtdetail.Rows[j]["CTS"].ToString());
                                 sbImages.Append("</td><td><a href='" + ImageLink).Append("'>").Append(ImageLink).Append("</a></td><td><a href='" + dtdetail.Rows[j]["CERTI_LINK"].ToString());
                                 sbImages.Append("'>").Append(dtdetail.Rows[j]["CERTI_LINK"].ToString()).Append("</a></td></tr>");
                             }
@@ -411,11 +413,14 @@ namespace MainWebsite.Page_Class
                                   Environment.NewLine + "<b>Please find attached image(s) of your selection from rallerex inventory.<br /></b>" +
                                   Environment.NewLine + "</td></tr></table></div></br>";
                         sDynamicImagesHtml += sbImages;
+                        ExDataSource = new DataTable();
                         ExlColumn = new DataTable();
+                        dtExcelColumn = ExlColumn;
                         Users = fsssql.GetDataset("SP_GET_WEB_STOCK ''," + HttpContext.Current.Session["USER_ID"].ToString() + ",0,'',' and Status=''A'' and Packet_No In(''" + sId.Replace(",", "'',''") + "'')'");
                         if (Users != null)
                         {
                             ExDataSource = Users.Tables[0];
+                            dtLocationStock = ExDataSource;
                             DataTable ColumnList = Users.Tables[1];
                             ExlColumn.Columns.Add("COLUMN_NAME", typeof(string));
                             ExlColumn.Columns.Add("CAPTION", typeof(string));
@@ -449,7 +454,7 @@ namespace MainWebsite.Page_Class
                         }
                         if (dtExcelColumn != null && System.Web.HttpContext.Current.Session["USER_ID"] != null && System.Web.HttpContext.Current.Session["VISITOR"] == null)
                         {
-                            ExlFilename = EX.GenerateWebExcel(location, dt, dtExcelColumn, id, "", "", "");
+                            ExlFilename = EX.GenerateWebExcel(location, ExDataSource, dtExcelColumn, id, "", "", "");
                             if (ExlFilename != string.Empty)
                             {
                                 Attachment += HttpContext.Current.Server.MapPath("~/Stock") + "\\" + ExlFilename + ",";
@@ -527,7 +532,7 @@ namespace MainWebsite.Page_Class
                                 dtUserMail.DefaultView.RowFilter = "LOCATION='" + locationdt.Rows[b]["LOCATION"].ToString() + "'";
                                 string[] KeyImage = KeyImagepath.FindAll(a => a.Key == locationdt.Rows[b]["LOCATION"].ToString() && a.Value != "").Select(a => a.Value).ToArray();
                                 string ImagePath = string.Join(",", KeyImage);
-                                DataTable dtLocSendingBroker = UserEmail.GetEmailData("Excel Download");
+                                DataTable dtLocSendingBroker = dtUserMail.DefaultView.ToTable();
                                 if (dtLocSendingBroker != null && dtLocSendingBroker.Rows.Count > 0)
                                 {
                                     if (Folder == "DNA" && ImgAttch_Policy == "PICS")
@@ -537,7 +542,7 @@ namespace MainWebsite.Page_Class
                                     else if (Folder == "EmailAll" && ImgAttch_Policy == "PICS")
                                     {
                                         dtLocationStock.DefaultView.RowFilter = "LOCATION='" + locationdt.Rows[b]["LOCATION"].ToString() + "'";
-                                        dtUser = dt.DefaultView.ToTable();
+                                        dtUser = dtLocationStock.DefaultView.ToTable();
                                         Attachment = EX.GenerateWebExcel(location, dtUser, dtExcelColumn, null, "", "", "");
                                         if (Attachment != string.Empty)
                                         {
@@ -552,7 +557,7 @@ namespace MainWebsite.Page_Class
                                     else if (Folder == "EmailAll" && ImgAttch_Policy == "LINK")
                                     {
                                         dtLocationStock.DefaultView.RowFilter = "LOCATION='" + locationdt.Rows[b]["LOCATION"].ToString() + "'";
-                                        dtUser = dt.DefaultView.ToTable();
+                                        dtUser = dtLocationStock.DefaultView.ToTable();
                                         Attachment = EX.GenerateWebExcel(location, dtUser, dtExcelColumn, null, "", "", "");
                                         if (Attachment != string.Empty)
                                         {
