@@ -282,6 +282,7 @@ namespace MainWebsite.Page_Class
         public static string ExportShowStonesInMail(string EmailId, string ShowName, string SelectPacketList)
         {
             MainExcelExport objexcel = new MainExcelExport();
+            string StockFilePath = null;
             try
             {
                 HttpContext context = HttpContext.Current;
@@ -370,6 +371,7 @@ namespace MainWebsite.Page_Class
                     ExcelSheetName = GeneratedFileName = objexcel.GenerateWebExcel(Downloadir, ds.Tables[0], export, TempXL, Excelsheet, NEW_STOCK_HDR, NEW_STOCK_FTR);
 
                     Physicalpath = HttpContext.Current.Request.MapPath(@"~/Files/Stock/" + ExcelSheetName);
+                    StockFilePath = Physicalpath;
 
                     Excelsheet += CreateStockGrid(ds.Tables[0], export, null, true);
 
@@ -389,6 +391,7 @@ namespace MainWebsite.Page_Class
                     smtp.Credentials = new NetworkCredential("sales@company.example", "SMTP_PASSWORD");
                     smtp.EnableSsl = true;
                     smtp.Send(message);
+                    message.Dispose();
 
                     return "Success";
                 }
@@ -403,13 +406,12 @@ namespace MainWebsite.Page_Class
             }
             finally
             {
-                // To delete generted excel file from ~/Files/Download folder.
+                // To delete generted excel file from ~/Files/Stock folder.
 
-                DirectoryInfo di = new DirectoryInfo(HttpContext.Current.Server.MapPath("~/Files/Download/"));
-
-                foreach (FileInfo file in di.GetFiles())
+                if (StockFilePath != null && File.Exists(StockFilePath))
                 {
-                    file.Delete();
+                    try { File.Delete(StockFilePath); }
+                    catch (IOException) { }
                 }
             }
         }
@@ -422,7 +424,6 @@ namespace MainWebsite.Page_Class
             try
             {
                 string sqlSelect = @"SELECT UM.DISPLAY_NAME AS CUSTOMER_NAME,
-                                 UM.EMAIL_PWD CUSTOMER_MAIL_PSWD,
                                  UM1.EMAIL_ID AS SALESMAN_EMAIL, 
 	                             UM1.DISPLAY_NAME AS SALESMAN_NAME
                                  FROM USER_MAS UM INNER JOIN USER_MAS UM1 ON UM.SALESMAN_CODE = UM1.USER_ID WHERE UM.EMAIL_ID = '" + CustomerEmailId.Replace("'", "''") + "'";
@@ -432,7 +433,8 @@ namespace MainWebsite.Page_Class
                 MailMessage message = new MailMessage();
                 SmtpClient smtp = new SmtpClient("smtp.gmail.com");
 
-                message.From = new MailAddress(CustomerEmailId);
+                message.From = new MailAddress("sales@company.example");
+                message.ReplyToList.Add(new MailAddress(CustomerEmailId));
                 message.To.Add(Convert.ToString(dt.Rows[0]["SALESMAN_EMAIL"]));
                 message.Priority = MailPriority.High;
                 message.Subject = "Regarding stones(s) added by " + dt.Rows[0]["CUSTOMER_NAME"] + " in Rallerex Diamonds Watch List";
@@ -445,7 +447,7 @@ namespace MainWebsite.Page_Class
 
                 message.IsBodyHtml = true;
                 smtp.Port = 587;
-                smtp.Credentials = new NetworkCredential(CustomerEmailId, Convert.ToString(dt.Rows[0]["CUSTOMER_MAIL_PSWD"]));
+                smtp.Credentials = new NetworkCredential("sales@company.example", "SMTP_PASSWORD");
                 smtp.EnableSsl = true;
                 smtp.Send(message);
                 return "Success";
