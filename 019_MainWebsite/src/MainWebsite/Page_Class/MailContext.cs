@@ -272,6 +272,7 @@ namespace MainWebsite.Page_Class
                 {
                     mailcontent[1] = "Dear Sales person,<br/><br/>Your " + ContactName + " KYC form has been approved.";
                 }
+                _EmailList.Add(new ToEmailData { EmailId = EmailID, DisplayName = ContactName });
             }
 
             string strmail = "<div style='font-family:Verdana, Geneva, Tahoma, sans-serif;width: 800px;font-size: 13px;''>" + mailcontent[1] + "<br/><br/><br/><br/>" + MailContext.EmailFooter() + "</div>";
@@ -1734,7 +1735,7 @@ ORDER BY SALESMAN_NAME,DISPLAY_NAME";
                     string _USER_ID = "";
                     for (int i = 0; i <= DtLog.Rows.Count - 1; i++)
                     {
-                        string query1 = @"SELECT TOP(5) S.PACKET_NO,CAST(CTS AS DECIMAL(2,2)) CTS,CM.TOOLTIP SHAPE, COLOR,PURITY,CUT,POLISH,SYMM,FLS,LAB,DISC_PER FROM STOCK_SEARCH SR INNER JOIN STOCK S ON S.PACKET_NO=SR.PACKET_NO 
+                        string query1 = @"SELECT TOP(5) S.PACKET_NO,CAST(CTS AS DECIMAL(10,2)) CTS,CM.TOOLTIP SHAPE, COLOR,PURITY,CUT,POLISH,SYMM,FLS,LAB,DISC_PER FROM STOCK_SEARCH SR INNER JOIN STOCK S ON S.PACKET_NO=SR.PACKET_NO 
  INNER JOIN CATEGORY_MAS CM ON CM.TYPE='SHAPE' AND CM.ORDER_NO=S.SHAPE_NO 
  WHERE SR.LOG_SEQ=" + DtLog.Rows[i]["SEQ_NO"].ToString();
                         if (_USER_ID != DtLog.Rows[i]["USER_ID"].ToString())
