@@ -529,7 +529,7 @@ namespace MainWebsite.Page_Class
                     }
                     else
                     {
-                        if (DownloadExcel == 1 || DownloadCerti == 1 || DownloadPic == 1 || DownloadVideo == 1)
+                        if (DownloadExcel == 1 || DownloadCerti == 1 || DownloadPic >= 1 || DownloadVideo == 1)
                         {
                             return DownloadedFIlePath;
                         }
@@ -670,6 +670,7 @@ namespace MainWebsite.Page_Class
                     arrCaptions = arrCaptions.Where(s => s != "HAND IMAGE").ToArray();
                     arrCaptions = arrCaptions.Where(s => s != "MFG ART").ToArray();
                     arrCaptions = arrCaptions.Where(s => s != "Final Disc(2% less)" && s != "Final Value" && s != "Final Rate").ToArray();
+                    arrColNames = arrColNames.Where(s => s != "FINAL_DISC_PER" && s != "FINAL_NET_VALUE" && s != "FINAL_NET_RATE").ToArray();
 
 
                     foreach (string caption in arrCaptions)
@@ -1185,7 +1186,7 @@ namespace MainWebsite.Page_Class
                                 string ToBinValue = "";
                                 if (SendPic >= 1)
                                 {
-                                    ToBinValue = ToBin(SendPic, 4);
+                                    ToBinValue = ToBin(SendPic, 5);
                                 }
                                 else if (DownloadPic >= 1)
                                 {
@@ -1641,14 +1642,15 @@ namespace MainWebsite.Page_Class
                     {
                         System.Drawing.Image MyImage = System.Drawing.Image.FromStream(new MemoryStream(bytes));
                         System.Drawing.Bitmap BMP = new System.Drawing.Bitmap(new System.Drawing.Bitmap(MyImage));
-                        using (System.Drawing.Graphics gg = System.Drawing.Graphics.FromImage(new System.Drawing.Bitmap(BMP.Width, BMP.Height)))
+                        System.Drawing.Bitmap canvas = new System.Drawing.Bitmap(BMP.Width, BMP.Height);
+                        using (System.Drawing.Graphics gg = System.Drawing.Graphics.FromImage(canvas))
                         {
                             gg.DrawImage(BMP, 0, 0);
                             gg.FillRectangle(System.Drawing.Brushes.White, textArea);
 
                             gg.DrawString(" " + ReportNo + " " + Description.Replace('_', ' '), new System.Drawing.Font("Verdana", 40), System.Drawing.Brushes.Black, textArea);
                             gg.Flush();
-                            MyImage.Save(FilePath + ImageName + "_" + ReportNo + "_" + Description + ".gif");
+                            canvas.Save(FilePath + ImageName + "_" + ReportNo + "_" + Description + ".gif", System.Drawing.Imaging.ImageFormat.Gif);
                         }
                         ImagePath = FilePath + ImageName + "_" + ReportNo + "_" + Description + ".gif";
                     }
@@ -1746,14 +1748,15 @@ namespace MainWebsite.Page_Class
                 {
                     System.Drawing.Image MyImage = System.Drawing.Image.FromStream(new MemoryStream(bytes));
                     System.Drawing.Bitmap BMP = new System.Drawing.Bitmap(new System.Drawing.Bitmap(MyImage));
-                    using (System.Drawing.Graphics gg = System.Drawing.Graphics.FromImage(new System.Drawing.Bitmap(BMP.Width, BMP.Height)))
+                    System.Drawing.Bitmap canvas = new System.Drawing.Bitmap(BMP.Width, BMP.Height);
+                    using (System.Drawing.Graphics gg = System.Drawing.Graphics.FromImage(canvas))
                     {
                         gg.DrawImage(BMP, 0, 0);
                         gg.FillRectangle(System.Drawing.Brushes.White, textArea);
 
                         gg.DrawString(" " + Desciption, new System.Drawing.Font("Verdana", 40), System.Drawing.Brushes.Black, textArea);
                         gg.Flush();
-                        image.Save(HttpContext.Current.Server.MapPath("~/Download/DiaDna_" + ImageType + "_" + DownlodFileName + ".gif"));
+                        canvas.Save(HttpContext.Current.Server.MapPath("~/Download/DiaDna_" + ImageType + "_" + DownlodFileName + ".gif"), System.Drawing.Imaging.ImageFormat.Gif);
                     }
 
                 }
