@@ -66,9 +66,9 @@ namespace MainWebsite.Page_Class
                     }
 
                 }
-                if (UrlParameter.Length > 0)
+                else if (UrlParameter.Length > 0)
                 {
-                    byte[] Postbytes = Encoding.ASCII.GetBytes(WebRequest.ToString());
+                    byte[] Postbytes = new byte[0];
                     WebRequest.ContentLength = Postbytes.Length;
                     using (Stream stream = WebRequest.GetRequestStream())
                     {
