@@ -109,6 +109,7 @@ namespace MainWebsite
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
@@ -484,7 +485,10 @@ namespace MainWebsite
             }
             finally
             {
-                CloseCon();
+                if (this.SqlTr == null || this.SqlTr.Connection == null)
+                {
+                    CloseCon();
+                }
             }
         }
 
@@ -563,8 +567,15 @@ namespace MainWebsite
                 if (SenderName.ToUpper() == "ADMIN")
                 {
                     string AUSnames = string.Empty;
-                    AUSnames = AUSnames.Remove(AUSnames.Length - 1, 1);
-                    msg.To.Add(AUSnames);
+                    if (AUSnames.Length > 0)
+                    {
+                        AUSnames = AUSnames.Remove(AUSnames.Length - 1, 1);
+                        msg.To.Add(AUSnames);
+                    }
+                    else
+                    {
+                        msg.To.Add(To);
+                    }
                 }
                 else
                 {
