@@ -144,8 +144,9 @@ namespace MainWebsite
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("Pending stone notification run failed: " + ex.ToString());
             }
 
         }
