@@ -157,7 +157,7 @@ namespace MainWebsite
                     {
                         for (int Col = 0; Col < DtMapping.Rows.Count; Col++)
                         {
-                            LocalColumn = Convert.ToString(DtMapping.Rows[Col]["LOCAL_COLUMN_NAME"]);
+                            LocalColumn = Convert.ToString(DtMapping.Rows[Col]["LOCAL_COLUMN"]);
                             RapnetColumn = Convert.ToString(DtMapping.Rows[Col]["RAPNET_COLUMN"]);
 
                             // An image column takes DiamondUrl with "<PACKET_NO>" replaced by the
@@ -233,14 +233,24 @@ namespace MainWebsite
                 // Withdrawals run before the upload, and each call logs in separately.
                 if (StockNos.Length > 0)
                 {
-                    DeleteLots(UserName, Password, StockNos);
+                    string DeleteMsg = DeleteLots(UserName, Password, StockNos);
+                    if (DeleteMsg == "Provide Proper Rapnet Username" || DeleteMsg == "Provide Proper Rapnet Password")
+                    {
+                        lblStatus.Text = DeleteMsg;
+                        return DeleteMsg;
+                    }
                 }
                 
                 // If the lot text is only the header line, nothing is uploaded. This comparison is
                 // trimmed, so the trailing newline does not count.
                 if (RapNetLot.Trim() != ColumnNames.Trim())
                 {
-                    UploadLots(UserName, Password, RapNetLot, false, out UploadCompleted);
+                    string UploadMsg = UploadLots(UserName, Password, RapNetLot, false, out UploadCompleted);
+                    if (!UploadCompleted)
+                    {
+                        lblStatus.Text = UploadMsg;
+                        return UploadMsg;
+                    }
                 }
 
                 lblStatus.Text = "Records Uploaded Successfully on Rapnet.";
