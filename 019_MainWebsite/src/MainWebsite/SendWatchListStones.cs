@@ -23,6 +23,8 @@ namespace MainWebsite
                     {
                         for (var j = 0; j < Customer.Rows.Count; j++)
                         {
+                            try
+                            {
                            
                             var StoneIdData = " AND PACKET_NO IN (" + Convert.ToString(Customer.Rows[j]["STONES_IN_WATCH_LIST"]) + ") AND STATUS = 1";
                             var CustomerEmail = Convert.ToString(Customer.Rows[j]["CUSTOMER_EMAIL"]);
@@ -110,6 +112,11 @@ namespace MainWebsite
 
                                 }
                             }
+                            }
+                            catch (Exception ex)
+                            {
+                                System.Diagnostics.Trace.TraceError(ex.ToString());
+                            }
 
                         }
                     }
@@ -119,7 +126,7 @@ namespace MainWebsite
                 }
                 catch (Exception ex)
                 {
-
+                    System.Diagnostics.Trace.TraceError(ex.ToString());
                 }
             
         }
@@ -131,7 +138,7 @@ namespace MainWebsite
                 try
                 {
                     msg.From = new MailAddress("sales@stonetrader.example");
-                    msg.To.Add("watchlist@stonepartner.example");
+                    msg.To.Add(EmailID);
 
                     msg.Priority = (MailPriority)(MailPriority.High);
                     msg.IsBodyHtml = true;
@@ -151,7 +158,8 @@ namespace MainWebsite
                         client.Send(msg);
                     }
 
-                    if (File.Exists(AttachmentPath))
+                    msg.Dispose();
+                    if (UserType != "Client" && File.Exists(AttachmentPath))
                     {
                         File.Delete(AttachmentPath);
                     }
@@ -159,6 +167,11 @@ namespace MainWebsite
                 }
                 catch (Exception ex)
                 {
+                }
+                finally
+                {
+                    msg.Dispose();
+                    client.Dispose();
                 }
         }
 
