@@ -1984,13 +1984,13 @@ namespace MainWebsite
                     _objUserData.SEND_ME_STOCK = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SEND_ME_STOCK")));
                     _objUserData.SALESMAN_CODE = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SALESMAN_CODE")));
                     _objUserData.HOLD_TYPE = Convert.ToString(dr.GetValue(dr.GetOrdinal("HOLD_TYPE")));
-                    _objUserData.SHOW_ARROW_IMG = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SALESMAN_CODE")));
-                    _objUserData.SHOW_ASST_SCOPE_IMAGE = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SALESMAN_CODE")));
-                    _objUserData.SHOW_CERTIFICATE_IMG = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SALESMAN_CODE")));
-                    _objUserData.SHOW_DIAGRAM_IMG = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SALESMAN_CODE")));
-                    _objUserData.SHOW_HEART_IMG = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SALESMAN_CODE")));
-                    _objUserData.SHOW_REAL_IMG = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SALESMAN_CODE")));
-                    _objUserData.SHOW_VIDEO = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SALESMAN_CODE")));
+                    _objUserData.SHOW_ARROW_IMG = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SHOW_ARROW_IMG")));
+                    _objUserData.SHOW_ASST_SCOPE_IMAGE = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SHOW_ASST_SCOPE_IMAGE")));
+                    _objUserData.SHOW_CERTIFICATE_IMG = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SHOW_CERTIFICATE_IMG")));
+                    _objUserData.SHOW_DIAGRAM_IMG = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SHOW_DIAGRAM_IMG")));
+                    _objUserData.SHOW_HEART_IMG = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SHOW_HEART_IMG")));
+                    _objUserData.SHOW_REAL_IMG = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SHOW_REAL_IMG")));
+                    _objUserData.SHOW_VIDEO = Utilities.StrToInt(dr.GetValue(dr.GetOrdinal("SHOW_VIDEO")));
                     if (Convert.ToString(dr.GetValue(dr.GetOrdinal("CR_LIMIT"))) != "")
                     {
                         _objUserData.CR_LIMIT = Convert.ToDouble(dr.GetValue(dr.GetOrdinal("CR_LIMIT")));
