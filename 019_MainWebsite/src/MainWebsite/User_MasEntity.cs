@@ -665,8 +665,6 @@ namespace MainWebsite
                 DB.AddCmdParameter("@PERSON_NAME_2", DType.Varchar, PERSON_NAME_2, ParaDirection.In, false);
                 DB.AddCmdParameter("@PERSON_NAME_3", DType.Varchar, PERSON_NAME_3, ParaDirection.In, false);
                 DB.AddCmdParameter("@REG_DATE", DType.DateTime, JqueryPageMethod.WebsiteDate(), ParaDirection.In, false);
-                DB.AddCmdParameter("@ACTIVATE_DATE", DType.DateTime, ACTIVATE_DATE, ParaDirection.In, false);
-                DB.AddCmdParameter("@EXPIRE_DATE", DType.DateTime, EXPIRE_DATE, ParaDirection.In, false);
                 DB.AddCmdParameter("@STATUS", DType.Int, STATUS, ParaDirection.In, false);
                 DB.AddCmdParameter("@SHOW_REAL_IMG", DType.Int, SHOW_REAL_IMG, ParaDirection.In, false);
                 DB.AddCmdParameter("@SHOW_DIAGRAM_IMG", DType.Int, SHOW_DIAGRAM_IMG, ParaDirection.In, false);
