@@ -149,14 +149,14 @@ namespace MainWebsite.WebLib
                 {
                     if (cell.Hyperlink != null)
                     {
-                        row[cell.Start.Column - 1] = cell.Text + "|" + cell.Hyperlink.AbsoluteUri.ToString();
+                        row[cell.Start.Column - 1] = cell.Text + "|" + (cell.Hyperlink.IsAbsoluteUri ? cell.Hyperlink.AbsoluteUri.ToString() : cell.Hyperlink.OriginalString);
                     }
                     else if (cell.Formula.Length > 0)
                     {
                         if (cell.Formula.Contains("Hyperlink") || cell.Formula.Contains("HYPERLINK"))
                         {
                             string[] XYPos = cell.Formula.Split('"');
-                            row[cell.Start.Column - 1] = cell.Text + "|" + XYPos[1];
+                            row[cell.Start.Column - 1] = XYPos.Length > 1 ? cell.Text + "|" + XYPos[1] : cell.Text;
                         }
                         else
                         {
@@ -388,7 +388,7 @@ namespace MainWebsite.WebLib
                                       ExcelBorderStyle BorderStyle, bool AutoFit = true)
         {
             string ColumnName = string.Empty;
-            ColumnName = GetExcelColumnName(StartColumnIndex) + StartColumnIndex + ":" +
+            ColumnName = GetExcelColumnName(StartColumnIndex) + RowIndex + ":" +
                                             GetExcelColumnName(LastColumnIndex) + RowIndex;
             ExcelRange r = WorkSheet.Cells[ColumnName];
             r.Style.Border.Top.Style = ExcelBorderStyle.Thin;
@@ -404,7 +404,7 @@ namespace MainWebsite.WebLib
         public static void AutoFitColumns(int RowIndex, int StartColumnIndex, int LastColumnIndex)
         {
             string ColumnName = string.Empty;
-            ColumnName = GetExcelColumnName(StartColumnIndex) + StartColumnIndex + ":" +
+            ColumnName = GetExcelColumnName(StartColumnIndex) + RowIndex + ":" +
                                             GetExcelColumnName(LastColumnIndex) + RowIndex;
             ExcelRange r = WorkSheet.Cells[ColumnName];
             r.Style.Border.Top.Style = ExcelBorderStyle.Thin;
@@ -441,7 +441,7 @@ namespace MainWebsite.WebLib
         public static void RowFilter(int RowIndex, int StartColumnIndex, int LastColumnIndex)
         {
             string ColumnName = string.Empty;
-            ColumnName = "A" + StartColumnIndex + ":" +
+            ColumnName = GetExcelColumnName(StartColumnIndex) + RowIndex + ":" +
                                                     GetExcelColumnName(LastColumnIndex) + RowIndex;
             WorkSheet.Cells[ColumnName].AutoFilter = true;            
         }
