@@ -28,12 +28,14 @@ namespace MainWebsite.WebLib
         }
 
         /// <summary>
-        /// Returns the next sequence number, one past the current entry count; after deletions this
-        /// can repeat a SEQ_NO still in the file.
+        /// Returns the next sequence number, one past the highest SEQ_NO in the list.
         /// </summary>
         public int GetCount()
         {
-            return this.ErrorList.Count + 1;
+            int max = 0;
+            foreach (ExceptionData d in this.ErrorList)
+                if (d.SEQ_NO > max) max = d.SEQ_NO;
+            return max + 1;
         }
     }
 
@@ -66,16 +68,19 @@ namespace MainWebsite.WebLib
         /// the source of truth.
         /// </summary>
         static ExceptionList ExList = new ExceptionList();
+        static readonly object ExLock = new object();
+        static bool ExListLoaded = false;
 
         static void ReadExceptionList()
         {
             try
             {
                 ExList = new ExceptionList();
+                ExListLoaded = false;
 
                 // Path is resolved against the current request, so this only works inside an HTTP
-                // request. Any read or parse failure is swallowed and leaves an empty list, which
-                // the next write then saves over the file.
+                // request. Any read or parse failure other than a missing file is swallowed and
+                // leaves an empty list, which is then not written back over the file.
                 string XMLString = File.ReadAllText(HttpContext.Current.Server.MapPath(
                                             @"../Stock/ExceptionList/ExceptionCollection.xml"));
                 using (MemoryStream memstream = new MemoryStream(
@@ -84,6 +89,11 @@ namespace MainWebsite.WebLib
                     XmlSerializer serializer = new XmlSerializer(typeof(ExceptionList));
                     ExList = (ExceptionList)serializer.Deserialize(memstream);
                 }
+                ExListLoaded = true;
+            }
+            catch (FileNotFoundException)
+            {
+                ExListLoaded = true;
             }
             catch
             {
@@ -94,6 +104,7 @@ namespace MainWebsite.WebLib
         {
             try
             {
+                if (!ExListLoaded) return;
                 XmlSerializer serializer = new XmlSerializer(typeof(ExceptionList));
                 FileStream fs = new FileStream(HttpContext.Current.Server.MapPath(@"../Stock/ExceptionList/ExceptionCollection.xml"), FileMode.Create);
                 serializer.Serialize(fs, ExList);
@@ -109,6 +120,7 @@ namespace MainWebsite.WebLib
 
         public static void AddException(Exception ex)
         {
+            lock (ExLock)
             try
             {
                 ExList = new ExceptionList();
@@ -133,6 +145,7 @@ namespace MainWebsite.WebLib
 
         public static string GetExceptionList()
         {
+            lock (ExLock)
             try
             {
                 ExList = new ExceptionList();
@@ -152,16 +165,19 @@ namespace MainWebsite.WebLib
         /// </summary>
         public static void DeleteException(int SeqNo)
         {
-            ExList = new ExceptionList();
-            ReadExceptionList();
-            for (int i = 0; i < ExList.ErrorList.Count; i++)
+            lock (ExLock)
             {
-                if (ExList.ErrorList[i].SEQ_NO == SeqNo)
+                ExList = new ExceptionList();
+                ReadExceptionList();
+                for (int i = 0; i < ExList.ErrorList.Count; i++)
                 {
-                    ExList.ErrorList.RemoveAt(i);
+                    if (ExList.ErrorList[i].SEQ_NO == SeqNo)
+                    {
+                        ExList.ErrorList.RemoveAt(i);
+                    }
                 }
+                WriteExceptionList();
             }
-            WriteExceptionList();
         }
 
     }
