@@ -468,7 +468,7 @@ namespace MainWebsite.WebLib
                 // a method that creates a new one runs first.
                 MailMsg.Attachments.Clear();
                 MailMsg.Dispose();
-                MailSmtp.Dispose();                
+                if (MailSmtp != null) MailSmtp.Dispose();
                 ExceptionHelper.AddException(ex);
                 return "FAIL";
             }
@@ -644,12 +644,11 @@ namespace MainWebsite.WebLib
                 // as the XML save, also lands here and triggers a second send from "sales1".
                 Email_Log(_EMAIL_SEQ, userid, USerType, Email_Type, From_EmailID, ToEmailID, "Failed", "UPDATE", PacketNos, ex.ToString());
 
-                // The fields may still be null here if the failure happened before MailSmtp was
-                // created. In that case this line throws out of the catch, and the fallback does
-                // not run.
+                // MailSmtp may still be null here if the failure happened before it was created,
+                // so it is disposed only when set.
                 MailMsg.Attachments.Clear();
                 MailMsg.Dispose();
-                MailSmtp.Dispose();
+                if (MailSmtp != null) MailSmtp.Dispose();
                 MailMsg = null;
                 MailSmtp = null;
 
@@ -838,7 +837,7 @@ namespace MainWebsite.WebLib
             {
                 MailMsg.Attachments.Clear();
                 MailMsg.Dispose();
-                MailSmtp.Dispose();
+                if (MailSmtp != null) MailSmtp.Dispose();
                 MailMsg = null;
                 MailSmtp = null;
                 ExceptionHelper.AddException(ex);
@@ -912,7 +911,7 @@ namespace MainWebsite.WebLib
             {
                 MailMsg.Attachments.Clear();
                 MailMsg.Dispose();
-                MailSmtp.Dispose();
+                if (MailSmtp != null) MailSmtp.Dispose();
                 MailMsg = null;
                 MailSmtp = null;
                 ExceptionHelper.AddException(ex);
@@ -995,7 +994,7 @@ namespace MainWebsite.WebLib
             {
                 MailMsg.Attachments.Clear();
                 MailMsg.Dispose();
-                MailSmtp.Dispose();
+                if (MailSmtp != null) MailSmtp.Dispose();
                 MailMsg = null;
                 MailSmtp = null;
                 ExceptionHelper.AddException(ex);
@@ -1094,7 +1093,7 @@ namespace MainWebsite.WebLib
                 Email_Log(_EMAIL_SEQ, Convert.ToInt64(userid), "Salesman", "BotswanaHoldUnhold", "mailer@company.example", ToEmailID, "Failed", "UPDATE", PacketNos, ex.ToString());
                 MailMsg.Attachments.Clear();
                 MailMsg.Dispose();
-                MailSmtp.Dispose();
+                if (MailSmtp != null) MailSmtp.Dispose();
                 ExceptionHelper.AddException(ex);
                 return "FAIL";
             }
@@ -1184,12 +1183,11 @@ namespace MainWebsite.WebLib
             }
             catch (Exception ex)
             {
-                // If the first failure came before MailSmtp was assigned in this call, MailSmtp is
-                // either null or a client left by another call. Disposing it here can throw out of
-                // the catch or affect that other send.
+                // MailSmtp is null if the first failure came before it was assigned in this call, so
+                // it is disposed only when set. It may also be a client left by another call.
                 MailMsg.Attachments.Clear();
                 MailMsg.Dispose();
-                MailSmtp.Dispose();
+                if (MailSmtp != null) MailSmtp.Dispose();
                 MailMsg = null;
                 MailSmtp = null;
                 
