@@ -132,11 +132,11 @@ public class PurchaseData : IPurchaseData
                 {
                     if (j < table.Columns.Count - 1)
                     {
-                        JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + table.Rows[i][j].ToString() + "\",");
+                        JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + System.Web.HttpUtility.JavaScriptStringEncode(table.Rows[i][j].ToString()) + "\",");
                     }
                     else if (j == table.Columns.Count - 1)
                     {
-                        JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + table.Rows[i][j].ToString() + "\"");
+                        JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + System.Web.HttpUtility.JavaScriptStringEncode(table.Rows[i][j].ToString()) + "\"");
                     }
                 }
                 if (i == table.Rows.Count - 1)

@@ -618,7 +618,7 @@ public partial class User_MySalesReport : System.Web.UI.Page
                         }
                         else
                         {
-                            JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + table.Rows[i][j].ToString() + "\",");
+                            JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + HttpUtility.JavaScriptStringEncode(table.Rows[i][j].ToString()) + "\",");
                         }
 
                     }
@@ -646,7 +646,7 @@ public partial class User_MySalesReport : System.Web.UI.Page
                         }
                         else
                         {
-                            JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + table.Rows[i][j].ToString() + "\"");
+                            JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + HttpUtility.JavaScriptStringEncode(table.Rows[i][j].ToString()) + "\"");
                         }
 
                     }
