@@ -553,7 +553,7 @@ public partial class searchresult : System.Web.UI.Page
             XmlDocument xmlDoc = Utilities.ConvertToXml(Add_To_Watch);
             string xmlStr = "<DocumentElement>" + xmlDoc.DocumentElement.InnerXml + "</DocumentElement>";
             string msg = Convert.ToString(DataQuery.AddToWatchList(xmlStr, Convert.ToString(HttpContext.Current.Session["USER_ID"])));
-            if (msg != "" || msg != null)
+            if (msg != "" && msg != null)
             {
                 SendSelectionMail("Watch", packetnos);
             }

@@ -475,9 +475,11 @@ public partial class DNA : System.Web.UI.Page
             //Setting the Request method HEAD, you can also use GET too.
             request.Method = "HEAD";
             //Getting the Web Response.
-            HttpWebResponse response = request.GetResponse() as HttpWebResponse;
-            //Returns TRUE if the Status code == 200
-            return (response.StatusCode == HttpStatusCode.OK);
+            using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
+            {
+                //Returns TRUE if the Status code == 200
+                return (response.StatusCode == HttpStatusCode.OK);
+            }
         }
         catch
         {
