@@ -494,9 +494,14 @@ public partial class jquerypagemethod : System.Web.UI.Page
                     PribevioSqlDB dmsDBSan = new PribevioSqlDB();
                     DataTable purchasesalesman = dmsDBSan.GetData("SELECT SALESMAN_CODE FROM USER_MAS WHERE  user_id =" + HttpContext.Current.Session["USER_ID"].ToString() + "");
                     DataTable salesman = dmsDBSan.GetData("SELECT DISPLAY_NAME,EMAIL_ID FROM USER_MAS WHERE USER_TYPE='SALESMAN' and user_id =" + purchasesalesman.Rows[0][0] + "");
-                    MailContext.RegistrationMailContent("EditRegistration", "CUSTOMER", context.Request["txtFirstName"] + " " + context.Request["txtMiddleName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], salesman.Rows[0]["DISPLAY_NAME"].ToString(), context.Request["txtEmailID"], "", "");
-                    MailContext.RegistrationMailContent("EditRegistration", "SALESMAN", context.Request["txtFirstName"] + " " + context.Request["txtMiddleName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], salesman.Rows[0]["DISPLAY_NAME"].ToString(), salesman.Rows[0]["EMAIL_ID"].ToString(), "", "");
-                    MailContext.RegistrationMailContent("EditRegistration", "BACKOFFICE", context.Request["txtFirstName"] + " " + context.Request["txtMiddleName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], salesman.Rows[0]["DISPLAY_NAME"].ToString(), "backoffice@shop.example", "", SMSBODY);
+                    bool hasSalesman = salesman.Rows.Count > 0;
+                    string SALESMAN_NAME = hasSalesman ? salesman.Rows[0]["DISPLAY_NAME"].ToString() : "";
+                    MailContext.RegistrationMailContent("EditRegistration", "CUSTOMER", context.Request["txtFirstName"] + " " + context.Request["txtMiddleName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], SALESMAN_NAME, context.Request["txtEmailID"], "", "");
+                    if (hasSalesman)
+                    {
+                        MailContext.RegistrationMailContent("EditRegistration", "SALESMAN", context.Request["txtFirstName"] + " " + context.Request["txtMiddleName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], SALESMAN_NAME, salesman.Rows[0]["EMAIL_ID"].ToString(), "", "");
+                    }
+                    MailContext.RegistrationMailContent("EditRegistration", "BACKOFFICE", context.Request["txtFirstName"] + " " + context.Request["txtMiddleName"] + " " + context.Request["txtLastName"], context.Request["txtCompanyName"], SALESMAN_NAME, "backoffice@shop.example", "", SMSBODY);
                     skypeqqcall();
                     #endregion                
                 }
