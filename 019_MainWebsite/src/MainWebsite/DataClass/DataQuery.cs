@@ -790,10 +790,10 @@ namespace MainWebsite.DataClass
                                 #region "Unhold to Bst mail Code"
 
                                 string ret = BotswanaServices.BotswanaServicesCall(Selection, "UNHOLD", "Botswana Hold", "");
-                                string[] mailret = ret.Split('|');
-                                if (ret[0].ToString() == "")
+                                string[] mailret = Convert.ToString(ret).Split('|');
+                                if (string.IsNullOrEmpty(ret))
                                 {
-                                    mailret[1] = Selection + "- Botswana Service is return null.";
+                                    mailret = new string[] { "", Selection + "- Botswana Service is return null.", "" };
                                 }
 
                                 Selection = mailret[0];
