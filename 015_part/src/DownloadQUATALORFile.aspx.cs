@@ -765,7 +765,7 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
 
                                                 else
                                                 {
-                                                    S3FileInfo s3FileInfo1 = new S3FileInfo(S3Client, s3Bucket + "/Images", str_id + ".jpg");
+                                                    S3FileInfo s3FileInfo1 = new S3FileInfo(S3Client, s3Bucket + "/" + downfile_list[filecount] + "Images", str_id + ".jpg");
                                                     if (s3FileInfo1.Exists)
                                                     {
                                                         shares.DownloadImage(client, urls3 + downfile_list[filecount] + "Images/" + str_id + ".jpg", reportno_1, reportno, downfile_list[filecount]);
