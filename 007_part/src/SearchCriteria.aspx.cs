@@ -247,6 +247,7 @@ public partial class searchcriteria : System.Web.UI.Page, System.Web.SessionStat
                     {
                         HttpContext.Current.Session.Abandon();
                         HttpContext.Current.Session.Clear();
+                        FormsAuthentication.SignOut();
                         return "BLOCKCLIENTS";
                     }
                     else
