@@ -454,10 +454,10 @@ public class AdminImportTests
     public async Task ImportRefusesASheetUploadedBeforeAndStopsAtABadRow()
     {
         var site = await Adm.LogIn();
-        string company = Setup(), file = Adm.Id() + ".xlsx", good = "V" + Adm.Id(), after = "V" + Adm.Id();
-        await Import(site, file, Adm.Workbook(Headers, new[] { good, "R1", "RO", "0.31", "E", "VS1", "3000", "-10" },
+        string company = Setup(), file = Adm.Id() + ".xlsx", good = "V" + Adm.Id(), dash = "V" + Adm.Id(), after = "V" + Adm.Id();
+        await Import(site, file, Adm.Workbook(Headers, new[] { good, "R1", "RO", "0.31", "E", "VS1", "3000", "-10" }, new[] { dash, "R4", "RO", "-", "E", "VS1", "3000", "-10" },
             new[] { "BAD", "R2", "RO", "one carat", "E", "VS1", "3000", "-10" }, new[] { after, "R3", "RO", "0.32", "E", "VS1", "3000", "-10" }), company);
-        Assert.Equal(1L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM IMPORT_STOCK WHERE PACKET_NO IN (@a, @b, 'BAD')", ("@a", good), ("@b", after))));
+        Assert.Equal(2L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM IMPORT_STOCK WHERE PACKET_NO IN (@a, @d, @b, 'BAD')", ("@a", good), ("@d", dash), ("@b", after))));
         Assert.Equal(0, Convert.ToInt32(Db.Scalar("SELECT STATUS FROM EXCEL_UPLOAD_HISTORY WHERE FILE_NAME = @f", ("@f", file))));
 
         string html = await (await site.Get("Admin/ImportStock.aspx")).Content.ReadAsStringAsync();

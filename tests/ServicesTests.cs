@@ -76,6 +76,10 @@ public class ServicesTests
         Assert.True(await Trade.Mailed(email, "VerifiedEmailID.aspx?ID=" + email));
         Assert.Equal("Exist", S(await Call("UserRegistration", new { Token = "", insert = 0, UserData = user })));
         Assert.Equal("1", S(await Call("CheckExistingEmail", new { EmailId = email })));
+
+        // A customer who names no salesperson is registered too.
+        var alone = new { EMAIL_ID = Guid.NewGuid().ToString("N").Substring(0, 12) + "@test.example", PASSWORD = "secret", FIRST_NAME = "Solo", COMPANY_NAME = "Solo Co", SALESMAN_CODE = 0 };
+        Assert.Equal("success", S(await Call("UserRegistration", new { Token = "", insert = 0, UserData = alone })));
     }
 
     [Fact]
@@ -216,7 +220,9 @@ public class ServicesTests
     {
         string salesman = Db.NewUser("SALESMAN"), waiting = Db.NewUser(status: 0), token = await Token(salesman);
         long id = Db.UserId(waiting), sid = Db.UserId(salesman);
-        Assert.Contains(waiting, S(await Call("GetCustomersTempApprove", new { Token = token, Start = "1", Stop = "100000" })));
+        string waitingList = S(await Call("GetCustomersTempApprove", new { Token = token, Start = "1", Stop = "100000" }));
+        Assert.Contains(waiting, waitingList);
+        Assert.DoesNotContain("secret", waitingList);
         Assert.Equal("SUCCESS", S(await Call("updateUserData", new { Token = token, UserId = id.ToString(), Status = "1", UserType = "CUSTOMER", FMTerms = "", PermissionFmStock = "0",
             SalesMan = sid.ToString(), UserGroup = "0", Terms = "", BidAllowed = "1", BuyAllowed = "1", QuotAllowed = "1", Name = "Test User", CompanyName = "Test Co", EMAIL_ID = waiting })));
         Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT STATUS FROM USER_MAS WHERE USER_ID = @u AND SALESMAN_CODE = @s", ("@u", id), ("@s", sid))));
@@ -246,6 +252,8 @@ public class ServicesTests
         Assert.StartsWith(p + " is hold for 30 min at ", held[0].GetProperty("HoldStoneMsg").GetString());
         Assert.Equal("H", Trade.Stage(p));
         Assert.Equal("Hold Duration is not valid.", (await Call("WhHoldStone", new { MobNo = mob, PacketNo = q, HoldType = "H", HoldDuration = "90", Comments = "" }))[0].GetProperty("HoldStoneMsg").GetString());
+        string r = Trade.NewStone();
+        Assert.StartsWith(r + " is hold for 60 min at ", (await Call("WhHoldStone", new { MobNo = mob, PacketNo = r, HoldType = "H", HoldDuration = "60", Comments = "" }))[0].GetProperty("HoldStoneMsg").GetString());
         Assert.StartsWith(p + " stone is unhold at ", (await Call("WhUnHoldStone", new { MobNo = mob, PacketNo = p }))[0].GetProperty("HoldStoneMsg").GetString());
         Assert.Equal("A", Trade.Stage(p));
         Assert.Equal(" You have no rights to hold.", (await Call("WhHoldStone", new { MobNo = "+0", PacketNo = p, HoldType = "H", HoldDuration = "30", Comments = "" }))[0].GetProperty("HoldStoneMsg").GetString());

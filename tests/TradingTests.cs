@@ -381,9 +381,11 @@ public class ProfileTests
     {
         Trade.Sender();
         var (site, user) = await Trade.Customer();
-        Db.Scalar("UPDATE USER_MAS SET MOBILE_NO = '98200' WHERE USER_ID = @u", ("@u", user));
+        Db.Scalar("UPDATE USER_MAS SET MOBILE_NO = '98200', SHOW_VIDEO = 1 WHERE USER_ID = @u", ("@u", user));
         string email = Convert.ToString(Db.Scalar("SELECT EMAIL_ID FROM USER_MAS WHERE USER_ID = @u", ("@u", user)));
-        Assert.Contains("\"EMAIL_ID\":\"" + email + "\"", await site.Call(Jpm + "UserProfile", new { }));
+        string profile = await site.Call(Jpm + "UserProfile", new { });
+        Assert.Contains("\"EMAIL_ID\":\"" + email + "\"", profile);
+        Assert.Contains("\"SHOW_VIDEO\":1", profile);
         Assert.Equal("98200", await site.Call(Jpm + "GetContactNumber", new { }));
         Assert.Equal("0", await site.Call(Jpm + "CheckExistEmailIdForEdit", new { EmailId = email }));
         Assert.Equal("1", await site.Call(Jpm + "CheckExistEmailIdForEdit", new { EmailId = Db.NewUser() }));
