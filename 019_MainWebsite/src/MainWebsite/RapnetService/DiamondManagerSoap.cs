@@ -1,7 +1,7 @@
 // The WCF client proxy's missing contract and message types: the DiamondManagerSoap service
 // contract, the AuthenticationTicketHeader SOAP header, the request/response message contracts,
 // DeleteLotResult and the enums used by the data classes. They were written from the callers in
-// this folder (DiamondManagerSoapClient.cs, Reference.cs, Reference.2.cs) and ../Rapnet.cs, in the
+// this folder (DiamondManagerSoapClient.cs, Reference.cs, Reference.ResultsAndRequests.cs) and ../Rapnet.cs, in the
 // style of svcutil output. Enum values are a small plausible set; only ByFieldTypes.StockNum is
 // referenced by name, and ResultTypes.Successful matches Rapnet.cs's "SUCCESSFUL" comparison.
 namespace MainWebsite.RapnetService {
