@@ -1,4 +1,4 @@
--- FTSALE: the stones sent out for an AI price and the prices that come back (J84, api/AIPrice).
+-- FTSALE: the stones sent out for an AI price and the prices that come back (api/AIPrice).
 CREATE TABLE AI_PRICE_STONE (
   INV_DET_SEQ INT AUTO_INCREMENT PRIMARY KEY, VPACKET_NO VARCHAR(64), WGT DECIMAL(10,2), SHAPE VARCHAR(64),
   COLOR VARCHAR(64), PURITY VARCHAR(64), CUT VARCHAR(64), MFG_CUT VARCHAR(64), POLISH VARCHAR(64), SYMM VARCHAR(64),

@@ -1,4 +1,4 @@
--- SALE_DISC: the stones of each company sent out for an AI discount (J84, api/AIPrice/..._CN), with the AI
+-- SALE_DISC: the stones of each company sent out for an AI discount (api/AIPrice/..._CN), with the AI
 -- price columns of FTSALE's AI_PRICE_STONE.
 CREATE TABLE AI_DISC_STONE LIKE FTSALE.AI_PRICE_STONE;
 ALTER TABLE AI_DISC_STONE ADD COLUMN STATUS VARCHAR(20), ADD COLUMN COMP_NO INT, ADD COLUMN CERT_COUNT INT DEFAULT 0,

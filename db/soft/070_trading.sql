@@ -1,4 +1,4 @@
--- Back office (RALLEREXSOFT) for trading (issue 7): the shipment of a tracking number, from the shipments
+-- Back office (RALLEREXSOFT) for trading: the shipment of a tracking number, from the shipments
 -- booked for the website's customers (RALLEREXDB.TRACK_DIAMOND).
 DELIMITER //
 

@@ -1,5 +1,5 @@
--- The back office (RALLEREXSOFT) as the salesperson reports read it: proforma invoices still outstanding (J44) and
--- the stones sold to the companies that pull stock through the API (J45).
+-- The back office (RALLEREXSOFT) as the salesperson reports read it: proforma invoices still outstanding and
+-- the stones sold to the companies that pull stock through the API.
 
 -- One row per stone on a proforma invoice (PRF_TYPE PRF, or CONS_PRF for consignment) not yet billed; SELLER_SEQ is the
 -- seller's code (the website user's PARTY_CODE); INSTRUCTION_1 the back office's instruction (BILL-PENDING, SHIP TO HK...).
@@ -23,7 +23,7 @@ DELIMITER //
 CREATE FUNCTION TXT_DATE(T VARCHAR(50)) RETURNS DATE DETERMINISTIC
   RETURN COALESCE(STR_TO_DATE(T, '%d-%m-%Y'), STR_TO_DATE(T, '%Y-%m-%d'), STR_TO_DATE(T, '%m/%d/%Y'))//
 
--- J44: the outstanding proforma stones from FromDate to ToDate (blank: any), of seller SalesID ('0': all; blank: none),
+-- The outstanding proforma stones from FromDate to ToDate (blank: any), of seller SalesID ('0': all; blank: none),
 -- of one packet when PacketNo is given; the columns are the report's (Perfomadata).
 CREATE PROCEDURE WEB_PERFOMA_OUTSTANDING_REPORT(IN FromDate VARCHAR(50), IN ToDate VARCHAR(50), IN SalesID VARCHAR(50), IN PacketNo VARCHAR(64))
 BEGIN
@@ -43,7 +43,7 @@ BEGIN
    ORDER BY P.TRANS_DATE, P.SRNO;
 END//
 
--- J45: per company (NAME_SEQ) and month from FromDate to ToDate: stones bought through the API and their value.
+-- Per company (NAME_SEQ) and month from FromDate to ToDate: stones bought through the API and their value.
 CREATE PROCEDURE SP_GET_SALE_FOR_API(IN FromDate VARCHAR(50), IN ToDate VARCHAR(50))
 BEGIN
   SELECT A.NAME_SEQ, DATE_FORMAT(A.TRANS_DATE, '%Y%m') AS VMONT_SR, DATE_FORMAT(A.TRANS_DATE, '%b-%y') AS VMONTH,

@@ -1,4 +1,4 @@
--- The back office's media of each packet (J81): one row per packet and kind of media (IMAGE, VIDEO, CERT...).
+-- The back office's media of each packet: one row per packet and kind of media (IMAGE, VIDEO, CERT...).
 CREATE TABLE PACKET_MEDIA (SEQ_NO INT AUTO_INCREMENT PRIMARY KEY, PACKET_NO VARCHAR(64), MEDIA_TYPE VARCHAR(50));
 
 DELIMITER //

@@ -1,5 +1,5 @@
--- The back office's parties, their contacts and salespersons, sales and purchases, as the CRM (J77) and purchase
--- (J78) feeds read them.
+-- The back office's parties, their contacts and salespersons, sales and purchases, as the CRM and purchase
+-- feeds read them.
 CREATE TABLE IF NOT EXISTS SALESMAN_MAS (SEQ_NO INT AUTO_INCREMENT PRIMARY KEY, SALESMAN_NAME VARCHAR(200), EMAIL_ID VARCHAR(200));
 CREATE TABLE IF NOT EXISTS PARTY_MAS (
   SEQ_NO INT AUTO_INCREMENT PRIMARY KEY, PARTY_NAME VARCHAR(200), EMAIL_ID VARCHAR(200), MOBILE_NO VARCHAR(50),
@@ -24,7 +24,7 @@ DELIMITER //
 CREATE FUNCTION SVC_DATE(D VARCHAR(30)) RETURNS DATE DETERMINISTIC
   RETURN COALESCE(STR_TO_DATE(D, '%d-%m-%Y'), STR_TO_DATE(D, '%Y-%m-%d'))//
 
--- J77 parties and contacts whose name, e-mail or mobile number holds the text, with their salesperson.
+-- Parties and contacts whose name, e-mail or mobile number holds the text, with their salesperson.
 CREATE PROCEDURE SP_GET_IS_EXISING_CLIENTS(IN CURR_DATE VARCHAR(30), IN SEARCH_TEXT VARCHAR(200))
 BEGIN
   SELECT P.SEQ_NO AS SRNO, IFNULL(C.CONTACT_NAME, P.PARTY_NAME) AS NAME, IFNULL(C.EMAIL_ID, P.EMAIL_ID) AS EMAIL_ID, S.SALESMAN_NAME AS SALESMAN
@@ -33,7 +33,7 @@ BEGIN
    WHERE CONCAT_WS('|', P.PARTY_NAME, P.EMAIL_ID, P.MOBILE_NO, C.CONTACT_NAME, C.EMAIL_ID, C.MOBILE_NO) LIKE CONCAT('%', SEARCH_TEXT, '%');
 END//
 
--- J77 a contact's (and its party's) primary salesperson; a try salesperson until a date.
+-- A contact's (and its party's) primary salesperson; a try salesperson until a date.
 CREATE PROCEDURE SP_UPD_PRIMARY_SALESMAN_CRM(IN PARTY_SEQ INT, IN CONTACT_SEQ INT, IN SALESMAN_SEQ INT)
 BEGIN
   UPDATE PARTY_CONTACT C SET C.SALESMAN_SEQ = SALESMAN_SEQ WHERE C.PARTY_SEQ = PARTY_SEQ AND C.SEQ_NO = CONTACT_SEQ;
@@ -48,7 +48,7 @@ BEGIN
   SELECT IF(ROW_COUNT() > 0, 'SUCCESS', 'FAIL');
 END//
 
--- J77 each salesperson's (or one's) sales between the dates: stones, value, and parties that joined then.
+-- Each salesperson's (or one's) sales between the dates: stones, value, and parties that joined then.
 CREATE PROCEDURE SP_GET_SALE_FOR_CRM(IN SALESMAN_SEQ INT, IN FROM_DATE VARCHAR(30), IN TO_DATE VARCHAR(30))
 BEGIN
   SELECT M.SALESMAN_NAME AS SALESMAN, COUNT(S.SEQ_NO) AS PCS, IFNULL(SUM(S.NET_VALUE), 0) AS VALUE, M.SEQ_NO AS SALESMAN_DXL_SEQ,
@@ -60,7 +60,7 @@ BEGIN
    GROUP BY M.SEQ_NO, M.SALESMAN_NAME;
 END//
 
--- J78 the stones bought between the dates.
+-- The stones bought between the dates.
 CREATE PROCEDURE SP_GET_DATA_FOR_SMARTBUY(IN FROM_DATE VARCHAR(30), IN TO_DATE VARCHAR(30))
 BEGIN
   SELECT P.PURCHASE_DATE, P.SUPPLIER, P.PACKET_NO, P.SHAPE, P.CTS, P.COLOR, P.PURITY, P.RATE, P.DISC_PER, P.AMOUNT FROM PURCHASE_MAS P
@@ -69,7 +69,7 @@ END//
 
 DELIMITER ;
 
--- J77 a party's details as the CRM reads them: the party's terms and limits, its addresses (PARTY_ADDRESS), every
+-- A party's details as the CRM reads them: the party's terms and limits, its addresses (PARTY_ADDRESS), every
 -- contact's designation and numbers (PARTY_CONTACT), its banks (PARTY_BANK).
 ALTER TABLE PARTY_MAS ADD COLUMN IF NOT EXISTS NAME_TYPE VARCHAR(50), ADD COLUMN IF NOT EXISTS BUSINESS_TYPE VARCHAR(100),
   ADD COLUMN IF NOT EXISTS SHIP_TO VARCHAR(200), ADD COLUMN IF NOT EXISTS LOGISTIC_NAME VARCHAR(200), ADD COLUMN IF NOT EXISTS TERMS VARCHAR(50),
@@ -114,7 +114,7 @@ BEGIN
   SELECT B.* FROM PARTY_BANK B WHERE B.PARTY_SEQ = PARTY_SEQ ORDER BY B.SEQ_NO;
 END//
 
--- J77 the party's contacts from the CRM: a JSON object or array of them, with the names GetPartyDetails gives
+-- The party's contacts from the CRM: a JSON object or array of them, with the names GetPartyDetails gives
 -- (CONTACT_NAME, DESIGNATION, CONT_MOBILE_NO, EMAIL_ID, CRM_CONTACT_ID...). A contact whose CRM_CONTACT_ID the party
 -- has is changed, another is added.
 CREATE PROCEDURE SP_UPD_CONTACT_CRM(IN PARTY_SEQ INT, IN CONTACT_JSON LONGTEXT)
@@ -149,7 +149,7 @@ BEGIN
   END IF;
 END//
 
--- J77 the parties (of a country, a salesperson; 'ALL', blank or 0: any) with their sales in the four quarters before
+-- The parties (of a country, a salesperson; 'ALL', blank or 0: any) with their sales in the four quarters before
 -- CURR_DATE (PHASE_0: the last 90 days ... PHASE_3) and their last sale. TYPE: NEW (joined in the last 90 days),
 -- ACTIVE (bought then), INACTIVE (bought before), NO SALE; a TYPE given keeps those. DETAIL 'Y': one row a party (its
 -- first contact as PURCHASER); 'N': the count of each type.
@@ -188,7 +188,7 @@ BEGIN
   DROP TEMPORARY TABLE CLIENT_LIST;
 END//
 
--- J77 the sales (SALE_MAS, the stones as the website's STOCK has them) between the dates, of the parties, sellers and
+-- The sales (SALE_MAS, the stones as the website's STOCK has them) between the dates, of the parties, sellers and
 -- countries listed (comma lists of numbers or names; 'ALL' or blank: any) and of a weight FROM_WGT..TO_WGT; BILL_TYPE
 -- names the bill. The shape, colour and clarity lists ('ALL': any) filter the stones.
 CREATE PROCEDURE SP_GET_SALE(IN SALE_SEQ INT, IN FROM_DATE VARCHAR(30), IN TO_DATE VARCHAR(30), IN NAME_LIST TEXT, IN SELLER_LIST TEXT,

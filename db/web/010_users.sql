@@ -1,4 +1,4 @@
--- Users, their log-in log and activity log; log in (J01) and log out (J36).
+-- Users, their log-in log and activity log; log in and log out.
 CREATE TABLE USER_MAS (
   USER_ID INT AUTO_INCREMENT PRIMARY KEY,
   SEQ_NO INT NULL,

@@ -1,4 +1,4 @@
--- Public site (issue 4): mail account and log, company rows of the mail footer and contact page, sign-up,
+-- Public site: mail account and log, company rows of the mail footer and contact page, sign-up,
 -- country lists, contact inquiries, trade-show appointments, KYC sheets.
 
 ALTER TABLE USER_MAS

@@ -1,4 +1,4 @@
--- Stone pages, certificates and the partner CSV feed (J10-J13): the functions and procedures they call.
+-- Stone pages, certificates and the partner CSV feed: the functions and procedures they call.
 
 -- Each call of the CSV feed (Quatalor/QuatalorStcok.aspx), with the user name and the password as sent.
 CREATE TABLE CSV_LOG (SRNO BIGINT AUTO_INCREMENT PRIMARY KEY, USER_NAME VARCHAR(200), PASSWORD VARCHAR(500),

@@ -1,4 +1,4 @@
--- The user area's stock (J14-J18, J26, J30-J32): rights, dashboard counts, the stock search, its lists and grid
+-- The user area's stock: rights, dashboard counts, the stock search, its lists and grid
 -- A stone's STATUS: 1 in stock, 2 not yet released (PRICE_STAGE 'NEW' new arrival, 'UP' upcoming), 0 sold,
 -- 9 non-certified. A user's lists (as the trading procedures keep them) are open ORDER_STONE rows by ORDER_TYPE
 -- (Q quote, B bought, W office view, EM/CM on memo (consignment), the others held) and CART_STONE rows of TYPE
@@ -398,7 +398,7 @@ BEGIN
     FROM STOCK S WHERE S.PACKET_NO = PACKET_NO;
 END//
 
--- The condition that leaves out the stones taken off the website (J49: a live REMOVE_UPLOAD_POLICY with
+-- The condition that leaves out the stones taken off the website (a live REMOVE_UPLOAD_POLICY with
 -- REMOVE_FROM_WEBSITE 1, until its END_DATE), added by the stock grid and the search counter.
 CREATE FUNCTION WEB_STOCK_ON_SITE() RETURNS TEXT DETERMINISTIC
   RETURN CONCAT(' AND NOT EXISTS (SELECT 1 FROM REMOVE_UPLOAD_POLICY R WHERE R.PACKET_NO = S.PACKET_NO',

@@ -1,4 +1,4 @@
--- Trading (issue 7): hold/unhold, buy/confirm, quote, memo, cart and watch list, lists, trade show, bids,
+-- Trading: hold/unhold, buy/confirm, quote, memo, cart and watch list, lists, trade show, bids,
 -- auctions, profile/KYC, tracking, invoice print. A stone's state: STOCK.STATUS 1 in stock, 0 sold; STAGE 'A' (or
 -- empty) on offer, 'H' held, 'M' on memo, 'S' sold. A user's lists are ORDER_STONE rows (ORDER_STATUS PENDING) by
 -- ORDER_TYPE: a hold type (H, SH, EH, CH, J, I, TCO, DBJ...; SM a memo request), 'B' stones bought (booked),
@@ -639,7 +639,7 @@ END//
 CREATE PROCEDURE DELETE_BID(IN packetno TEXT, IN customerId VARCHAR(20)) CALL DELETE_BIDS('BID', packetno, customerId)//
 CREATE PROCEDURE AUCTION_DELETE(IN packetno TEXT, IN customerId VARCHAR(20)) CALL DELETE_BIDS('AUCTION', packetno, customerId)//
 
--- The helpers the trading forms and the app ask before a trade (J19, J21). A stone's location adds a charge per stone
+-- The helpers the trading forms and the app ask before a trade. A stone's location adds a charge per stone
 -- (CATEGORY_MAS TYPE 'LOCATION', CATEGORY the location, VALUE_1) and a note to the buyer (its TOOLTIP); a brand (FM
 -- Forevermark, CM Canadamark, DOR Tracr) a charge per carat (CATEGORY_MAS TYPE 'FM_CHARGES', CATEGORY the brand, VALUE_1).
 CREATE FUNCTION FM_CHARGE(P VARCHAR(64), BRAND VARCHAR(20)) RETURNS DECIMAL(18,2) READS SQL DATA

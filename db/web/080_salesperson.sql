@@ -1,11 +1,11 @@
--- Salesperson tools (J37-J52): quote approval, client quotes and quote report, client directory and detail,
+-- Salesperson tools: quote approval, client quotes and quote report, client directory and detail,
 -- show report and basket, sales report, BN/JA distribution, stage reports, Rapnet removal policy,
 -- announcements and push, slider images. A salesperson is a USER_MAS row of USER_TYPE 'SALESMAN'; its clients
 -- name it in SALESMAN_CODE; PARTY_CODE is its seller code in the back office.
 
 ALTER TABLE USER_MAS ADD COLUMN IF NOT EXISTS GST_NO VARCHAR(50), ADD COLUMN IF NOT EXISTS EDIT_BY INT NULL;
 
--- A client's shipping address (J40, UserAddress.UpdateUserAddress).
+-- A client's shipping address (UserAddress.UpdateUserAddress).
 CREATE TABLE USER_ADDRESS (
   USER_ID INT PRIMARY KEY, ADDRESS VARCHAR(500), CITY VARCHAR(100), STATE VARCHAR(100), COUNTRY VARCHAR(100), PIN_CODE VARCHAR(20),
   PHONE_NO_1 VARCHAR(50), PHONE_NO_2 VARCHAR(50), MOBILE_NO VARCHAR(50), FAX_NO VARCHAR(50)
@@ -25,31 +25,31 @@ CREATE TABLE SALES_REPORT_DATA (
   NET_VALUE DECIMAL(18,2), VENDOR_NAME VARCHAR(200), SHORT_NAME VARCHAR(50)
 );
 
--- Sellers' instructions on their proforma stones (J44), newest last.
+-- Sellers' instructions on their proforma stones, newest last.
 ALTER TABLE SELLER_INSTRUCTION ADD COLUMN IF NOT EXISTS SELLER_CODE INT NULL, ADD COLUMN IF NOT EXISTS IS_SALESMAN_APPROVED INT DEFAULT 0,
   ADD COLUMN IF NOT EXISTS IS_MODERATOR_APPROVED INT DEFAULT 0;
 
--- Companies that pull stock through the API (J45): NAME_SEQ is the company's number in the back office's API sales,
+-- Companies that pull stock through the API: NAME_SEQ is the company's number in the back office's API sales,
 -- USER_ID the account it pulls with (its pulls are that account's USER_LOG_INFO rows).
 CREATE TABLE API_COMPANY (
   SEQ_NO INT AUTO_INCREMENT PRIMARY KEY, NAME_SEQ INT, COMPANY_NAME VARCHAR(200), USER_ID INT, REFRENCE VARCHAR(200),
   PARTY_SEQ INT, TRANS_DATE DATETIME DEFAULT CURRENT_TIMESTAMP
 );
 
--- The BN/JA portals' shares of the portal stock (J47): the latest row is in force; the distribution job marks each
+-- The BN/JA portals' shares of the portal stock: the latest row is in force; the distribution job marks each
 -- stone on sale with its portal (STOCK.FTP_SITE).
 CREATE TABLE JA_BN_DISTRIBUTION (
   SEQ_NO INT AUTO_INCREMENT PRIMARY KEY, BN_PER DECIMAL(5,2), JA_PER DECIMAL(5,2), PRIORITY_TO VARCHAR(10),
   TRANS_DATE DATETIME DEFAULT CURRENT_TIMESTAMP
 );
 
--- App devices (J50) that logged in from a phone app: USER_LOG's LOG_TYPE ANDROID or IPHONE with the device token.
+-- App devices that logged in from a phone app: USER_LOG's LOG_TYPE ANDROID or IPHONE with the device token.
 ALTER TABLE USER_LOG ADD COLUMN IF NOT EXISTS UDID VARCHAR(300);
 
 -- A salesperson's answer to a quote (SP_QUOTE_APPROVE_RESPONSE: APPROVE_STATUS 'Response', the counter in RESPONSE).
 ALTER TABLE QUOTE_APPROVE ADD COLUMN IF NOT EXISTS RESPONSE VARCHAR(1000);
 
--- Stones taken off the upload portals (Rapnet...) and/or the website for some hours (J49).
+-- Stones taken off the upload portals (Rapnet...) and/or the website for some hours.
 CREATE TABLE REMOVE_UPLOAD_POLICY (
   SEQ_NO INT AUTO_INCREMENT PRIMARY KEY, PACKET_NO VARCHAR(64), HOURS INT, FROM_REMOVE VARCHAR(200), REMOVE_FROM_WEBSITE INT DEFAULT 0,
   COMMENT VARCHAR(1000), APPROVED_BY VARCHAR(200), COMPANY INT NULL, USER_ID INT, STATUS INT DEFAULT 1,
@@ -68,7 +68,7 @@ ALTER TABLE SHOW_BASKET_STONES_MASTER ADD COLUMN IF NOT EXISTS SALESMAN_IDS VARC
 
 DELIMITER //
 
--- J38: the quotes of a salesperson's clients, newest first.
+-- The quotes of a salesperson's clients, newest first.
 CREATE PROCEDURE GET_CLIENT_QUOTE_INFO(IN SALESMAN_ID VARCHAR(20))
 BEGIN
   SELECT O.SRNO AS QUOTE_ID, U.USER_ID, U.COMPANY_NAME, U.DISPLAY_NAME, O.PACKET_NO, S.SHAPE, S.CTS, S.COLOR, S.PURITY,
@@ -78,7 +78,7 @@ BEGIN
    ORDER BY O.SRNO DESC;
 END//
 
--- J38: quotes by their state (ORDER_STATUS: Pending, Confirm, Cancel), and all of them.
+-- Quotes by their state (ORDER_STATUS: Pending, Confirm, Cancel), and all of them.
 CREATE PROCEDURE QUOTE_REPORT_COUNT()
 BEGIN
   SELECT 'TOTAL' AS QUOTE_STATUS, COUNT(*) AS CNT FROM ORDER_STONE O WHERE O.ORDER_TYPE = 'Q'
@@ -86,7 +86,7 @@ BEGIN
   SELECT UPPER(O.ORDER_STATUS), COUNT(*) FROM ORDER_STONE O WHERE O.ORDER_TYPE = 'Q' GROUP BY UPPER(O.ORDER_STATUS);
 END//
 
--- J38: one page (rows START_INDEX..END_INDEX) of the quote report; WHERE_CONDITION (" AND ...") filters on the
+-- One page (rows START_INDEX..END_INDEX) of the quote report; WHERE_CONDITION (" AND ...") filters on the
 -- columns below, DATA_TYPE on the quote's state ('' or ALL: all); then TOTAL_RECORD.
 CREATE PROCEDURE GET_DETAIL_QUOTE_REPORT(IN WHERE_CONDITION TEXT, IN START_INDEX INT, IN END_INDEX INT, IN DATA_TYPE VARCHAR(20))
 BEGIN
@@ -109,7 +109,7 @@ BEGIN
   DROP TEMPORARY TABLE TMP_QUOTE_REPORT;
 END//
 
--- J39: a salesperson's clients (USER_ID, or SALESMAN_ID when given: the salesperson picked on the page; USER_ID may
+-- A salesperson's clients (USER_ID, or SALESMAN_ID when given: the salesperson picked on the page; USER_ID may
 -- be a list of salespersons). LIST_TYPE: ALL; REGISTERED (signed up, not yet approved); NA (approved, no log-in for
 -- 30 days); TRY (given to the salesperson to try); FM (allowed FM stock); OPEN (with stones on memo).
 -- STATUS 1: the six lists, in the order ALL, REGISTERED, NA, TRY, FM, OPEN; else the one list.
@@ -157,11 +157,11 @@ BEGIN
   DROP TEMPORARY TABLE TMP_CLIENTS;
 END//
 
--- J39: the list as the Excel sheet has it.
+-- The list as the Excel sheet has it.
 CREATE PROCEDURE SP_GET_CLIENT_DIRECTORY_EXCEL(IN USER_ID VARCHAR(500), IN LIST_TYPE VARCHAR(20), IN SALESMAN_ID VARCHAR(20), IN STATUS INT)
   CALL SP_GET_CLIENT_DIRECTORY(USER_ID, IFNULL(NULLIF(LIST_TYPE, ''), 'ALL'), SALESMAN_ID, 0)//
 
--- J39: the clients (comma list of USER_IDs) are given to salesperson SALESMAN_ID to try (STATUS 1) or taken back (0).
+-- The clients (comma list of USER_IDs) are given to salesperson SALESMAN_ID to try (STATUS 1) or taken back (0).
 CREATE PROCEDURE SP_CUSTOMER_TRY(IN SALESMAN_ID INT, IN CUSTOMER_LIST TEXT, IN USER_ID INT, IN STATUS INT)
 BEGIN
   UPDATE CUSTOMER_TRY T SET T.STATUS = 0 WHERE T.STATUS = 1 AND FIND_IN_SET(T.USER_ID, REPLACE(CUSTOMER_LIST, ' ', '')) > 0;
@@ -172,7 +172,7 @@ BEGIN
   SELECT 'Success' AS RESULT;
 END//
 
--- J40: the client's shipping address, kept once per client.
+-- The client's shipping address, kept once per client.
 CREATE PROCEDURE UPDATE_USER_ADDRESS(IN USER_ID INT, IN ADDRESS VARCHAR(500), IN CITY VARCHAR(100), IN STATE VARCHAR(100),
   IN COUNTRY VARCHAR(100), IN PIN_CODE VARCHAR(20), IN PHONE_NO_1 VARCHAR(50), IN PHONE_NO_2 VARCHAR(50), IN MOBILE_NO VARCHAR(50),
   IN FAX_NO VARCHAR(50))
@@ -182,7 +182,7 @@ CREATE FUNCTION GET_USER_ADDRESS(ID INT) RETURNS TEXT
   RETURN (SELECT CONCAT_WS(', ', NULLIF(U.ADDRESS_1, ''), NULLIF(U.ADDRESS_2, ''), NULLIF(U.ADDRESS_3, ''), NULLIF(U.CITY, ''),
                            NULLIF(U.STATE, ''), NULLIF(U.COUNTRY, ''), NULLIF(U.PIN_CODE, '')) FROM USER_MAS U WHERE U.USER_ID = ID)//
 
--- J40: the client's stones on its office-view list (W), on hold, quoted (Q) and bought (B).
+-- The client's stones on its office-view list (W), on hold, quoted (Q) and bought (B).
 CREATE FUNCTION OFFICEVIEWLIST(ID INT) RETURNS TEXT
   RETURN (SELECT GROUP_CONCAT(O.PACKET_NO ORDER BY O.SRNO) FROM ORDER_STONE O
            WHERE O.USER_ID = ID AND O.ORDER_TYPE = 'W' AND O.ORDER_STATUS = 'PENDING')//
@@ -195,7 +195,7 @@ CREATE FUNCTION QUOTEVIEWLIST(ID INT) RETURNS TEXT
 CREATE FUNCTION SALESVIEWLIST(ID INT) RETURNS TEXT
   RETURN (SELECT GROUP_CONCAT(O.PACKET_NO ORDER BY O.SRNO) FROM ORDER_STONE O WHERE O.USER_ID = ID AND O.ORDER_TYPE = 'B')//
 
--- J40: the client's price-trend searches (SALE_TREND; TREND_SEQ: a comma list of SEQ_NOs, or all) as a JSON array of
+-- The client's price-trend searches (SALE_TREND; TREND_SEQ: a comma list of SEQ_NOs, or all) as a JSON array of
 -- TrendObject.
 CREATE PROCEDURE TRENDVIEWLIST_NEW(IN USER_ID INT, IN TREND_SEQ VARCHAR(500))
 BEGIN
@@ -207,7 +207,7 @@ BEGIN
    WHERE T.USER_ID = USER_ID AND (IFNULL(TREND_SEQ, '') = '' OR FIND_IN_SET(T.SEQ_NO, REPLACE(TREND_SEQ, ' ', '')) > 0);
 END//
 
--- J40: the stones on sale that match the client's chosen trend searches become the trend list (TRAND_STOCK) that the
+-- The stones on sale that match the client's chosen trend searches become the trend list (TRAND_STOCK) that the
 -- salesperson's search then shows.
 CREATE PROCEDURE SP_UPDATE_TRANS_STOCK(IN USER_ID INT, IN TREND_SEQ VARCHAR(500))
 BEGIN
@@ -222,7 +222,7 @@ BEGIN
   SELECT ROW_COUNT() AS CNT;
 END//
 
--- J41: the stones that salespersons put on a show's list (SHOW_STONE), one row per stone (rows START_INDEX..END_INDEX):
+-- The stones that salespersons put on a show's list (SHOW_STONE), one row per stone (rows START_INDEX..END_INDEX):
 -- 22 columns of the stone, then one column per salesperson (at most CRITERIA of them; 1: chose the stone); then
 -- HEADERS (the salespersons' names), HEADER_IDS (their USER_IDs), TOTAL_RECORD and TOTAL_NET_VALUE.
 CREATE PROCEDURE SHOW_STONE_REPORT_BKP(IN SHOW_TYPE VARCHAR(200), IN CRITERIA VARCHAR(20), IN START_INDEX INT, IN END_INDEX INT)
@@ -251,7 +251,7 @@ BEGIN
   DROP TEMPORARY TABLE TMP_SHOW_SELLERS;
 END//
 
--- J41: the show basket. MASTER_XML: <DocumentElement><BasketMaster><PACKET_NO/>...<SHOW_NAME/><SALESMAN_IDS/>
+-- The show basket. MASTER_XML: <DocumentElement><BasketMaster><PACKET_NO/>...<SHOW_NAME/><SALESMAN_IDS/>
 -- </BasketMaster>...</DocumentElement>; ACTION ADD puts the stones in (once), REMOVE takes those not yet mailed out.
 CREATE PROCEDURE USP_ADD_TO_SHOW_BASKET(IN MASTER_XML TEXT, IN ACTION VARCHAR(20))
 BEGIN
@@ -271,7 +271,7 @@ BEGIN
   SELECT 'Success' AS RESULT;
 END//
 
--- J41: the basket of a show (all shows when blank), rows START_INDEX..START_INDEX+END_INDEX-1; then the column captions.
+-- The basket of a show (all shows when blank), rows START_INDEX..START_INDEX+END_INDEX-1; then the column captions.
 CREATE PROCEDURE USP_GET_SHOW_BASKET_DATA_BKP(IN START_INDEX INT, IN END_INDEX INT, IN SHOW_TYPE VARCHAR(200))
 BEGIN
   SELECT T.* FROM (SELECT ROW_NUMBER() OVER (ORDER BY B.SEQ_NO) AS SRNO, B.PACKET_NO, S.REPORT_NO, S.SHAPE, S.CTS, S.COLOR,
@@ -282,7 +282,7 @@ BEGIN
   SELECT 'Sr No,Packet No,Report No,Shape,Cts,Color,Purity,Cut,Polish,Symm,Fls,Lab,Rate,Disc %,Net Value,Salespersons,Mailed' AS HEADERS;
 END//
 
--- J41: a show's stones summed by shape, colour, clarity, cut, polish and symmetry (WHERE: " AND ..." on STOCK S).
+-- A show's stones summed by shape, colour, clarity, cut, polish and symmetry (WHERE: " AND ..." on STOCK S).
 CREATE PROCEDURE USP_SHOW_SUMMARY_REPORT_BKP(IN SHOW_NAME VARCHAR(200), IN `WHERE` TEXT)
 BEGIN
   DECLARE C VARCHAR(20);
@@ -298,7 +298,7 @@ BEGIN
   END WHILE;
 END//
 
--- J42: the stones the salesperson put on a show's list; then their number.
+-- The stones the salesperson put on a show's list; then their number.
 CREATE PROCEDURE MY_STONES_IN_SHOW_REPORT(IN SHOW_TYPE VARCHAR(200), IN USER_ID VARCHAR(20))
 BEGIN
   SELECT SS.PACKET_NO, S.REPORT_NO, S.SHAPE, S.CTS, S.COLOR, S.PURITY, S.CUT, S.POLISH, S.SYMM, S.FLS, S.LAB, S.RATE,
@@ -308,7 +308,7 @@ BEGIN
   SELECT COUNT(*) FROM SHOW_STONE SS WHERE SS.SHOW_NAME = SHOW_TYPE AND SS.USER_ID = USER_ID;
 END//
 
--- J42: the stock filter (QUERY, for the stock export) of the salesperson's stones in a show; blank with none. The
+-- The stock filter (QUERY, for the stock export) of the salesperson's stones in a show; blank with none. The
 -- export splices it into a quoted argument of SP_GET_WEB_STOCK, so its quotes come doubled.
 CREATE PROCEDURE USP_GET_DATA_FOR_EXPORT_MY_STONE_SHOW(IN SHOW_NAME VARCHAR(200), IN USER_ID VARCHAR(20))
 BEGIN
@@ -321,7 +321,7 @@ CREATE FUNCTION TXT_DATE(T VARCHAR(50)) RETURNS DATETIME DETERMINISTIC
   RETURN COALESCE(STR_TO_DATE(T, '%d-%m-%Y'), STR_TO_DATE(T, '%Y-%m-%d %H:%i:%s'), STR_TO_DATE(T, '%Y-%m-%d'),
                   STR_TO_DATE(T, '%c/%e/%Y %r'), STR_TO_DATE(T, '%m/%d/%Y'))//
 
--- J43: the sales (SALES_REPORT_DATA) from FROM_DATE to TO_DATE that the report shows SALESMAN (a DISPLAY_NAME; the
+-- The sales (SALES_REPORT_DATA) from FROM_DATE to TO_DATE that the report shows SALESMAN (a DISPLAY_NAME; the
 -- report's managers see everyone's), filtered by the comma lists given (SIZE: 0-3, the carat groups).
 CREATE PROCEDURE SALES_REPORT_ROWS(IN FROM_DATE VARCHAR(50), IN TO_DATE VARCHAR(50), IN SALESMAN VARCHAR(200),
   IN COUNTRY TEXT, IN SHAPE TEXT, IN SIZE TEXT, IN COLOR TEXT, IN PURITY TEXT, IN INQ TEXT, IN SELLER TEXT)
@@ -342,7 +342,7 @@ BEGIN
        AND (IFNULL(SELLER, '') = '' OR FIND_IN_SET(D.SALESMAN_NAME, SELLER) > 0);
 END//
 
--- J43: the sales report: each salesperson's NET_VALUE; the sales by country, shape, size, colour, clarity, source and
+-- The sales report: each salesperson's NET_VALUE; the sales by country, shape, size, colour, clarity, source and
 -- salesperson (STONECNT, TOTAL); the same with each row's share of its salesperson's sales (PERCENTAGE, NEW_PER, the
 -- quality rank's part) and of its source's (SOURCE_PER); each vendor's share of the sales.
 CREATE PROCEDURE NEW_FILTER__USP_GET_SALES_REPORT_DATA(IN FROM_DATE VARCHAR(50), IN TO_DATE VARCHAR(50), IN SALESMAN VARCHAR(200),
@@ -369,7 +369,7 @@ BEGIN
   DROP TEMPORARY TABLE TMP_SALES;
 END//
 
--- J43: the sales summed by up to three of COUNTRY, SHAPE, CTS, COLOR, PURITY, INQ_SOURCE, SALES_MAN_NAME: one result
+-- The sales summed by up to three of COUNTRY, SHAPE, CTS, COLOR, PURITY, INQ_SOURCE, SALES_MAN_NAME: one result
 -- per level (the first group; the first two; the three), each with STONECNT and TOTAL.
 CREATE PROCEDURE NEW_GROUP_USP_GET_SALES_REPORT_DATA(IN FROM_DATE VARCHAR(50), IN TO_DATE VARCHAR(50), IN SALESMAN VARCHAR(200),
   IN COUNTRY TEXT, IN SHAPE TEXT, IN SIZE TEXT, IN COLOR TEXT, IN PURITY TEXT, IN INQ TEXT, IN SELLER TEXT,
@@ -391,7 +391,7 @@ BEGIN
   DROP TEMPORARY TABLE TMP_SALES;
 END//
 
--- J44: a seller's instruction on a proforma stone (APPROVE / MODERATOR: approved by the salesperson / moderator).
+-- A seller's instruction on a proforma stone (APPROVE / MODERATOR: approved by the salesperson / moderator).
 CREATE PROCEDURE SAVE_SELLER_INSTRUCTION(IN SELLER_CODE VARCHAR(20), IN PACKET_NO VARCHAR(64), IN INSTRUCTION VARCHAR(1000),
   IN COMMENT VARCHAR(1000), IN APPROVE VARCHAR(5), IN MODERATOR VARCHAR(5))
 BEGIN
@@ -400,7 +400,7 @@ BEGIN
   SELECT LAST_INSERT_ID() AS SEQ_NO;
 END//
 
--- J44: the instructions given on a stone, newest first.
+-- The instructions given on a stone, newest first.
 CREATE PROCEDURE Get_Instruction_Data(IN PACKET_NO VARCHAR(64), IN SELLER_CODE VARCHAR(20))
 BEGIN
   SELECT I.SEQ_NO, I.PACKET_NO, I.INSTRUCTION, I.COMMENT, I.SELLER_CODE, I.IS_SALESMAN_APPROVED, I.IS_MODERATOR_APPROVED,
@@ -408,12 +408,12 @@ BEGIN
     FROM SELLER_INSTRUCTION I WHERE I.PACKET_NO = PACKET_NO ORDER BY I.SEQ_NO DESC;
 END//
 
--- J44: the outstanding proforma report as the back office gives it (RALLEREXSOFT), for the report's other views.
+-- The outstanding proforma report as the back office gives it (RALLEREXSOFT), for the report's other views.
 CREATE PROCEDURE WEBPERFOMA_OUTSTANDING_REPORT(IN FROM_DATE VARCHAR(50), IN TO_DATE VARCHAR(50), IN SALESMAN VARCHAR(50),
   IN PACKET_NO VARCHAR(64), IN SALES_LIST TEXT)
   CALL RALLEREXSOFT.WEB_PERFOMA_OUTSTANDING_REPORT(FROM_DATE, TO_DATE, SALESMAN, PACKET_NO)//
 
--- J45: the API companies with their pulls (CNT, MAX_DATE, DAYS_WORK: days with pulls, AVG_API_PULL: pulls a day).
+-- The API companies with their pulls (CNT, MAX_DATE, DAYS_WORK: days with pulls, AVG_API_PULL: pulls a day).
 CREATE PROCEDURE SP_GET_COMPANY_API_DATA()
 BEGIN
   SELECT C.SEQ_NO, C.COMPANY_NAME, IFNULL(U.USER_NAME, '') AS USER_NAME, C.REFRENCE, DATE_FORMAT(C.TRANS_DATE, '%d-%m-%Y') AS TRANS_DATE,
@@ -425,11 +425,11 @@ BEGIN
    ORDER BY C.COMPANY_NAME;
 END//
 
--- J47: the BN and JA portals' shares (%) of the portal stock and which portal is served first.
+-- The BN and JA portals' shares (%) of the portal stock and which portal is served first.
 CREATE PROCEDURE INSERT_UPDATE_JA_BN_DISTRIBUTION(IN BN_PER DECIMAL(5,2), IN JA_PER DECIMAL(5,2), IN PRIORITY_TO VARCHAR(10))
   INSERT INTO JA_BN_DISTRIBUTION (BN_PER, JA_PER, PRIORITY_TO) VALUES (BN_PER, JA_PER, PRIORITY_TO)//
 
--- J47: the distribution job: the stones on sale (best value first) go to the first portal up to its share, then to
+-- The distribution job: the stones on sale (best value first) go to the first portal up to its share, then to
 -- the other up to its share; the rest to neither (FTP_SITE blank). Answers how many stones each portal got.
 CREATE PROCEDURE SP_FTP_STOCK_DISTRIBUTION_JOB()
 BEGIN
@@ -448,7 +448,7 @@ BEGIN
                 (SELECT COUNT(*) FROM STOCK S WHERE S.FTP_SITE = 'JA')) AS RESULT;
 END//
 
--- J47: the distributed stones, in the columns of the BN/JA sheet.
+-- The distributed stones, in the columns of the BN/JA sheet.
 CREATE PROCEDURE GET_BN_JA_DISTRIBUTION_EXCEL_DATA()
 BEGIN
   SELECT S.FTP_SITE AS PORTAL_NAME, S.PACKET_NO, S.STAGE, S.LOCATION, S.CTS, S.SHAPE, S.COLOR, S.SHADE, S.PURITY, S.CUT, S.POLISH,
@@ -457,7 +457,7 @@ BEGIN
     FROM STOCK S WHERE S.FTP_SITE IN ('BN', 'JA') ORDER BY S.FTP_SITE, S.PACKET_NO;
 END//
 
--- J48: stones on sale of the stage asked (S, E...) that are on no sales memo (SM) or consignment (EC) order.
+-- Stones on sale of the stage asked (S, E...) that are on no sales memo (SM) or consignment (EC) order.
 CREATE PROCEDURE SP_SEStageNotOnSMandEC(IN STAGE VARCHAR(20))
 BEGIN
   SELECT S.PACKET_NO, S.STAGE, S.INT_STAGE, S.SHAPE, S.CTS, S.COLOR, S.PURITY, S.LAB, S.REPORT_NO, S.LOCATION, S.NET_VALUE,
@@ -469,7 +469,7 @@ BEGIN
    ORDER BY S.PACKET_NO;
 END//
 
--- J48: the Quamevik and EvveMex stones on sale (by supplier), with the days since they came in.
+-- The Quamevik and EvveMex stones on sale (by supplier), with the days since they came in.
 CREATE PROCEDURE SP_GET_QUAMEVIK_REPORT()
 BEGIN
   SELECT S.SUPPLIER_NAME, S.PACKET_NO, S.SHAPE, S.CTS, S.COLOR, S.PURITY, S.LAB, S.REPORT_NO, S.STAGE, S.LOCATION, S.NET_VALUE,
@@ -478,7 +478,7 @@ BEGIN
    ORDER BY S.SUPPLIER_NAME, S.PACKET_NO;
 END//
 
--- J50: the announcements shown in the app: one (ID), or all (TYPES ACTIVE: those whose period holds today).
+-- The announcements shown in the app: one (ID), or all (TYPES ACTIVE: those whose period holds today).
 CREATE PROCEDURE SP_GET_ANNOUNCEMENT_DATE(IN ID VARCHAR(20), IN TYPES VARCHAR(20))
 BEGIN
   SELECT A.SEQ_NO, A.DECRIPTION, DATE_FORMAT(A.FROM_DATE, '%d-%m-%Y') AS FROM_DATE, DATE_FORMAT(A.TO_DATE, '%d-%m-%Y') AS TO_DATE,
@@ -489,21 +489,21 @@ BEGIN
    ORDER BY A.SEQ_NO DESC;
 END//
 
--- J50: a push message (TYPE MSG) from the user, to be sent to every app device; answers the rows to send.
+-- A push message (TYPE MSG) from the user, to be sent to every app device; answers the rows to send.
 CREATE PROCEDURE SP_SAVE_NOTIFICATION(IN USER_ID VARCHAR(20), IN TITLE VARCHAR(300), IN `TYPE` VARCHAR(20), IN MESSAGE TEXT)
 BEGIN
   INSERT INTO NOTIFICATION_INFO (USER_ID, TITLE, `TYPE`, MESSAGE, SCREEN_NO) VALUES (USER_ID, TITLE, `TYPE`, MESSAGE, 0);
   SELECT N.SEQ_NO, N.MESSAGE, N.SCREEN_NO FROM NOTIFICATION_INFO N WHERE N.SEQ_NO = LAST_INSERT_ID();
 END//
 
--- J50: each app device once (its latest log-in): the token (UUID) and the app (LOG_TYPE ANDROID / IPHONE).
+-- Each app device once (its latest log-in): the token (UUID) and the app (LOG_TYPE ANDROID / IPHONE).
 CREATE PROCEDURE NOTIFICATION_MULTI_SEND_UUID()
 BEGIN
   SELECT L.UDID AS UUID, MAX(L.LOG_TYPE) AS LOG_TYPE FROM USER_LOG L
    WHERE L.LOG_TYPE IN ('ANDROID', 'IPHONE') AND IFNULL(L.UDID, '') <> '' GROUP BY L.UDID;
 END//
 
--- J51: the dashboard slider images: one (ID), or all (TYPES ACTIVE: shown now, on the dashboard).
+-- The dashboard slider images: one (ID), or all (TYPES ACTIVE: shown now, on the dashboard).
 CREATE PROCEDURE SP_GET_SLIDER_IMAGE(IN ID VARCHAR(20), IN TYPES VARCHAR(20))
 BEGIN
   SELECT P.SEQ_NO, P.DESCRIPTION, DATE_FORMAT(P.FROM_DATE, '%d-%m-%Y') AS FROM_DATE, DATE_FORMAT(P.TO_DATE, '%d-%m-%Y') AS TO_DATE,
@@ -514,7 +514,7 @@ BEGIN
    ORDER BY P.PRIORITY, P.SEQ_NO;
 END//
 
--- J51: a slider image (ID 0: a new one, else changes row ID); the dates come as a DateTime's text.
+-- A slider image (ID 0: a new one, else changes row ID); the dates come as a DateTime's text.
 CREATE PROCEDURE SP_INSERT_SLIDER_NAME(IN ID VARCHAR(20), IN DESCRIPTION TEXT, IN FROM_DATE VARCHAR(50), IN TO_DATE VARCHAR(50),
   IN IMAGE_NAME VARCHAR(500), IN SEARCH_CRITERIA TEXT, IN DASHBOARD VARCHAR(5), IN PRIORITY VARCHAR(5), IN EXCLUSIVE VARCHAR(5))
 BEGIN
@@ -530,7 +530,7 @@ BEGIN
   END IF;
 END//
 
--- J37: the quotes waiting for approval (ORDER_STONE 'Q', Pending; USER_ID: one customer's; ANSWERED 1: only those a
+-- The quotes waiting for approval (ORDER_STONE 'Q', Pending; USER_ID: one customer's; ANSWERED 1: only those a
 -- salesperson has answered), newest first.
 CREATE PROCEDURE GET_QUOTE_INFO(IN USER_ID VARCHAR(20), IN ANSWERED INT)
 BEGIN
@@ -546,13 +546,13 @@ BEGIN
    ORDER BY O.SRNO DESC;
 END//
 
--- J37: the second look: pending quotes a salesperson has answered (a counter offer), for the final decision.
+-- The second look: pending quotes a salesperson has answered (a counter offer), for the final decision.
 CREATE PROCEDURE GET_QUOTE_INFO_2nd()
 BEGIN
   CALL GET_QUOTE_INFO('', 1);
 END//
 
--- J37: the pending quotes placed today (the special day's desk).
+-- The pending quotes placed today (the special day's desk).
 CREATE PROCEDURE GET_QUOTE_INFO_SPECIAL_DAY()
 BEGIN
   SELECT O.SRNO AS QUOTE_ID, O.USER_ID, U.COMPANY_NAME, U.DISPLAY_NAME, O.PACKET_NO, S.SHAPE, S.CTS, S.COLOR, S.PURITY, S.RATE,
@@ -562,7 +562,7 @@ BEGIN
    ORDER BY O.SRNO DESC;
 END//
 
--- J37: every quote the customer made on the stone, with what became of it.
+-- Every quote the customer made on the stone, with what became of it.
 CREATE PROCEDURE GET_QUOTLIST_ATTEMPT(IN PACKET_NO VARCHAR(64), IN USER_ID VARCHAR(20))
 BEGIN
   SELECT O.SRNO AS QUOTE_ID, O.PACKET_NO, O.QUOTE, O.DISC_PER AS STOCK_DISC, O.ORDER_STATUS,
@@ -571,15 +571,15 @@ BEGIN
     FROM ORDER_STONE O WHERE O.ORDER_TYPE = 'Q' AND O.PACKET_NO = PACKET_NO AND O.USER_ID = USER_ID ORDER BY O.SRNO;
 END//
 
--- J37: a salesperson's answer (counter offer) on quote QID.
+-- A salesperson's answer (counter offer) on quote QID.
 CREATE PROCEDURE SP_QUOTE_APPROVE_RESPONSE(IN USER_ID INT, IN QID INT, IN RESPONSE VARCHAR(1000))
   INSERT INTO QUOTE_APPROVE (QUOTE_ID, USER_ID, APPROVE_STATUS, RESPONSE) VALUES (QID, USER_ID, 'Response', RESPONSE)//
 
--- J37: the decision on quote QID by USER_ID: 'Yes' (approved: the stone is then bought) or 'Reject'.
+-- The decision on quote QID by USER_ID: 'Yes' (approved: the stone is then bought) or 'Reject'.
 CREATE PROCEDURE SP_QUOTE_APPROVE(IN USER_ID INT, IN QID INT, IN APPROVE_STATUS VARCHAR(50), IN DEVICE VARCHAR(50))
   INSERT INTO QUOTE_APPROVE (QUOTE_ID, USER_ID, APPROVE_STATUS, DEVICE) VALUES (QID, USER_ID, APPROVE_STATUS, IFNULL(DEVICE, 'WEBSITE'))//
 
--- J37: may quote QID on STONE be confirmed? 1; else 0 and why (the stone is gone, or the quote was answered).
+-- May quote QID on STONE be confirmed? 1; else 0 and why (the stone is gone, or the quote was answered).
 CREATE PROCEDURE CHECK_QUOTE_APPROVE_SOFTWARE(IN STONE VARCHAR(64), IN QID INT)
 BEGIN
   SELECT CASE WHEN S.SRNO IS NULL OR S.STATUS <> 1 THEN '0' WHEN O.ORDER_STATUS <> 'PENDING' THEN '0' ELSE '1' END AS ALLOWED,
@@ -588,17 +588,17 @@ BEGIN
     FROM ORDER_STONE O LEFT JOIN STOCK S ON S.PACKET_NO = O.PACKET_NO WHERE O.SRNO = QID AND O.PACKET_NO = STONE;
 END//
 
--- J37: 1 when quote QID on STONE was confirmed already (or the stone sold), else 0.
+-- 1 when quote QID on STONE was confirmed already (or the stone sold), else 0.
 CREATE FUNCTION BEFORE_CHECK_QUOTE_CONFIRM(STONE VARCHAR(64), QID INT) RETURNS INT
   RETURN IF(EXISTS (SELECT 1 FROM ORDER_STONE O WHERE O.SRNO = QID AND O.ORDER_STATUS = 'Confirm')
             OR EXISTS (SELECT 1 FROM STOCK S WHERE S.PACKET_NO = STONE AND S.STATUS = 0), 1, 0)//
 
--- J37: 1 when the stone of quote QID has been bought by the quote's customer, else 0.
+-- 1 when the stone of quote QID has been bought by the quote's customer, else 0.
 CREATE FUNCTION FN_CHECK_PACKET_CONFIRM_QUOTE(QID INT) RETURNS INT
   RETURN IF(EXISTS (SELECT 1 FROM ORDER_STONE Q JOIN ORDER_STONE B ON B.PACKET_NO = Q.PACKET_NO AND B.USER_ID = Q.USER_ID
                      AND B.ORDER_TYPE = 'B' WHERE Q.SRNO = QID), 1, 0)//
 
--- J37: the rejected quote, for the mails to the customer and its salesperson (DIFF: the quote's gap to the stone's
+-- The rejected quote, for the mails to the customer and its salesperson (DIFF: the quote's gap to the stone's
 -- discount in points).
 CREATE PROCEDURE SP_REJECT_STONE_DETAIL(IN QID INT)
 BEGIN
@@ -611,7 +611,7 @@ BEGIN
    WHERE O.SRNO = QID AND O.ORDER_TYPE = 'Q';
 END//
 
--- J49: the stones off the portals now (TYPEDATA ALL: every policy row, also ended and deleted ones).
+-- The stones off the portals now (TYPEDATA ALL: every policy row, also ended and deleted ones).
 CREATE PROCEDURE SP_GET_REMOVED_DATA_BJR(IN TYPEDATA VARCHAR(20))
 BEGIN
   SELECT R.SEQ_NO, R.PACKET_NO, R.HOURS, R.FROM_REMOVE, R.REMOVE_FROM_WEBSITE, R.COMMENT, R.APPROVED_BY, R.COMPANY,
@@ -622,7 +622,7 @@ BEGIN
    ORDER BY R.SEQ_NO DESC;
 END//
 
--- J49: a stone's details, then its removal policies.
+-- A stone's details, then its removal policies.
 CREATE PROCEDURE SP_GET_DATA_FOR_RAPNET(IN PACKET_NO VARCHAR(64))
 BEGIN
   SELECT S.PACKET_NO, S.REPORT_NO, S.SHAPE, S.CTS, S.COLOR, S.PURITY, S.LAB, S.STAGE, S.LOCATION, S.RATE, S.DISC_PER, S.NET_VALUE
@@ -632,7 +632,7 @@ BEGIN
     FROM REMOVE_UPLOAD_POLICY R WHERE R.PACKET_NO = PACKET_NO ORDER BY R.SEQ_NO DESC;
 END//
 
--- J49: PERFORM INSERT takes the stone off FROMREMOVE (the portals: RAPNET...) and the website (REMOVEFROMWEBSITE 1) for
+-- PERFORM INSERT takes the stone off FROMREMOVE (the portals: RAPNET...) and the website (REMOVEFROMWEBSITE 1) for
 -- HOURS hours, twice at most for a stone (then MORE_THAN_TWO_ATTEMPT); DELETE ends policy SEQ_NO.
 CREATE PROCEDURE SP_REMOVE_DATA_FROM_UPLOAD_New(IN PACKET_NO VARCHAR(64), IN HOURS VARCHAR(10), IN FROMREMOVE VARCHAR(200),
   IN REMOVEFROMWEBSITE VARCHAR(5), IN PERFORM VARCHAR(20), IN SEQ_NO VARCHAR(20), IN USER_ID INT, IN COMMENT VARCHAR(1000),

@@ -1,4 +1,4 @@
--- Partner and back-office Web API (J79-J84): stock pull logins and lists, the app/partner token log-in, status sync.
+-- Partner and back-office Web API: stock pull logins and lists, the app/partner token log-in, status sync.
 DELIMITER //
 
 -- SEQ_NO is the user whose name, password and company match (0 for none); it is passed on to
@@ -24,7 +24,7 @@ BEGIN
 END//
 
 -- App and partner log-in of an active, unexpired user: opens a USER_LOG row (LOG_TYPE MOBILE, or the one given)
--- whose SRNO is the TOKEN (the same as issue 10's 500_services.sql, whichever loads first).
+-- whose SRNO is the TOKEN (the same as 500_services.sql's, whichever loads first).
 CREATE PROCEDURE IF NOT EXISTS SP_CHECK_LOGIN(IN USER_NAME VARCHAR(200), IN PASSWORD VARCHAR(100), IN LOG_TYPE VARCHAR(50))
 BEGIN
   DECLARE UID INT;

@@ -1,5 +1,5 @@
--- Background timers started by Application_Start (J86–J90).
--- J88 (every 5 minutes): stones a salesperson holds for QuameVik (ORDER_STONE hold type 'B') or EvveMex ('J'); the
+-- Background timers started by Application_Start.
+-- Every 5 minutes: stones a salesperson holds for QuameVik (ORDER_STONE hold type 'B') or EvveMex ('J'); the
 -- packets the salesperson was told of are kept by hold type (INT_STAGE), so that each hold is mailed once.
 CREATE TABLE QUAMEVIK_EVVEMEX_NOTIFICATION (
   SRNO INT AUTO_INCREMENT PRIMARY KEY, PACKET_NO VARCHAR(64), USER_ID INT, INT_STAGE VARCHAR(10), MAIL_SENT INT,
@@ -15,7 +15,7 @@ CREATE VIEW QUAMEVIK_EVVEMEX_PENDING AS
      AND NOT EXISTS (SELECT 1 FROM QUAMEVIK_EVVEMEX_NOTIFICATION N
                       WHERE N.PACKET_NO = O.PACKET_NO AND N.INT_STAGE = O.ORDER_TYPE AND N.TRANS_DATE >= O.TRANS_DATE);
 
--- J89 (daily): stones on consignment (in stock, given out on memo) whose estimated return date has passed, with
+-- Daily: stones on consignment (in stock, given out on memo) whose estimated return date has passed, with
 -- their salesperson (STOCK.SALESMAN_CODE).
 CREATE VIEW CONSIGNMENT_OVERDUE AS
   SELECT S.PACKET_NO, S.SHAPE, S.CTS, S.COLOR, S.PURITY, S.MEMO_PARTY, S.MEMO_ISSUE_DATE, S.MEMO_EST_RETURN_DATE,
@@ -25,7 +25,7 @@ CREATE VIEW CONSIGNMENT_OVERDUE AS
 
 DELIMITER //
 
--- J88: the QuameVik holds, the EvveMex holds, then each one's salespersons' e-mails, comma separated.
+-- The QuameVik holds, the EvveMex holds, then each one's salespersons' e-mails, comma separated.
 CREATE PROCEDURE USP_GET_QUAMEVIK_EVVEMEX_STONES_FOR_SEND_NOTIFICATION()
 BEGIN
   SELECT * FROM QUAMEVIK_EVVEMEX_PENDING P WHERE P.INT_STAGE = 'B';
@@ -34,7 +34,7 @@ BEGIN
   SELECT IFNULL(GROUP_CONCAT(DISTINCT P.EMAIL_ID), '') AS JA_SALES_PERSONS_LIST FROM QUAMEVIK_EVVEMEX_PENDING P WHERE P.INT_STAGE = 'J';
 END//
 
--- J88: the packets a salesperson was mailed (<DocumentElement><Table><PACKET_NO/><USER_ID/></Table>...) of a hold type.
+-- The packets a salesperson was mailed (<DocumentElement><Table><PACKET_NO/><USER_ID/></Table>...) of a hold type.
 CREATE PROCEDURE USP_SAVE_QUAMEVIK_EVVEMEX_STONE_NOTIFICATION(IN XML_STRING TEXT, IN MAIL_SENT INT, IN INT_STAGE VARCHAR(10))
 BEGIN
   DECLARE N INT DEFAULT ExtractValue(XML_STRING, 'count(//Table)');
@@ -48,14 +48,14 @@ BEGIN
   SELECT N;
 END//
 
--- J89: the overdue consignment stones, then their salespersons' e-mails.
+-- The overdue consignment stones, then their salespersons' e-mails.
 CREATE PROCEDURE USP_GET_CROSS_ESTIMATE_TIME_CONSIGNMENT_STONES()
 BEGIN
   SELECT * FROM CONSIGNMENT_OVERDUE;
   SELECT DISTINCT C.SALESMAN_EMAIL AS EMAIL_ID FROM CONSIGNMENT_OVERDUE C;
 END//
 
--- J86 (every 2 minutes): the pending quotes whose latest answer (QUOTE_APPROVE, written by the back office or the quote
+-- Every 2 minutes: the pending quotes whose latest answer (QUOTE_APPROVE, written by the back office or the quote
 -- desk) is 'Yes' (TYPE APPROVE) or 'Reject' (REJECT): the quote (SRNO), its customer and the stone in one line.
 CREATE PROCEDURE GET_QUOTE_APPROVAL(IN `TYPE` VARCHAR(10))
 BEGIN

@@ -1,4 +1,4 @@
--- The demo pages' procedures (issue 13): the promotional mail of the day's stones (/MailNotificationDemo.aspx).
+-- The demo pages' procedures: the promotional mail of the day's stones (/MailNotificationDemo.aspx).
 
 DELIMITER //
 -- The stones of the day for a salesperson's promotional mail: available stones (STATUS 1) that arrived today,

@@ -1,4 +1,4 @@
--- Admin area (J53–J66): users, masters, mail senders, appointments, KYC, shows, stock import.
+-- Admin area: users, masters, mail senders, appointments, KYC, shows, stock import.
 ALTER TABLE USER_MAS ADD COLUMN IF NOT EXISTS SHOW_ASST_SCOPE_IMAGE INT DEFAULT 0;
 
 -- Earlier salespersons of a user, with the admin's remark, kept when the salesperson changes.
@@ -7,7 +7,7 @@ CREATE TABLE USER_SALESMAN_HIST (
   TRANS_DATE DATETIME DEFAULT CURRENT_TIMESTAMP
 );
 
--- The stage and type of an imported stone (J62 checks for them in the sheet).
+-- The stage and type of an imported stone (the stock import checks for them in the sheet).
 ALTER TABLE IMPORT_STOCK ADD COLUMN IF NOT EXISTS STAGE VARCHAR(64), ADD COLUMN IF NOT EXISTS STONE_TYPE VARCHAR(64);
 
 -- Mails go out per event (EMAIL_DETAIL); several locations may be kept.
@@ -15,7 +15,7 @@ INSERT IGNORE INTO WEBSITE_SETTING (KEY_NAME, VALUE) VALUES ('ALERT_BASED_EVENT'
 
 DELIMITER //
 
--- J53: users registered between two dates whose names, company or e-mail hold the text; deleted ones (STATUS 4) left out.
+-- Users registered between two dates whose names, company or e-mail hold the text; deleted ones (STATUS 4) left out.
 CREATE PROCEDURE SP_GET_USER_DATA_FOR_ADMIN(IN FROM_DATE DATE, IN TO_DATE DATE, IN SEARCH_TEXT VARCHAR(200))
 BEGIN
   SELECT U.USER_ID, U.USER_NAME, CONCAT_WS(' ', U.FIRST_NAME, U.LAST_NAME) AS NAME, U.DISPLAY_NAME, U.COMPANY_NAME,
@@ -29,7 +29,7 @@ BEGIN
    ORDER BY U.USER_ID DESC;
 END//
 
--- J53: one user's fields for the edit form, dates as dd-mm-yyyy (the form's format).
+-- One user's fields for the edit form, dates as dd-mm-yyyy (the form's format).
 CREATE PROCEDURE GET_USER_DETAILS_EDIT(IN USER_ID INT)
 BEGIN
   SELECT U.USER_ID, U.USER_NAME, U.PASSWORD, U.EMAIL_ID, U.FIRST_NAME, U.LAST_NAME, U.DISPLAY_NAME, U.COMPANY_NAME,
@@ -42,7 +42,7 @@ BEGIN
    WHERE U.USER_ID = USER_ID;
 END//
 
--- J53: the admin's edit of a user (rights, terms, salesperson, dates of activation and expiry).
+-- The admin's edit of a user (rights, terms, salesperson, dates of activation and expiry).
 CREATE PROCEDURE SP_UPDATE_USERMAS(IN USER_ID INT, IN MEMBER_TYPE INT, IN STATUS INT, IN TERMS VARCHAR(50),
   IN SHOW_REAL_IMG INT, IN SHOW_DIAGRAM_IMG INT, IN SHOW_HEART_IMG INT, IN SHOW_ARROW_IMG INT, IN SHOW_CERTIFICATE_IMG INT,
   IN SHOW_VIDEO INT, IN SHOW_ASST_SCOPE_IMAGE INT, IN USER_TYPE VARCHAR(20), IN HOLD_DURATION VARCHAR(10),
@@ -63,13 +63,13 @@ BEGIN
    WHERE U.USER_ID = USER_ID;
 END//
 
--- J53: keeps the salesperson a user had before the change.
+-- Keeps the salesperson a user had before the change.
 CREATE PROCEDURE INSERT_USER_SALESMAN_HIST(IN USER_ID INT, IN SALESMAN_CODE INT, IN REMARK VARCHAR(500))
 BEGIN
   INSERT INTO USER_SALESMAN_HIST (USER_ID, SALESMAN_CODE, REMARK) VALUES (USER_ID, SALESMAN_CODE, REMARK);
 END//
 
--- J53: a customer takes the final discount of the salesperson.
+-- A customer takes the final discount of the salesperson.
 CREATE PROCEDURE UPDATE_CUSTOMER_FINAL_DISC(IN USER_TYPE VARCHAR(20), IN USER_ID INT, IN SALESMAN_CODE INT)
 BEGIN
   IF USER_TYPE = 'CUSTOMER' THEN
@@ -78,7 +78,7 @@ BEGIN
   END IF;
 END//
 
--- J53: the users for the Excel export (the caller drops the id, password and settings columns).
+-- The users for the Excel export (the caller drops the id, password and settings columns).
 CREATE PROCEDURE UserDataExcelExport()
 BEGIN
   SELECT U.USER_ID, U.USER_NAME, U.PASSWORD, U.FIRST_NAME, U.LAST_NAME, U.DISPLAY_NAME, U.COMPANY_NAME, U.EMAIL_ID,
@@ -89,7 +89,7 @@ BEGIN
    WHERE U.STATUS <> 4 ORDER BY U.USER_ID;
 END//
 
--- J60: a mail sender account (AE 0 insert, 1 update, 2 delete); an e-mail id already kept under another SRNO is refused.
+-- A mail sender account (AE 0 insert, 1 update, 2 delete); an e-mail id already kept under another SRNO is refused.
 CREATE PROCEDURE SP_EMAIL_MAS(INOUT SRNO INT, IN USER_CODE INT, IN USER_NAME VARCHAR(100), IN LOCATION VARCHAR(100),
   IN DISPLAY_NAME VARCHAR(200), IN SENDER_ID VARCHAR(200), IN EMAIL_ID VARCHAR(200), IN PASSWORD VARCHAR(100),
   IN CC_EMAIL_ID VARCHAR(500), IN SMTP_HOST_NAME VARCHAR(200), IN SMTP_PORT VARCHAR(10), IN POP_HOST_NAME VARCHAR(200),
@@ -117,7 +117,7 @@ BEGIN
   END IF;
 END//
 
--- J61: all KYC forms, or one form (SEQ_NO) with the proof files sent with it.
+-- All KYC forms, or one form (SEQ_NO) with the proof files sent with it.
 CREATE PROCEDURE SP_GET_KYC_INFO(IN SEQ_NO VARCHAR(20))
 BEGIN
   IF IFNULL(SEQ_NO, '') = '' THEN
@@ -137,7 +137,7 @@ BEGIN
   END IF;
 END//
 
--- J61: one page of the shows (from row START_INDEX, PAGE_LENGTH rows), then the number of shows.
+-- One page of the shows (from row START_INDEX, PAGE_LENGTH rows), then the number of shows.
 CREATE PROCEDURE GET_SHOW_MASTER_LIST(IN START_INDEX INT, IN PAGE_LENGTH INT)
 BEGIN
   DECLARE SKIPPED INT DEFAULT GREATEST(START_INDEX - 1, 0);
@@ -148,7 +148,7 @@ BEGIN
   SELECT COUNT(*) FROM SHOW_MASTER;
 END//
 
--- J61: an appointment. AE 0 (or none) asks for one, 1 and 3 change the fields given, 2 removes it; SEQ_NO comes back.
+-- An appointment. AE 0 (or none) asks for one, 1 and 3 change the fields given, 2 removes it; SEQ_NO comes back.
 -- Replaces 020_public.sql's copy: the admin's confirmation (AdminSubmit) sends AE 1 with the approval fields only.
 CREATE PROCEDURE SP_APPOINT_MAS(INOUT SEQ_NO INT, IN COMP_NAME VARCHAR(200), IN APPOINT_NAME VARCHAR(200),
   IN APPOINT_DATE DATETIME, IN APPOINT_TIME VARCHAR(50), IN USER_SEQ INT, IN MOBILE_NO VARCHAR(50), IN EMAIL_ID VARCHAR(200),
@@ -178,7 +178,7 @@ BEGIN
   END IF;
 END//
 
--- J61: the appointments: all of them for an admin (USER_SEQ is the one asking), else the user's own.
+-- The appointments: all of them for an admin (USER_SEQ is the one asking), else the user's own.
 CREATE PROCEDURE SP_GET_APPOINT_MAS(IN USER_SEQ INT)
 BEGIN
   SELECT A.SEQ_NO, A.COMP_NAME, A.APPOINT_NAME, A.APPOINT_DATE, A.APPOINT_TIME, A.USER_SEQ, U.USER_NAME, A.MOBILE_NO,
@@ -190,14 +190,14 @@ BEGIN
    ORDER BY A.SEQ_NO DESC;
 END//
 
--- J62: the columns of STOCK, comma separated.
+-- The columns of STOCK, comma separated.
 CREATE PROCEDURE SP_GET_STOCK_COLUMN()
 BEGIN
   SELECT GROUP_CONCAT(C.COLUMN_NAME ORDER BY C.ORDINAL_POSITION) FROM information_schema.COLUMNS C
    WHERE C.TABLE_SCHEMA = DATABASE() AND LOWER(C.TABLE_NAME) = 'stock';
 END//
 
--- J62: the Rapaport list price per carat of an imported stone (round, else the pear sheet, by size; the sheet is in
+-- The Rapaport list price per carat of an imported stone (round, else the pear sheet, by size; the sheet is in
 -- hundreds of dollars) and the discount its rate makes on it; no row when the sheet has no price for it.
 CREATE PROCEDURE GET_PRICE_FOR_VENUS(IN SHAPE VARCHAR(64), IN COLOR VARCHAR(64), IN PURITY VARCHAR(64), IN CTS DECIMAL(10,2),
   IN RATE DECIMAL(18,2), IN LAB VARCHAR(64), IN COMP_NAME VARCHAR(200))
@@ -210,7 +210,7 @@ BEGIN
    LIMIT 1;
 END//
 
--- J62: the rows of one uploaded sheet in the columns it brought (EXCEL_UPLOAD_HISTORY.COLUMN_NAME), with the
+-- The rows of one uploaded sheet in the columns it brought (EXCEL_UPLOAD_HISTORY.COLUMN_NAME), with the
 -- prices found; only the packets given when PACKET_NOS (comma separated) is not empty.
 CREATE PROCEDURE SP_GET_EXCEL_DATA(IN EXCEL_ID BIGINT, IN FOR_EMAIL INT, IN PACKET_NOS TEXT)
 BEGIN

@@ -1,4 +1,4 @@
--- The mobile and partner REST services (FineRestService, CRMService, PurchaseData, StageList: J67-J78).
+-- The mobile and partner REST services (FineRestService, CRMService, PurchaseData, StageList).
 -- A service's token is the SRNO of the USER_LOG row its log-in opened (CloudService.CheckToken).
 -- Procedures that web pages call too are made only when no earlier file made them (IF NOT EXISTS).
 
@@ -7,7 +7,7 @@ ALTER TABLE USER_LOG ADD COLUMN IF NOT EXISTS UDID VARCHAR(300);
 
 DELIMITER //
 
--- J67 log in from an app (Source) on a device (UDID): as SP_CHECK_LOGIN with the salesperson's contact; a user
+-- Log in from an app (Source) on a device (UDID): as SP_CHECK_LOGIN with the salesperson's contact; a user
 -- whose password matches but who may not log in gets a row with TOKEN 0 and the reason in MESSAGE.
 CREATE PROCEDURE SP_CHECK_LOGIN_NEW_SERVICE(IN USER_NAME VARCHAR(200), IN PASSWORD VARCHAR(100), IN SOURCE VARCHAR(50), IN UDID VARCHAR(300))
 BEGIN
@@ -32,26 +32,26 @@ BEGIN
   END IF;
 END//
 
--- J67: 1 when the app's version is the current one of its device (SETTING_MAS <DEVICE>_VERSION) or none is set.
+-- 1 when the app's version is the current one of its device (SETTING_MAS <DEVICE>_VERSION) or none is set.
 CREATE PROCEDURE CHECK_VERSION_FOR_DEVICE(IN DEVICE VARCHAR(50), IN VERSION VARCHAR(50))
 BEGIN
   SELECT CASE WHEN IFNULL(MAX(S.PARA_VALUE), VERSION) = VERSION THEN 1 ELSE 0 END
     FROM SETTING_MAS S WHERE S.PARA_TYPE = CONCAT(UPPER(DEVICE), '_VERSION');
 END//
 
--- J67: the user's salesperson to chat with.
+-- The user's salesperson to chat with.
 CREATE PROCEDURE GET_SKYPE_ID(IN USER_ID INT)
 BEGIN
   SELECT S.SKYPE_ID, S.DISPLAY_NAME, S.EMAIL_ID, S.MOBILE_NO
     FROM USER_MAS U JOIN USER_MAS S ON S.USER_ID = U.SALESMAN_CODE WHERE U.USER_ID = USER_ID;
 END//
 
--- J68 registration lists: countries, the states of a country, the cities of a state.
+-- Registration lists: countries, the states of a country, the cities of a state.
 CREATE PROCEDURE GET_COUNTRY() BEGIN CALL GET_COUNTRY_STATE(0, 0); END//
 CREATE PROCEDURE GET_STATE(IN COUNTRY INT) BEGIN CALL GET_COUNTRY_STATE(COUNTRY, 0); END//
 CREATE PROCEDURE GET_CITY(IN COUNTRY INT, IN STATE INT) BEGIN CALL GET_COUNTRY_STATE(COUNTRY, STATE); END//
 
--- J69 the app's dashboard: the user's counters in one row (stones as in 060_stock.sql's dashboard).
+-- The app's dashboard: the user's counters in one row (stones as in 060_stock.sql's dashboard).
 CREATE PROCEDURE GET_DASHBORAD_COUNT(IN USER_ID INT)
 BEGIN
   SELECT (SELECT COUNT(*) FROM STOCK S WHERE S.STATUS = 1) AS TOTAL_STOCK,
@@ -63,7 +63,7 @@ BEGIN
          (SELECT COUNT(*) FROM CART_STONE C WHERE C.USER_ID = USER_ID AND C.TYPE = 'WATCH') AS WATCH;
 END//
 
--- J69 more on the dashboard: the last sold stones' discounts, the lowest discounts in stock, average prices by shape.
+-- More on the dashboard: the last sold stones' discounts, the lowest discounts in stock, average prices by shape.
 CREATE PROCEDURE GET_DETAILS_APP_DASHBORD(IN USER_ID INT)
 BEGIN
   SELECT S.PACKET_NO, S.SHAPE, S.CTS, S.COLOR, S.PURITY, S.DISC_PER FROM STOCK S WHERE S.STATUS = 0 ORDER BY S.SRNO DESC LIMIT 10;
@@ -72,33 +72,33 @@ BEGIN
     FROM STOCK S WHERE S.STATUS = 1 GROUP BY S.SHAPE;
 END//
 
--- J69: stones new today (arrived or price revised) for the app's badge.
+-- Stones new today (arrived or price revised) for the app's badge.
 CREATE PROCEDURE STONE_NOTIFICATION_COUNT()
 BEGIN
   SELECT (SELECT COUNT(*) FROM STOCK S WHERE S.STATUS = 2 AND S.PRICE_STAGE = 'NEW') AS NEW_ARRIVAL,
          (SELECT COUNT(*) FROM STOCK S WHERE S.STATUS = 1 AND S.PRICE_REV_DATE >= CURDATE()) AS PRICE_REVISED;
 END//
 
--- J69: the user's notifications (and those to all, USER_ID 0) after SEQ_NO.
+-- The user's notifications (and those to all, USER_ID 0) after SEQ_NO.
 CREATE PROCEDURE GET_NOTIFICATION_DATA(IN SEQ_NO VARCHAR(20), IN USER_ID INT)
 BEGIN
   SELECT N.SEQ_NO, N.TITLE, N.TYPE, N.MESSAGE, N.SCREEN_NO, N.TRANS_DATE FROM NOTIFICATION_INFO N
    WHERE N.USER_ID IN (USER_ID, 0) AND N.SEQ_NO > IFNULL(NULLIF(SEQ_NO, ''), 0) ORDER BY N.SEQ_NO DESC;
 END//
 
--- J69: the notes scrolled on a screen (TERMS_NOTES of that form): type, note.
+-- The notes scrolled on a screen (TERMS_NOTES of that form): type, note.
 CREATE PROCEDURE SP_NOTE_MARQUISE(IN TYPE VARCHAR(50))
 BEGIN
   SELECT N.FORM_NAME, N.NOTE FROM TERMS_NOTES N WHERE N.FORM_NAME = TYPE AND N.STATUS = 1 ORDER BY N.SORT_ORDER;
 END//
 
--- J69: stones in stock (the caller passes its token; the count is everyone's).
+-- Stones in stock (the caller passes its token; the count is everyone's).
 CREATE PROCEDURE GET_TOTAL_STOCK_COUNT(IN TOKEN INT)
 BEGIN
   SELECT COUNT(*) FROM STOCK S WHERE S.STATUS = 1;
 END//
 
--- J69: whether an extra discount is on now (SETTING_MAS MORE_DISCOUNT from MORE_DISCOUNT_FROM to MORE_DISCOUNT_TO),
+-- Whether an extra discount is on now (SETTING_MAS MORE_DISCOUNT from MORE_DISCOUNT_FROM to MORE_DISCOUNT_TO),
 -- for all stones in stock or for the given ones.
 CREATE PROCEDURE CHECK_TIME_MORE_DISCOUNT_NEW(IN PACKET_NO TEXT)
 BEGIN
@@ -117,14 +117,14 @@ BEGIN
     FROM (SELECT 1) X LEFT JOIN SETTING_MAS F ON F.PARA_TYPE = 'MORE_DISCOUNT_FROM' LEFT JOIN SETTING_MAS T ON T.PARA_TYPE = 'MORE_DISCOUNT_TO';
 END//
 
--- J70 the app's stock list: a page (rows START..STOP) of the stones of a list type, as the web grid's first result set.
+-- The app's stock list: a page (rows START..STOP) of the stones of a list type, as the web grid's first result set.
 CREATE PROCEDURE SP_IPHONE_STOCK(IN USER_ID BIGINT, IN TYPE VARCHAR(50), IN START INT, IN STOP INT, IN WHERE_COND LONGTEXT)
 BEGIN
   CALL WEB_STOCK_RESULT(USER_ID, 0, CONCAT(IFNULL(WHERE_COND, ''), WEB_STOCK_TYPE(UPPER(IFNULL(TYPE, '')), USER_ID)),
        START, STOP, '', 0, NULL);
 END//
 
--- J70 the search form's values of a parameter (all parameters for ''), and the size ranges.
+-- The search form's values of a parameter (all parameters for ''), and the size ranges.
 CREATE PROCEDURE GET_DIAMOND_PARA(IN TYPE VARCHAR(50), IN TOKEN INT)
 BEGIN
   SELECT C.STD_VALUE, C.CATEGORY, C.TOOLTIP, C.GROUP_NAME, C.ORDER_NO, C.TYPE FROM CATEGORY_MAS C
@@ -135,7 +135,7 @@ BEGIN
   SELECT P.POINTER, P.FROM_WEIGHT, P.TO_WEIGHT FROM POINTER_MAS P ORDER BY P.ORDER_NO, P.FROM_WEIGHT;
 END//
 
--- J70 stones in stock of a shape by size range (POINTER_MAS), colour (its CATEGORY_MAS group) and purity.
+-- Stones in stock of a shape by size range (POINTER_MAS), colour (its CATEGORY_MAS group) and purity.
 CREATE PROCEDURE GET_PARA_WISE_SUMMARY(IN TOKEN INT, IN SHAPE VARCHAR(64))
 BEGIN
   SELECT IFNULL(G.GROUP_NAME, '') AS GROUP_NAME, P.POINTER, P.FROM_WEIGHT, P.TO_WEIGHT, S.PURITY, S.COLOR,
@@ -146,7 +146,7 @@ BEGIN
    GROUP BY G.GROUP_NAME, P.POINTER, P.FROM_WEIGHT, P.TO_WEIGHT, S.PURITY, S.COLOR, P.ORDER_NO;
 END//
 
--- J70 the same count narrowed to a colour group, purity group and size range ('' for any).
+-- The same count narrowed to a colour group, purity group and size range ('' for any).
 CREATE PROCEDURE GET_PARA_WISE_STONE_COUNT(IN TOKEN INT, IN SHAPE VARCHAR(64), IN COLOR_GROUP VARCHAR(100),
   IN PURITY_GROUP VARCHAR(100), IN POINTER VARCHAR(50))
 BEGIN
@@ -162,14 +162,14 @@ BEGIN
    GROUP BY S.SHAPE, S.COLOR, PU.GROUP_NAME, S.PURITY;
 END//
 
--- J71 the bidder's details for a bid's mail, read by position: city, name, e-mail, salesperson's e-mail and name.
+-- The bidder's details for a bid's mail, read by position: city, name, e-mail, salesperson's e-mail and name.
 CREATE PROCEDURE GetUserDetais(IN USER_ID INT)
 BEGIN
   SELECT U.CITY, U.DISPLAY_NAME, U.EMAIL_ID, S.EMAIL_ID AS SELLER_EMAIL, S.DISPLAY_NAME AS SALESMAN_NAME
     FROM USER_MAS U LEFT JOIN USER_MAS S ON S.USER_ID = U.SALESMAN_CODE WHERE U.USER_ID = USER_ID;
 END//
 
--- J72 lookups: brokers whose name starts with the text; a salesperson's (any, for an admin) customers' e-mails that
+-- Lookups: brokers whose name starts with the text; a salesperson's (any, for an admin) customers' e-mails that
 -- start with the text; the salespersons an office viewing can be booked with, as JSON text.
 CREATE PROCEDURE IF NOT EXISTS GET_BROKER_LIST(IN NAME VARCHAR(200))
 BEGIN
@@ -187,7 +187,7 @@ BEGIN
     FROM USER_MAS U WHERE U.USER_TYPE = 'SALESMAN' AND U.STATUS = 1;
 END//
 
--- J73 the stones picked for a show (SHOW_STONE), rows START..STOP (1-based), with who picked them; then the headers,
+-- The stones picked for a show (SHOW_STONE), rows START..STOP (1-based), with who picked them; then the headers,
 -- the stones of 0.60 ct and up, and the count.
 CREATE PROCEDURE SHOW_STONE_REPORT(IN SHOW_NAME VARCHAR(200), IN START INT, IN STOP INT)
 BEGIN
@@ -202,7 +202,7 @@ BEGIN
     FROM SHOW_STONE W JOIN STOCK S ON S.PACKET_NO = W.PACKET_NO WHERE W.SHOW_NAME = SHOW_NAME;
 END//
 
--- J76 a WhatsApp contact (WHATSAPP_CONTACTS) holds stones for HOLD_DURATION minutes (HOLD_PACKET; the stone's STAGE
+-- A WhatsApp contact (WHATSAPP_CONTACTS) holds stones for HOLD_DURATION minutes (HOLD_PACKET; the stone's STAGE
 -- becomes H): one row with the stones held, those already held, those past the longest hold (SETTING_MAS
 -- WHATSAPP_MAX_HOLD minutes, when set), MSG DONE or why nothing was done, the times and who held them.
 CREATE PROCEDURE SP_WHATSAPP_HOLD(IN CONTACT_ID VARCHAR(50), IN PACKET_LIST TEXT, IN HOLD_TYPE VARCHAR(20),
@@ -236,7 +236,7 @@ BEGIN
   END IF;
 END//
 
--- J76 the user of a mobile number (CONTACT_MAS) turns down the confirmation asked of stones (BLOCK_STONE rows):
+-- The user of a mobile number (CONTACT_MAS) turns down the confirmation asked of stones (BLOCK_STONE rows):
 -- 'Rejected$<user>', or 'Not Found' when none was asked.
 CREATE PROCEDURE SP_REJECT_CONFIRM_STONE(IN MOB_NO VARCHAR(50), IN PACKET_NO TEXT)
 BEGIN
@@ -245,32 +245,32 @@ BEGIN
   SELECT IF(ROW_COUNT() > 0, CONCAT('Rejected$', (SELECT U.DISPLAY_NAME FROM USER_MAS U WHERE U.USER_ID = UID)), 'Not Found');
 END//
 
--- J77 the saved searches (DEMANDMST) of the user whose log-in (USER_LOG SRNO) the CRM token is.
+-- The saved searches (DEMANDMST) of the user whose log-in (USER_LOG SRNO) the CRM token is.
 CREATE PROCEDURE GET_CRM_DEMAND(IN CRM_TOKEN BIGINT)
 BEGIN
   SELECT D.SEQ_NO, D.FILTER_CRITERIA, D.DISPLAY_CRITERIA FROM DEMANDMST D JOIN USER_LOG L ON L.USER_ID = D.USER_SEQ
    WHERE L.SRNO = CRM_TOKEN ORDER BY D.SEQ_NO;
 END//
 
--- J78 the stage and internal stage of the stones given (a comma list; all stones for '').
+-- The stage and internal stage of the stones given (a comma list; all stones for '').
 CREATE PROCEDURE SP_GET_STAGE_INT_STAGE_DETAIL(IN PACKET_NO TEXT)
 BEGIN
   SELECT S.PACKET_NO, S.STAGE, S.INT_STAGE FROM STOCK S
    WHERE IFNULL(PACKET_NO, '') = '' OR FIND_IN_SET(S.PACKET_NO, REPLACE(PACKET_NO, ' ', '')) > 0;
 END//
 
--- J71 a quote (ORDER_STONE row QID, type Q) gets a new discount, or is taken back by its user.
+-- A quote (ORDER_STONE row QID, type Q) gets a new discount, or is taken back by its user.
 CREATE PROCEDURE SP_QUOTE_CHANGE(IN QUOTE_DISC DECIMAL(10,2), IN USER_ID INT, IN QID INT, IN PACKET_NO VARCHAR(64))
   UPDATE ORDER_STONE O SET O.QUOTE = QUOTE_DISC WHERE O.SRNO = QID AND O.PACKET_NO = PACKET_NO AND O.ORDER_TYPE = 'Q'//
 CREATE PROCEDURE SP_REMOVE_QUOTE(IN QID INT, IN PACKET_NO TEXT, IN USER_ID INT, IN ORDER_TYPE VARCHAR(10))
   DELETE O FROM ORDER_STONE O WHERE O.USER_ID = USER_ID AND O.ORDER_TYPE = ORDER_TYPE AND O.ORDER_STATUS = 'PENDING'
      AND (O.SRNO = QID OR FIND_IN_SET(O.PACKET_NO, REPLACE(IFNULL(PACKET_NO, ''), ' ', '')) > 0)//
 
--- J71 the app's counter offer on quote QID (as SP_QUOTE_APPROVE_RESPONSE), noting the device it came from.
+-- The app's counter offer on quote QID (as SP_QUOTE_APPROVE_RESPONSE), noting the device it came from.
 CREATE PROCEDURE SP_QUOTE_APPROVE_RESPONSE_NEW(IN USER_ID INT, IN QID INT, IN RESPONSE VARCHAR(1000), IN DEVICE VARCHAR(50))
   INSERT INTO QUOTE_APPROVE (QUOTE_ID, USER_ID, APPROVE_STATUS, RESPONSE, DEVICE) VALUES (QID, USER_ID, 'Response', RESPONSE, DEVICE)//
 
--- J71 the user's open rows of a list (StockType: an ORDER_TYPE, or CART/WATCH) whose ids (TransId: ORDER_STONE or
+-- The user's open rows of a list (StockType: an ORDER_TYPE, or CART/WATCH) whose ids (TransId: ORDER_STONE or
 -- CART_STONE SRNO, a comma list) are given, are taken off it.
 CREATE PROCEDURE REMOVE_STONE_FROM_LIST(IN USER_ID INT, IN STOCK_TYPE VARCHAR(20), IN TRANS_ID TEXT)
 BEGIN
@@ -280,28 +280,28 @@ BEGIN
   SELECT 'SUCCESS';
 END//
 
--- J71 the bank rate of the terms (asked by USER_ID).
+-- The bank rate of the terms (asked by USER_ID).
 CREATE PROCEDURE SP_GET_BANK_RATE_1(IN TERMS VARCHAR(50), IN USER_ID VARCHAR(20))
 BEGIN
   SELECT B.TERMS, B.RATE FROM BANK_RATE B WHERE B.TERMS = TERMS;
 END//
 
--- J71 the user's price (pending quote) on the stones (a comma list) is withdrawn.
+-- The user's price (pending quote) on the stones (a comma list) is withdrawn.
 CREATE PROCEDURE CANCEL_PRICE(IN USER_ID VARCHAR(20), IN PACKET_NO TEXT)
   UPDATE ORDER_STONE O SET O.ORDER_STATUS = 'CANCEL', O.CANCEL_DATE = NOW()
    WHERE O.USER_ID = USER_ID AND O.ORDER_TYPE = 'Q' AND O.ORDER_STATUS = 'PENDING'
      AND FIND_IN_SET(O.PACKET_NO, REPLACE(IFNULL(PACKET_NO, ''), ' ', '')) > 0//
 
--- J71 whether bidding on the stone is locked now (within its LOOK_BID_START_TIME..LOOK_BID_END_TIME): LOCK or UNLOCK.
+-- Whether bidding on the stone is locked now (within its LOOK_BID_START_TIME..LOOK_BID_END_TIME): LOCK or UNLOCK.
 CREATE PROCEDURE GET_LOCK_BID(IN PACKET_NO VARCHAR(64))
   SELECT IF(EXISTS (SELECT 1 FROM STOCK S WHERE S.PACKET_NO = PACKET_NO
                        AND NOW() BETWEEN S.LOOK_BID_START_TIME AND S.LOOK_BID_END_TIME), 'LOCK', 'UNLOCK') AS LOCK_STATUS//
 
--- J73 the show report for the app: as the web's (SHOW_STONE_REPORT_BKP).
+-- The show report for the app: as the web's (SHOW_STONE_REPORT_BKP).
 CREATE PROCEDURE SHOW_STONE_REPORT_MOBILE_NEW(IN SHOW_TYPE VARCHAR(200), IN CRITERIA VARCHAR(20), IN START_INDEX INT, IN END_INDEX INT)
   CALL SHOW_STONE_REPORT_BKP(SHOW_TYPE, CRITERIA, START_INDEX, END_INDEX)//
 
--- J73 the basket of a show for the app (all shows when blank), rows as USP_GET_SHOW_BASKET_DATA_BKP; then its net value.
+-- The basket of a show for the app (all shows when blank), rows as USP_GET_SHOW_BASKET_DATA_BKP; then its net value.
 CREATE PROCEDURE USP_GET_SHOW_BASKET_DATA_MOBILE(IN START_INDEX INT, IN END_INDEX INT, IN SHOW_TYPE VARCHAR(200))
 BEGIN
   SELECT T.* FROM (SELECT ROW_NUMBER() OVER (ORDER BY B.SEQ_NO) AS SRNO, B.PACKET_NO, S.REPORT_NO, S.SHAPE, S.CTS, S.COLOR,
@@ -313,7 +313,7 @@ BEGIN
     FROM SHOW_BASKET_STONES_MASTER B JOIN STOCK S ON S.PACKET_NO = B.PACKET_NO WHERE IFNULL(SHOW_TYPE, '') = '' OR B.SHOW_NAME = SHOW_TYPE;
 END//
 
--- J71 the watch lists of a salesperson's customers (SALESMAN: the salesperson's USER_ID or name; blank: everyone's),
+-- The watch lists of a salesperson's customers (SALESMAN: the salesperson's USER_ID or name; blank: everyone's),
 -- rows START to END (1-based; END -1: all), with the customer; then the count.
 CREATE PROCEDURE GET_WATCHLIST_DATA(IN SALESMAN VARCHAR(200), IN START_INDEX INT, IN END_INDEX INT)
 BEGIN
@@ -331,7 +331,7 @@ BEGIN
   DROP TEMPORARY TABLE WATCH_ROWS;
 END//
 
--- J75 the stones of a location (USERSALESCOMP: STOCK.LOCATION, ALL: any) in stock on offer (TYPE STOCK), held (HOLD)
+-- The stones of a location (USERSALESCOMP: STOCK.LOCATION, ALL: any) in stock on offer (TYPE STOCK), held (HOLD)
 -- or sold (SALE), with the customer who holds or bought each.
 CREATE PROCEDURE SP_GET_COM_USER_SALES_DATA(IN USERSALESCOMP VARCHAR(100), IN `TYPE` VARCHAR(20))
 BEGIN
@@ -346,7 +346,7 @@ BEGIN
    ORDER BY S.PACKET_NO;
 END//
 
--- J75 the app's sales report: as NEW_FILTER__USP_GET_SALES_REPORT_DATA unfiltered, without its plain group list: each
+-- The app's sales report: as NEW_FILTER__USP_GET_SALES_REPORT_DATA unfiltered, without its plain group list: each
 -- salesperson's NET_VALUE; the groups with their shares; the vendors' shares.
 CREATE PROCEDURE NEW_USP_GET_SALES_REPORT_DATA(IN FROM_DATE VARCHAR(50), IN TO_DATE VARCHAR(50), IN SALESMAN VARCHAR(200))
 BEGIN
@@ -368,7 +368,7 @@ BEGIN
   DROP TEMPORARY TABLE TMP_SALES;
 END//
 
--- J49/J75 the stones (a comma list) go on the Rapnet policy list (RAP_POLICY, with their report, discount and stage
+-- The stones (a comma list) go on the Rapnet policy list (RAP_POLICY, with their report, discount and stage
 -- now) and are marked sent to Rapnet (STOCK.RAP_STOCK_DATE).
 CREATE PROCEDURE SaveRapnetPolicy(IN PACKET_NO TEXT)
 BEGIN
