@@ -93,8 +93,8 @@ static class Adm
         return mem.ToArray();
     }
 
-    /// <summary>A sender account for the mails of the given events, made through the mail-sender master (J60), and a
-    /// default location (J58) whose address the mails' footer shows.</summary>
+    /// <summary>A sender account for the mails of the given events, made through the mail-sender master, and a
+    /// default location whose address the mails' footer shows.</summary>
     public static async Task MailSetup(Site site, params string[] events)
     {
         string email = Id() + "@sender.example";

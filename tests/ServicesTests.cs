@@ -6,7 +6,7 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using Xunit;
 
-// The mobile and partner REST services (J67-J78): JSON posted to /<Service>.svc/<Operation> as the apps do.
+// The mobile and partner REST services: JSON posted to /<Service>.svc/<Operation> as the apps do.
 public class ServicesTests
 {
     static readonly Site Site = new Site();

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using Xunit;
 
-/// <summary>The background jobs that Application_Start's timers run (J86–J90). The daily and 5-minute ones are run
+/// <summary>The background jobs that Application_Start's timers run. The daily and 5-minute ones are run
 /// through their static method by a small program under Mono with the site's settings; the others are waited for.</summary>
 public class TimerTests
 {
@@ -135,7 +135,7 @@ public class TimerTests
         Assert.False(File.Exists(Root + "site/Files/Stock/" + attached.Groups[1].Value));
     }
 
-    // J86 and J87: the site's own timers, waited for (at most 3 minutes) on rows the test prepares.
+    // The site's own timers (the quote answers and the holds), waited for (at most 3 minutes) on rows the test prepares.
 
     /// <summary>Logs in a new customer with a salesperson who may hold stones for up to 60 minutes; returns the session,
     /// the customer's and the salesperson's e-mails.</summary>

@@ -6,7 +6,7 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Xunit;
 
-/// <summary>A customer's session and the stones a test trades in (issue 7).</summary>
+/// <summary>A customer's session and the stones a test trades in.</summary>
 public static class Trade
 {
     /// <summary>Logs in a new customer (with a salesman) who may hold up to 60 minutes (type H); returns the session
@@ -534,7 +534,7 @@ static class StandIn
     }
 }
 
-/// <summary>Hong Kong and USA stones (INT_STAGE S) are held, released and sold at the partners too (J19, J20).</summary>
+/// <summary>Hong Kong and USA stones (INT_STAGE S) are held, released and sold at the partners too.</summary>
 public class PartnerTests
 {
     const string Page = "User/searchresult.aspx/";
@@ -579,7 +579,7 @@ public class PartnerTests
     }
 }
 
-/// <summary>A sold stone's lot is withdrawn from Rapnet (J19), with the credentials stored as the site's Encryption makes them.</summary>
+/// <summary>A sold stone's lot is withdrawn from Rapnet, with the credentials stored as the site's Encryption makes them.</summary>
 public class RapnetTests
 {
     /// <summary>The site's own Encryption.Encrypt, from site/bin/MainWebsite.dll.</summary>
@@ -609,7 +609,7 @@ public class RapnetTests
     }
 }
 
-/// <summary>Shipments tracked at FedEx (JSON) and Brinks (its page through the JSONP proxy) (J34).</summary>
+/// <summary>Shipments tracked at FedEx (JSON) and Brinks (its page through the JSONP proxy).</summary>
 public class CarrierTests
 {
     const string Jpm = "jquerypagemethod.aspx/";
