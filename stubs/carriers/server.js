@@ -1,4 +1,4 @@
-// Stands in for the carriers' tracking pages that the shipment tracking (J34, JqueryPageMethod.StoneTracking and
+// Stands in for the carriers' tracking pages that the shipment tracking (JqueryPageMethod.StoneTracking and
 // StoneTrackingService, User/TrackDiamond.aspx) asks besides AlveLia, on 127.0.0.1:CARRIERS_PORT (8095):
 // - FedEx's JSON tracking call (https://www.fedex.com/trackingCal/track?data={"TrackPackagesRequest":...}, Web.config
 //   FedExTrackUrl): GET /trackingCal/track answers {"TrackPackagesResponse": {successful, errorList, packageList: [package]}}
