@@ -1184,7 +1184,7 @@ namespace MainWebsite.WebLib
             catch (Exception ex)
             {
                 // MailSmtp is null if the first failure came before it was assigned in this call, so
-                // it is disposed only when set. It may also be a client left by another call.
+                // it is disposed only when set. It may also be the client of an earlier call on this instance.
                 MailMsg.Attachments.Clear();
                 MailMsg.Dispose();
                 if (MailSmtp != null) MailSmtp.Dispose();
