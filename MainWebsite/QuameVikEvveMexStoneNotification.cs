@@ -190,7 +190,7 @@ namespace MainWebsite
                 //MailServer Port
                 smtpServer.Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"]);
                 // Port 587 with SSL enabled, which SmtpClient carries out as STARTTLS.
-                smtpServer.Credentials = new System.Net.NetworkCredential("sales@stonetrade.example", "YOUR_SMTP_PASSWORD");
+                smtpServer.Credentials = new System.Net.NetworkCredential("sales@stonetrade.example", ConfigurationManager.AppSettings["SmtpPassword.sales@stonetrade.example"]);
                 smtpServer.EnableSsl = true;
 
                 //Send Email

@@ -474,6 +474,7 @@ public class AdminImportTests
         string first = "X" + Adm.Id(), second = "X" + Adm.Id();
         string html = await (await site.Get("Admin/ImportExclusiveStone.aspx")).Content.ReadAsStringAsync();
         Assert.Contains("Select Excel[2003] .xls File only.", await site.Submit("Admin/ImportExclusiveStone.aspx", html, "btnImport", null, ("fuStockFile", "stones.xlsx", Adm.Workbook(new[] { "PACKET_NO" }, new[] { first }))));
+        Assert.Equal(HttpStatusCode.NotFound, (await site.Get("Stock/stones.xlsx")).StatusCode);
         for (int i = 0; i < 2; i++)
             Assert.Contains("Records uploaded sucessfully.", await site.Submit("Admin/ImportExclusiveStone.aspx", html, "btnImport", null,
                 ("fuStockFile", "stones.xls", Adm.Xls(new[] { "PACKET_NO" }, new[] { first }, new[] { second }))));

@@ -82,32 +82,34 @@ public class ApiTests
     [Fact]
     public async Task AiPricerReadsStonesAndSendsPricesBack()
     {
-        string stage = Guid.NewGuid().ToString("N").Substring(0, 8);
+        string stage = Guid.NewGuid().ToString("N").Substring(0, 8), ai = "\"UserName\":\"" + Db.NewUser() + "\",\"Password\":\"secret\"";
         Db.Scalar("INSERT INTO FTSALE.AI_PRICE_STONE (VPACKET_NO, WGT, SHAPE, PRICE_STAGE) VALUES ('A1', 1.5, 'ROUND', @s), ('A2', 2, 'PEAR', @s)", ("@s", stage));
-        string pending = "{\"UserName\":\"ai\",\"Password\":\"x\",\"PENDING_AI_PRICE_ONLY\":\"1\",\"PRICE_STAGE\":\"" + stage + "\"}";
+        string pending = "{" + ai + ",\"PENDING_AI_PRICE_ONLY\":\"1\",\"PRICE_STAGE\":\"" + stage + "\"}";
         var list = await Post("api/AIPrice/SP_GET_STONE_FOR_AI_PRICE", pending);
         Assert.Equal(2, list.GetProperty("iTotalRecords").GetInt32());
         string seq1 = list.GetProperty("Data")[0].GetProperty("INV_DET_SEQ").GetString(), seq2 = list.GetProperty("Data")[1].GetProperty("INV_DET_SEQ").GetString();
 
-        Assert.Equal("SUCCESS", (await Post("api/AIPrice/SP_UPDATE_AI_PRICE", "{\"UserName\":\"ai\",\"Password\":\"x\",\"INV_DET_SEQ\":" + seq1 + ",\"AI_DISC_PER\":\"-12.5\",\"AI_AD_RATE\":\"4400\"}")).GetString());
-        Assert.Equal("SUCCESS", (await Post("api/AIPrice/SP_UPDATE_AI_PRICE_NEW", "{\"UserName\":\"ai\",\"Password\":\"x\",\"UPDATEPRICE\":[{\"INV_DET_SEQ\":" + seq2 + ",\"AI_DISC_PER\":\"-3\",\"AI_AD_RATE\":\"900\"}]}")).GetString());
+        Assert.Equal("SUCCESS", (await Post("api/AIPrice/SP_UPDATE_AI_PRICE", "{" + ai + ",\"INV_DET_SEQ\":" + seq1 + ",\"AI_DISC_PER\":\"-12.5\",\"AI_AD_RATE\":\"4400\"}")).GetString());
+        Assert.Equal("SUCCESS", (await Post("api/AIPrice/SP_UPDATE_AI_PRICE_NEW", "{" + ai + ",\"UPDATEPRICE\":[{\"INV_DET_SEQ\":" + seq2 + ",\"AI_DISC_PER\":\"-3\",\"AI_AD_RATE\":\"900\"}]}")).GetString());
         Assert.Equal("-12.50/4400.00 -3.00/900.00", Db.Scalar("SELECT GROUP_CONCAT(CONCAT(AI_DISC_PER, '/', AI_AD_RATE) ORDER BY INV_DET_SEQ SEPARATOR ' ') FROM FTSALE.AI_PRICE_STONE WHERE PRICE_STAGE = @s", ("@s", stage)));
         Assert.Equal("NO-DATA", (await Post("api/AIPrice/SP_GET_STONE_FOR_AI_PRICE", pending)).GetProperty("Msg").GetString());
 
-        // Credentials are only checked to be there.
+        // The name and password must be a user's.
         Assert.Equal("Invalid UserName or Password", (await Post("api/AIPrice/SP_GET_STONE_FOR_AI_PRICE", "{\"UserName\":\"\",\"Password\":\"x\"}")).GetProperty("Msg").GetString());
-        Assert.Equal("No Data", (await Post("api/AIPrice/SP_UPDATE_AI_PRICE_NEW", "{\"UserName\":\"ai\",\"Password\":\"x\",\"UPDATEPRICE\":[]}")).GetString());
+        Assert.Equal("Invalid UserName or Password", (await Post("api/AIPrice/SP_UPDATE_AI_PRICE", pending.Replace("secret", "guess"))).GetString());
+        Assert.Equal("No Data", (await Post("api/AIPrice/SP_UPDATE_AI_PRICE_NEW", "{" + ai + ",\"UPDATEPRICE\":[]}")).GetString());
     }
 
     [Fact]
     public async Task AiDiscountOfACompanysStonesIsReadAndUpdated()
     {
         int comp = new Random().Next(1000, 1000000);
+        string ai = "\"UserName\":\"" + Db.NewUser() + "\",\"Password\":\"secret\"";
         Db.Scalar("INSERT INTO SALE_DISC.AI_DISC_STONE (VPACKET_NO, WGT, STATUS, COMP_NO, CERT_COUNT) VALUES ('C1', 1, 'P', @c, 2), ('C2', 3, 'P', @c, 1)", ("@c", comp));
-        var list = await Post("api/AIPrice/SP_GET_STONE_FOR_AI_PRICE_CN", "{\"UserName\":\"ai\",\"Password\":\"x\",\"STATUS\":\"P\",\"FROM_SIZE\":\"2\",\"TO_SIZE\":\"5\",\"FROM_DATE\":\"" + DateTime.Today.ToString("yyyy-MM-dd") + "\",\"TO_DATE\":null,\"COMP_NO\":\"" + comp + "\"}");
+        var list = await Post("api/AIPrice/SP_GET_STONE_FOR_AI_PRICE_CN", "{" + ai + ",\"STATUS\":\"P\",\"FROM_SIZE\":\"2\",\"TO_SIZE\":\"5\",\"FROM_DATE\":\"" + DateTime.Today.ToString("yyyy-MM-dd") + "\",\"TO_DATE\":null,\"COMP_NO\":\"" + comp + "\"}");
         var row = list.GetProperty("Data")[0];
         Assert.Equal("1/C2/1", list.GetProperty("iTotalRecords") + "/" + row.GetProperty("VPACKET_NO") + "/" + row.GetProperty("CERT_COUNT"));
-        Assert.Equal("SUCCESS", (await Post("api/AIPrice/SP_UPDATE_AI_PRICE_NEW_CN", "{\"UserName\":\"ai\",\"Password\":\"x\",\"UPDATEPRICE\":[{\"INV_DET_SEQ\":" + row.GetProperty("INV_DET_SEQ").GetString() + ",\"AI_DISC_PER\":\"-7\",\"AI_AD_RATE\":\"100\"}]}")).GetString());
+        Assert.Equal("SUCCESS", (await Post("api/AIPrice/SP_UPDATE_AI_PRICE_NEW_CN", "{" + ai + ",\"UPDATEPRICE\":[{\"INV_DET_SEQ\":" + row.GetProperty("INV_DET_SEQ").GetString() + ",\"AI_DISC_PER\":\"-7\",\"AI_AD_RATE\":\"100\"}]}")).GetString());
         Assert.Equal("C2 -7.00", Db.Scalar("SELECT GROUP_CONCAT(CONCAT(VPACKET_NO, ' ', AI_DISC_PER)) FROM SALE_DISC.AI_DISC_STONE WHERE COMP_NO = @c AND AI_DISC_PER IS NOT NULL", ("@c", comp)));
     }
 

@@ -553,5 +553,8 @@ public class SalespersonTests
         Assert.Equal("Success", await site.Call("ShowStoneReport", "ExportShowReportData", new { ShowName = show, SelectedPacketNo = packet, PacketNos = $"'{packet}'" }));
         await Sales.Kept("mail", email, "TradeShow Stone(s) List");
         Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT MAIL_STATUS FROM SHOW_BASKET_STONES_MASTER WHERE PACKET_NO = @p", ("@p", packet))));
+        // A stone sold since it went into the basket is not mailed.
+        Db.Scalar("UPDATE STOCK SET STATUS = 0 WHERE PACKET_NO = @p", ("@p", packet));
+        Assert.Equal("No records found", await site.Call("ShowStoneReport", "ExportShowReportData", new { ShowName = show, SelectedPacketNo = packet, PacketNos = $"'{packet}'" }));
     }
 }

@@ -194,6 +194,11 @@ public class ServicesTests
         Assert.Equal("Success", S(await Call("SaveAddToShow", new { Token = token, PacketNo = q, ShowName = show, Comments = "", ShowAction = "Selection" })));
         Assert.Equal("SUCCESS", S(await Call("ExportMyStonesShowReportData", new { Token = token, EmailId = to, ShowTypes = show })));
         Assert.True(await Trade.Mailed(to, ".xlsx"));
+        // A sold stone is not put on the list, and a show without the salesperson's stones mails nothing.
+        string sold = Trade.NewStone();
+        Db.Scalar("UPDATE STOCK SET STATUS = 0 WHERE PACKET_NO = @p", ("@p", sold));
+        Assert.Equal("Error", S(await Call("SaveAddToShow", new { Token = token, PacketNo = sold, ShowName = show, Comments = "", ShowAction = "Selection" })));
+        Assert.Equal("No records found", S(await Call("SendMySelectedStonesInMail", new { EmailID = to, ShowName = "Other " + show, Token = token })));
     }
 
     [Fact]

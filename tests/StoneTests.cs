@@ -257,14 +257,17 @@ public class MediaZipTests
 public class PartnerFeedTests
 {
     // The feed link's encryption (Utilities.Encrypt: Encryption.Encrypt, URL-encoded).
-    static string Encrypt(string text)
+    static string Encrypt(string text) => WebUtility.UrlEncode(Cipher(text));
+
+    // Encryption.Encrypt with Web.config's EncryptionKey.
+    internal static string Cipher(string text)
     {
         using var aes = System.Security.Cryptography.Aes.Create();
         var key = new System.Security.Cryptography.Rfc2898DeriveBytes("ENCRYPTION_KEY", new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 }, 1000, System.Security.Cryptography.HashAlgorithmName.SHA1);
         aes.Key = key.GetBytes(32);
         aes.IV = key.GetBytes(16);
         byte[] clear = System.Text.Encoding.Unicode.GetBytes(text);
-        return WebUtility.UrlEncode(Convert.ToBase64String(aes.CreateEncryptor().TransformFinalBlock(clear, 0, clear.Length)));
+        return Convert.ToBase64String(aes.CreateEncryptor().TransformFinalBlock(clear, 0, clear.Length));
     }
 
     [Fact]

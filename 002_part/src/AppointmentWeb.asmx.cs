@@ -202,8 +202,8 @@ public partial class FineRestService : IFineRestService
             int UserId = MainWebsite.CloudService.CloudService.CheckToken(Token);
             if (UserId <= 0) return "Login Again";
             PribevioSqlDB Obj = new PribevioSqlDB();
-            DataQuery.Save_AddToShow(PacketNo, Convert.ToString(UserId), ShowName, Comments, ShowAction, "");
-            return "Success";
+            // The procedure answers the packets it could not put on the list (not in stock).
+            return DataQuery.Save_AddToShow(PacketNo, Convert.ToString(UserId), ShowName, Comments, ShowAction, "") == "" ? "Success" : "Error";
         }
         catch (Exception ex)
         {
@@ -319,6 +319,7 @@ public partial class FineRestService : IFineRestService
             int UserId = MainWebsite.CloudService.CloudService.CheckToken(Token);
             if (UserId <= 0) return "Login Again";
             DataTable Query = DataQuery.Get_My_Show_Packets_For_Export(ShowName, Convert.ToString(UserId));
+            if (Convert.ToString(Query.Rows[0]["QUERY"]) == "") return "No records found";
 
             Result = MainWebsite.Page_Class.EmailUtility.ExportShowStonesInMail(EmailID, ShowName, Convert.ToString(Query.Rows[0]["QUERY"]));
         }

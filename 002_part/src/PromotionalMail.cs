@@ -164,7 +164,7 @@ public class PromotionalMail
                 mail.Subject = "Promotion Stock List";
                 mail.Body = MsgBody;
                 smtpClient.Port = 587;
-                smtpClient.Credentials = new NetworkCredential("sales@stonetrade.example", "YOUR_SMTP_PASSWORD");
+                smtpClient.Credentials = new NetworkCredential("sales@stonetrade.example", ConfigurationManager.AppSettings["SmtpPassword.sales@stonetrade.example"]);
                 smtpClient.EnableSsl = true;
                 smtpClient.Send(mail);
               }

@@ -313,7 +313,15 @@ public class AIPriceController : ApiController
     public IEnumerable<string> Get()
     {
         return new string[] { "value1", "value2" };
-    }    
+    }
+
+    // The user name and password must be a user's in USER_MAS, as the other Web API controllers check them.
+    private static bool IsUser(string UserName, string Password)
+    {
+        DataTable dt = new UtilityMember().CheckUser(UserName, Password);
+        return dt != null && dt.Rows.Count > 0;
+    }
+
     // GET api/<controller>/5
     public string Get(int id)
     {
@@ -327,7 +335,7 @@ public class AIPriceController : ApiController
         List<STOCK_RESPONSE> listResponse = new List<STOCK_RESPONSE>();
         try
         {
-            if (ObjWS.UserName == "" || ObjWS.UserName == null || ObjWS.Password == "" || ObjWS.Password == null)
+            if (ObjWS.UserName == "" || ObjWS.UserName == null || ObjWS.Password == "" || ObjWS.Password == null || !IsUser(ObjWS.UserName, ObjWS.Password))
             {
                 response.iTotalRecords = 0;
                 response.Data = listResponse;
@@ -431,7 +439,7 @@ public class AIPriceController : ApiController
         PribevioSqlDB FsSqlDBobj = new PribevioSqlDB();
         try
         {
-            if (objWS.UserName == "" || objWS.UserName == null || objWS.Password == "" || objWS.Password == null)
+            if (objWS.UserName == "" || objWS.UserName == null || objWS.Password == "" || objWS.Password == null || !IsUser(objWS.UserName, objWS.Password))
             {              
                 return "Invalid UserName or Password";
             }
@@ -461,7 +469,7 @@ public class AIPriceController : ApiController
         try
         {
 
-            if (objWS.UserName == "" || objWS.UserName == null || objWS.Password == "" || objWS.Password == null)
+            if (objWS.UserName == "" || objWS.UserName == null || objWS.Password == "" || objWS.Password == null || !IsUser(objWS.UserName, objWS.Password))
             {
                 return "Invalid UserName or Password";
             }
@@ -494,7 +502,7 @@ public class AIPriceController : ApiController
         PribevioSqlDB FsSqlDBobj = new PribevioSqlDB();
         try
         {
-            if (ObjWS.UserName == "" || ObjWS.UserName == null || ObjWS.Password == "" || ObjWS.Password == null)
+            if (ObjWS.UserName == "" || ObjWS.UserName == null || ObjWS.Password == "" || ObjWS.Password == null || !IsUser(ObjWS.UserName, ObjWS.Password))
             {
                 response.iTotalRecords = 0;
                 response.Data = listResponse;
@@ -603,7 +611,7 @@ public class AIPriceController : ApiController
         try
         {
 
-            if (objWS.UserName == "" || objWS.UserName == null || objWS.Password == "" || objWS.Password == null)
+            if (objWS.UserName == "" || objWS.UserName == null || objWS.Password == "" || objWS.Password == null || !IsUser(objWS.UserName, objWS.Password))
             {
                 return "Invalid UserName or Password";
             }

@@ -213,6 +213,10 @@ public partial class User_ShowStoneReport : System.Web.UI.Page
                 SendMail(EMailID, AttachmentPath, EmailMesssage);
                 DataQuery.UpdateMailStatusOfBasketStones(Convert.ToString(PacketNos));
             }
+            else
+            {
+                return "No records found";
+            }
 
             string jsonString = "Success";
 
@@ -365,7 +369,7 @@ public partial class User_ShowStoneReport : System.Web.UI.Page
             Msg.Attachments.Add(It);
 
             smtpServer.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
-            smtpServer.Credentials = new System.Net.NetworkCredential("sales@contoso-stones.example", "SMTP_PASSWORD");
+            smtpServer.Credentials = new System.Net.NetworkCredential("sales@contoso-stones.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.sales@contoso-stones.example"]);
             smtpServer.EnableSsl = true;
             smtpServer.Send(Msg);
 

@@ -75,6 +75,7 @@ public partial class ImportExclusiveStone : System.Web.UI.Page
             }
             else
             {
+                System.IO.File.Delete(fileLocation);
                 lblMsg.Text = "Select Excel[2003] .xls File only.";
             }
         }

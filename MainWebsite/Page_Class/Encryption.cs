@@ -10,7 +10,7 @@ namespace MainWebsite.Page_Class
     {
         public static string Encrypt(string clearText)
         {
-            string EncryptionKey = "ENCRYPTION_KEY";
+            string EncryptionKey = System.Configuration.ConfigurationManager.AppSettings["EncryptionKey"];
             byte[] clearBytes = Encoding.Unicode.GetBytes(clearText);
             byte[] saltBytes = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 };
             using (Aes encryptor = Aes.Create())
@@ -33,7 +33,7 @@ namespace MainWebsite.Page_Class
 
         public static string Decrypt(string cipherText)
         {
-            string EncryptionKey = "ENCRYPTION_KEY";
+            string EncryptionKey = System.Configuration.ConfigurationManager.AppSettings["EncryptionKey"];
             cipherText = cipherText.Replace(" ", "+");
             byte[] cipherBytes = Convert.FromBase64String(cipherText);
             byte[] saltBytes = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 };
