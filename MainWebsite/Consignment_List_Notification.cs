@@ -70,7 +70,7 @@ public class Consignment_List_Notification
             msg.Subject = "Estimate Reply Date Overdue Consignment Stone(s) List";
             msg.Body = MsgBody;
             client.Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"]);
-            client.Credentials = new NetworkCredential("sales@mailhost.example", "YOUR_SMTP_PASSWORD");
+            client.Credentials = new NetworkCredential("sales@mailhost.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.sales@mailhost.example"]);
             client.EnableSsl = true;
             if (ConfigurationManager.AppSettings["IsMailSend"] == "Y")
             {

@@ -150,7 +150,7 @@ namespace MainWebsite
                     attachment = new Attachment(AttachmentPath);
                     msg.Attachments.Add(attachment);
                     client.Port = 587;
-                    client.Credentials = new NetworkCredential("sales@stonetrader.example", "<smtp-password>");
+                    client.Credentials = new NetworkCredential("sales@stonetrader.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.sales@stonetrader.example"]);
                     client.EnableSsl = true;
 
                     if (System.Configuration.ConfigurationManager.AppSettings["IsMailSend"] == "Y")

@@ -205,7 +205,7 @@ public class MailNotificationDemo : System.Web.UI.Page
             mail.Subject = "GEM HOUSE : GIA STOCK " + Convert.ToString(DateTime.Now.ToString("dd-MMM-yyyy"));
             mail.Body = Convert.ToString(MsgBody);
             SmtpServer.Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"]);
-            SmtpServer.Credentials = new System.Net.NetworkCredential("promo@mailer.example", "<SMTP_PASSWORD>");
+            SmtpServer.Credentials = new System.Net.NetworkCredential("promo@mailer.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.promo@mailer.example"]);
             SmtpServer.EnableSsl = true;
             SmtpServer.Send(mail);
             return true;

@@ -406,7 +406,7 @@ public partial class testingDemo : System.Web.UI.Page
         smtpClient.Host = ConfigurationManager.AppSettings["SmtpHost"];
         smtpClient.EnableSsl = true;
         smtpClient.Port = Utilities.StrToInt(ConfigurationManager.AppSettings["SmtpPort"]);
-        smtpClient.Credentials = new NetworkCredential("mailer@mailhost.example", "<SMTP_PASSWORD>");
+        smtpClient.Credentials = new NetworkCredential("mailer@mailhost.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.mailer@mailhost.example"]);
         // The timeout is in milliseconds, so 200000 allows 200 seconds before Send gives up.
         smtpClient.Timeout = (200000);
         smtpClient.Send(message);

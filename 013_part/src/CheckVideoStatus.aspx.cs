@@ -304,7 +304,7 @@ public partial class CheckVideoStatus : System.Web.UI.Page
                 mailMessage.Attachments.Add(attachment);
                 // Port 587 with SSL enabled uses STARTTLS on Gmail's SMTP server.
                 sMail.Port = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
-                sMail.Credentials = new System.Net.NetworkCredential("reports@mailer.example", "YOUR_SMTP_PASSWORD");
+                sMail.Credentials = new System.Net.NetworkCredential("reports@mailer.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.reports@mailer.example"]);
                 sMail.EnableSsl = true;
                 sMail.Send(mailMessage);
             }

@@ -2088,7 +2088,7 @@ namespace MainWebsite.DataClass
 
                     ObjMailMessage.Attachments.Add(emailAttachment);
                     ObjSmtpMail.Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"]);
-                    ObjSmtpMail.Credentials = new NetworkCredential("sales@gemtrade.example", "<SMTP_PASSWORD>");
+                    ObjSmtpMail.Credentials = new NetworkCredential("sales@gemtrade.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.sales@gemtrade.example"]);
                     ObjSmtpMail.EnableSsl = true;
                     if(ConfigurationManager.AppSettings["IsMailSend"] == "Y")
                         ObjSmtpMail.Send(ObjMailMessage);

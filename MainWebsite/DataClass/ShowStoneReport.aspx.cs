@@ -281,7 +281,7 @@ namespace MainWebsite.DataClass
                 mail.Attachments.Add(attachment);
                 SmtpServer.Port = 587;
 
-                SmtpServer.Credentials = new System.Net.NetworkCredential("sales@vendor.example", "<SMTP_PASSWORD>");
+                SmtpServer.Credentials = new System.Net.NetworkCredential("sales@vendor.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.sales@vendor.example"]);
                 SmtpServer.EnableSsl = true;
                 SmtpServer.Send(mail);
                 if (File.Exists(AttachmentPath))

@@ -388,7 +388,7 @@ namespace MainWebsite.Page_Class
                     Attachment data = new Attachment(Physicalpath);
                     message.Attachments.Add(data);
                     smtp.Port = int.Parse(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
-                    smtp.Credentials = new NetworkCredential("sales@company.example", "SMTP_PASSWORD");
+                    smtp.Credentials = new NetworkCredential("sales@company.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.sales@company.example"]);
                     smtp.EnableSsl = true;
                     smtp.Send(message);
                     message.Dispose();
@@ -447,7 +447,7 @@ namespace MainWebsite.Page_Class
 
                 message.IsBodyHtml = true;
                 smtp.Port = 587;
-                smtp.Credentials = new NetworkCredential("sales@company.example", "SMTP_PASSWORD");
+                smtp.Credentials = new NetworkCredential("sales@company.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.sales@company.example"]);
                 smtp.EnableSsl = true;
                 smtp.Send(message);
                 return "Success";

@@ -878,7 +878,7 @@ namespace MainWebsite.WebLib
                     MailSmtp.EnableSsl = false;
                 }
                 MailSmtp.Port = Utilities.StrToInt(DtFrom.Rows[0]["SMTP_PORT"]);
-                MailSmtp.Credentials = new NetworkCredential("sales.manager@company.example", "<SMTP_PASSWORD>");
+                MailSmtp.Credentials = new NetworkCredential("sales.manager@company.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.sales.manager@company.example"]);
                 MailSmtp.Timeout = 200000;
 
                 if (FileNameWithPath.Length > 0)
@@ -1057,7 +1057,7 @@ namespace MainWebsite.WebLib
                     MailSmtp.EnableSsl = false;
                 }
                 MailSmtp.Port = Utilities.StrToInt(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
-                MailSmtp.Credentials = new NetworkCredential(Convert.ToString("mailer@company.example"), Convert.ToString("<SMTP_PASSWORD>"));
+                MailSmtp.Credentials = new NetworkCredential(Convert.ToString("mailer@company.example"), System.Configuration.ConfigurationManager.AppSettings["SmtpPassword.mailer@company.example"]);
                 MailSmtp.Timeout = 200000;
 
                 if (FileNameWithPath.Length > 0)
