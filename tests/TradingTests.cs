@@ -582,12 +582,9 @@ public class PartnerTests
 /// <summary>A sold stone's lot is withdrawn from Rapnet, with the credentials stored as the site's Encryption makes them.</summary>
 public class RapnetTests
 {
-    /// <summary>Encryption.Encrypt with Web.config's EncryptionKey.</summary>
-    static string Encrypt(string text) => PartnerFeedTests.Cipher(text);
-
     /// <summary>The Rapnet account the site reads (the first RAPNET_CREDENTIALS row): rapnet-user.</summary>
     internal static void Credentials() => Db.Scalar("INSERT INTO RAPNET_CREDENTIALS (USER_NAME, PASSWORD) SELECT @u, @p FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM RAPNET_CREDENTIALS)",
-                  ("@u", Encrypt("rapnet-user")), ("@p", Encrypt("rapnet-secret")));
+                  ("@u", PartnerFeedTests.Cipher("rapnet-user")), ("@p", PartnerFeedTests.Cipher("rapnet-secret")));
 
     [Fact]
     public async Task ASaleDeletesTheStonesLotOnRapnet()

@@ -313,7 +313,7 @@ public class AIPriceController : ApiController
     public IEnumerable<string> Get()
     {
         return new string[] { "value1", "value2" };
-    }
+    }    
 
     // The user name and password must be a user's in USER_MAS, as the other Web API controllers check them.
     private static bool IsUser(string UserName, string Password)
