@@ -401,6 +401,7 @@ public class AdminMasterTests
 
         string column = "C" + tag.ToUpper();
         Db.Scalar("INSERT INTO COLUMN_SETTING (COLUMN_NAME, CAPTION, FORM_NAME) VALUES (@c, 'old', 'SEARCH_RESULT')", ("@c", column));
+        Assert.Equal("", await (await Trade.Customer()).Site.Pm("jquerypagemethod.aspx/UpdateColumnSetting", new { UPDATE_VALUES = column + ":By a customer" }));
         Assert.Equal("TRUE", await site.Pm("jquerypagemethod.aspx/UpdateColumnSetting", new { UPDATE_VALUES = column + ":New caption" }));
         Assert.Equal("New caption", Db.Scalar("SELECT CAPTION FROM COLUMN_SETTING WHERE COLUMN_NAME = @c", ("@c", column)));
     }
@@ -498,6 +499,7 @@ public class AdminImportTests
         string packet = "P" + Adm.Id();
         Db.Scalar("INSERT INTO RAP_POLICY (RAP_PACKET_NO, RAP_REPORT_NO, RAP_DISC_PER, RAP_STAGE) VALUES (@p, 'R9', -12, 'AVAILABLE')", ("@p", packet));
         Assert.Contains(packet, await (await site.Get("Admin/RapnetPolicy.aspx")).Content.ReadAsStringAsync());
+        Assert.Equal("Fail", await new Site().Pm("Admin/RapnetPolicy.aspx/DeleteStonePolicy", new { PACKET_NOS = packet }));
         Assert.DoesNotContain(packet, await site.Pm("Admin/RapnetPolicy.aspx/DeleteStonePolicy", new { PACKET_NOS = packet }));
         Assert.Equal(0L, Convert.ToInt64(Db.Scalar("SELECT COUNT(*) FROM RAP_POLICY WHERE RAP_PACKET_NO = @p", ("@p", packet))));
     }

@@ -399,6 +399,11 @@ public class ProfileTests
         string kyc = Convert.ToString(Db.Scalar("INSERT INTO KYC_INFO (COMP_NAME, EMAIL_ID) VALUES ('Kyc Co', @e); SELECT LAST_INSERT_ID()", ("@e", email)));
         Assert.Contains("Kyc Co", await site.Call(Jpm + "GetKYCINFOGrid", new { SEQ_NO = "" }));
         Assert.Contains("Kyc Co", await site.Call(Jpm + "GetKYCINFOGrid", new { SEQ_NO = kyc }));
+
+        string picture = Path.Combine(Adm.Root, "site/ProfileImages", user + ".jpg");
+        File.WriteAllText(picture, "x");
+        Assert.Equal("Success", await site.PmGet(Jpm + "DeleteImageEditProfile", ("Srno", 0), ("Image", user + ".jpg")));
+        Assert.False(File.Exists(picture));
     }
 }
 

@@ -287,6 +287,12 @@ public partial class FineRestService : IFineRestService
             {
                 return "Login Again";
             }
+            SqlDB.Prepare("SELECT USER_TYPE FROM USER_MAS WHERE USER_ID=@USER_ID", CType.SQL);
+            SqlDB.AddCmdParameter("@USER_ID", DType.Int, UserIDD);
+            if (Convert.ToString(SqlDB.ExecuteCommandDataReturn().Rows[0][0]) == "CUSTOMER")
+            {
+                return "FAIL";
+            }
             SqlDB.ExecuteQuary("update USER_MAS set STATUS='" + QuoteEscape(Status) + "',USER_TYPE='" + QuoteEscape(UserType) + "',FM_TERMS='" + QuoteEscape(FMTerms) + "',FM_ALLOW_STOCK='" + QuoteEscape(PermissionFmStock) + "',SALESMAN_CODE='" + QuoteEscape(SalesMan) + "',GROUP_ID='" + QuoteEscape(UserGroup) + "',TERMS='" + QuoteEscape(Terms) + "',BID_ALLOW='" + QuoteEscape(BidAllowed) + "',BUY_ALLOW='" + QuoteEscape(BuyAllowed) + "',QUOT_ALLOW='" + QuoteEscape(QuotAllowed) + "' where USER_ID='" + QuoteEscape(UserId) + "'");
             SqlDB.ExecuteQuary("insert into USER_APPROVED (SALESMAN_ID,USER_ID) values('" + UserIDD + "','" + QuoteEscape(UserId) + "')");
 

@@ -25,6 +25,8 @@ public partial class User_rapnetpolicy : System.Web.UI.Page
     {
         try
         {
+            if (HttpContext.Current.Session["USER_ID"] == null)
+                return "Fail";
             PribevioSqlDB objPribevioSqlDB = new PribevioSqlDB();
 
             objPribevioSqlDB.ExecuteQuary("DELETE FROM RAP_POLICY WHERE RAP_PACKET_NO='" + SqlText(PACKET_NOS) + "'");

@@ -238,6 +238,8 @@ public partial class Admin_RapnetPolicy : System.Web.UI.Page
     {
         try
         {
+            if (Convert.ToString(HttpContext.Current.Session["USER_TYPE"]) != "ADMIN" && Convert.ToString(HttpContext.Current.Session["USER_TYPE"]) != "SUPER_ADMIN")
+                return "Fail";
             PribevioSqlDB objData = new PribevioSqlDB();
             objData.ExecuteQuary("DELETE FROM RAP_POLICY WHERE RAP_PACKET_NO='" + PACKET_NOS.Replace("'", "''") + "'");
             DtStock = null;

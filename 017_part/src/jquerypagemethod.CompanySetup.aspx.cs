@@ -289,9 +289,9 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
         {
             if (oldImage != "" && oldImage != newImage)
             {
-                if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + oldImage)))
+                if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + System.IO.Path.GetFileName(oldImage))))
                 {
-                    System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + oldImage));
+                    System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + System.IO.Path.GetFileName(oldImage)));
                 }
             }
             filename = newImage;
@@ -344,9 +344,9 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
                 PribevioSqlDB objDB = new PribevioSqlDB();
                 if (context.Request["Image"] != "")
                 {
-                    if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + context.Request["Image"])))
+                    if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + System.IO.Path.GetFileName(context.Request["Image"]))))
                     {
-                        System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + context.Request["Image"]));
+                        System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~/Media\" + System.IO.Path.GetFileName(context.Request["Image"])));
                     }
                 }
                 if (context.Request["Srno"] != "0")
@@ -373,9 +373,9 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
         {
                 if (context.Request["Image"] != "")
                 {
-                    if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~\ProfileImages\" + context.Request["Image"])))
+                    if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath("~/ProfileImages/" + System.IO.Path.GetFileName(context.Request["Image"]))))
                     {
-                        System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~\ProfileImages\" + context.Request["Image"]));
+                        System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath("~/ProfileImages/" + System.IO.Path.GetFileName(context.Request["Image"])));
                     }
                 }
                 return "Success";

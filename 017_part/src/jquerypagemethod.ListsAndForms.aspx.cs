@@ -551,7 +551,7 @@ public partial class jquerypagemethod : System.Web.UI.Page, IRequiresSessionStat
         string Json = string.Empty;
         try
         {
-            if (HttpContext.Current.Session["USER_ID"] != null)
+            if (HttpContext.Current.Session["USER_ID"] != null && (Convert.ToString(HttpContext.Current.Session["USER_TYPE"]) == "ADMIN" || Convert.ToString(HttpContext.Current.Session["USER_TYPE"]) == "SUPER_ADMIN"))
             {
                 MemberID = HttpContext.Current.Session["USER_ID"].ToString();
                 if (UPDATE_VALUES != string.Empty)
