@@ -326,6 +326,7 @@ public class ServicesTests
         Assert.Equal(2, basket.GetProperty("totalrecords").GetInt32());
         Assert.Equal(new[] { p, q }, basket.GetProperty("data").EnumerateArray().Select(r => r[1].GetString()));
         Assert.Equal(16160m, decimal.Parse(basket.GetProperty("totalnetvalue_cts").GetString(), System.Globalization.CultureInfo.InvariantCulture));
+        Assert.Contains(q, S(await Call("ShowStoneReport", new { Start = 0, End = 10, ShowType = show, Criteria = "", Selection = "BASKET", Where = "" })));
     }
 
     [Fact]

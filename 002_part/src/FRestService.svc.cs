@@ -647,11 +647,11 @@ public partial class FineRestService : IFineRestService
 
         if(Selection.ToUpper() == "SHOW")
         {
-            MainWebsite.DataClass.ShowStoneReport.Get_Show_Stone_Report(Start, End, ShowType, Criteria);
+            return MainWebsite.DataClass.ShowStoneReport.Get_Show_Stone_Report(Start, End, ShowType, Criteria);
         }
         if(Selection.ToUpper() == "BASKET")
         {
-            MainWebsite.DataClass.ShowStoneReport.Get_Show_Basket_Report(Start, End, ShowType, Criteria);
+            return MainWebsite.DataClass.ShowStoneReport.Get_Show_Basket_Report(Start, End, ShowType, Criteria);
         }
         if (Selection.ToUpper() == "SUMMARY")
         {
@@ -661,7 +661,7 @@ public partial class FineRestService : IFineRestService
             }else if (Where == "Selection") {
                 addcon = " AND SD.ACTION=''Selection'' AND SD.PACKET_NO NOT IN (SELECT PACKET_NO FROM SHOW_STONE WHERE ACTION=''Client Reference'' AND SHOW_NAME=''"+EscapeSqlText(EscapeSqlText(ShowType))+"'')";
             }
-            MainWebsite.DataClass.ShowStoneReport.GetShowSummaryData(ShowType, addcon);
+            return MainWebsite.DataClass.ShowStoneReport.GetShowSummaryData(ShowType, addcon);
         }
         
 
