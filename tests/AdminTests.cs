@@ -246,10 +246,12 @@ public class AdminMasterTests
         string name = "Co" + Adm.Id();
         Assert.Equal("", await site.PmGet("Admin/Default.aspx/saveCompanyData", ("COMP_CODE", ""), ("txtCompName1", name), ("dateOfEstablish", "01-01-2001"), ("txtCity", "Surat"), ("txtPhoneNo1", "123")));
         long code = Convert.ToInt64(Db.Scalar("SELECT COMP_CODE FROM COMP_MAS WHERE COMP_NAME = @n", ("@n", name)));
+        Db.Scalar("UPDATE COMP_MAS SET LOGO_PATH = 'logo.png' WHERE COMP_CODE = @c", ("@c", code));
         await site.PmGet("Admin/Default.aspx/saveCompanyData", ("COMP_CODE", code), ("txtCompName1", name), ("dateOfEstablish", "01-01-2001"), ("txtCity", "Antwerp"));
         string data = await site.Pm("Admin/Default.aspx/getCompanyData", new { });
         Assert.Contains("\"COMP_NAME\" : \"" + name + "\",", data);
         Assert.Equal("Antwerp", Db.Scalar("SELECT CITY FROM COMP_MAS WHERE COMP_CODE = @c", ("@c", code)));
+        Assert.Equal("logo.png", Db.Scalar("SELECT LOGO_PATH FROM COMP_MAS WHERE COMP_CODE = @c", ("@c", code)));
     }
 
     [Fact]
@@ -323,10 +325,12 @@ public class AdminMasterTests
         string no = Db.Scalar("SELECT SRNO FROM LOCATION_MAS WHERE LOCATION = @l", ("@l", place)).ToString();
         Assert.Equal("Update", await site.PmGet("Admin/LocationMaster.aspx/SaveLocationMaster", ("SRNO", no), ("txtLocation", place), ("txtCompName", "Branch 2"), ("chkStatus", 1), ("chkIsDefault", 0)));
         Assert.Contains("Branch 2", await site.Pm("jquerypagemethod.aspx/GetLocationMasterGrid", new { whereCondition = " AND SRNO = " + no }));
+        Assert.Equal("Save", await site.PmGet("Admin/LocationMaster.aspx/SaveLocationMaster", ("SRNO", 0), ("txtLocation", "M" + Adm.Id()), ("txtEmail1", "o'neil@x.example"), ("chkStatus", 1), ("chkIsDefault", 0)));
         Assert.Equal("Success", await site.Pm("jquerypagemethod.aspx/DeleteLocationMasterGrid", new { Srno = no }));
         string html = File.ReadAllText(Adm.Root + "site/HtmlFile/Company.htm");
         Assert.Contains(" Default'>", html);
         Assert.DoesNotContain(place.ToUpper(), html);
+        Assert.Contains("href='mailto:o&#39;neil@x.example'", html);
     }
 
     [Fact]

@@ -139,8 +139,12 @@ public class DemoPagesTests
             Assert.Equal(HttpStatusCode.OK, (await new Site().Get("FILERENAME.aspx")).StatusCode);
             Assert.Equal(new[] { "DB ABC123.pdf" }, Directory.GetFiles(Path.Combine(folder, "FILERENAME")).Select(Path.GetFileName));
             Assert.Equal("certificate", File.ReadAllText(Path.Combine(folder, "FILERENAME", "DB ABC123.pdf")));
+            // A folder without its FILERENAME folder stops the run, and the page says why.
+            Directory.CreateDirectory(folder + "b");
+            File.WriteAllText(Path.Combine(folder + "b", "DEF_1.pdf"), "certificate");
+            Assert.Contains("Could not find a part of the path", await (await new Site().Get("FILERENAME.aspx")).Content.ReadAsStringAsync());
         }
-        finally { Directory.Delete(folder, true); }
+        finally { Directory.Delete(folder, true); Directory.Delete(folder + "b", true); }
     }
 
     [Fact]

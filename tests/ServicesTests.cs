@@ -228,6 +228,8 @@ public class ServicesTests
         string waitingList = S(await Call("GetCustomersTempApprove", new { Token = token, Start = "1", Stop = "100000" }));
         Assert.Contains(waiting, waitingList);
         Assert.DoesNotContain("secret", waitingList);
+        Assert.Contains(waiting, S(await Call("getCustomerData", new { Token = token, UserId = id.ToString() })));
+        Assert.Equal("FAIL", S(await Call("getCustomerData", new { Token = await Token(Db.NewUser()), UserId = id.ToString() })));
         Assert.Equal("FAIL", S(await Call("updateUserData", new { Token = await Token(Db.NewUser()), UserId = id.ToString(), Status = "1", UserType = "ADMIN", FMTerms = "", PermissionFmStock = "0",
             SalesMan = sid.ToString(), UserGroup = "0", Terms = "", BidAllowed = "1", BuyAllowed = "1", QuotAllowed = "1", Name = "Test User", CompanyName = "Test Co", EMAIL_ID = waiting })));
         Assert.Equal("SUCCESS", S(await Call("updateUserData", new { Token = token, UserId = id.ToString(), Status = "1", UserType = "CUSTOMER", FMTerms = "", PermissionFmStock = "0",

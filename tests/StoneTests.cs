@@ -143,8 +143,11 @@ public class StoneViewTests
         string shape = Stones.Shape(), pid = Stones.New(shape), bare = Stones.New(shape);
         Stones.Put("rallerexgroup/XML_XRAY/" + pid + ".xml", System.Text.Encoding.UTF8.GetBytes(
             "<Points><Point Name=\"Crystal\" Point=\"10,20\" Type=\"C\"/></Points>"));
+        Stones.Put("rallerexgroup/Plotting_XRAY/" + pid + ".png", Stones.Jpeg);
         var site = new Site();
-        Assert.Contains("<div id=\"lblPacketNo\">" + pid + "</div>", await site.Html("User/xrays.aspx?pid=" + pid));
+        string page = await site.Html("User/xrays.aspx?pid=" + pid);
+        Assert.Contains("<div id=\"lblPacketNo\">" + pid + "</div>", page);
+        Assert.Contains("/rallerexgroup/Plotting_XRAY/" + pid + ".png", page);
         Assert.Equal("{\"d\":\"{\\\"Point\\\":[{\\\"Name\\\":\\\"Crystal\\\",\\\"_Point\\\":\\\"10,20\\\",\\\"Type\\\":\\\"C\\\"}]}\"}",
             await site.PageMethod("User/xrays.aspx/GetStockInventory", "{}"));
         await site.Get("User/xrays.aspx?pid=" + bare);
@@ -165,10 +168,13 @@ public class CertificateTests
         Assert.Contains("<div id=\"CountryOfOrigin\" titl=\"CANADA\">CANADA</div>", html);
         Assert.Equal(1, Stones.Logged("AdvanceCertificate", pid, 15));
 
-        Assert.Equal("{\"d\":\"AdvanceCertificate.pdf\"}", await site.PageMethod("AdvanceCerti.aspx/TraceabilityCerti",
+        string file = "AdvanceCertificate_" + pid + ".pdf", other = Stones.New(Stones.Shape());
+        Assert.Equal("{\"d\":\"" + file + "\"}", await site.PageMethod("AdvanceCerti.aspx/TraceabilityCerti",
             "{\"PacketNo\":\"" + pid + "\",\"Logo\":\"1\",\"Type\":\"ADVANCE\"}"));
-        var pdf = await site.Get("AdvanceCerti.aspx?FilePath=~/Certificate/AdvanceCertificate.pdf&filename=AdvanceCertificate.pdf");
-        Assert.Equal("attachment; filename=AdvanceCertificate.pdf", pdf.Content.Headers.ContentDisposition.ToString());
+        // Another stone's certificate, asked for before this one is fetched, is a file of its own.
+        await site.PageMethod("AdvanceCerti.aspx/TraceabilityCerti", "{\"PacketNo\":\"" + other + "\",\"Logo\":\"1\",\"Type\":\"ADVANCE\"}");
+        var pdf = await site.Get("AdvanceCerti.aspx?FilePath=~/Certificate/" + file + "&filename=" + file);
+        Assert.Equal("attachment; filename=" + file, pdf.Content.Headers.ContentDisposition.ToString());
         string text = Stones.PdfText(await pdf.Content.ReadAsByteArrayAsync());
         Assert.Contains(pid, text);
         Assert.Contains("CANADA", text);
@@ -227,6 +233,17 @@ public class MediaZipTests
         using var archive = new ZipArchive(new MemoryStream(await zip.Content.ReadAsByteArrayAsync()));
         string name = "R" + pid + "_Tip-";
         Assert.Equal(new[] { "Heart", "Real" }, archive.Entries.Where(e => e.Name.Contains(name)).Select(e => e.Name.Split('_')[1]).OrderBy(n => n));
+
+        // Two downloads at once: each zip holds its own stone's images only.
+        string other = Stones.New(Stones.Shape());
+        Stones.Put("example-media-bucket/RealImages/" + other + ".jpg", Stones.Jpeg);
+        for (int i = 0; i < 3; i++)
+        {
+            var both = await Task.WhenAll(new[] { pid, other }.Select(async p => new ZipArchive(new MemoryStream(await (await new Site().Get(
+                "DownloadQUATALORFile.aspx?flName=~/Download&StockType=&downloadfile=images&pid=" + p)).Content.ReadAsByteArrayAsync()))));
+            Assert.Equal(new[] { 2, 0 }, new[] { pid, other }.Select(p => both[0].Entries.Count(e => e.Name.Contains("R" + p + "_"))));
+            Assert.Equal(new[] { 0, 1 }, new[] { pid, other }.Select(p => both[1].Entries.Count(e => e.Name.Contains("R" + p + "_"))));
+        }
     }
 
     [Fact]

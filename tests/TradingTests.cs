@@ -404,6 +404,15 @@ public class ProfileTests
         File.WriteAllText(picture, "x");
         Assert.Equal("Success", await site.PmGet(Jpm + "DeleteImageEditProfile", ("Srno", 0), ("Image", user + ".jpg")));
         Assert.False(File.Exists(picture));
+        // Saving the profile writes the salespersons' Skype contact page, their values encoded.
+        long salesman = Db.UserId(Db.NewUser("SALESMAN"));
+        Db.Scalar("UPDATE USER_MAS SET SKYPE_ID = 'o''neil.gems' WHERE USER_ID = @s", ("@s", salesman));
+        string form = string.Join("&", ("ddlCountryHdn txtAddress1 txtAddress1Hdn txtAddress2 txtAddress2Hdn txtAddress3 txtAddress3Hdn txtCityHdn txtCompanyNameHdn txtDisplayNameHdn " +
+            "txtEmailIDHdn txtFirstNameHdn txtISDMobileNoHdn txtISDPhoneNo1Hdn txtISDPhoneNo2Hdn txtLastNameHdn txtMiddleName txtMiddleNameHdn txtMobileNoHdn txtPhoneNo1Hdn " +
+            "txtPhoneNo2Hdn txtSTDPhoneNo1Hdn txtSTDPhoneNo2Hdn txtState txtStateHdn txtPinCode txtPinCodeHdn CRM_ID").Split(' ').Select(k => k + "="));
+        Assert.Equal("success", await site.Call(Jpm + "RegisterUser?Insert=1&txtFirstName=Ann&txtLastName=Lee&txtDisplayName=Ann&txtCompanyName=Test%20Co&txtCity=Pune&Country=India" +
+            $"&IsBroker=No&CompanyDesc=x&txtPassword=new1&txtEmailID={email}&SalesPerson={salesman}&" + form, new { }));
+        Assert.Contains("name='o&#39;neil.gems?chat'", File.ReadAllText(Path.Combine(Adm.Root, "site/HtmlFile/SkypeCallPage.htm")));
     }
 }
 

@@ -252,6 +252,13 @@ public partial class FineRestService : IFineRestService
             {
                 return "Login Again";
             }
+            PribevioSqlDB SqlDB = new PribevioSqlDB();
+            SqlDB.Prepare("SELECT USER_TYPE FROM USER_MAS WHERE USER_ID=@USER_ID", CType.SQL);
+            SqlDB.AddCmdParameter("@USER_ID", DType.Int, UserID);
+            if (Convert.ToString(SqlDB.ExecuteCommandDataReturn().Rows[0][0]) == "CUSTOMER" && UserId != UserID.ToString())
+            {
+                return "FAIL";
+            }
             return JqueryPageMethod.getUserData(UserId);
         }
         catch (Exception ex)

@@ -246,7 +246,7 @@ public partial class User_xrays : System.Web.UI.Page
 
             reportno = Convert.ToString(dtEdit.Rows[0]["REPORT_NO"]);
             Amazon.S3.IO.S3FileInfo ZAssort_realid = new Amazon.S3.IO.S3FileInfo(S3Client_OLD, Bucket_NAME + "/Real_XRAY", ReportNo + ".png");
-            Amazon.S3.IO.S3FileInfo ZAssort_Plottingid = new Amazon.S3.IO.S3FileInfo(S3Client_OLD, Bucket_NAME + "/Plotting_XRAY", reportno + ".png");
+            Amazon.S3.IO.S3FileInfo ZAssort_Plottingid = new Amazon.S3.IO.S3FileInfo(S3Client_OLD, Bucket_NAME + "/Plotting_XRAY", ReportNo + ".png");
 
 
             if (Session["PID"] != null)

@@ -387,7 +387,10 @@ public partial class User_MySalesReport : System.Web.UI.Page
                 for (int i = 0; i < ColumnName_DT.Length; i++)
                 {
                     if (ColumnName_DT[i] == "CTS1" || ColumnName_DT[i] == "CTS2")
+                    {
+                        foreach (DataTable table in ds.Tables) if (table.Columns.Contains(ColumnName_DT[i])) table.Columns[ColumnName_DT[i]].ColumnName = "CTS";
                         ColumnName_DT[i] = "CTS";
+                    }
                 }
                 for (int i = 0; i < ColumnName_DT.Length; i++)
                 {

@@ -773,13 +773,13 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
     protected void btnprintaspx_Click(object sender, EventArgs e)
     {
         string PacketNo = Convert.ToString(Request.QueryString["pid"].ToString());
-        TraceabilityCerti(PacketNo, "1", "Advance");
+        string certificate = TraceabilityCerti(PacketNo, "1", "Advance");
 
         DirectoryInfo folder = new DirectoryInfo(HttpContext.Current.Server.MapPath("~/Certificate/ResizedImage/"));
         try
         {
             string FileName = Request.QueryString["filename"];
-            var str2 = HttpContext.Current.Server.MapPath("~/Certificate/AdvanceCertificate.pdf");
+            var str2 = HttpContext.Current.Server.MapPath("~/Certificate/" + certificate);
             Response.AppendHeader("content-disposition", "attachment; filename=AdvanceCertificate.pdf");
             Response.ContentType = "application/octet-stream";
             Response.WriteFile(str2);
@@ -1692,7 +1692,7 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
                 HTMLCode.Append("</div></td></tr></table></fieldset></td></tr></table></div></body></html>");
                 converter2.Document.Margins = new HiQPdf.PdfMargins(4, 4, 40, 4);
                 pdfBytes2 = converter2.ConvertHtmlToMemory(HTMLCode.ToString(), "");
-                Url2 = "BasicCertificate.pdf";
+                Url2 = "BasicCertificate_" + PacketNo + ".pdf";
             }
             else
             {
@@ -2124,7 +2124,7 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
                 converter2.Document.Margins = new HiQPdf.PdfMargins(0, 0, 0, 0);
                 converter2.BrowserWidth = int.Parse("820");
                 pdfBytes2 = converter2.ConvertHtmlToMemory(HTMLCode.ToString(), "");
-                Url2 = "AdvanceCertificate.pdf";
+                Url2 = "AdvanceCertificate_" + PacketNo + ".pdf";
             }
 
             System.IO.File.WriteAllBytes(System.Web.HttpContext.Current.Server.MapPath("~/Certificate") + "\\" + Url2, pdfBytes2);

@@ -15,6 +15,9 @@ public class DownloadQUATALORFile : System.Web.UI.Page, global::System.Web.Sessi
 	
     private System.Text.StringBuilder sb = new System.Text.StringBuilder();
 		
+	// Every download is gathered in the one ~/Download folder, zipped and then emptied, so one runs at a time.
+	static readonly object DownloadFolderLock = new object();
+
 	protected void Page_Load(object sender, System.EventArgs e){
 		var flName = Request.QueryString["flName"];
 		var items = string.Empty;
@@ -23,6 +26,7 @@ public class DownloadQUATALORFile : System.Web.UI.Page, global::System.Web.Sessi
 		S3Client = new Amazon.S3.AmazonS3Client(accessKey, secretAccessKey, s3Config);
 		System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(System.Web.HttpContext.Current.Server.MapPath("~/Download/"));
 		var StockType = Request.QueryString["StockType"];
+		System.Threading.Monitor.Enter(DownloadFolderLock);
 		try{
 			using (Ionic.Zip.ZipFile result = new Ionic.Zip.ZipFile())
 			{
@@ -318,6 +322,9 @@ public class DownloadQUATALORFile : System.Web.UI.Page, global::System.Web.Sessi
             foreach (System.IO.DirectoryInfo subDirectories in di.GetDirectories()){
                 subDirectories.Delete(true);
             }
+		}
+		finally{
+			System.Threading.Monitor.Exit(DownloadFolderLock);
 		}
 	}
 	 

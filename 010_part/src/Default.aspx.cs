@@ -62,7 +62,7 @@ public partial class Admin_Default : System.Web.UI.Page
                     + "TAG_LINE = '" + SqlText(currentContext.Request["txtTagLine"]) + "',"
                     + "DATE_OF_ESTABLISH =" + establishSql + ","
                     + "OWNER_NAME ='" + SqlText(currentContext.Request["txtOwner1"]) + "',"
-                    + " LOGO_PATH ='" + SqlText(currentContext.Request[""]) + "',"
+                    + " LOGO_PATH = COALESCE(NULLIF('" + SqlText(currentContext.Request[""]) + "', ''), LOGO_PATH),"
                     + "CONTACT_PERSON_NAME ='" + SqlText(currentContext.Request["txtContactPerson1"]) + "',"
                     + "ADDRESS_1 ='" + SqlText(currentContext.Request["txtAddress1"]) + "',"
                     + "ADDRESS_2 ='" + SqlText(currentContext.Request["txtAddress2"]) + "',"

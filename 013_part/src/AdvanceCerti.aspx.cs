@@ -614,11 +614,11 @@ public partial class AdvanceCerti : System.Web.UI.Page
     protected void btnprintaspx_Click(object sender, EventArgs e)
     {
         String Packet_no = Convert.ToString(Request.QueryString["pid"].ToString());
-        TraceabilityCerti(Packet_no, "1", "BASIC");
+        string certificate = TraceabilityCerti(Packet_no, "1", "BASIC");
         DirectoryInfo DI = new DirectoryInfo(HttpContext.Current.Server.MapPath("~/Certificate/ResizedImage/"));
         try
         {
-            string file = System.Web.HttpContext.Current.Server.MapPath("~/Certificate/BasicCertificate.pdf");
+            string file = System.Web.HttpContext.Current.Server.MapPath("~/Certificate/" + certificate);
             Response.AppendHeader("content-disposition", "attachment; filename=" + "BasicCertificate.pdf");
             Response.ContentType = "application/octet-stream";
 
@@ -1517,7 +1517,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
 
                 objHtmlToPdf.Document.Margins = new HiQPdf.PdfMargins(4.0f, 4.0f, 40.0f, 4.0f);
                 pdfBuffer = objHtmlToPdf.ConvertHtmlToMemory(sb.ToString(), "");
-                filename = "BasicCertificate.pdf";
+                filename = "BasicCertificate_" + PacketNo + ".pdf";
                 #endregion
             }
             else
@@ -2052,7 +2052,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
                 sb.Append("</div></body></html>");
                 objHtmlToPdf.Document.Margins = new HiQPdf.PdfMargins(4.0f, 4.0f, 4.0f, 4.0f);
                 pdfBuffer = objHtmlToPdf.ConvertHtmlToMemory(sb.ToString(), "");
-                filename = "AdvanceCertificate.pdf";
+                filename = "AdvanceCertificate_" + PacketNo + ".pdf";
                 #endregion
             }
             System.IO.File.WriteAllBytes(HttpContext.Current.Server.MapPath("~/Certificate") + "\\" + filename, pdfBuffer);

@@ -18,8 +18,8 @@ public partial class FILERENAME : System.Web.UI.Page
 
         try 
         {
-            // Any exception, such as a missing FILERENAME folder, ends the whole run here,
-            // and later folders are not processed.
+            // Any exception, such as a missing FILERENAME folder, ends the whole run here with
+            // its message on the page, and later folders are not processed.
             foreach (string directory in arr) 
             {
                 var fileNames = Directory.GetFiles (directory, "*.pdf").Select (Path.GetFileName);
@@ -50,7 +50,7 @@ public partial class FILERENAME : System.Web.UI.Page
         }
         catch (Exception ex) 
         {
-            Console.WriteLine(ex.Message);
+            Response.Write(HttpUtility.HtmlEncode(ex.Message));
         }
     }
 }

@@ -47,6 +47,9 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
 
 
 
+    // Every download is gathered in the one ~/Download folder, zipped and then emptied, so one runs at a time.
+    static readonly object DownloadFolderLock = new object();
+
     protected void Page_Load(object sender, EventArgs e)
     {
         string stockFolderPath = Request.QueryString["flName"];
@@ -67,6 +70,7 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
         DirectoryInfo di1 = new DirectoryInfo(HttpContext.Current.Server.MapPath("~/" + "Download" + "/"));
 
         string module = Request.QueryString["StockType"];
+        System.Threading.Monitor.Enter(DownloadFolderLock);
         try
         {
 
@@ -1125,6 +1129,10 @@ public partial class DownloadQUATALORFile : System.Web.UI.Page
             {
                 dir.Delete(true);
             }
+        }
+        finally
+        {
+            System.Threading.Monitor.Exit(DownloadFolderLock);
         }
 
     }

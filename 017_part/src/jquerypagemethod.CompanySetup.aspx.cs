@@ -52,34 +52,34 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
                 }
                 string Email = "mailto:" + dtLocation.Rows[i]["EMAIL_ID"];
                  
-                UserDetail = UserDetail + "<div class='" + UserWithcolor + "'><table class='lightPro'  cellpadding='0' cellspacing='0'>" + System.Environment.NewLine +
+                UserDetail = UserDetail + "<div class='" + HttpUtility.HtmlEncode(UserWithcolor) + "'><table class='lightPro'  cellpadding='0' cellspacing='0'>" + System.Environment.NewLine +
                               "<tbody>" + System.Environment.NewLine +
                               "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>Company Name</th>" + System.Environment.NewLine +
-                              "<td class='lightPro'>" + dtLocation.Rows[i]["COMP_NAME"] + "</td>" + System.Environment.NewLine +
+                              "<td class='lightPro'>" + HttpUtility.HtmlEncode(Convert.ToString(dtLocation.Rows[i]["COMP_NAME"])) + "</td>" + System.Environment.NewLine +
                               "</tr>" + System.Environment.NewLine +
                               "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>Address</th>" + System.Environment.NewLine +
-                              "<td class='lightPro' >" + dtLocation.Rows[i]["ADDRESS"] + "</td>" + System.Environment.NewLine +
+                              "<td class='lightPro' >" + HttpUtility.HtmlEncode(Convert.ToString(dtLocation.Rows[i]["ADDRESS"])) + "</td>" + System.Environment.NewLine +
                               "</tr>" + System.Environment.NewLine +
                               "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>Tele No 1</th>" + System.Environment.NewLine +
-                              "<td class='lightPro' >" + dtLocation.Rows[i]["PHONE_NO_1"] + "</td>" + System.Environment.NewLine +
+                              "<td class='lightPro' >" + HttpUtility.HtmlEncode(Convert.ToString(dtLocation.Rows[i]["PHONE_NO_1"])) + "</td>" + System.Environment.NewLine +
                               "</tr>" + System.Environment.NewLine +
                               "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>Fax No.</th>" + System.Environment.NewLine +
-                              "<td class='lightPro' >" + Convert.ToString(objDB.ExecuteMyScalar("SELECT FAX_NO FROM COMP_MAS")) + "</td>" + System.Environment.NewLine +
+                              "<td class='lightPro' >" + HttpUtility.HtmlEncode(Convert.ToString(objDB.ExecuteMyScalar("SELECT FAX_NO FROM COMP_MAS"))) + "</td>" + System.Environment.NewLine +
                               "</tr>" + System.Environment.NewLine +
                               "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>E-mail</th>" + System.Environment.NewLine +
-                              "<td class='lightPro' ><a style = 'color:Navy' href='" + Email + "'>" + dtLocation.Rows[i]["EMAIL_ID"] + "</a></td>" + System.Environment.NewLine +
+                              "<td class='lightPro' ><a style = 'color:Navy' href='" + HttpUtility.HtmlEncode(Email) + "'>" + HttpUtility.HtmlEncode(Convert.ToString(dtLocation.Rows[i]["EMAIL_ID"])) + "</a></td>" + System.Environment.NewLine +
                               "</tr>";
 
                 if (dtLocation.Rows[i]["SALES_PERSON_1"].ToString() != string.Empty)
                 {
                     UserDetail = UserDetail + "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>Sales Person 1</th>" + System.Environment.NewLine +
-                              "<td class='lightPro'>" + dtLocation.Rows[i]["SALES_PERSON_1"] + "</td>" + System.Environment.NewLine +
+                              "<td class='lightPro'>" + HttpUtility.HtmlEncode(Convert.ToString(dtLocation.Rows[i]["SALES_PERSON_1"])) + "</td>" + System.Environment.NewLine +
                               "</tr>";
                 }
 
@@ -87,7 +87,7 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
                 {
                     UserDetail = UserDetail + "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>Sales Person 2</th>" + System.Environment.NewLine +
-                              "<td class='lightPro' >" + dtLocation.Rows[i]["SALES_PERSON_2"] + "</td>" + System.Environment.NewLine +
+                              "<td class='lightPro' >" + HttpUtility.HtmlEncode(Convert.ToString(dtLocation.Rows[i]["SALES_PERSON_2"])) + "</td>" + System.Environment.NewLine +
                               "</tr>";
                 }
 
@@ -95,7 +95,7 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
                 {
                     UserDetail = UserDetail + "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>Sales Person 3</th>" + System.Environment.NewLine +
-                              "<td class='lightPro' >" + dtLocation.Rows[i]["SALES_PERSON_3"] + "</td>" + System.Environment.NewLine +
+                              "<td class='lightPro' >" + HttpUtility.HtmlEncode(Convert.ToString(dtLocation.Rows[i]["SALES_PERSON_3"])) + "</td>" + System.Environment.NewLine +
                               "</tr>";
                 }
 
@@ -103,7 +103,7 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
                 {
                     UserDetail = UserDetail + "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>Sales Person 4</th>" + System.Environment.NewLine +
-                              "<td class='lightPro' >" + dtLocation.Rows[i]["SALES_PERSON_4"] + "</td>" + System.Environment.NewLine +
+                              "<td class='lightPro' >" + HttpUtility.HtmlEncode(Convert.ToString(dtLocation.Rows[i]["SALES_PERSON_4"])) + "</td>" + System.Environment.NewLine +
                               "</tr>";
                 }
 
@@ -111,7 +111,7 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
                 {
                     UserDetail = UserDetail + "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>Sales Person 5</th>" + System.Environment.NewLine +
-                              "<td class='lightPro' >" + dtLocation.Rows[i]["SALES_PERSON_5"] + "</td>" + System.Environment.NewLine +
+                              "<td class='lightPro' >" + HttpUtility.HtmlEncode(Convert.ToString(dtLocation.Rows[i]["SALES_PERSON_5"])) + "</td>" + System.Environment.NewLine +
                               "</tr>";
                 }
 
@@ -119,7 +119,7 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
                 {
                     UserDetail = UserDetail + "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>Online Marketing</th>" + System.Environment.NewLine +
-                              "<td class='lightPro' >" + dtLocation.Rows[i]["ONLINE_MARKETING"] + "</td>" + System.Environment.NewLine +
+                              "<td class='lightPro' >" + HttpUtility.HtmlEncode(Convert.ToString(dtLocation.Rows[i]["ONLINE_MARKETING"])) + "</td>" + System.Environment.NewLine +
                               "</tr>";
                 }
 
@@ -127,7 +127,7 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
                 {
                     UserDetail = UserDetail + "<tr>" + System.Environment.NewLine +
                               "<th scope='row' align='left' valign='top'>China Marketing</th>" + System.Environment.NewLine +
-                              "<td class='lightPro' >" + dtLocation.Rows[i]["CHAINA_MARKETING"] + "</td>" + System.Environment.NewLine +
+                              "<td class='lightPro' >" + HttpUtility.HtmlEncode(Convert.ToString(dtLocation.Rows[i]["CHAINA_MARKETING"])) + "</td>" + System.Environment.NewLine +
                               "</tr>";
                 }
 
@@ -477,28 +477,28 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
             {
                 if (dt.Rows[i]["SKYPE_ID"] != null && dt.Rows[i]["SKYPE_ID"].ToString() != "")
                 {
-                    skype = skype + "<tr> <td style='font-style: italic'>" + dt.Rows[i]["NAME"] + " </td>" +
-                    "<td>  " + dt.Rows[i]["CITY"] + "</td>" +
-                    "<td> <a name='" + dt.Rows[i]["SKYPE_ID"] + "?chat' class='skype' title='SKYPE'>";
+                    skype = skype + "<tr> <td style='font-style: italic'>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[i]["NAME"])) + " </td>" +
+                    "<td>  " + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[i]["CITY"])) + "</td>" +
+                    "<td> <a name='" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[i]["SKYPE_ID"])) + "?chat' class='skype' title='SKYPE'>";
                     skype = skype + " <img src='../Images/skypeimg.png'  /></a></td>" +
-                    "<td><a name='" + dt.Rows[i]["SKYPE_ID"] + "?call' class='skype' title='SKYPE'> <img src='../Images/skype_call.png' /></a> </td></tr>";
+                    "<td><a name='" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[i]["SKYPE_ID"])) + "?call' class='skype' title='SKYPE'> <img src='../Images/skype_call.png' /></a> </td></tr>";
                 }
                 if (dt.Rows[i]["QQ_ID"] != null && dt.Rows[i]["QQ_ID"].ToString() != "")
                 {
-                    qq = qq + "<tr> <td style='font-style: italic'>" + dt.Rows[i]["NAME"] + " </td>" +
-                    "<td>  " + dt.Rows[i]["CITY"] + "</td>" +
-                    "<td> <a name='" + dt.Rows[i]["QQ_ID"] + "' class='qq' title='qq'>";
+                    qq = qq + "<tr> <td style='font-style: italic'>" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[i]["NAME"])) + " </td>" +
+                    "<td>  " + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[i]["CITY"])) + "</td>" +
+                    "<td> <a name='" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[i]["QQ_ID"])) + "' class='qq' title='qq'>";
                     qq = qq + " <img src='../Images/Icons/qqicon.jpg' height='20px' width='20px'  /></a></td></tr>";
                 }
                
             }
             skype = skype + "</table></body></html>";
             qq = qq + "</table></body></html>";
-            if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~\HtmlFile\SkypeCallPage.htm")))
+            if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~/HtmlFile/SkypeCallPage.htm")))
             {
-                System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~\HtmlFile\SkypeCallPage.htm"));
+                System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~/HtmlFile/SkypeCallPage.htm"));
             }
-            StreamWriter sw = new StreamWriter(System.Web.HttpContext.Current.Server.MapPath(@"~\HtmlFile\SkypeCallPage.htm"));
+            StreamWriter sw = new StreamWriter(System.Web.HttpContext.Current.Server.MapPath(@"~/HtmlFile/SkypeCallPage.htm"));
             HttpContext.Current.Response.Cache.SetExpires(DateTime.UtcNow.AddDays(-1));
             HttpContext.Current.Response.Cache.SetValidUntilExpires(false);
             HttpContext.Current.Response.Cache.SetRevalidation(HttpCacheRevalidation.AllCaches);
@@ -507,11 +507,11 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
             sw.WriteLine(skype);
             sw.Close();
             // generate htmm for qq
-            if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~\HtmlFile\qqCall.htm")))
+            if (System.IO.File.Exists(System.Web.HttpContext.Current.Server.MapPath(@"~/HtmlFile/qqCall.htm")))
             {
-                System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~\HtmlFile\qqCall.htm"));
+                System.IO.File.Delete(System.Web.HttpContext.Current.Server.MapPath(@"~/HtmlFile/qqCall.htm"));
             }
-            StreamWriter swqq = new StreamWriter(System.Web.HttpContext.Current.Server.MapPath(@"~\HtmlFile\qqCall.htm"));
+            StreamWriter swqq = new StreamWriter(System.Web.HttpContext.Current.Server.MapPath(@"~/HtmlFile/qqCall.htm"));
             HttpContext.Current.Response.Cache.SetExpires(DateTime.UtcNow.AddDays(-1));
             HttpContext.Current.Response.Cache.SetValidUntilExpires(false);
             HttpContext.Current.Response.Cache.SetRevalidation(HttpCacheRevalidation.AllCaches);

@@ -127,9 +127,9 @@ public class CATEGORY_MAS
 
     public object Submit(string WebSite)
     {
+        SqlHelper mySql = new SqlHelper(WebSite);
         try
         {
-            SqlHelper mySql = new SqlHelper(WebSite);
             // The write runs inside a transaction that is committed only after the output value
             // has been read.
             mySql.BeginTransection(true);
@@ -152,13 +152,14 @@ public class CATEGORY_MAS
             mySql.AddCmdParameter("@DISPLAY_VALUE", SqlDataType.Varchar, _DISPLAY_VALUE, SqlParaDirection.In, true);
             mySql.AddCmdParameter("@AE", SqlDataType.Int , _TransType, SqlParaDirection.In, true);
             object strSRNO = mySql.ExecuteCommandReturn("@SRNO");
-            // Commit comes after reading @SRNO; an exception before this line leaves the
-            // transaction uncommitted, since the catch does not roll back.
+            // Commit comes after reading @SRNO; an exception before this line rolls the
+            // transaction back in the catch.
             mySql.CommitTransection(true);
             return strSRNO;
         }
         catch (Exception ex)
         {
+            mySql.RollBackTransection(mySql.SqlTr != null);
             throw ex;
         }
     }

@@ -67,8 +67,8 @@ public class EMAIL_DETAIL
 
             // SEQ_NO is sent as InOut so the procedure can hand back the sequence number, which is
             // read back by name below.
-            SqlObj.AddCmdParameter("@SEQ_NO", SqlDataType.TinyInt, _SEQ_NO, SqlParaDirection.InOut, true);
-            SqlObj.AddCmdParameter("@MAS_SEQ", SqlDataType.TinyInt, _MAS_SEQ, SqlParaDirection.In, true);
+            SqlObj.AddCmdParameter("@SEQ_NO", SqlDataType.Int, _SEQ_NO, SqlParaDirection.InOut, true);
+            SqlObj.AddCmdParameter("@MAS_SEQ", SqlDataType.Int, _MAS_SEQ, SqlParaDirection.In, true);
             SqlObj.AddCmdParameter("@SEND_WHEN", SqlDataType.Varchar, _SEND_WHEN, SqlParaDirection.In, true);
             SqlObj.AddCmdParameter("@RECEIVE_WHEN", SqlDataType.Varchar, _RECEIVE_WHEN, SqlParaDirection.In, true);
             // @AE carries the enum's position: Insert 0, Update 1, Delete 2. Reordering TranType

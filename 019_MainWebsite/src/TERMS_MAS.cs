@@ -85,22 +85,22 @@ public class TERMS_MAS
     #region InSert/Update/Delete
     public object Submit()
     {
+        SqlHelper SqlObj = new SqlHelper(DataContent.WebConnString);
         try
         {
-            SqlHelper SqlObj = new SqlHelper(DataContent.WebConnString);
             // The transaction is opened before Prepare so that the procedure call runs inside it.
             SqlObj.BeginTransection(true);
 
             SqlObj.Prepare("sp_TERMS_MAS", QueryType.StoredProcedure);
 
-            // SEQ_NO is TinyInt (0 to 255) and also carries the returned sequence number.
-            SqlObj.AddCmdParameter("@SEQ_NO", SqlDataType.TinyInt, _SEQ_NO, SqlParaDirection.InOut, true);
+            // SEQ_NO is Int and also carries the returned sequence number.
+            SqlObj.AddCmdParameter("@SEQ_NO", SqlDataType.Int, _SEQ_NO, SqlParaDirection.InOut, true);
             SqlObj.AddCmdParameter("@TERMS", SqlDataType.Varchar, _TERMS, SqlParaDirection.In, true);
             SqlObj.AddCmdParameter("@VALUE_1", SqlDataType.Decimal, _VALUE_1, SqlParaDirection.In, true);
             SqlObj.AddCmdParameter("@VALUE_2", SqlDataType.Decimal, _VALUE_2, SqlParaDirection.In, true);
             SqlObj.AddCmdParameter("@VALUE_3", SqlDataType.Decimal, _VALUE_3, SqlParaDirection.In, true);
             SqlObj.AddCmdParameter("@FLAT_ADD", SqlDataType.Decimal, _FLAT_ADD, SqlParaDirection.In, true);
-            // DAYS and SORT_NO are TinyInt too, so values outside 0 to 255 do not fit, for example
+            // DAYS and SORT_NO are TinyInt, so values outside 0 to 255 do not fit, for example
             // a DAYS of 365.
             SqlObj.AddCmdParameter("@DAYS", SqlDataType.TinyInt, _DAYS, SqlParaDirection.In, true);
             SqlObj.AddCmdParameter("@NARRATION", SqlDataType.Varchar, _NARRATION, SqlParaDirection.In, true);
@@ -111,13 +111,14 @@ public class TERMS_MAS
             // CommitTransection.
             object objOutPut = SqlObj.ExecuteCommandReturn("@SEQ_NO");
 
-            // Reached only on success. If an exception is thrown, it is rethrown without a
-            // rollback call here.
+            // Reached only on success. If an exception is thrown, the catch rolls the
+            // transaction back and rethrows it.
             SqlObj.CommitTransection(true);
             return objOutPut;
         }
         catch (Exception ex)
         {
+            SqlObj.RollBackTransection(SqlObj.SqlTr != null);
             throw ex;
         }
     }

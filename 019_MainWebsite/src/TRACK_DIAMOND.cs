@@ -107,8 +107,7 @@ private DateTime _TRANS_DATE = (DateTime.Now).Date;
 
             SqlObj.Prepare("sp_TRACK_DIAMOND", QueryType.StoredProcedure);
 
-			// SEQ_NO is Int here, unlike the TinyInt keys in the mail and terms records, and is
-			// returned through InOut.
+			// SEQ_NO is Int, as in the mail and terms records, and is returned through InOut.
 			SqlObj.AddCmdParameter("@SEQ_NO",SqlDataType.Int,_SEQ_NO,SqlParaDirection.InOut,true);
 			SqlObj.AddCmdParameter("@USER_SEQ",SqlDataType.Int,_USER_SEQ,SqlParaDirection.In,true);
 			SqlObj.AddCmdParameter("@INVOICE_NO",SqlDataType.Varchar,_INVOICE_NO,SqlParaDirection.In,true);

@@ -74,9 +74,9 @@ public class TRANS_DET
 	#region InSert/Update/Delete
     public object Submit()
     {
+        SqlHelper SqlObj = new SqlHelper(DataContent.WebConnString);
         try
         {
-            SqlHelper SqlObj = new SqlHelper(DataContent.WebConnString);
             // The transaction covers only this one call, so a header and its lines saved through
             // separate objects are not committed together.
             SqlObj.BeginTransection(true);
@@ -100,6 +100,7 @@ public class TRANS_DET
         }
         catch (Exception ex)
         {
+            SqlObj.RollBackTransection(SqlObj.SqlTr != null);
             throw ex;
         }
     }

@@ -55,6 +55,7 @@ namespace MainWebsite.KYCRegiInfo
             PribevioSqlDB pribevioSqlDB = new PribevioSqlDB();
             try
             {
+                pribevioSqlDB.BeginTransection(true);
                 pribevioSqlDB.Prepare("SP_KYC_INFO", CType.StoredProcedure);
 
                 // Declared as an output parameter; the current SEQ_NO value is sent but the
@@ -101,8 +102,8 @@ namespace MainWebsite.KYCRegiInfo
                 // each owner needs this number.
                 int retSeqNo = pribevioSqlDB.ExecuteCommandReturn("@SEQ_NO");
 
-                // A null list throws inside the try and comes back as its message, even though the
-                // company row was already written. An empty list stores the company alone.
+                // A null list or a failed owner throws inside the try and comes back as its message,
+                // and the company row is rolled back with it. An empty list stores the company alone.
                 foreach (KYCOwer KYC in ListKYCOwner)
                 {
                     // The same command object is prepared again for each owner, so the company
@@ -121,11 +122,13 @@ namespace MainWebsite.KYCRegiInfo
                     pribevioSqlDB.ExecuteCommand();
                 }
 
+                pribevioSqlDB.CommitTransection(true);
                 // On success the result is the new record number as text, for example "42".
                 return Convert.ToString(retSeqNo);
             }
             catch (Exception ex)
             {
+                pribevioSqlDB.RollBackTransection(pribevioSqlDB.SqlTr != null);
                 return ex.Message;
             }
             

@@ -31,12 +31,12 @@ namespace MainWebsite.WebLib
         }
 
         /// <summary>
-        /// The package and sheet are shared by every caller in the process; each Cell/Row helper
-        /// writes to whatever sheet AddWorkSheet last set, so a workbook must be built start to
-        /// finish before another begins.
+        /// The package and sheet belong to the calling thread (one request); each Cell/Row helper
+        /// writes to whatever sheet AddWorkSheet last set on it, so a workbook must be built start
+        /// to finish before another begins on the same thread.
         /// </summary>
-        public static ExcelPackage xlsPackage = null;
-        public static ExcelWorksheet WorkSheet = null;
+        [ThreadStatic] public static ExcelPackage xlsPackage = null;
+        [ThreadStatic] public static ExcelWorksheet WorkSheet = null;
 
         /// <summary>
         /// Reads only the first sheet the Jet provider lists, with the first row taken as column
