@@ -30,6 +30,15 @@ public partial class FineRestService : IFineRestService
         return value == null ? null : value.Replace("'", "''");
     }
 
+    // The token owner's USER_TYPE, read with a parameter.
+    private static string UserTypeOf(int userId)
+    {
+        PribevioSqlDB SqlDB = new PribevioSqlDB();
+        SqlDB.Prepare("SELECT USER_TYPE FROM USER_MAS WHERE USER_ID=@USER_ID", CType.SQL);
+        SqlDB.AddCmdParameter("@USER_ID", DType.Int, userId);
+        return Convert.ToString(SqlDB.ExecuteCommandDataReturn().Rows[0][0]);
+    }
+
     public string CountStock(string WhereCondi)
     {
         return JqueryPageMethod.CountStock(WhereCondi);
@@ -252,10 +261,7 @@ public partial class FineRestService : IFineRestService
             {
                 return "Login Again";
             }
-            PribevioSqlDB SqlDB = new PribevioSqlDB();
-            SqlDB.Prepare("SELECT USER_TYPE FROM USER_MAS WHERE USER_ID=@USER_ID", CType.SQL);
-            SqlDB.AddCmdParameter("@USER_ID", DType.Int, UserID);
-            if (Convert.ToString(SqlDB.ExecuteCommandDataReturn().Rows[0][0]) == "CUSTOMER" && UserId != UserID.ToString())
+            if (UserTypeOf(UserID) == "CUSTOMER" && UserId != UserID.ToString())
             {
                 return "FAIL";
             }
@@ -294,9 +300,7 @@ public partial class FineRestService : IFineRestService
             {
                 return "Login Again";
             }
-            SqlDB.Prepare("SELECT USER_TYPE FROM USER_MAS WHERE USER_ID=@USER_ID", CType.SQL);
-            SqlDB.AddCmdParameter("@USER_ID", DType.Int, UserIDD);
-            if (Convert.ToString(SqlDB.ExecuteCommandDataReturn().Rows[0][0]) == "CUSTOMER")
+            if (UserTypeOf(UserIDD) == "CUSTOMER")
             {
                 return "FAIL";
             }
