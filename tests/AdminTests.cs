@@ -188,8 +188,12 @@ public class AdminUserTests
         long id = Db.UserId(email);
         Assert.Equal("SUCCESS", await site.PmGet("Admin/UserMaster.aspx/saveUserReference", ("SRNO", 0), ("USERID", id),
             ("NARRATION", "known for years"), ("COMPNAME", firm), ("CONTACTNAME", "Bob"), ("EMPNAME", "Ann"), ("USER_TYPE", "ADMIN")));
+        string other = "Ref" + Adm.Id();
+        Assert.Equal("SUCCESS", await site.PmGet("Admin/UserMaster.aspx/saveUserReference", ("SRNO", 0), ("USERID", Db.UserId(Db.NewUser())),
+            ("NARRATION", "new"), ("COMPNAME", other), ("CONTACTNAME", "Cy"), ("EMPNAME", "Ann"), ("USER_TYPE", "ADMIN")));
         string refs = await site.PmGet("Admin/UserMaster.aspx/getUserReference", ("UserId", id));
         Assert.Contains(firm, refs);
+        Assert.DoesNotContain(other, refs);
         long srno = Convert.ToInt64(Db.Scalar("SELECT SRNO FROM USER_REF WHERE COMP_NAME = @c", ("@c", firm)));
         await site.Pm("Admin/UserMaster.aspx/DeleteUserReference", new { SRNO = srno.ToString() });
         Assert.DoesNotContain(firm, await site.PmGet("Admin/UserMaster.aspx/getUserReference", ("UserId", id)));

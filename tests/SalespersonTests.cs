@@ -205,10 +205,14 @@ public class SalespersonTests
         Assert.Equal("2", first[21].GetString());          // chosen by both salespersons: both columns marked
         Assert.Contains($"SId='{me}'", first[22].GetString() + first[23].GetString());
 
-        string xml = $"<DocumentElement><BasketMaster><PACKET_NO>{both}</PACKET_NO><SHOW_NAME>{show}</SHOW_NAME><SALESMAN_IDS>{me},{other}</SALESMAN_IDS></BasketMaster></DocumentElement>";
+        string xml = $"<DocumentElement><BasketMaster><PACKET_NO>{both}</PACKET_NO><SHOW_NAME>{show}</SHOW_NAME><SALESMAN_IDS>{me},{other}</SALESMAN_IDS></BasketMaster>" +
+            $"<BasketMaster><PACKET_NO>{mine}</PACKET_NO><SHOW_NAME>{show}</SHOW_NAME><SALESMAN_IDS>{me}</SALESMAN_IDS></BasketMaster></DocumentElement>";
         Assert.Equal("Success", await site.Call("ShowStoneReport", "SaveIntoBasket", new { MasterXML = xml, Action = "ADD" }));
         string basket = await site.CallGet("User/ShowStoneReport.aspx/Get_Show_Basket_Report", $"sEcho=1&iDisplayStart=0&iDisplayLength=10&ShowType={Uri.EscapeDataString(show)}");
         Assert.Contains(both, basket);
+        // One stone a page: the count is the basket's, so the grid pages on to the other stone.
+        Assert.Equal(2, JsonDocument.Parse(await site.CallGet("User/ShowStoneReport.aspx/Get_Show_Basket_Report",
+            $"sEcho=1&iDisplayStart=0&iDisplayLength=1&ShowType={Uri.EscapeDataString(show)}")).RootElement.GetProperty("iTotalRecords").GetInt32());
         Assert.Equal("Success", await site.Call("ShowStoneReport", "RemoveFromBasket", new { PacketNos = $"'{both}'" }));
         Assert.DoesNotContain(both, await site.CallGet("User/ShowStoneReport.aspx/Get_Show_Basket_Report", $"sEcho=1&iDisplayStart=0&iDisplayLength=10&ShowType={Uri.EscapeDataString(show)}"));
 
@@ -299,6 +303,11 @@ public class SalespersonTests
         // The report's managers see every seller's stones.
         var (boss, _) = await Sales.LogIn(102097);
         Assert.Contains(others, Packets(await boss.CallGet("User/PerfomaReport.aspx/GetReport_SoftData", Query("SOFTWARE"))));
+        // So does the fourth one's export.
+        var (fourth, _) = await Sales.LogIn(126139);
+        string all = await fourth.Call("PerfomaReport", "ShareStock", new { FromDate = "01-03-2030", ToDate = "31-03-2030", DataType = "SOFTWARE", Groupby = "SELLER", dataTypeCall = "GotoSoftware" });
+        var sheet = new NPOI.XSSF.UserModel.XSSFWorkbook(new System.IO.MemoryStream(await fourth.Http.GetByteArrayAsync("Files/Stock/" + all))).GetSheetAt(0);
+        Assert.Contains(others, Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).Where(r => r != null).SelectMany(r => r.Cells).Select(c => c.ToString()));
     }
 
     [Fact]

@@ -316,11 +316,20 @@ public class StockSearchTests
         string a = Stock.Add(Stock.NewShape(), 1), friend = Guid.NewGuid().ToString("N").Substring(0, 10) + "@test.example";
         using (var s3 = new System.Net.Http.HttpClient())
             await s3.PutAsync("http://127.0.0.1:4569/rallerexgroup/CertiImages/" + a + ".pdf", new System.Net.Http.StringContent("%PDF certificate " + a));
+        // The mail's grid has the user's columns under their own captions, the bid end time left out.
+        await site.Method("jquerypagemethod.aspx/InsertColumnSetting", new
+        {
+            INSERT_VALUES = "SELECT 'PACKET_NO','Stone',0,'FORM_NAME',1,0,USER_ID,0,1,1,0 UNION ALL SELECT 'BID_END_TIME','Bid End Time',0,'FORM_NAME',1,0,USER_ID,0,1,2,0 " +
+                "UNION ALL SELECT 'INT_STAGE','Int Stage',0,'FORM_NAME',1,0,USER_ID,0,1,3,0 UNION ALL SELECT 'CTS','Weight',0,'FORM_NAME',1,0,USER_ID,0,1,4,0", GROUP_ID = 0, ORDER = ""
+        });
         Assert.Equal("SUCCESS", await site.Method("User/searchresult.aspx/ShareStock", new
         {
-            WhereCondi = Stock.InPackets(a), DownloadExcel = 0, SendCerti = 1, ToEmailId = friend, Subject = "", Message = "Certificates", StockType = "FULL"
+            WhereCondi = Stock.InPackets(a), DownloadExcel = 0, SendExcel = 1, SendCerti = 1, ToEmailId = friend, Subject = "", Message = "Certificates", StockType = "FULL"
         }));
-        Assert.Contains("filename=" + a + ".pdf", await Stock.Mail(friend, "Rallerex Diamond Inventory", "%PDF certificate " + a));
+        string mail = await Stock.Mail(friend, "Rallerex Diamond Inventory", "%PDF certificate " + a);
+        Assert.Contains("filename=" + a + ".pdf", mail);
+        Assert.Contains(">Stone</td><td align='center' valign='middle' style='border:solid 1px'>Int Stage</td></tr>", mail);
+        Assert.DoesNotContain("Bid End Time", mail);
     }
 
     [Fact]

@@ -178,6 +178,13 @@ public class CertificateTests
         string text = Stones.PdfText(await pdf.Content.ReadAsByteArrayAsync());
         Assert.Contains(pid, text);
         Assert.Contains("CANADA", text);
+
+        // The other certificate page's advance certificate carries the stone's report comments.
+        Db.Scalar("UPDATE STOCK SET REPORT_COMMENT = 'Clouds not shown' WHERE PACKET_NO = @p", ("@p", pid));
+        Assert.Equal("{\"d\":\"" + file + "\"}", await site.PageMethod("AdvanceCertiNew.aspx/TraceabilityCerti",
+            "{\"PacketNo\":\"" + pid + "\",\"Logo\":\"1\",\"Type\":\"ADVANCE\"}"));
+        pdf = await site.Get("AdvanceCertiNew.aspx?FilePath=~/Certificate/" + file + "&filename=" + file);
+        Assert.Contains("Clouds not shown", Stones.PdfText(await pdf.Content.ReadAsByteArrayAsync()));
     }
 
     [Fact]
@@ -192,6 +199,8 @@ public class CertificateTests
 
         Assert.Equal("{\"d\":\"FAIL\"}", await site.PageMethod("AdvanceCerti.aspx/TraceabilityCerti",
             "{\"PacketNo\":\"000000002\",\"Logo\":\"1\",\"Type\":\"ADVANCE\"}"));
+        foreach (string page in new[] { "AdvanceCerti.aspx?pid=000000002", "AdvanceCertiNew.aspx?pid=000000002" })
+            Assert.Null((await site.Click(page, await site.Html(page), "btnprintaspx")).Content.Headers.ContentDisposition);
         var outside = await site.Get("AdvanceCerti.aspx?FilePath=~/Web.config&filename=Web.config");
         Assert.Null(outside.Content.Headers.ContentDisposition);
         Assert.DoesNotContain("connectionStrings", await outside.Content.ReadAsStringAsync());

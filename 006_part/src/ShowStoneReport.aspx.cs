@@ -261,7 +261,7 @@ public partial class User_ShowStoneReport : System.Web.UI.Page
 
             DataSet ds = DataQuery.GetBasketShowStoneList(iDisplayStart, iDisplayLength, ShowType);
 
-            int Tcount = Convert.ToInt32(ds.Tables[0].Rows.Count);
+            int Tcount = Convert.ToInt32(ds.Tables[1].Rows[0]["TOTAL_RECORD"]);
             var columnHeaders = Convert.ToString(ds.Tables[1].Rows[0][0]);
 
             var fullGetData = new List<List<string>>();

@@ -658,7 +658,7 @@ public partial class User_PerfomaReport : System.Web.UI.Page
             DataTable dtResult = new DataTable();
             DataTable dtTest = new DataTable();
             string sales = "";
-            if (Convert.ToString(HttpContext.Current.Session["USER_ID"]) == "10559" || Convert.ToString(HttpContext.Current.Session["USER_ID"]) == "150" || Convert.ToString(HttpContext.Current.Session["USER_ID"]) == "102097")
+            if (Convert.ToString(HttpContext.Current.Session["USER_ID"]) == "10559" || Convert.ToString(HttpContext.Current.Session["USER_ID"]) == "150" || Convert.ToString(HttpContext.Current.Session["USER_ID"]) == "102097" || Convert.ToString(HttpContext.Current.Session["USER_ID"]) == "126139")
             {
                 sales = "0";
 

@@ -92,6 +92,9 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
     PribevioSqlDB objDB = new PribevioSqlDB();
     string strQue = string.Empty; string strQue1 = string.Empty; string GetShape = string.Empty;
     string DownLink = string.Empty;
+    // Every certificate resizes its images into the one ~/Certificate/ResizedImage folder, and each download
+    // empties it, so a certificate is made, or that folder emptied, one at a time (AdvanceCerti shares it).
+    internal static readonly object ResizedImageLock = new object();
     public AdvanceCertiNew()
     {
     }
@@ -135,6 +138,7 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
         if (Request.QueryString["FilePath"] != null && Request.QueryString["filename"] != null)
         {
             DirectoryInfo folder = new DirectoryInfo(HttpContext.Current.Server.MapPath("~/Certificate/ResizedImage/"));
+            System.Threading.Monitor.Enter(ResizedImageLock);
             try
             {
                 string FileName = Request.QueryString["filename"];
@@ -173,6 +177,7 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
                         file.Delete();
                     }
                 }
+                System.Threading.Monitor.Exit(ResizedImageLock);
             }
 
         }
@@ -774,8 +779,13 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
     {
         string PacketNo = Convert.ToString(Request.QueryString["pid"].ToString());
         string certificate = TraceabilityCerti(PacketNo, "1", "Advance");
+        if (certificate == "FAIL")
+        {
+            return;
+        }
 
         DirectoryInfo folder = new DirectoryInfo(HttpContext.Current.Server.MapPath("~/Certificate/ResizedImage/"));
+        System.Threading.Monitor.Enter(ResizedImageLock);
         try
         {
             string FileName = Request.QueryString["filename"];
@@ -802,6 +812,7 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
                     file.Delete();
                 }
             }
+            System.Threading.Monitor.Exit(ResizedImageLock);
         }
 
 
@@ -811,6 +822,7 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
     public static string TraceabilityCerti(string PacketNo, string Logo, string Type)
     {
         DirectoryInfo folder = new DirectoryInfo(HttpContext.Current.Server.MapPath("~/Download/"));
+        System.Threading.Monitor.Enter(ResizedImageLock);
         try
         {
             StringBuilder HTMLCode = new StringBuilder();
@@ -1773,7 +1785,7 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
                 HTMLCode.Append("<td colspan='3' style='border: 1px solid #c7c8ca; border-right-color: #4b4c4d; text-align: left; font-size: 10px;'><span class='tooltip' runat='server' id='KeyToSymbol'>" + KTS + "</span></td>");
                 HTMLCode.Append("</tr><tr>");
                 HTMLCode.Append("<td  class='Fontsize'  style='border: 1px solid #c7c8ca; border-left-color: #4b4c4d;* border-bottom: 1px solid #4b4c4d !important; font-weight: bold; width: 50px; text-align: center; font-size: 9px;'>Report Comments</td>");
-                HTMLCode.Append("<td  class='Fontsize'  colspan='3'  style='border: 1px solid #c7c8ca; border-right-color: #4b4c4d; *border-bottom: 1px solid #4b4c4d !important; text-align: left; font-size: 10px;'><span class='tooltip' runat='server' id='ReportComments'></span></td>");
+                HTMLCode.Append("<td  class='Fontsize'  colspan='3'  style='border: 1px solid #c7c8ca; border-right-color: #4b4c4d; *border-bottom: 1px solid #4b4c4d !important; text-align: left; font-size: 10px;'><span class='tooltip' runat='server' id='ReportComments'>" + REPORT_COM + "</span></td>");
                 HTMLCode.Append("</tr></tbody></table></td></tr>");
                 HTMLCode.Append("<tr><td><table id='tblMeasurement' style='float: left;width: 3.3cm; *border-collapse: collapse;border-spacing: 0;border: 1px solid #4b4c4d;border-radius: 17px 17px 0px 0px;'>");
                 HTMLCode.Append("<tbody><tr><th class='Fontsize' colspan='2' scope='col' class='hedfmt' style='background-color: #4d4d4f !important; padding: 2px 0px; font-size: 10px; color: #ffffff; border: 1px solid #383838; text-align: center; border-top-left-radius: 30px; border-top-right-radius: 30px; border: none;'>Measurements</th>");
@@ -2134,6 +2146,10 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
         {
             return "FAIL";
         }
+        finally
+        {
+            System.Threading.Monitor.Exit(ResizedImageLock);
+        }
 
     }
 
@@ -2143,6 +2159,7 @@ public class AdvanceCertiNew : System.Web.UI.Page, System.Web.SessionState.IRequ
         byte[] data = webClient.DownloadData(sourcePath);
         System.IO.MemoryStream mem = new System.IO.MemoryStream(data, 0, data.Length);
         mem.Write(data, 0, data.Length);
+        mem.Position = 0;
         using (var image = System.Drawing.Image.FromStream(mem))
         {
             var newWidth = (int)(image.Width * scaleFactor);

@@ -167,7 +167,7 @@ public partial class UserMaster : System.Web.UI.Page
         string USERID = context.Request["UserId"];
 
         dt = db.GetData("select  a.USER_ID, a.SRNO, a.COMP_NAME, a.NARRATION, b.USER_NAME, a.APPROVED_BY, a.CONTACT_NAME, a.EMP_NAME, CONVERT(varchar(10),a.TRANS_DATE,103) as TRANS_DATE " +
-            " from user_ref a  left join user_mas b on a.USER_ID = '" + SqlText(USERID) + "' AND A.USER_ID = B.USER_ID");
+            " from user_ref a  left join user_mas b on A.USER_ID = B.USER_ID WHERE a.USER_ID = '" + SqlText(USERID) + "'");
         if (dt.Rows.Count == 0)
         {
             return "";

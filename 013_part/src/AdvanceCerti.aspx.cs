@@ -52,6 +52,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
         if (Request.QueryString["FilePath"] != null && Request.QueryString["filename"] != null)
         {
             DirectoryInfo DI = new DirectoryInfo(HttpContext.Current.Server.MapPath("~/Certificate/ResizedImage/"));
+            System.Threading.Monitor.Enter(AdvanceCertiNew.ResizedImageLock);
             try
             {
                 string Download = Request.QueryString["filename"];
@@ -85,6 +86,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
                         file.Delete();
                     }
                 }
+                System.Threading.Monitor.Exit(AdvanceCertiNew.ResizedImageLock);
             }
         }
     }
@@ -615,7 +617,12 @@ public partial class AdvanceCerti : System.Web.UI.Page
     {
         String Packet_no = Convert.ToString(Request.QueryString["pid"].ToString());
         string certificate = TraceabilityCerti(Packet_no, "1", "BASIC");
+        if (certificate == "FAIL")
+        {
+            return;
+        }
         DirectoryInfo DI = new DirectoryInfo(HttpContext.Current.Server.MapPath("~/Certificate/ResizedImage/"));
+        System.Threading.Monitor.Enter(AdvanceCertiNew.ResizedImageLock);
         try
         {
             string file = System.Web.HttpContext.Current.Server.MapPath("~/Certificate/" + certificate);
@@ -642,6 +649,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
                     file.Delete();
                 }
             }
+            System.Threading.Monitor.Exit(AdvanceCertiNew.ResizedImageLock);
         }
     }
 
@@ -659,6 +667,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
     [System.Web.Services.WebMethod(EnableSession = true)]
     public static string TraceabilityCerti(string PacketNo, string Logo, string Type)
     {
+        System.Threading.Monitor.Enter(AdvanceCertiNew.ResizedImageLock);
         try
         {
 
@@ -2063,6 +2072,10 @@ public partial class AdvanceCerti : System.Web.UI.Page
         {
             return "FAIL";
         }        
+        finally
+        {
+            System.Threading.Monitor.Exit(AdvanceCertiNew.ResizedImageLock);
+        }
     }        
     private static void ReduceImageSize(double scaleFactor, string sourcePath, string targetPath)
     {
@@ -2070,6 +2083,7 @@ public partial class AdvanceCerti : System.Web.UI.Page
         byte[] bytes = wc.DownloadData(sourcePath);
         MemoryStream ms = new MemoryStream(bytes, 0, bytes.Length);
         ms.Write(bytes, 0, bytes.Length);
+        ms.Position = 0;
         using (var image = System.Drawing.Image.FromStream(ms))
         {
             var newWidth = (int)(image.Width * scaleFactor);

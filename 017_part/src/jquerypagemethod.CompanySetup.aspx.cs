@@ -304,12 +304,12 @@ public partial class jquerypagemethod : System.Web.UI.Page, System.Web.SessionSt
         if (SRNO != "" && SRNO!="0")
         {
           
-            objDB.ExecuteQuary("UPDATE MEDIA_MAS SET MEDIA_TYPE = '" + EscapeSqlText(mediaType) + "',TITLE='" + EscapeSqlText(System.Globalization.CultureInfo.CurrentUICulture.TextInfo.ToTitleCase(txtTitle)) + "', SUB_TITLE = '" + EscapeSqlText(txtSubTitle) + "',FROM_DATE='" + fromDate + "',TO_DATE='" + ToDate + "',IMG_PATH='" + EscapeSqlText(filename) + "', DESCRIPTION='" + EscapeSqlText(HttpUtility.HtmlDecode(txtEditor.ToString().Trim())) + "',SORT_ORDER='" + Convert.ToInt16(txtSortOrder) + "',STATUS='" + Convert.ToByte(chkStatus) + "' WHERE SRNO='" + EscapeSqlText(SRNO) + "'");
+            objDB.ExecuteQuary("UPDATE MEDIA_MAS SET MEDIA_TYPE = '" + EscapeSqlText(mediaType) + "',TITLE='" + EscapeSqlText(System.Globalization.CultureInfo.CurrentUICulture.TextInfo.ToTitleCase(txtTitle)) + "', SUB_TITLE = '" + EscapeSqlText(txtSubTitle) + "',FROM_DATE=" + (fromDate == null ? "NULL" : "'" + fromDate.Value.ToString("yyyy-MM-dd") + "'") + ",TO_DATE=" + (ToDate == null ? "NULL" : "'" + ToDate.Value.ToString("yyyy-MM-dd") + "'") + ",IMG_PATH='" + EscapeSqlText(filename) + "', DESCRIPTION='" + EscapeSqlText(HttpUtility.HtmlDecode(txtEditor.ToString().Trim())) + "',SORT_ORDER='" + Convert.ToInt16(txtSortOrder) + "',STATUS='" + Convert.ToByte(chkStatus) + "' WHERE SRNO='" + EscapeSqlText(SRNO) + "'");
             return "Update";
         }
         else
         {
-            objDB.ExecuteQuary("INSERT INTO MEDIA_MAS (MEDIA_TYPE,TITLE,SUB_TITLE,FROM_DATE,TO_DATE,TRANS_DATE,IMG_PATH,DESCRIPTION,SORT_ORDER,STATUS) VALUES('" + EscapeSqlText(mediaType) + "','" + EscapeSqlText(System.Globalization.CultureInfo.CurrentUICulture.TextInfo.ToTitleCase(txtTitle)) + "','" + EscapeSqlText(txtSubTitle) + "','" + fromDate + "','" + ToDate + "','" + Convert.ToDateTime(System.DateTime.Now) + "','" + EscapeSqlText(filename) + "','" + EscapeSqlText(HttpUtility.HtmlDecode(txtEditor.ToString().Trim())) + "','" + Convert.ToInt16(txtSortOrder) + "','" + Convert.ToByte(chkStatus) + "')");
+            objDB.ExecuteQuary("INSERT INTO MEDIA_MAS (MEDIA_TYPE,TITLE,SUB_TITLE,FROM_DATE,TO_DATE,TRANS_DATE,IMG_PATH,DESCRIPTION,SORT_ORDER,STATUS) VALUES('" + EscapeSqlText(mediaType) + "','" + EscapeSqlText(System.Globalization.CultureInfo.CurrentUICulture.TextInfo.ToTitleCase(txtTitle)) + "','" + EscapeSqlText(txtSubTitle) + "'," + (fromDate == null ? "NULL" : "'" + fromDate.Value.ToString("yyyy-MM-dd") + "'") + "," + (ToDate == null ? "NULL" : "'" + ToDate.Value.ToString("yyyy-MM-dd") + "'") + ",'" + Convert.ToDateTime(System.DateTime.Now).ToString("yyyy-MM-dd HH:mm:ss") + "','" + EscapeSqlText(filename) + "','" + EscapeSqlText(HttpUtility.HtmlDecode(txtEditor.ToString().Trim())) + "','" + Convert.ToInt16(txtSortOrder) + "','" + Convert.ToByte(chkStatus) + "')");
             return "Save";
         }
     }

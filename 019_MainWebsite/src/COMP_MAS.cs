@@ -211,9 +211,9 @@ public class COMP_MAS
 
     public object Submit(string WebSite)
     {
+        SqlHelper mySql = new SqlHelper(WebSite);
         try
         {
-            SqlHelper mySql = new SqlHelper(WebSite);
             // Starts a transaction so the stored procedure's writes are committed together after
             // the output is read.
             mySql.BeginTransection(true);
@@ -249,13 +249,14 @@ public class COMP_MAS
             mySql.AddCmdParameter("@TRANS_DATE", SqlDataType.DateTime, _TRANS_DATE, SqlParaDirection.In, true);
             mySql.AddCmdParameter("@AE", SqlDataType.Int , _TransType, SqlParaDirection.In, true);
             object strCOMP_CODE = mySql.ExecuteCommandReturn("@COMP_CODE");
-            // Committed only after the code is read; the catch below does not roll back if
-            // anything before this fails.
+            // Committed only after the code is read; the catch below rolls back if anything
+            // before this fails.
             mySql.CommitTransection(true);
             return strCOMP_CODE;
         }
         catch (Exception ex)
         {
+            mySql.RollBackTransection(mySql.SqlTr != null);
             throw ex;
         }
     }

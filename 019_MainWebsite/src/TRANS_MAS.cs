@@ -66,9 +66,9 @@ public class TRANS_MAS
 	#region InSert/Update/Delete
     public object Submit()
     {
+        SqlHelper SqlObj = new SqlHelper(DataContent.WebConnString);
         try
         {
-            SqlHelper SqlObj = new SqlHelper(DataContent.WebConnString);
             SqlObj.BeginTransection(true);
 
             SqlObj.Prepare("sp_TRANS_MAS", QueryType.StoredProcedure);
@@ -84,13 +84,14 @@ public class TRANS_MAS
 
             object objOutPut = SqlObj.ExecuteCommandReturn("@SEQ_NO");
 
-            // Commits only after the procedure succeeds. If it fails, the exception is rethrown
-            // without a commit.
+            // Commits only after the procedure succeeds. If it fails, the transaction is rolled
+            // back and the exception rethrown.
             SqlObj.CommitTransection(true);
             return objOutPut;
         }
         catch (Exception ex)
         {
+            SqlObj.RollBackTransection(SqlObj.SqlTr != null);
             throw ex;
         }
     }

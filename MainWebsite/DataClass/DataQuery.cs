@@ -2367,6 +2367,7 @@ namespace MainWebsite.DataClass
                     columnArray = columnArray.Where(s => s != "MEMO_VIEW_CNT").ToArray();
                     columnArray = columnArray.Where(s => s != "MFG_ART").ToArray();
                     columnArray = columnArray.Where(s => s != "HAND_IMAGE").ToArray();
+                    columnArray = columnArray.Where(s => s != "BID_END_TIME").ToArray();
                     columnArray = columnArray.Where(s => s != "RELEASE_TIME").ToArray();
 
                     columnArray = columnArray.Where(s => s != "FINAL_DISC_PER" && s != "FINAL_NET_VALUE" && s != "FINAL_NET_RATE").ToArray();
@@ -2502,6 +2503,7 @@ namespace MainWebsite.DataClass
                     columnArray = columnArray.Where(s => s != "MEMO_VIEW_CNT").ToArray();
                     columnArray = columnArray.Where(s => s != "MFG_ART").ToArray();
                     columnArray = columnArray.Where(s => s != "HAND_IMAGE").ToArray();
+                    columnArray = columnArray.Where(s => s != "BID_END_TIME").ToArray();
                     columnArray = columnArray.Where(s => s != "RELEASE_TIME").ToArray();
 
                     columnArray = columnArray.Where(s => s != "FINAL_DISC_PER" && s != "FINAL_NET_VALUE" && s != "FINAL_NET_RATE").ToArray();

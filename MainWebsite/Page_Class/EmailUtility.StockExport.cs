@@ -207,6 +207,7 @@ namespace MainWebsite.Page_Class
                     ColumnArray = ColumnArray.Where(s => s != "MINES").ToArray();
                     ColumnArray = ColumnArray.Where(s => s != "SEAL").ToArray();
                     ColumnArray = ColumnArray.Where(s => s != "HAND_IMAGE").ToArray();
+                    ColumnArray = ColumnArray.Where(s => s != "BID_END_TIME").ToArray();
                     ColumnArray = ColumnArray.Where(s => s != "MFG_ART").ToArray();
                     CaptionArray = CaptionArray.Where(s => s != "Memo Salesman").ToArray();
                     CaptionArray = CaptionArray.Where(s => s != "LAB_LINK").ToArray();

@@ -69,6 +69,7 @@ namespace MainWebsite.Page_Class {
                 arrcol = arrcol.Where(s => s != "IS_REUPLOAD").ToArray();
                 arrcol = arrcol.Where(s => s != "ADDITIONAL_DISC").ToArray();
                 arrcol = arrcol.Where(s => s != "HAND_IMAGE").ToArray();
+                arrcol = arrcol.Where(s => s != "BID_END_TIME").ToArray();
                 arrcol = arrcol.Where(s => s != "MFG_ART").ToArray();
                 if (PageName.ToUpper() == "DNA") {
                     arrcol = arrcol.Where(s => s != "DISC_PER").ToArray();

@@ -157,6 +157,7 @@ namespace MainWebsite.Page_Class
                         arrColNames = arrColNames.Where(s => s != "ADDITIONAL_DISC").ToArray();
                         
                         arrColNames = arrColNames.Where(s => s != "HAND_IMAGE").ToArray();
+                        arrColNames = arrColNames.Where(s => s != "BID_END_TIME").ToArray();
 
                         arrColNames = arrColNames.Where(s => s != "MFG_ART").ToArray();
                       
@@ -1025,6 +1026,7 @@ namespace MainWebsite.Page_Class
                         arrColNames = arrColNames.Where(s => s != "ADDITIONAL_DISC").ToArray();
 
                         arrColNames = arrColNames.Where(s => s != "HAND_IMAGE").ToArray();
+                        arrColNames = arrColNames.Where(s => s != "BID_END_TIME").ToArray();
 
                         arrColNames = arrColNames.Where(s => s != "MFG_ART").ToArray();
 
@@ -1844,6 +1846,7 @@ namespace MainWebsite.Page_Class
                     arrColNames = arrColNames.Where(s => s != "MINES").ToArray();
                     arrColNames = arrColNames.Where(s => s != "SEAL").ToArray();
                     arrColNames = arrColNames.Where(s => s != "HAND_IMAGE").ToArray();
+                    arrColNames = arrColNames.Where(s => s != "BID_END_TIME").ToArray();
                     arrColNames = arrColNames.Where(s => s != "MFG_ART").ToArray();
                     
                     

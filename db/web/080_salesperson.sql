@@ -271,7 +271,8 @@ BEGIN
   SELECT 'Success' AS RESULT;
 END//
 
--- The basket of a show (all shows when blank), rows START_INDEX..START_INDEX+END_INDEX-1; then the column captions.
+-- The basket of a show (all shows when blank), rows START_INDEX..START_INDEX+END_INDEX-1; then the column captions
+-- and the number of its stones.
 CREATE PROCEDURE USP_GET_SHOW_BASKET_DATA_BKP(IN START_INDEX INT, IN END_INDEX INT, IN SHOW_TYPE VARCHAR(200))
 BEGIN
   SELECT T.* FROM (SELECT ROW_NUMBER() OVER (ORDER BY B.SEQ_NO) AS SRNO, B.PACKET_NO, S.REPORT_NO, S.SHAPE, S.CTS, S.COLOR,
@@ -279,7 +280,8 @@ BEGIN
     FROM SHOW_BASKET_STONES_MASTER B LEFT JOIN STOCK S ON S.PACKET_NO = B.PACKET_NO
    WHERE IFNULL(SHOW_TYPE, '') = '' OR B.SHOW_NAME = SHOW_TYPE) T
    WHERE T.SRNO BETWEEN START_INDEX AND START_INDEX + END_INDEX - 1 ORDER BY T.SRNO;
-  SELECT 'Sr No,Packet No,Report No,Shape,Cts,Color,Purity,Cut,Polish,Symm,Fls,Lab,Rate,Disc %,Net Value,Salespersons,Mailed' AS HEADERS;
+  SELECT 'Sr No,Packet No,Report No,Shape,Cts,Color,Purity,Cut,Polish,Symm,Fls,Lab,Rate,Disc %,Net Value,Salespersons,Mailed' AS HEADERS,
+         COUNT(*) AS TOTAL_RECORD FROM SHOW_BASKET_STONES_MASTER B WHERE IFNULL(SHOW_TYPE, '') = '' OR B.SHOW_NAME = SHOW_TYPE;
 END//
 
 -- A show's stones summed by shape, colour, clarity, cut, polish and symmetry (WHERE: " AND ..." on STOCK S).
